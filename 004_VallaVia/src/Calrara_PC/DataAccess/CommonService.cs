@@ -1,0 +1,12 @@
+using Dapper;
+using VallaVia.DataAccess;
+using VallaVia.Model;
+using MySqlX.XDevAPI;
+
+namespace VallaVia.Service
+{
+    public partial class CommonService
+    {
+
+    }
+}

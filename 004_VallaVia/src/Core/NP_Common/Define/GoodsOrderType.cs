@@ -1,0 +1,9 @@
+namespace VallaVia
+{
+    public enum GoodsOrderType
+    {
+        Counter = 0,
+        Client = 1,
+        Kiosk = 2,
+    }
+}

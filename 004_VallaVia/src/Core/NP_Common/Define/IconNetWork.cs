@@ -1,0 +1,10 @@
+namespace VallaVia
+{
+    public enum IconNetWork
+    {
+        IconConnect = 0,
+        IconDisConnect = 1,
+        IconWrong = 2,
+        IconDuplicate = 3,
+    }
+}

@@ -1,0 +1,11 @@
+namespace VallaVia
+{
+    public enum PaymentCate
+    {
+        Ticket = 1,
+        Goods =2,
+        TicketAndGoods =3,
+        Calc =4,
+        Discharge =5
+    }
+}

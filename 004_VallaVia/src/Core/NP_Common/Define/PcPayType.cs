@@ -1,0 +1,9 @@
+namespace VallaVia
+{
+    public enum PcPayType
+    {
+        PAYPRE = 1,
+        PAYLASTFREE = 7,
+        PAYPREFREE = 8
+    }
+}

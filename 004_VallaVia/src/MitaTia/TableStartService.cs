@@ -1,0 +1,6 @@
+namespace VallaVia.Service
+{
+    public partial class TableStartService
+    {
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+
+namespace VallaVia.Model
+{
+    public class MetricUseInfo
+    {
+        public int State { get; set; }
+        public ulong Hwnd { get; set; }
+        public string Uid { get; set; } = "";
+        public string StartTime { get; set; } = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        public string EndTime { get; set; } = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+
+        public int GameID { get; set; }
+
+        public string MemNo { get; set; } = "";
+        public int IsMember { get; set; }
+        public int UnionMemNo { get; set; }
+
+        public int Sex { get; set; } = 2;
+        public int Age { get; set; }
+
+        public string Section { get; set; } = "";
+
+        public int EndingMinTime { get; set; }
+        public string EndingUrl { get; set; } = "";
+    }
+}

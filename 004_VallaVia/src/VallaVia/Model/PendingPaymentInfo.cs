@@ -1,0 +1,21 @@
+namespace VallaVia.Model
+{
+    public class PendingPaymentInfo
+    {
+        public int ShopNo { get; set; }
+        public int PcNo { get; set; }
+        public int Cate { get; set; }
+        public string Oid { get; set; } = "";
+        public string VisitKey { get; set; } = "";
+        public string TicketKey { get; set; } = "";
+        public int MemNo { get; set; }
+        public string MemName { get; set; } = "";
+        public int GradeNo { get; set; } = 1;
+        public string GradeName { get; set; } = "";
+        public int PaymentType { get; set; }
+        public int TotalAmount { get; set; }
+        public int Amount { get; set; }
+        public int KioskNo { get; set; }
+        public string KioskTid { get; set; } = "";
+    }
+}

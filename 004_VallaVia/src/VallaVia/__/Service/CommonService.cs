@@ -1,0 +1,42 @@
+using Dapper;
+using MySql.Data.MySqlClient;
+using VallaVia.Const;
+using VallaVia.DataModels;
+using VallaVia.DataModels.Table;
+using VallaVia.ERPModels;
+using VallaVia.Model;
+using VallaVia.Rep;
+using VallaVia.Utils;
+using System.Collections.Generic;
+using System.Web;
+
+namespace VallaVia.Service
+{
+    public partial class CommonService
+    {
+        public List<ResultNotify> CheckTableNotifyOnUseMoney(int shopNo, int pcNo, long totUseMoney, long prevTotUseMoney)
+        {
+            List<ResultNotify> result = new List<ResultNotify>();
+            try
+            {
+                var configCounterTable = GetConfigCounterTable(shopNo, 11);
+                if (configCounterTable != null && configCounterTable.Count > 0)
+                {
+                    foreach (var item in configCounterTable)
+                    {
+                        bool isNoti = false;
+                        int condValue = int.Parse(item.ConditionValue1);
+                        if (prevTotUseMoney < condValue && totUseMoney >= condValue)
+                            isNoti = true;
+                        if (isNoti)
+                        {
+                            result.Add(new ResultNotify { PcNo = pcNo, PositionType = 0, NotiType = 4, TableColor = item.CustomColor, TableColorTime = item.TableColorTime, TableEffect = item.TableEffect });
+                        }
+                    }
+                }
+            }
+            catch { }
+            return result;
+        }
+    }
+}
