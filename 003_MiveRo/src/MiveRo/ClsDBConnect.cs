@@ -2,6 +2,10 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
+// The setting MIVERO_SOURCE may point the source at a stand-in file (stubs/SqlSource); without it these are SqlClient's.
+using SqlConnection = SqlSource.SqlConnection;
+using SqlCommand = SqlSource.SqlCommand;
+using SqlDataAdapter = SqlSource.SqlDataAdapter;
 using System.Windows.Forms;
 
 namespace MiveRo
@@ -36,9 +40,9 @@ namespace MiveRo
 
         SqlConnection dallarelConnection = new SqlConnection();
 
-        OleDbConnection MWConnection = new OleDbConnection();
+        OleDbConnection MWConnection = null; // unused; new OleDbConnection() throws NotImplementedException under Mono
 
-        OleDbConnection bansaConnection = new OleDbConnection();
+        OleDbConnection bansaConnection = null; // unused; as above
 
         #endregion
         #region[ExeCuteQuery]
