@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace AlviTo
+{
+    [StructLayout(LayoutKind.Sequential)]
+    public struct RECT
+    {
+        public int left;
+        public int top;
+        public int right;
+        public int bottom;
+    }
+}
