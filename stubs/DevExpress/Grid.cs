@@ -42,6 +42,7 @@ namespace DevExpress.XtraGrid
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect,
                 MultiSelect = false,
                 EnableHeadersVisualStyles = false,
+                BackgroundColor = System.Drawing.SystemColors.Window,
             };
             Controls.Add(Grid);
         }

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("AppExample")]
+[assembly: InternalsVisibleTo("Enterprise.Tests")]
