@@ -27,7 +27,7 @@ namespace SqlSource
                 sFile = ConfigurationManager.AppSettings["MiveRoSource"];
             }
             IsStandIn = !string.IsNullOrEmpty(sFile);
-            Inner = IsStandIn ? (DbConnection)new SqliteConnection("Data Source=" + sFile + ";Mode=ReadWrite")
+            Inner = IsStandIn ? (DbConnection)new SqliteConnection("Data Source=" + sFile + ";Mode=ReadWrite;Pooling=False")
                               : new System.Data.SqlClient.SqlConnection();
         }
 
