@@ -79,11 +79,7 @@ namespace DevExpress.XtraGrid
             }
         }
 
-        public void RefreshDataSource()
-        {
-            Grid.Refresh();
-            LayoutChanged();
-        }
+        public void RefreshDataSource() => Grid.Refresh();
 
         internal void LayoutChanged() => (mainView as GridView)?.LayoutChanged();
 

@@ -358,6 +358,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView grid = GridControl?.Grid;
             if (grid == null || updatingLayout || initCount > 0) return;
             updatingLayout = true;
+            int focused = focusedRowHandle;
             try
             {
                 grid.BorderStyle = borderStyle == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
@@ -405,6 +406,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 updatingLayout = false;
             }
+            FocusedRowHandle = focused;
         }
     }
 }
