@@ -6,11 +6,11 @@ SET FOREIGN_KEY_CHECKS = 0;
 
 CREATE TABLE `bralador_admin` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `AdminNo` INT(11) NULL DEFAULT 0,
   `AdminName` VARCHAR(255) NULL DEFAULT '',
   `AdminGradeNo` INT(11) NULL DEFAULT 0,
   `AdminType` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `Pwd` VARCHAR(255) NULL DEFAULT '',
   `LastAccessDate` DATETIME NULL DEFAULT NULL,
@@ -33,8 +33,8 @@ CREATE TABLE `bralador_admin_authority` (
 
 CREATE TABLE `bralador_admin_grade` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `GradeAuthLevel` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `GradeAuthLevel` INT(11) NULL DEFAULT 0,
   `GradeNo` INT(11) NULL DEFAULT 0,
   `GradeName` VARCHAR(255) NULL DEFAULT '',
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
@@ -73,6 +73,8 @@ CREATE TABLE `bralador_admin_handover_goods_log` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_admin_handover_log` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `HandoverNo` INT(11) NULL DEFAULT 0,
   `FromAdmin` VARCHAR(255) NULL DEFAULT '',
   `ToAdmin` VARCHAR(255) NULL DEFAULT '',
@@ -98,8 +100,6 @@ CREATE TABLE `bralador_admin_handover_log` (
   `KioskContentsMoney` BIGINT(20) NULL DEFAULT 0,
   `KioskCashInOutMoney` BIGINT(20) NULL DEFAULT 0,
   `KioskLossMoney` BIGINT(20) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `PrevHandoverNo` INT(11) NULL DEFAULT 0,
   `NextHandoverNo` INT(11) NULL DEFAULT 0,
   `Flag` BIGINT(20) NULL DEFAULT 0,
@@ -113,8 +113,8 @@ CREATE TABLE `bralador_admin_handover_log` (
 
 CREATE TABLE `bralador_cash_in_out` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `Money` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `Money` INT(11) NULL DEFAULT 0,
   `KioskNo` INT(11) NULL DEFAULT 0,
   `KioskTid` VARCHAR(64) NULL DEFAULT NULL,
   `Cate` INT(11) NULL DEFAULT 0,
@@ -131,11 +131,11 @@ CREATE TABLE `bralador_cash_in_out` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_cash_item` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `Cate` INT(11) NULL DEFAULT 0,
   `Item` VARCHAR(255) NULL DEFAULT '',
   `IsDelete` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `RegAdmin` VARCHAR(255) NULL DEFAULT '',
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   PRIMARY KEY (`SeqNo`),
@@ -168,8 +168,8 @@ CREATE TABLE `bralador_check_list` (
 
 CREATE TABLE `bralador_counter` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `AccessAdmin` VARCHAR(255) NULL DEFAULT '',
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `AccessAdmin` VARCHAR(255) NULL DEFAULT '',
   `IsDelete` INT(11) NULL DEFAULT 0,
   `CounterType` INT(11) NULL DEFAULT 0,
   `AccessAdminGradeNo` INT(11) NULL DEFAULT 0,
@@ -197,6 +197,7 @@ CREATE TABLE `bralador_day_deduct_info_calc` (
   `SeatMoney` INT(11) NULL DEFAULT 0,
   `UseFlag` INT(11) NULL DEFAULT 0,
   `AddPcNo` INT(11) NULL DEFAULT 0,
+  `WeekDay` VARCHAR(255) NULL DEFAULT '',
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_DAY_DEDUCT_INFO_CALC_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
@@ -216,11 +217,11 @@ CREATE TABLE `bralador_db_manager` (
 
 CREATE TABLE `bralador_deduct_seat` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `SeatMoney` INT(11) NULL DEFAULT 0,
   `DeductInfo` VARCHAR(2000) NULL DEFAULT '',
   `DeductUnit` INT(11) NULL DEFAULT 0,
   `IsUse` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `PcNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
@@ -231,6 +232,7 @@ CREATE TABLE `bralador_deduct_seat` (
 
 CREATE TABLE `bralador_deduct_weekday` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `IsUse` INT(11) NULL DEFAULT 0,
   `DeductInfo` VARCHAR(2000) NULL DEFAULT '',
   `DeductUnit` INT(11) NULL DEFAULT 0,
@@ -241,7 +243,6 @@ CREATE TABLE `bralador_deduct_weekday` (
   `Day5` INT(11) NULL DEFAULT 0,
   `Day6` INT(11) NULL DEFAULT 0,
   `Day7` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `GradeNo` INT(11) NULL DEFAULT 0,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   `RegAdmin` VARCHAR(255) NULL DEFAULT '',
@@ -251,8 +252,8 @@ CREATE TABLE `bralador_deduct_weekday` (
 
 CREATE TABLE `bralador_discharge` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `RemainMoney` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `RemainMoney` INT(11) NULL DEFAULT 0,
   `Dstatus` INT(11) NULL DEFAULT 0,
   `MemNo` INT(11) NULL DEFAULT 0,
   `MemName` VARCHAR(255) NULL DEFAULT '',
@@ -273,9 +274,9 @@ CREATE TABLE `bralador_discharge` (
 
 CREATE TABLE `bralador_game_log` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
   `UseTime` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
   `TicketKey` VARCHAR(64) NULL DEFAULT NULL,
@@ -339,9 +340,10 @@ CREATE TABLE `bralador_game_use_list` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_goods` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   `GoodsName` VARCHAR(255) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `GoodsCount` INT(11) NULL DEFAULT 0,
   `DisplayCount` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
@@ -360,7 +362,6 @@ CREATE TABLE `bralador_goods` (
   `IsSoldOut` INT(11) NULL DEFAULT 0,
   `IsOption` INT(11) NULL DEFAULT 0,
   `OrderBy2` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `IsSale` INT(11) NULL DEFAULT 0,
   `IsSaleCounter` INT(11) NULL DEFAULT 0,
   `IsSaleClient` INT(11) NULL DEFAULT 0,
@@ -381,6 +382,7 @@ CREATE TABLE `bralador_goods` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_goods_log` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   `GoodsName` VARCHAR(255) NULL DEFAULT '',
@@ -419,14 +421,14 @@ CREATE TABLE `bralador_goods_log` (
   `SetParentGoodsNo` INT(11) NULL DEFAULT 0,
   `OptionParentGoodsNo` INT(11) NULL DEFAULT 0,
   `PaymentInfo` VARCHAR(2000) NULL DEFAULT '',
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_GOODS_LOG_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_goods_order_list` (
-  `PcNo2` INT(11) NULL DEFAULT 0,
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `PcNo2` INT(11) NULL DEFAULT 0,
   `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
   `OrderType` INT(11) NULL DEFAULT 0,
   `Status` INT(11) NULL DEFAULT 0,
@@ -437,7 +439,6 @@ CREATE TABLE `bralador_goods_order_list` (
   `TotalAmount` INT(11) NULL DEFAULT 0,
   `OrderRequest` VARCHAR(2000) NULL DEFAULT '',
   `PaymentType` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `PcNo` INT(11) NULL DEFAULT 0,
   `MemName` VARCHAR(255) NULL DEFAULT '',
   `GradeName` VARCHAR(255) NULL DEFAULT '',
@@ -456,6 +457,7 @@ CREATE TABLE `bralador_goods_order_list` (
 
 CREATE TABLE `bralador_kiosk_change_set` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `PaperChangeA` INT(11) NULL DEFAULT 0,
   `PaperChangeB` INT(11) NULL DEFAULT 0,
   `PaperChangeC` INT(11) NULL DEFAULT 0,
@@ -471,7 +473,6 @@ CREATE TABLE `bralador_kiosk_change_set` (
   `AlertUseLimit` INT(11) NULL DEFAULT 0,
   `CoinSafeUse` INT(11) NULL DEFAULT 0,
   `CoinOutUse` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `KioskNo` INT(11) NULL DEFAULT 0,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_KIOSK_CHANGE_SET_IDX1` (`ShopNo`)
@@ -479,9 +480,9 @@ CREATE TABLE `bralador_kiosk_change_set` (
 
 CREATE TABLE `bralador_kiosk_contents_sale_log` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `Amount` INT(11) NULL DEFAULT 0,
   `Cash` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `KioskNo` INT(11) NULL DEFAULT 0,
   `KioskTid` VARCHAR(64) NULL DEFAULT NULL,
   `ContentsType` INT(11) NULL DEFAULT 0,
@@ -497,19 +498,21 @@ CREATE TABLE `bralador_kiosk_contents_sale_log` (
 
 CREATE TABLE `bralador_kiosk_info` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `KioskNo` INT(11) NULL DEFAULT 0,
   `KioskType` INT(11) NULL DEFAULT 0,
   `KioskName` VARCHAR(255) NULL DEFAULT '',
   `KioskUniqueCode` VARCHAR(255) NULL DEFAULT '',
   `CashInOutCheck` INT(11) NULL DEFAULT 0,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_KIOSK_INFO_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_kiosk_safe_log` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `Insert50000Cnt` INT(11) NULL DEFAULT 0,
   `Insert10000Cnt` INT(11) NULL DEFAULT 0,
   `Insert5000Cnt` INT(11) NULL DEFAULT 0,
@@ -521,7 +524,6 @@ CREATE TABLE `bralador_kiosk_safe_log` (
   `Change1000Cnt` INT(11) NULL DEFAULT 0,
   `Change500Cnt` INT(11) NULL DEFAULT 0,
   `Change100Cnt` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `KioskNo` INT(11) NULL DEFAULT 0,
   `Cate` INT(11) NULL DEFAULT 0,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
@@ -539,12 +541,13 @@ CREATE TABLE `bralador_kiosk_safe_log` (
   `ChangeC5000Cnt` INT(11) NULL DEFAULT 0,
   `ChangeC1000Cnt` INT(11) NULL DEFAULT 0,
   `Memo` VARCHAR(2000) NULL DEFAULT '',
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_KIOSK_SAFE_LOG_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_kiosk_withdraw_log` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `KioskNo` INT(11) NULL DEFAULT 0,
   `StartTime` DATETIME NULL DEFAULT NULL,
   `EndTime` DATETIME NULL DEFAULT NULL,
@@ -556,8 +559,6 @@ CREATE TABLE `bralador_kiosk_withdraw_log` (
   `Deposit50000Cnt` INT(11) NULL DEFAULT 0,
   `Deposit500Cnt` INT(11) NULL DEFAULT 0,
   `Deposit100Cnt` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `RegAdmin` VARCHAR(255) NULL DEFAULT '',
   `PcCharge` INT(11) NULL DEFAULT 0,
   `GoodsCharge` INT(11) NULL DEFAULT 0,
@@ -591,9 +592,9 @@ CREATE TABLE `bralador_kiosk_withdraw_log` (
 
 CREATE TABLE `bralador_member` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `TotUseMoney` BIGINT(20) NULL DEFAULT 0,
   `GradeUseMoney` BIGINT(20) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `MemNo` INT(11) NULL DEFAULT 0,
   `TotGoodsMoney` BIGINT(20) NULL DEFAULT 0,
   `GradeGoodsMoney` BIGINT(20) NULL DEFAULT 0,
@@ -675,9 +676,9 @@ CREATE TABLE `bralador_member_join_count` (
 
 CREATE TABLE `bralador_metric` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `PMT` VARCHAR(255) NULL DEFAULT '',
   `PU` VARCHAR(255) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `ID` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
   `ProcessName` VARCHAR(255) NULL DEFAULT '',
@@ -697,8 +698,8 @@ CREATE TABLE `bralador_metric` (
 
 CREATE TABLE `bralador_nstore` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `ShopName` VARCHAR(255) NULL DEFAULT '',
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `ShopName` VARCHAR(255) NULL DEFAULT '',
   `PKey` VARCHAR(64) NULL DEFAULT NULL,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_NSTORE_IDX1` (`ShopNo`)
@@ -706,8 +707,8 @@ CREATE TABLE `bralador_nstore` (
 
 CREATE TABLE `bralador_paid_game` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `GroupNo` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `GroupNo` INT(11) NULL DEFAULT 0,
   `GameID` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
   `PaidMoney` INT(11) NULL DEFAULT 0,
@@ -727,11 +728,12 @@ CREATE TABLE `bralador_paid_game` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_paid_game_calc_list` (
+  `IDX` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `StartTime` DATETIME NULL DEFAULT NULL,
   `EndTime` DATETIME NULL DEFAULT NULL,
   `CalcFlag` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `GroupNo` INT(11) NULL DEFAULT 0,
   `TicketKey` VARCHAR(64) NULL DEFAULT NULL,
   `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
@@ -740,7 +742,6 @@ CREATE TABLE `bralador_paid_game_calc_list` (
   `DeductUnit` INT(11) NULL DEFAULT 0,
   `UseFlag` INT(11) NULL DEFAULT 0,
   `PcNo` INT(11) NULL DEFAULT 0,
-  `IDX` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `MemNo` INT(11) NULL DEFAULT 0,
   `GradeNo` INT(11) NULL DEFAULT 0,
   `Uid` VARCHAR(255) NULL DEFAULT '',
@@ -780,8 +781,9 @@ CREATE TABLE `bralador_paid_game_group_recommend` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_paid_game_use_list` (
-  `ProgramName` VARCHAR(255) NULL DEFAULT '',
   `IDX` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
+  `ProgramName` VARCHAR(255) NULL DEFAULT '',
   `Uid` VARCHAR(255) NULL DEFAULT '',
   `Hwnd` INT(11) UNSIGNED NOT NULL DEFAULT 0,
   `GameID` INT(11) NULL DEFAULT 0,
@@ -795,7 +797,6 @@ CREATE TABLE `bralador_paid_game_use_list` (
   `DeductOnlyOne` INT(11) NULL DEFAULT 0,
   `GroupNo` INT(11) NULL DEFAULT 0,
   `GroupDeductOnlyOne` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `PcNo` INT(11) NULL DEFAULT 0,
   `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
   `TicketKey` VARCHAR(64) NULL DEFAULT NULL,
@@ -807,6 +808,7 @@ CREATE TABLE `bralador_paid_game_use_list` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_payment_detail` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `Oid` VARCHAR(64) NULL DEFAULT NULL,
   `Tid` VARCHAR(64) NULL DEFAULT NULL,
@@ -833,12 +835,12 @@ CREATE TABLE `bralador_payment_detail` (
   `PartnerDiscount` INT(11) NULL DEFAULT 0,
   `VanTid` VARCHAR(64) NULL DEFAULT NULL,
   `TicketPayTime` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_PAYMENT_DETAIL_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_payment_list` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `Oid` VARCHAR(64) NULL DEFAULT NULL,
   `PcNo` INT(11) NULL DEFAULT 0,
@@ -871,7 +873,6 @@ CREATE TABLE `bralador_payment_list` (
   `CounterIp` VARCHAR(255) NULL DEFAULT '',
   `BaseMonth` VARCHAR(255) NULL DEFAULT '',
   `BaseDate` DATETIME NULL DEFAULT NULL,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_PAYMENT_LIST_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
@@ -932,6 +933,7 @@ CREATE TABLE `bralador_pc_deduct_info_calc` (
 
 CREATE TABLE `bralador_pc_info` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `PcNo` INT(11) NULL DEFAULT 0,
   `Trouble` TINYINT(4) NULL DEFAULT 0,
   `Reserve` TINYINT(4) NULL DEFAULT 0,
@@ -939,13 +941,12 @@ CREATE TABLE `bralador_pc_info` (
   `IsReserveSeat` INT(11) NULL DEFAULT 0,
   `ReserveType` TINYINT(4) NULL DEFAULT 0,
   `MemberType` VARCHAR(255) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `IP` VARCHAR(255) NULL DEFAULT '',
   `Character` VARCHAR(255) NULL DEFAULT '',
-  `Left` VARCHAR(255) NULL DEFAULT '',
-  `Top` VARCHAR(255) NULL DEFAULT '',
+  `Left` INT(11) NULL DEFAULT 0,
+  `Top` INT(11) NULL DEFAULT 0,
   `MacAddr` VARCHAR(255) NULL DEFAULT '',
-  `Connected` VARCHAR(255) NULL DEFAULT '',
+  `Connected` INT(11) NULL DEFAULT 0,
   `ClientVersion` VARCHAR(255) NULL DEFAULT '',
   `UseLockScreen` INT(11) NULL DEFAULT 0,
   `TableColor` VARCHAR(255) NULL DEFAULT '',
@@ -954,8 +955,8 @@ CREATE TABLE `bralador_pc_info` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_pc_info_detail` (
-  `sValue` TEXT NULL,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `sValue` TEXT NULL,
   `PcNo` INT(11) NULL DEFAULT 0,
   `sKey` VARCHAR(100) NOT NULL DEFAULT '',
   `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
@@ -968,9 +969,9 @@ CREATE TABLE `bralador_pc_info_detail` (
 
 CREATE TABLE `bralador_pc_info_detail_calc` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `sKey` VARCHAR(100) NOT NULL DEFAULT '',
   `sValue` TEXT NULL,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
   `MemNo` INT(11) NULL DEFAULT 0,
   `PcNo` INT(11) NULL DEFAULT 0,
@@ -991,12 +992,12 @@ CREATE TABLE `bralador_pc_info_member_grade` (
 
 CREATE TABLE `bralador_pc_use_rate` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `UseDate` DATETIME NULL DEFAULT NULL,
   `PcUseRate` DECIMAL(18,4) NULL DEFAULT 0,
   `IpCount` INT(11) NULL DEFAULT 0,
   `UseCount` INT(11) NULL DEFAULT 0,
   `UseHour` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `WorkTime` INT(11) NULL DEFAULT 0,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_PC_USE_RATE_IDX1` (`ShopNo`)
@@ -1010,41 +1011,41 @@ CREATE TABLE `bralador_pcbang_alarm` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_pcbang_config` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `ConfigType` INT(11) NULL DEFAULT 0,
   `Kind` INT(11) NULL DEFAULT 0,
   `sKey` VARCHAR(100) NOT NULL DEFAULT '',
   `sValue` TEXT NULL,
   `Detail` VARCHAR(2000) NULL DEFAULT '',
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (`SeqNo`),
   UNIQUE KEY `BRALADOR_PCBANG_CONFIG_UK` (`ShopNo`, `sKey`),
   KEY `BRALADOR_PCBANG_CONFIG_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_pcbang_config_color` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `Title` VARCHAR(255) NULL DEFAULT '',
   `ConditionType` INT(11) NULL DEFAULT 0,
   `ConditionValue1` VARCHAR(255) NULL DEFAULT '',
   `CustomColor` VARCHAR(255) NULL DEFAULT '',
   `TableColorTime` INT(11) NULL DEFAULT 0,
   `TableEffect` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `IsUse` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_PCBANG_CONFIG_COLOR_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_pcbang_notice` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `PcbangName` VARCHAR(255) NULL DEFAULT '',
   `Notice1` VARCHAR(2000) NULL DEFAULT '',
   `Notice2` VARCHAR(2000) NULL DEFAULT '',
   `Notice3` VARCHAR(2000) NULL DEFAULT '',
   `Info` VARCHAR(2000) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_PCBANG_NOTICE_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
@@ -1083,6 +1084,7 @@ CREATE TABLE `bralador_program_block_log` (
 
 CREATE TABLE `bralador_program_use_info` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
   `Uid` VARCHAR(255) NULL DEFAULT '',
   `Hwnd` INT(11) UNSIGNED NOT NULL DEFAULT 0,
@@ -1095,7 +1097,6 @@ CREATE TABLE `bralador_program_use_info` (
   `MemAge` INT(11) NULL DEFAULT 0,
   `GradeNo` INT(11) NULL DEFAULT 0,
   `GradeName` VARCHAR(255) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `PcNo` INT(11) NULL DEFAULT 0,
   `ProcessName` VARCHAR(255) NULL DEFAULT '',
   `Dir` VARCHAR(255) NULL DEFAULT '',
@@ -1157,9 +1158,9 @@ CREATE TABLE `bralador_quickmenu` (
 
 CREATE TABLE `bralador_report_log` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `Amount` INT(11) NULL DEFAULT 0,
   `Cate` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `KioskNo` INT(11) NULL DEFAULT 0,
   `KioskTid` VARCHAR(64) NULL DEFAULT NULL,
   `DiscountMoney` INT(11) NULL DEFAULT 0,
@@ -1270,11 +1271,12 @@ CREATE TABLE `bralador_reserve_use_list` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_sales_ticket` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `TicketType` INT(11) NULL DEFAULT 0,
   `TicketMoney` INT(11) NULL DEFAULT 0,
   `PropDeductMoney` INT(11) NULL DEFAULT 0,
   `AvailTime` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `TicketKey` VARCHAR(64) NULL DEFAULT NULL,
   `TicketName` VARCHAR(255) NULL DEFAULT '',
   `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
@@ -1288,7 +1290,6 @@ CREATE TABLE `bralador_sales_ticket` (
   `Status` INT(11) NULL DEFAULT 0,
   `UseUsage` INT(11) NULL DEFAULT 0,
   `ExpireDate` DATETIME NULL DEFAULT NULL,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `IsAccum` INT(11) NULL DEFAULT 0,
   `CalcVisitKey` VARCHAR(64) NULL DEFAULT NULL,
   `DiscountMoney` INT(11) NULL DEFAULT 0,
@@ -1334,10 +1335,10 @@ CREATE TABLE `bralador_sales_ticket_deduct_log` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_sound_info` (
-  `FilePath` VARCHAR(2000) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
-  `Idx` INT(11) NULL DEFAULT 0,
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
+  `FilePath` VARCHAR(2000) NULL DEFAULT '',
+  `Idx` INT(11) NULL DEFAULT 0,
   `PositionType` INT(11) NULL DEFAULT 0,
   `Sound` VARCHAR(255) NULL DEFAULT '',
   `sKey` VARCHAR(100) NOT NULL DEFAULT '',
@@ -1349,6 +1350,7 @@ CREATE TABLE `bralador_sound_info` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_starttime_log` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `PcNo` INT(11) NULL DEFAULT 0,
   `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
@@ -1359,16 +1361,15 @@ CREATE TABLE `bralador_starttime_log` (
   `AfterStartTime` INT(11) NULL DEFAULT 0,
   `RegAdmin` VARCHAR(255) NULL DEFAULT '',
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_STARTTIME_LOG_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_system_log` (
-  `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
-  `ShopNo` INT(11) NULL DEFAULT 0,
-  `CategoryNo` INT(11) NULL DEFAULT 0,
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
+  `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
+  `CategoryNo` INT(11) NULL DEFAULT 0,
   `CategoryName` VARCHAR(255) NULL DEFAULT '',
   `Content` VARCHAR(2000) NULL DEFAULT '',
   `PcNo` INT(11) NULL DEFAULT 0,
@@ -1403,6 +1404,8 @@ CREATE TABLE `bralador_system_log_category` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_ticket` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `TicketNo` INT(11) NULL DEFAULT 0,
   `TicketType` INT(11) NULL DEFAULT 0,
   `TicketName` VARCHAR(255) NULL DEFAULT '',
@@ -1415,10 +1418,8 @@ CREATE TABLE `bralador_ticket` (
   `PropDeductMoney` INT(11) NULL DEFAULT 0,
   `UseGoods` INT(11) NULL DEFAULT 0,
   `UseUsage` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `OrderBy` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `KioskPayMethod` VARCHAR(255) NULL DEFAULT '',
   `MemberType` VARCHAR(255) NULL DEFAULT '',
   `ViewArea` VARCHAR(255) NULL DEFAULT '',
@@ -1429,11 +1430,11 @@ CREATE TABLE `bralador_ticket` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_ticket_goods` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   `GoodsName` VARCHAR(255) NULL DEFAULT '',
   `SaleMoney` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `TicketNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `GoodsMoney` INT(11) NULL DEFAULT 0,
@@ -1454,12 +1455,12 @@ CREATE TABLE `bralador_ticket_member_grade` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_ticket_usage_time` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `StartWeekday` INT(11) NULL DEFAULT 0,
   `EndWeekday` INT(11) NULL DEFAULT 0,
   `StartTime` VARCHAR(8) NULL DEFAULT NULL,
   `EndTime` VARCHAR(8) NULL DEFAULT NULL,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `TicketNo` INT(11) NULL DEFAULT 0,
   `StartUsageTime` INT(11) NULL DEFAULT 0,
   `EndUsageTime` INT(11) NULL DEFAULT 0,
@@ -1471,12 +1472,12 @@ CREATE TABLE `bralador_ticket_usage_time` (
 
 CREATE TABLE `bralador_zone` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `ZoneNo` INT(11) NULL DEFAULT 0,
   `ZoneName` VARCHAR(255) NULL DEFAULT '',
   `IsUse` INT(11) NULL DEFAULT 0,
   `StartPcNo` INT(11) NULL DEFAULT 0,
   `EndPcNo` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_ZONE_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
@@ -1504,9 +1505,9 @@ CREATE TABLE `npl_cut_off_metric` (
 
 CREATE TABLE `npl_dis_metric` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `ID` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `ProcessName` VARCHAR(255) NULL DEFAULT '',
   `NewCheckType` INT(11) NULL DEFAULT 0,
   `Caption` VARCHAR(255) NOT NULL DEFAULT '',
@@ -1519,10 +1520,10 @@ CREATE TABLE `npl_dis_metric` (
 
 CREATE TABLE `npl_game_rating` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `GameID` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
   `AgeLevel` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `ProcessName` VARCHAR(255) NULL DEFAULT '',
   `CheckType` INT(11) NULL DEFAULT 0,
   `Caption` VARCHAR(255) NOT NULL DEFAULT '',
@@ -1563,11 +1564,11 @@ CREATE TABLE `npl_goods_metric` (
 
 CREATE TABLE `npl_goods_option` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `OptionNo` INT(11) NULL DEFAULT 0,
   `OptionName` VARCHAR(255) NULL DEFAULT '',
   `MaxSelectCount` INT(11) NULL DEFAULT 0,
   `SelectType` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   `RegAdmin` VARCHAR(255) NULL DEFAULT '',
@@ -1577,10 +1578,10 @@ CREATE TABLE `npl_goods_option` (
 
 CREATE TABLE `npl_goods_option_product` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   `DiscountMoney` INT(11) NULL DEFAULT 0,
   `MaxOrderCount` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `OptionNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `OrderBy` INT(11) NULL DEFAULT 0,
@@ -1592,8 +1593,8 @@ CREATE TABLE `npl_goods_option_product` (
 
 CREATE TABLE `npl_goods_option_select` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `OrderBy` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `OrderBy` INT(11) NULL DEFAULT 0,
   `OptionNo` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
@@ -1603,24 +1604,24 @@ CREATE TABLE `npl_goods_option_select` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `npl_goods_order_default` (
-  `sValue` TEXT NULL,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `sValue` TEXT NULL,
   `sKey` VARCHAR(100) NOT NULL DEFAULT '',
   UNIQUE KEY `NPL_GOODS_ORDER_DEFAULT_UK` (`ShopNo`, `sKey`),
   KEY `NPL_GOODS_ORDER_DEFAULT_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `npl_goods_order_detail` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `GoodsName` VARCHAR(255) NULL DEFAULT '',
   `GoodsCount` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `Oid` VARCHAR(64) NULL DEFAULT NULL,
   `OrderIdx` INT(11) NULL DEFAULT 0,
   `OptionParentGoodsNo` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   `GoodsMoney` INT(11) NULL DEFAULT 0,
   `JallaFenEventNo` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   PRIMARY KEY (`SeqNo`),
   KEY `NPL_GOODS_ORDER_DETAIL_IDX1` (`ShopNo`)
@@ -1628,8 +1629,8 @@ CREATE TABLE `npl_goods_order_detail` (
 
 CREATE TABLE `npl_goods_order_info` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `OrderBy` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `OrderBy` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   `ExposureType` INT(11) NULL DEFAULT 0,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
@@ -1650,9 +1651,9 @@ CREATE TABLE `npl_goods_recommend` (
 
 CREATE TABLE `npl_goods_resttime` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `StartTime` VARCHAR(8) NULL DEFAULT NULL,
   `EndTime` VARCHAR(8) NULL DEFAULT NULL,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `IsUse` INT(11) NULL DEFAULT 0,
   `StartUsageTime` INT(11) NULL DEFAULT 0,
@@ -1669,8 +1670,8 @@ CREATE TABLE `npl_goods_resttime` (
 
 CREATE TABLE `npl_goods_sale_ranking` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `Ranking` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `Ranking` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   PRIMARY KEY (`SeqNo`),
   KEY `NPL_GOODS_SALE_RANKING_IDX1` (`ShopNo`)
@@ -1690,9 +1691,9 @@ CREATE TABLE `npl_goods_saletime` (
 
 CREATE TABLE `npl_goods_self_manage` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `StartTime` VARCHAR(8) NULL DEFAULT NULL,
   `EndTime` VARCHAR(8) NULL DEFAULT NULL,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `IsUse` INT(11) NULL DEFAULT 0,
   `StartUsageTime` INT(11) NULL DEFAULT 0,
@@ -1719,13 +1720,13 @@ CREATE TABLE `npl_goods_self_manage_product` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `npl_goods_set_product` (
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `SetGoodsNo` INT(11) NULL DEFAULT 0,
   `IsDelete` INT(11) NULL DEFAULT 0,
   `GoodsNo` INT(11) NULL DEFAULT 0,
   `GoodsCount` INT(11) NULL DEFAULT 0,
   `GoodsMoney` INT(11) NULL DEFAULT 0,
-  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   PRIMARY KEY (`SeqNo`),
   KEY `NPL_GOODS_SET_PRODUCT_IDX1` (`ShopNo`)
@@ -1733,8 +1734,8 @@ CREATE TABLE `npl_goods_set_product` (
 
 CREATE TABLE `npl_guest_info` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `MemNo` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `MemNo` INT(11) NULL DEFAULT 0,
   `IsUse` INT(11) NULL DEFAULT 0,
   PRIMARY KEY (`SeqNo`),
   KEY `NPL_GUEST_INFO_IDX1` (`ShopNo`)
@@ -1742,8 +1743,8 @@ CREATE TABLE `npl_guest_info` (
 
 CREATE TABLE `npl_member_grade` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `GradeName` VARCHAR(255) NULL DEFAULT '',
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `GradeName` VARCHAR(255) NULL DEFAULT '',
   `GradeNo` INT(11) NULL DEFAULT 0,
   `PromoteTime` INT(11) NULL DEFAULT 0,
   `PromoteAmount` INT(11) NULL DEFAULT 0,
@@ -1776,8 +1777,8 @@ CREATE TABLE `npl_notification_log` (
 
 CREATE TABLE `npl_paid_default` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
-  `MaxFreeStart` INT(11) NULL DEFAULT 0,
   `ShopNo` INT(11) NULL DEFAULT 0,
+  `MaxFreeStart` INT(11) NULL DEFAULT 0,
   `DeductTime` INT(11) NULL DEFAULT 0,
   `DeductNotice` INT(11) NULL DEFAULT 0,
   `MaxServiceTime` INT(11) NULL DEFAULT 0,
@@ -1789,11 +1790,11 @@ CREATE TABLE `npl_paid_default` (
 
 CREATE TABLE `npl_paid_game_default` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `DeductType` INT(11) NULL DEFAULT 0,
   `ExceptSameGame` INT(11) NULL DEFAULT 0,
   `AnotherGameCount` INT(11) NULL DEFAULT 0,
   `IsDenyMessage` VARCHAR(2000) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `DeductInfo` VARCHAR(2000) NULL DEFAULT '',
   `DeductUnit` INT(11) NULL DEFAULT 0,
   `ModifyAdmin` VARCHAR(255) NULL DEFAULT '',
@@ -1803,9 +1804,9 @@ CREATE TABLE `npl_paid_game_default` (
 
 CREATE TABLE `npl_paid_game_recommend` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `ID` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `ProcessName` VARCHAR(255) NULL DEFAULT '',
   `NewCheckType` INT(11) NULL DEFAULT 0,
   `Caption` VARCHAR(255) NOT NULL DEFAULT '',
@@ -1819,10 +1820,10 @@ CREATE TABLE `npl_paid_game_recommend` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `npl_pause_info` (
-  `PcNo` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
-  `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
+  `PcNo` INT(11) NULL DEFAULT 0,
+  `VisitKey` VARCHAR(64) NULL DEFAULT NULL,
   `PauseFlag` INT(11) NULL DEFAULT 0,
   `StartTime` DATETIME NULL DEFAULT NULL,
   `EndTime` DATETIME NULL DEFAULT NULL,
@@ -1854,10 +1855,10 @@ CREATE TABLE `npl_pause_info_calc` (
 
 CREATE TABLE `npl_program_block` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `ShopNo` INT(11) NULL DEFAULT 0,
   `MetricID` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
   `CaptionUseType` INT(11) NULL DEFAULT 0,
-  `ShopNo` INT(11) NULL DEFAULT 0,
   `ProcessName` VARCHAR(255) NULL DEFAULT '',
   `Caption` VARCHAR(255) NOT NULL DEFAULT '',
   `RegDate` DATETIME NULL DEFAULT CURRENT_TIMESTAMP,

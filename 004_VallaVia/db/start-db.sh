@@ -45,11 +45,12 @@ if ! running; then
   mkdir -p "$base"
   if [ ! -d "$data/mysql" ]; then
     mariadb-install-db --datadir="$data" --user="$(id -un)" --auth-root-authentication-method=normal \
-      --skip-test-db >"$base/install.log" 2>&1
+      --skip-test-db --lower-case-table-names=1 >"$base/install.log" 2>&1
   fi
+  # table names and aliases are compared case-insensitively, as on the Windows servers the SQL was written for
   mariadbd --no-defaults --datadir="$data" --socket="$sock" --port="$port" --bind-address=127.0.0.1 \
     --user="$(id -un)" --pid-file="$pidfile.server" --log-error="$base/error.log" \
-    --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci >/dev/null 2>&1 &
+    --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci --lower-case-table-names=1 >/dev/null 2>&1 &
   echo $! > "$pidfile"
   for _ in $(seq 1 60); do
     "${client[@]}" -e "SELECT 1" >/dev/null 2>&1 && break
