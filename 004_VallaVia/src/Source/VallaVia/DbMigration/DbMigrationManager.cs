@@ -44,6 +44,7 @@ namespace VallaVia
                         migration.ExecuteMigration(shopDbInfo.ShopNo);
                         // 버전 업데이트
                         SetDbVersion(productKey, migration.Version);                        
+                        NplViews.Refresh();
                     }
                     catch (Exception)
                     {
