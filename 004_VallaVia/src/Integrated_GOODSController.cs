@@ -1,6 +1,5 @@
 using Dapper;
 using MySql.Data.MySqlClient;
-using VallaVia.Log;
 namespace VallaVia.Service
 {
     public partial class CommonService

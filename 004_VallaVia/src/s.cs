@@ -1,11 +1,6 @@
 using System.Collections.Generic;
 using Dapper;
-using VallaVia.Class.Request;
-using VallaVia.Class.Result;
-using VallaVia.Class.UpdateEntity;
 using VallaVia.Core.SQL;
-using VallaVia.Data.Entity;
-using VallaVia.Tools;
 
 namespace VallaVia.Service
 {

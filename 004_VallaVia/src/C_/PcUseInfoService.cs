@@ -8,7 +8,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class PcUseInfoService
+    public partial class PcUseInfoService
     {
         #region 좌석정보 DB저장처리
         /// <summary>

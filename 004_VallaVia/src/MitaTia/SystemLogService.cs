@@ -1,11 +1,8 @@
 using VallaVia.Core;
 using VallaVia.Core.SQL;
 using VallaVia.Common;
-using VallaVia.Core.QueryClient;
-using VallaVia.Entity;
 using VallaVia.Service;
 using VallaVia.Model;
-using VallaVia.Resources;
 
 namespace VallaVia.Service
 {

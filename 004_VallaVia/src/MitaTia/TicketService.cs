@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Dapper;
 using VallaVia.Core;
-using VallaVia.Entity;
 using VallaVia.Model;
 using VallaVia.Common;
-using VallaVia.Resources;
 using VallaVia.Core.SQL;
 
 namespace VallaVia.Service

@@ -1,6 +1,5 @@
 using Dapper;
 using VallaVia.Core.SQL;
-using VallaVia.Helper;
 using VallaVia.Model;
 
 namespace VallaVia.Service

@@ -4,7 +4,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class KioskService
+    public partial class KioskService
     {
         public void GetKioskWithdrawSaleData(int shopNo, int kioskNo, string startKioskTid, string maxKioskTid, out int pcAmount, out int goodsAmount, out int cashInMoney, out int contentsSaleAmount)
         {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using VallaVia.Core.SQL;
-using NPLDAL;
 
 namespace VallaVia.Service
 {

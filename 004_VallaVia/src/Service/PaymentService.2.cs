@@ -1,8 +1,6 @@
 using Dapper;
 using MySql.Data.MySqlClient;
-using VallaVia.Dao;
 using VallaVia.Model;
-using VallaVia.Network;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -45,17 +43,17 @@ namespace VallaVia.Service
                 ReportPaymentInfo cashTran = new ReportPaymentInfo();
                 switch ((int)paymentMember.PaymentType)
                 {
-                    case (int)PaymentTypeEnum.CASH:
+                    case (int)PaymentMethod.Cash:
                         cashMoney = ticketPrice;
                         cashTran.Cash = ticketPrice;
                         break;
-                    case (int)PaymentTypeEnum.CARD:
+                    case (int)PaymentMethod.CreditCard:
                         cashTran.CardMoney = ticketPrice;
                         break;
-                    case (int)PaymentTypeEnum.RENLAREN_PAY:
+                    case (int)PaymentMethod.RenlarenPay:
                         cashTran.RenlarenPay = ticketPrice;
                         break;
-                    case (int)PaymentTypeEnum.KAKAO_PAY:
+                    case (int)PaymentMethod.KakaoPay:
                         cashTran.KakaoPay = ticketPrice;
                         break;
                 }
@@ -144,7 +142,7 @@ namespace VallaVia.Service
                         Status = (IsGoodsSelfManage == true) ? (int)GoodsOrderStatusEnum.GET : (int)GoodsOrderStatusEnum.CONFIRM // 무인추가일경우 주문획득상태
                         ,
                         CookState = 0,
-                        OrderType = (int)GoodsOrderTypeEnum.KIOSK,
+                        OrderType = (int)GoodsOrderType.Kiosk,
                         OrderRequest = "선불기기",
                         MoneyToPay = 0,
                         TotalAmount = 0,
@@ -224,17 +222,17 @@ namespace VallaVia.Service
                         ReportPaymentInfo paymentInfo = new ReportPaymentInfo();
                         switch ((int)paymentMember.PaymentType)
                         {
-                            case (int)PaymentTypeEnum.CASH:
+                            case (int)PaymentMethod.Cash:
                                 cashIn = amount;
                                 paymentInfo.Cash = amount;
                                 break;
-                            case (int)PaymentTypeEnum.CARD:
+                            case (int)PaymentMethod.CreditCard:
                                 paymentInfo.CardMoney = amount;
                                 break;
-                            case (int)PaymentTypeEnum.RENLAREN_PAY:
+                            case (int)PaymentMethod.RenlarenPay:
                                 paymentInfo.RenlarenPay = amount;
                                 break;
-                            case (int)PaymentTypeEnum.KAKAO_PAY:
+                            case (int)PaymentMethod.KakaoPay:
                                 paymentInfo.KakaoPay = amount;
                                 break;
                         }
@@ -254,7 +252,7 @@ namespace VallaVia.Service
                             DiscountMoney = defaultDiscountMoney,
                             DischargeMoney = 0,
                             GoodsMemo = detailContents,
-                            OrderType = (int)GoodsOrderTypeEnum.KIOSK,
+                            OrderType = (int)GoodsOrderType.Kiosk,
                             TicketPayMoney = 0,
                             TicketPayTime = 0,
                             OrderIdx = goodsIdx,
@@ -299,7 +297,7 @@ namespace VallaVia.Service
                                     GoodsMoney = goodsPkgData.GoodsMoney,
                                     GoodsCount = (goodsPkgData.GoodsCount * receivedGoodsCount),
                                     GoodsMemo = detailContents,
-                                    OrderType = (int)GoodsOrderTypeEnum.KIOSK,
+                                    OrderType = (int)GoodsOrderType.Kiosk,
                                     OrderIdx = goodsIdx,
                                     SetParentGoodsNo = receivedGoodsNo,
                                     OptionParentGoodsNo = 0,
@@ -405,15 +403,15 @@ namespace VallaVia.Service
                         pcUseInfo.TicketType = useSalesTicketInfo.TicketType;
                         pcUseInfo.TicketAvailTime = useSalesTicketInfo.AvailTime;
                         pcUseInfo.TicketRemainTime = useSalesTicketInfo.RemainTime;
-                        pcUseInfo.TicketMoney = (useSalesTicketInfo.TicketType == (int)TicketTypeEnum.TIME) ? useSalesTicketInfo.TicketMoney : useSalesTicketInfo.PropDeductMoney;
+                        pcUseInfo.TicketMoney = (useSalesTicketInfo.TicketType == (int)TicketType.TIME_USAGE) ? useSalesTicketInfo.TicketMoney : useSalesTicketInfo.PropDeductMoney;
                         pcUseInfo.TicketUseUsage = useSalesTicketInfo.UseUsage;
-                        pcUseInfo.TicketUsePaidGameDeduct = (int)LogicalCulEnum.YES;
-                        pcUseInfo.UseState = (int)SeatUseStatusEnum.USING;
+                        pcUseInfo.TicketUsePaidGameDeduct = (int)UseType.Use;
+                        pcUseInfo.UseState = (int)PcUseState.PCUSING;
                         pcUseInfo.PayType = (int)ReportPayTypeEnum.CASH;
                         pcUseInfo.CTK = paymentMember.CTK;
 
                         //1.4 좌석종료시간
-                        if (pcUseInfo.TicketUseUsage == (int)LogicalCulEnum.YES)
+                        if (pcUseInfo.TicketUseUsage == (int)UseType.Use)
                         {
                             pcUseInfo.EndTime = useSalesTicketInfo.TicketEndTime;
                         }
@@ -428,8 +426,8 @@ namespace VallaVia.Service
                             string memberInfoStr = pcUseInfo.MemName + ((pcUseInfo.GradeNo <= (int)MemberGradeEnum.NONMEMBER) ? "" : "(" + pcUseInfo.MemNo + ")");
 
                             string job = string.Format("{0}이(가) 좌석추가차감 좌석에서 사용시작", memberInfoStr);
-                            ResultSystemLog systemLogResult = systemLogService.SetSystemLog_Kiosk(paymentMember.ShopNo, paymentMember.PcNo, SystemLogCateEnum.SEAT_DEDUCT_START, job, pcUseInfo.MemNo, pcUseInfo.MemName, pcUseInfo.GradeNo, paymentMember.KioskNo, paymentMember.RegAdmin, pcUseInfo.VisitKey, pcUseInfo.TicketKey);
-                            systemLogList.Add(systemLogResult);
+                            ResultSystemLog seatDeductLog = systemLogService.SetSystemLog_Kiosk(paymentMember.ShopNo, paymentMember.PcNo, SystemLogCateEnum.SEAT_DEDUCT_START, job, pcUseInfo.MemNo, pcUseInfo.MemName, pcUseInfo.GradeNo, paymentMember.KioskNo, paymentMember.RegAdmin, pcUseInfo.VisitKey, pcUseInfo.TicketKey);
+                            systemLogList.Add(seatDeductLog);
                         }
 
                         //남은시간 갱신
@@ -448,7 +446,7 @@ namespace VallaVia.Service
                         systemLogList.Add(systemLogResult1);
 
                         //JALLAFEN처리중 - 시작
-                        if(isJallafen == (int)LogicalCulEnum.YES)
+                        if(isJallafen == (int)UseType.Use)
                         {
                             List<PaidGameUseInfo> paidGameUseInfoInputList = new List<PaidGameUseInfo>();  // INPUT은 존재한다.
                             List<ResultSystemLog> systemLogList2 = pcUseInfoService.PauseStart(paymentMember.ShopNo, paymentMember.PcNo, pcUseInfo, paidGameUseInfoInputList, DateTime.Parse(pcUseInfo.StartTime), paymentMember.RegAdmin, 0, null);

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NPLODBC;
 using VallaVia.Model;
 using VallaVia.Service;
 
 namespace VallaVia.Service
 {
-    public class PaymentService
+    public partial class PaymentService
     {
         #region 피카오더 결제승인 팝업 요청 [KIS]
         public ResultParameter AlvafenOrderPayment(int shopNo, ReceiveJallaFenPaymentAlvafenOrder receiveData)
@@ -56,9 +55,9 @@ namespace VallaVia.Service
             var sex = (int)EnumMemberGender.Unknown; //--- 알수없음
             var age = 0;
 
-            int paymentType = (int)EnumPaymentType.AlvafenOrder;
+            int paymentType = (int)PaymentMethod.AlvafenOrder;
             string regDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            int paymentDevice = (int)EnumPaymentDevice.KioskCard;
+            int paymentDevice = (int)PaymentMethodDevice.Kiosk;
 
 
             //--- PC번호가 올바르지 않으면 에러!
@@ -126,7 +125,7 @@ namespace VallaVia.Service
             }
             else
             {
-                if (memNo > 0 && memGradeNo > (int)EnumMemberGrade.Guest)
+                if (memNo > 0 && memGradeNo > (int)MemberGradeEnum.Guest)
                 {
                     Member memberInfo = new Member();
                     if (commonService.GetMemberInfo(shopNo, memNo, out memberInfo) == 1)
@@ -148,7 +147,7 @@ namespace VallaVia.Service
             }
 
             //--- 해당 주문건이 피카오더 결제수단인지 확인
-            if (goodsOrderInfo.PaymentType != (int)EnumPaymentType.AlvafenOrder)
+            if (goodsOrderInfo.PaymentType != (int)PaymentMethod.AlvafenOrder)
             {
                 resultData.rescode = "1";
                 resultData.resmsg = "해당 주문내역은 무선단말기(피카오더)에서 결제하실수 없습니다.";
@@ -194,7 +193,7 @@ namespace VallaVia.Service
             }
 
             // 주문 취소
-            if (goodsOrderInfo.Status == (int)EnumGoodsOrderStatus.Cancel)
+            if (goodsOrderInfo.Status == (int)GoodsOrderStatus.SaleCancel)
             {
                 resultData.rescode = "1";
                 resultData.resmsg = "이미 취소된 주문내역입니다.";
@@ -279,7 +278,7 @@ namespace VallaVia.Service
                     List<ResultNotify> notifyList = new List<ResultNotify>();
 
                     //--- 회원 누적 사용금액 추가
-                    if (paymentMemInfo.GradeNo > (int)EnumMemberGrade.Guest)
+                    if (paymentMemInfo.GradeNo > (int)MemberGradeEnum.Guest)
                     {
                         //--- 누적 사용 금액
                         long recentlyChargeMoney = commonService.GetMemberTotUseMoney(shopNo, paymentMemInfo.MemNo);
@@ -405,7 +404,7 @@ namespace VallaVia.Service
             }
 
             //--- 해당 주문건이 피카오더 결제수단인지 확인
-            if (goodsOrderInfo.PaymentType != (int)EnumPaymentType.AlvafenOrder)
+            if (goodsOrderInfo.PaymentType != (int)PaymentMethod.AlvafenOrder)
             {
                 resultData.rescode = "1";
                 resultData.resmsg = "무선단말기(피카오더) 주문이 아닙니다.";
@@ -503,8 +502,8 @@ namespace VallaVia.Service
             var age = 0;
 
             string regDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            int paymentType = (int)EnumPaymentType.AlvafenOrder;
-            int paymentDevice = (int)EnumPaymentDevice.KioskCard;
+            int paymentType = (int)PaymentMethod.AlvafenOrder;
+            int paymentDevice = (int)PaymentMethodDevice.Kiosk;
 
             //--- 승인금액이 0원 이하면 에러!
             if (authAmount <= 0)
@@ -541,7 +540,7 @@ namespace VallaVia.Service
             memGradeNo = goodsOrderInfo.GradeNo;
             gradeName = goodsOrderInfo.GradeName;
 
-            if (memNo > 0 && memGradeNo > (int)EnumMemberGrade.Guest)
+            if (memNo > 0 && memGradeNo > (int)MemberGradeEnum.Guest)
             {
                 Member memberInfo = new Member();
                 if (commonService.GetMemberInfo(shopNo, memNo, out memberInfo) == 1)
@@ -562,7 +561,7 @@ namespace VallaVia.Service
             }
 
             //--- 해당 주문건이 피카오더 결제수단인지 확인
-            if (goodsOrderInfo.PaymentType != (int)EnumPaymentType.AlvafenOrder)
+            if (goodsOrderInfo.PaymentType != (int)PaymentMethod.AlvafenOrder)
             {
                 resultData.rescode = "1";
                 resultData.resmsg = "해당 주문내역은 무선단말기(피카오더)에서 결제취소 하실수 없습니다.";
@@ -604,7 +603,7 @@ namespace VallaVia.Service
 
             // 상품권의 경우 결제취소 안되게끔.
             bool isUse;
-            if (commonService.GetGoodsOrderTicketCount(shopNo, memNo, memGradeNo, orderNo, (int)EnumGoodsOrderStatus.BeforeUse, out isUse) > 0)
+            if (commonService.GetGoodsOrderTicketCount(shopNo, memNo, memGradeNo, orderNo, (int)GoodsOrderStatus.BeforeSale, out isUse) > 0)
             {
                 resultData.rescode = "1";
                 resultData.resmsg = "서비스시간이 지급된 상품은 결제취소를 할 수 없습니다.";
@@ -754,7 +753,7 @@ namespace VallaVia.Service
             var age = 0;
 
             string regDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            int paymentType = (int)EnumPaymentType.AlvafenOrderTablet;
+            int paymentType = (int)PaymentMethod.AlvafenOrderTablet;
             int paymentDevice = (int)EnumPaymentDevice.Tablet;
 
 
@@ -794,7 +793,7 @@ namespace VallaVia.Service
             }
             else
             {
-                if (memNo > 0 && memGradeNo > (int)EnumMemberGrade.Guest)
+                if (memNo > 0 && memGradeNo > (int)MemberGradeEnum.Guest)
                 {
                     Member memberInfo = new Member();
                     if (commonService.GetMemberInfo(shopNo, memNo, out memberInfo) == 1)
@@ -816,7 +815,7 @@ namespace VallaVia.Service
             }
 
             // 주문 취소
-            if (goodsOrderInfo.Status == (int)EnumGoodsOrderStatus.Cancel)
+            if (goodsOrderInfo.Status == (int)GoodsOrderStatus.SaleCancel)
             {
                 resultData.rescode = "1";
                 resultData.resmsg = "이미 취소된 주문내역입니다.";
@@ -865,7 +864,7 @@ namespace VallaVia.Service
                 return rp;
             }
 
-            if (goodsOrderInfo.PaymentType == (int)EnumPaymentType.AlvafenOrder)
+            if (goodsOrderInfo.PaymentType == (int)PaymentMethod.AlvafenOrder)
             {
                 //--- AlvafenOrder 결제수단 사용 매장 미사용 처리
                 GoodsOrderDefault goodsOrderDefault = commonService.GetConfigGoodsOrder(shopNo);
@@ -878,9 +877,9 @@ namespace VallaVia.Service
                     return rp;
                 }
 
-                paymentType = (int)EnumPaymentType.AlvafenOrderTablet;
+                paymentType = (int)PaymentMethod.AlvafenOrderTablet;
             }
-            else if (goodsOrderInfo.PaymentType != (int)EnumPaymentType.KioskCard)
+            else if (goodsOrderInfo.PaymentType != (int)PaymentMethod.CreditCard)
             {
                 resultData.rescode = "1";
                 resultData.resmsg = "실패";
@@ -958,7 +957,7 @@ namespace VallaVia.Service
                     List<ResultNotify> notifyList = new List<ResultNotify>();
 
                     //--- 회원 누적 사용금액 추가
-                    if (paymentMemInfo.GradeNo > (int)EnumMemberGrade.Guest)
+                    if (paymentMemInfo.GradeNo > (int)MemberGradeEnum.Guest)
                     {
                         //--- 누적 사용 금액
                         long recentlyChargeMoney = commonService.GetMemberTotUseMoney(shopNo, paymentMemInfo.MemNo);

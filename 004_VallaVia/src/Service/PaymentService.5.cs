@@ -3,7 +3,7 @@ using VallaVia.Core.SQL;
 
 namespace VallaVia.Service
 {
-    public class PaymentService
+    public partial class PaymentService
     {
         public string GetGoodsName(int shopNo, int goodsNo)
         {

@@ -1,9 +1,6 @@
 using Dapper;
 using MySql.Data.MySqlClient;
-using VallaVia.Core.Common;
-using VallaVia.Core.NID;
 using VallaVia.Core.SQL;
-using VallaVia.Dto;
 using VallaVia.Model;
 
 namespace VallaVia.Service

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Dapper;
 using MySql.Data.MySqlClient;
-using VallaVia.DAC;
 using VallaVia.Model;
 
 namespace VallaVia.Service

@@ -2,11 +2,10 @@ using VallaVia.Core;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
 using Dapper;
-using CustomControl;
 
 namespace VallaVia.Service
 {
-    public class PcUseInfoService
+    public partial class PcUseInfoService
     {
         /// <summary>
         /// 설정 초기화

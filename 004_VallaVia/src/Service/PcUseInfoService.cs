@@ -5,7 +5,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class PcUseInfoService
+    public partial class PcUseInfoService
     {
         public List<DisMetricUseInfo> GetDisMetricUseList(int shopNo, int pcNo)
         {

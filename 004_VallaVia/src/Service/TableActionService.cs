@@ -6,7 +6,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class TableActionService
+    public partial class TableActionService
     {
         public SeatChangeCheckType SeatChangeCounter(int shopNo, int fromPcNo, int toPcNo, string regAdmin, int counterNo, string counterIP, out PcInfoDetail fromPcUseInfo, out PcInfoDetail toPcUseInfo, out List<ResultSystemLog> systemLogList)
         {

@@ -3,7 +3,7 @@ using VallaVia.Core.SQL;
 using VallaVia.Model;
 
 namespace VallaVia.Service {
-    public class TableStartService
+    public partial class TableStartService
     {
         public MemberLoginCheckType GetMemberInfoForJallaFen(int shopNo, int unionMemNo, out Member memberInfo, out int isTicketOnSale)
         {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace VallaVia.Service
 {
-    public class TableStartService
+    public partial class TableStartService
     {
         public List<WaitMember> GetWaitMemberList(int shopNo, int memberType, int memNo)
         {

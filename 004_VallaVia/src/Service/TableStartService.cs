@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using Google.Protobuf;
 using MySql.Data.MySqlClient;
 using VallaVia.Core;
-using VallaVia.Helper;
 using VallaVia.Model;
-using VallaVia.Socket;
 using MySqlParameter = Dapper.DynamicParameters;
 using Newtonsoft.Json;
 

@@ -1,7 +1,7 @@
 using VallaVia;
 namespace VallaVia.Service
 {
-    public class TableStartService
+    public partial class TableStartService
     {
         public bool GetSalesTicketInfo(int shopNo, string ticketKey, out Model.SalesTicket salesTicketInfo)
         {

@@ -1,11 +1,9 @@
 using Dapper;
 using VallaVia.Core.SQL;
-using VallaVia.Model.Request;
-using VallaVia.Model.Response;
 
 namespace VallaVia.Service
 {
-    public class ProcessService
+    public partial class ProcessService
     {
         /// <summary>
         /// 게임 등급점검 => GAME_RATING_CHECK

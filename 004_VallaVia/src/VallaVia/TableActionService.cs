@@ -1,12 +1,6 @@
 using Microsoft.CSharp.RuntimeBinder;
 using MySql.Data.MySqlClient;
-using VallaVia.Biz;
-using VallaVia.DBManager;
-using VallaVia.Helper;
-using VallaVia.Libraries;
 using VallaVia.Model;
-using VallaVia.Model.Message;
-using VallaVia.Util;
 using System.Collections.Generic;
 using System.Dynamic;
 

@@ -5,12 +5,10 @@ using VallaVia.Core.SQL;
 using VallaVia.Model;
 using MySql.Data.MySqlClient;
 using Dapper;
-using static VallaVia.Packet.TCPPacket_certification.Types;
-using VallaVia.TCPModule;
 
 namespace VallaVia.Service
 {
-    public class TableStartService
+    public partial class TableStartService
     {
         public SeatChangeCheckType SeatChange(int shopNo, int pcNo, int memNo, string memID, string memPassword, bool isMember, out PcInfoDetail pcUseInfo, out int movePcNo, out PcInfoDetail movePcUseInfo, out List<ResultSystemLog> systemLogList)
         {

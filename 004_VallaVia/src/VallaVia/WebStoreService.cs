@@ -4,13 +4,12 @@ using Google.Protobuf.Reflection;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using VallaVia.Interface;
-using VallaVia.Util;
 using static Dapper.SqlMapper;
 
 // VallaVia.Service 네임 스페이스 정의
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         public ResultParameter WebStoreHandover(int shopNo, ReceiveWebStoreHandover receiveData)
         {

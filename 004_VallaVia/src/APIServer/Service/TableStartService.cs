@@ -10,7 +10,7 @@ using VallaVia;
 
 namespace VallaVia.Service
 {
-    public class TableStartService
+    public partial class TableStartService
     {
         public ResultParameter CounterCalcMemberStart(int shopNo, ReceiveCounterCalcMemberCancel receiveData)
         {
@@ -187,7 +187,7 @@ namespace VallaVia.Service
                     }
                 }
 
-                pcInfoDetail.UseState = (int)UseStateType.USE;
+                pcInfoDetail.UseState = (int)PcUseState.PCUSING;
                 pcUseInfoService.InsertDB_PcUseInfo(shopNo, startPcNo, pcInfoDetail);
                 pcUseInfoService.SetPcInfoDetailCalcDelete(shopNo, pcInfoDetail.VisitKey, pcInfoDetail.MemNo, pcInfoDetail.GradeNo);
 
@@ -197,7 +197,7 @@ namespace VallaVia.Service
                 }
 
                 var configFC = commonService.GetConfigFc(shopNo);
-                if (configFC.FC == (int)YesOrNoType.YES)
+                if (configFC.FC == (int)UseType.Use)
                 {
                     var fcCan = queryManager.GetQuery(ReportLogSql.InsertReportLogFcCancel);
                     if (fcCan != null)

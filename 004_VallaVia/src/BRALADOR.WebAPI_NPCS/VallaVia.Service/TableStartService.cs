@@ -38,7 +38,7 @@ namespace VallaVia.Service
                 int guest_cnt = 0;
                 foreach (WaitMember wMember in GetWaitMemberList(shopNo, typeNo, memNo))
                 {
-                    if (wMember.GradeNo > (int)MemberSrl.Anonymous)
+                    if (wMember.GradeNo > (int)MemberGradeEnum.Guest)
                     {
                         SetWaitMemberDelete(shopNo, wMember.MemNo, wMember.GradeNo, wMember.VisitKey);
                     }
@@ -131,7 +131,7 @@ namespace VallaVia.Service
             }
 
             PcInfoState pcState = comSvc.GetPcInfoState(shopNo, pcNo);
-            if (pcState.UseState != PcUseStateService.UseNone)
+            if (pcState.UseState != PcUseState.PCEND)
             {
                 rc.ResCode = ResCode.Comfirm_Use_of_Other_Guest;
                 rc.ResMsg = "해당 좌석에 다른 손님이 이용 중입니다.";
@@ -183,7 +183,7 @@ namespace VallaVia.Service
                 }
 
                 //비회원 출입제한 체크 
-                if (memGrade == (int)MemberSrl.Anonymous)
+                if (memGrade == (int)MemberGradeEnum.Guest)
                 {
                     if (comSvc.GetTimeLimit(shopNo, (int)LimitType.GuestLimitTime, out int not_use_time))
                     {
@@ -253,7 +253,7 @@ namespace VallaVia.Service
                     }
 
                     //회원 강등 체크:(미성년자, 일반그룹은 제외)
-                    if (mem.MemGrade > (int)MemberSrl.NomalGrade)
+                    if (mem.MemGrade > (int)MemberGradeEnum.BASIC)
                     {
                         MemberGrade mGrade = comSvc.GetMemGradeCheck(shopNo, mem.MemGrade);
                         if (HelperCommon.MemberGradeDemote(mGrade, mem.MemRecentVisit, out int val))
@@ -265,7 +265,7 @@ namespace VallaVia.Service
                             ResultSystemLog rsLocalDown = sysLogSvc.SetSystemLog(shopNo, pcNo, SystemLogCateEnum.MEMBER_AUTO_LEVELDOWN, cmdGradeLocalDown, mem.MemNo, mem.MemName, mem.MemGrade, adminName);
                             systemLog.Add(rsLocalDown);
 
-                            if (mGrade.IsAlertPopup == (int)UsableType.Use)
+                            if (mGrade.IsAlertPopup == (int)UseType.Use)
                             {
                                 //자동강등 팝업알림
                                 string notidownmsg = $"{mem.MemName}님께서는 {val}일간 방문기록이 존재하지 않아 \n[{mem.MemGradeName}]에서 [{mGrade.DemoteGradeName}]으로 등급하락 되었습니다.";
@@ -294,7 +294,7 @@ namespace VallaVia.Service
                 if (mem.MemGrade == (int)MemberSrl.FreeGrade)
                 {
                     //무료회원도 구분 해야됨
-                    pcUseInfo.UseState = PcUseStateService.UseYn;
+                    pcUseInfo.UseState = (int)PcUseState.PCUSING;
                     pcUseInfo.PayType = (int)PaymentMethod.PayFree;
                 }
                 else
@@ -310,12 +310,12 @@ namespace VallaVia.Service
                         pcUseInfo.TicketRemainTime = ticket.RemainTime;
                         pcUseInfo.TicketMoney = ticket.TicketType == (int)TicketType.TimeMulti ? ticket.TicketMoney : ticket.PropDeductMoney;
                         pcUseInfo.TicketUseUsage = ticket.UseUsage;
-                        pcUseInfo.TicketUsePaidGameDeduct = (int)UsableType.Use;
-                        pcUseInfo.UseState = PcUseStateService.UseYn;
+                        pcUseInfo.TicketUsePaidGameDeduct = (int)UseType.Use;
+                        pcUseInfo.UseState = (int)PcUseState.PCUSING;
                         pcUseInfo.PayType = (int)PaymentMethod.PayTicket;
 
                         //기간시 종료시간 저장     
-                        if (pcUseInfo.TicketUseUsage == (int)UsableType.Use)
+                        if (pcUseInfo.TicketUseUsage == (int)UseType.Use)
                         {
                             pcUseInfo.EndTime = ticket.TicketEndTime;
                         }
@@ -340,7 +340,7 @@ namespace VallaVia.Service
                     {
                         //로그 쓰기
                         string memDeductName = pcUseInfo.MemName;
-                        if (pcUseInfo.GradeNo > (int)MemberSrl.Anonymous) memDeductName += "(" + pcUseInfo.MemNo + ")";
+                        if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest) memDeductName += "(" + pcUseInfo.MemNo + ")";
 
                         string memDeductCmd = $"{memDeductName}이(가) 좌석추가차감 좌석에서 사용시작";
 
@@ -366,7 +366,7 @@ namespace VallaVia.Service
 
                 //회원일 경우 개인 고객 대기 상품은 USER UI에서 자동으로 받아가는게 아니라 서버만 PcNo를 UPDATE로 셋팅을 해둠
                 //고로 서버에서 명시적으로 넘기던가 아니라면 USER UI에서 GetOrderList로 받아야됨.
-                if (pcUseInfo.GradeNo > (int)MemberSrl.Anonymous)
+                if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                 {
                     List<string> goodsMemberOidList = comSvc.GetMemberKioskGoodsOrderList(shopNo, pcUseInfo.MemNo);
                     comSvc.SetMemberKioskGoodsOrderPcNo(shopNo, pcNo, pcUseInfo.MemNo);
@@ -384,7 +384,7 @@ namespace VallaVia.Service
                 //카운터InfoGet 전송 - NotifyListGet Push
                 //NotiType (Push-InfoReload:1, Push-PopupUI:2, Push-Effect:3), 
                 //PositionType(PosyPc:0, PosyCounter:1)
-                if (pcUseInfo.GradeNo > (int)MemberSrl.Anonymous)
+                if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                 {
                     notifyList.Add(new ResultNotify()
                     {
@@ -465,7 +465,7 @@ namespace VallaVia.Service
                     NotiMsg = $"{(int)NotiReloadType.CounterTicketInfoGet}"
                 });
 
-                if (svcConfigC.BlinkLogin == (int)UsableType.Use)
+                if (svcConfigC.BlinkLogin == (int)UseType.Use)
                 {
                     notifyList.Add(new ResultNotify()
                     {

@@ -1,6 +1,4 @@
-using VallaVia.Jsons;
 using VallaVia.Model;
-using VallaVia.Properties;
 using VallaVia.Service;
 using System.Collections.Generic;
 using System.Reflection;

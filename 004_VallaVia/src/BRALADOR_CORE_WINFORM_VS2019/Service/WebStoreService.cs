@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         public ResultParameter WebStoreSaleDetail(int shopNo, ReceiveWebStoreSaleDetail receiveData)
         {
@@ -29,7 +29,7 @@ namespace VallaVia.Service
             {
                 string fromDate = receiveData.FromDate;
                 string toDate = receiveData.ToDate;
-                string dayKind = receiveData.DayKind;
+                string dayKind = receiveData.DayKind.ToString();
                 string searchType = receiveData.SearchType;
                 string memberType = receiveData.MemberType;
                 int pageNo = receiveData.PageNo;

@@ -1,13 +1,10 @@
 using Dapper;
-using VallaVia.NPLProtoPacket;
-using VallaVia.ClientProcess;
-using VallaVia.Launcher;
 using VallaVia.Core.SQL;
 using static VallaVia.Core.SQL.ProcessSql;
 
 namespace VallaVia.Service
 {
-    public class ProcessService
+    public partial class ProcessService
     {
         public bool GetPaidGameUseCnt(int shopNo, int pcNo, ReceiveClientProcess list, string visitKey, int gameID, out int totalCnt, out int totalUseCnt, out int equalUseCnt, out int anotherUseCnt)
         {

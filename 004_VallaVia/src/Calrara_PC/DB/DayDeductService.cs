@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using MySqlX.XDevAPI;
-using VallaVia.DataAccess;
 using VallaVia.Model;
 
 namespace VallaVia.Service

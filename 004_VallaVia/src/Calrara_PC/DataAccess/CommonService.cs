@@ -1,5 +1,4 @@
 using Dapper;
-using VallaVia.DataAccess;
 using VallaVia.Model;
 using MySqlX.XDevAPI;
 

@@ -1,4 +1,3 @@
-using VallaVia.DataAccess;
 using VallaVia.Model;
 
 namespace VallaVia.Service

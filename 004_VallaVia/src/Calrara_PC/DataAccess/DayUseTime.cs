@@ -1,5 +1,4 @@
 using System;
-using VallaVia.DataAccess;
 using VallaVia.Model;
 
 namespace VallaVia.Service

@@ -1,5 +1,4 @@
 using Dapper;
-using VallaVia.Base;
 using VallaVia.Core.SQL;
 using System;
 

@@ -5,7 +5,7 @@ using System;
 
 namespace VallaVia.Service
 {
-    public class CommonService
+    public partial class CommonService
     {
 
         /// <summary>

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace VallaVia.Service
 {
-    public class TableStartService
+    public partial class TableStartService
     {
         public ResultParameter CounterCalcMemberStartCheck(int shopNo, ReceiveCounterCalcMemberCancel receiveData)
         {

@@ -1,12 +1,8 @@
 using Dapper;
 using MySql.Data.MySqlClient;
 using VallaVia.Core;
-using VallaVia.Core.Cache;
-using VallaVia.Core.Log;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Model.Receive;
-using VallaVia.Properties;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -87,7 +87,7 @@ namespace VallaVia.Service
                 // 카운터, 단말기, 자리이동으로 시작시 사용중일 경우 중술방지
                 else
                 {
-                    if (pcState.UseState != StateUseType.NONE)
+                    if (pcState.UseState != PcUseState.PCEND)
                     {
                         res.Result = 52;
                         res.Message = "이미 사용중인 좌석입니다.";
@@ -222,7 +222,7 @@ namespace VallaVia.Service
                         }
 
                         SeatChangeCheckType tableChange = SeatChange(shopNo, pcNo, member.MemNo
-                            , true, out pcUseInfo, out int movePcNo, out PcInfoDetail movePcUseInfo, out systemLogList);
+                            , member.MemID, null, true, out pcUseInfo, out int movePcNo, out PcInfoDetail movePcUseInfo, out systemLogList);
 
                         
                         switch (tableChange)
@@ -348,7 +348,7 @@ namespace VallaVia.Service
                                     if (new PcDeductService().PcDeductInfoStart(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.TicketKey, pcUseInfo.MemNo, pcUseInfo.GradeNo))
                                     {
                                         string memName = pcUseInfo.MemName;
-                                        if (pcUseInfo.GradeNo > (int)MemberGradeType.Guest)
+                                        if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                                         {
                                             memName += "(" + pcUseInfo.MemNo.ToString() + ")";
                                         }
@@ -384,7 +384,7 @@ namespace VallaVia.Service
                                 }
 
                                 // 회원
-                                if (pcUseInfo.GradeNo > (int)MemberGradeType.Guest)
+                                if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                                 {
                                     //예약 키오스크 상품 주문
                                     // 예약 주문번호
@@ -544,7 +544,7 @@ namespace VallaVia.Service
                 }
 
                 // 블랙리스트
-                if (pcUseInfo.BlackList == (int)IsOkType.YES)
+                if (pcUseInfo.BlackList == (int)UseType.Use)
                 {
                     string blackListMsg = string.Format("블랙리스트 회원 [{0}]이 \n [{1}]번 PC에 로그인 하였습니다.", pcUseInfo.MemName, pcNo);
                     notifyList.Add(new ResultNotify() { PcNo = pcNo, PositionType = 0, NotiType = (int)NotifyType.POPUP, NotiMsg = blackListMsg });

@@ -2,7 +2,6 @@ using Dapper;
 using MySql.Data.MySqlClient;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaViaAPI.Model;
 
 namespace VallaVia.Service
 {

@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         public ResultParameter WebStoreStat(int shopNo, ReceiveWebStoreStat receiveData)
         {

@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using Dapper;
 using VallaVia.Core;
-using VallaVia.Class;
 using VallaVia.Model;
 using VallaVia.Core.SQL;
 
 namespace VallaVia.Service
 {
-    public class PcUseInfoService
+    public partial class PcUseInfoService
     {
 
         public List<MetricUseInfo> GetMetricUseList(int shopNo, int pcNo)

@@ -33,7 +33,7 @@ namespace VallaVia.Service
             int localMemNo = receiveData.LocalMemNo;
             int localMemGradeNo = receiveData.LocalMemGradeNo;
             PcInfoDetail pcUseInfo = receiveData.PcUseInfo;
-            List<ReceiveJallaFenPaymentPaidGameItem> paidGameUseList = receiveData.PaidGameUseList;
+            List<PaidGameUseInfo> paidGameUseList = receiveData.PaidGameUseList;
 
             ret.productkey = productkey;
 
@@ -47,7 +47,7 @@ namespace VallaVia.Service
             string productName = "";
             string productNames = "";
 
-            int cate = (int)PaymentCateType.TicketProduct;
+            int cate = (int)PaymentCate.TicketProduct;
             int useIsGoodsOrderLeft = (int)UseType.Use;
             int addOrderCount = 1;
             int useOrderMinMoney = 0;
@@ -72,13 +72,13 @@ namespace VallaVia.Service
             switch (productPaymentType)
             {
                 case "1":
-                    paymentType = (int)PaymentType.Cash;
+                    paymentType = (int)PaymentMethod.Cash;
                     break;
                 case "2":
-                    paymentType = (int)PaymentType.CashApproved;
+                    paymentType = (int)PaymentMethod.CashApproved;
                     break;
                 case "3":
-                    paymentType = (int)PaymentType.Naverpay;
+                    paymentType = (int)PaymentMethod.RenlarenPay;
                     break;
             }
             #endregion
@@ -224,12 +224,12 @@ namespace VallaVia.Service
                 string sellType = product.SellType.Trim();
                 if (sellType == ((int)GoodsOrderType.BottomItem).ToString()) //추가상품(먹거리추가)
                 {
-                    cate = (int)PaymentCateType.AddProduct;
+                    cate = (int)PaymentCate.AddProduct;
                 }
                 else if (sellType != ((int)GoodsOrderType.PaidItem).ToString()) //배터리결제 제외
                 {
                     string goodsCode = product.ProductCode.Trim();
-                    cate = (int)PaymentCateType.TicketProduct;
+                    cate = (int)PaymentCate.TicketProduct;
                     ticketNo = int.Parse(goodsCode);
                 }
 
@@ -244,7 +244,7 @@ namespace VallaVia.Service
                 productName += " 외 " + (receiveData.ProductItems.Count - 1).ToString() + "건";
             }
             //추가상품
-            if (cate == (int)PaymentCateType.AddProduct)
+            if (cate == (int)PaymentCate.AddProduct)
             {
                 GoodsOrderDefault gs = _cs.GetConfigGoodsOrder(shopNo); //자판설정
                 useIsGoodsOrderLeft = gs.UseAlvafenPay;
@@ -281,7 +281,7 @@ namespace VallaVia.Service
             }
 
             //자유이용권 상품 데이터 확인
-            if (cate == (int)PaymentCateType.TicketProduct)
+            if (cate == (int)PaymentCate.TicketProduct)
             {
                 if (_ts.GetTicketInfo(shopNo, ticketNo, out st) == false)
                 {
@@ -294,7 +294,7 @@ namespace VallaVia.Service
             }
 
             //절대시간 판매인지 확인
-            if (cate == (int)PaymentCateType.TicketProduct && st.UseGoods == (int)UseType.Use)
+            if (cate == (int)PaymentCate.TicketProduct && st.UseGoods == (int)UseType.Use)
             {
                 if (_cs.IsGoodsRestTime(shopNo, out string alvafenWaitTimeFr, out string alvafenWaitTimeTo) == true)
                 {
@@ -361,7 +361,7 @@ namespace VallaVia.Service
                 }
             }
             //추가상품 판매시 체크
-            if (cate == (int)PaymentCateType.AddProduct)
+            if (cate == (int)PaymentCate.AddProduct)
             {
                 if (useCate == (int)UseCateType.PCUsing)
                 {
@@ -507,14 +507,14 @@ namespace VallaVia.Service
                 };
 
                 List<PaymentDetail> pd = new List<PaymentDetail>();
-                if (paymentType == (int)PaymentType.Cash) //현금일 경우
+                if (paymentType == (int)PaymentMethod.Cash) //현금일 경우
                 {
                     PaymentDetail pd1 = new PaymentDetail
                     {
                         Tid = useNo,
                         Amount = cash,
                         Status = (int)SaleStatus.Before,
-                        PaymentType = (int)PaymentType.Cash,
+                        PaymentType = (int)PaymentMethod.Cash,
                         Barcode = cbarcode
                     };
                     pd.Add(pd1);
@@ -530,11 +530,11 @@ namespace VallaVia.Service
                 }
 
                 bool resultSale = false;
-                if (cate == (int)PaymentCateType.TicketProduct)
+                if (cate == (int)PaymentCate.TicketProduct)
                 {
                     resultSale = ClientTicketSale(pm, st, cash, useCate, isGoodsSelfManage, out arrSystemLog, (int)OrderJustiType.Date, (int)OrderQRSaleType.None);
                 }
-                else if (cate == (int)PaymentCateType.AddProduct)
+                else if (cate == (int)PaymentCate.AddProduct)
                 {
                     resultSale = ClientGoodsSale(pm, receiveData.ProductItems, cash, userMemo, isGoodsSelfManage, out arrSystemLog, (int)OrderJustiType.Date, (int)OrderQRSaleType.None);
                 }
@@ -551,7 +551,7 @@ namespace VallaVia.Service
                     result.AddProperty("SystemLog", arrSystemLog); //로그 추가
                     result.AddProperty("SafeMoeny", _ms.GetSafeMoeny(shopNo)); //금고잔액 가져오기.
 
-                    if (cate == (int)PaymentCateType.TicketProduct && useCate != (int)UseCateType.PCUsing)
+                    if (cate == (int)PaymentCate.TicketProduct && useCate != (int)UseCateType.PCUsing)
                     {
                         result.AddProperty("WaitMemeberList", _ms.GetWaitMemberList(shopNo));//실시간대기 인원 가져오기
                     }
@@ -618,7 +618,7 @@ namespace VallaVia.Service
                 {
                     SetPaymentDelete(shopNo, pcbangSerial, localMemNo, visitKey);
 
-                    if (cate == (int)PaymentCateType.AddProduct)
+                    if (cate == (int)PaymentCate.AddProduct)
                     {
                         SetGoodsOrderDelete(shopNo, pcbangSerial, localMemNo, visitKey);
                     }

@@ -4,7 +4,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class PaymentService
+    public partial class PaymentService
     {
         public PaymentInfo GetPaymentInfo(int shopNo, string oid)
         {

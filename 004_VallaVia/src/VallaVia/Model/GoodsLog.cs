@@ -81,5 +81,7 @@ namespace VallaVia.Model
         public string KioskTid { get; set; } = "";
 
         public string PaymentInfo { get; set; } = "";
+        public string GoodsCode { get; set; } = "";
+        public int UseRemark { get; set; }
     }
 }

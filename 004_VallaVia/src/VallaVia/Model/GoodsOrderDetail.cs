@@ -23,6 +23,12 @@ namespace VallaVia.Model
         public int OptionParentGoodsNo { get; set; }
 
         public int JallaFenEventNo { get; set; }
+        public int JallaFenGroup { get; set; }
+        public int JallaFenCount { get; set; }
+        public int JallaFenAble { get; set; }
+        public string GoodsCode { get; set; } = "";
+        public int UnitPrice { get; set; }
+        public int IsGoods { get; set; } = 1;
 
         public string RegDate { get; set; } = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
     }

@@ -22,5 +22,7 @@ namespace VallaVia.Model
 
         public int GroupNo { get; set; }
         public int GroupDeductOnlyOne { get; set; }
+        public DateTime EndDate { get; set; } = DateTime.Parse(Enums.PaidGameDateNull);
+        public DateTime RegDate { get; set; } = DateTime.Now;
     }
 }

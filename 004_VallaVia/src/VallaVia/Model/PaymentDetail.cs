@@ -32,5 +32,7 @@ namespace VallaVia.Model
         public int PartnerDiscount { get; set; } = 0;
 
         public int TicketPayTime { get; set; } = 0;
+        public int? DeductType { get; set; }
+        public int DeductTime { get; set; }
     }
 }

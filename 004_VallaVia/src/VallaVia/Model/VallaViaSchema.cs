@@ -128,6 +128,7 @@ namespace VallaVia.Model
         public int SeqNo { get; set; }
         public int ShopNo { get; set; }
         public int PcNo { get; set; }
+        public int CateNo { get; set; }
         public string TicketKey { get; set; } = "";
         public string VisitKey { get; set; } = "";
         public int MemNo { get; set; }

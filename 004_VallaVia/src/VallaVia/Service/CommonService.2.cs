@@ -1,5 +1,4 @@
 using Dapper;
-using VallaVia.Core.VallaVia;
 using VallaVia.Core.SQL;
 
 namespace VallaVia.Service

@@ -1,10 +1,8 @@
 using Dapper;
 using System;
 using VallaVia.Core;
-using VallaVia.Core.Enums;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Model.Resource;
 using MySql.Data.MySqlClient;
 
 namespace VallaVia.Service

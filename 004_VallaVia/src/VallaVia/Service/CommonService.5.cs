@@ -4,7 +4,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class CommonService
+    public partial class CommonService
     {
         public PaidDefault GetConfigPaid(int shopNo)
         {

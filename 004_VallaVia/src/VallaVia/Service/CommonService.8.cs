@@ -6,7 +6,7 @@ namespace VallaVia.Service
     /// <summary>
     /// 회원정보 조회시 다른 서비스를 참조하여 리턴하기 때문에 공통 서비스로.
     /// </summary>
-    public class CommonService
+    public partial class CommonService
     {
         /// <summary>
         /// 회원 기본 정보 리턴하는 함수

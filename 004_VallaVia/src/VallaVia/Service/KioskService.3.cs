@@ -3,18 +3,13 @@ using MySql.Data.MySqlClient;
 using Dapper;
 using VallaVia.Common;
 using VallaVia.Core;
-using VallaVia.Core.Config;
 using VallaVia.Core.SQL;
 using VallaVia.Interface;
-using VallaVia.Interface.Kiosk.Receive;
-using VallaVia.Interface.Kiosk.Response;
 using VallaVia.Model;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using static Dapper.SqlMapper;
-using static VallaVia.Enum;
-using VallaVia.Interface.Jallafen.Response;
 
 namespace VallaVia.Service
 {
@@ -66,7 +61,7 @@ namespace VallaVia.Service
                 if (isMember == 0)  // 비회원
                 {
                     // 출입 가능 시간 체크
-                    if (commonService.GetTimeLimit(shopNo, (int)TimeLimitType.Guest, out int banTime))
+                    if (commonService.GetTimeLimit(shopNo, (int)LimitType.GuestLimitTime, out int banTime))
                     {
                         ResultSystemLog result = systemLogService.SetSystemLog_Kiosk(shopNo,                       // 매장번호
                                                                                      0,                             // 회원

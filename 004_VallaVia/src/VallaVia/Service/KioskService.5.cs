@@ -1,18 +1,15 @@
-using VallaVia.Biz.Cashdrawer;
 using VallaVia.Core;
 using VallaVia.Core.SQL;
-using VallaVia.Log;
 using VallaVia.Model;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using static Dapper.SqlMapper;
 
-using Logger = VallaVia.Log.Logger;
 
 namespace VallaVia.Service
 {
-    public class KioskService
+    public partial class KioskService
     {
         /// <summary>
         /// 키오스크 안전금고 입금총액

@@ -7,7 +7,7 @@ using VallaVia.Service;
 
 namespace VallaVia.Service
 {
-    public class KioskService
+    public partial class KioskService
     {
         public void GetTotalKioskSafeMoney_Coin(int shopNo, int kioskNo, string regDate, KioskWithdrawInfo kioskWithdrawInfo, KioskChangeSet kioskChangeSet
             , ref int sumDepositMoney, ref int sumPaperMoney, ref int sumCoinMoney, ref int sumDepositPaperMoney, ref int sumDepositCoinMoney)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace VallaVia.Service
 {
-    public class KioskService
+    public partial class KioskService
     {
         /// <summary>
         /// 날짜에 맞는 KIOSK 금고 정보를 구하는 함수

@@ -21,7 +21,7 @@ namespace VallaVia.Service
             int totalBankMoney = receiveData.TotalBankMoney;
             int pcCharge = receiveData.PcCharge;
             int giftCardCharge = receiveData.GiftCardCharge;
-            int requestTime = receiveData.RequestTime;
+            int requestTime = HelperCommon.NullVal(receiveData.RequestTime, 0);
             int depositSafe = receiveData.DepositSafe;
             int paperSafe = receiveData.PaperSafe;
             string safeCheckFlag = receiveData.SafeCheckFlag;

@@ -1,7 +1,5 @@
 using System;
 using VallaVia.Core.SQL;
-using VallaVia.Core.XCommon;
-using VallaVia.Data;
 using Dapper;
 
 namespace VallaVia.Service

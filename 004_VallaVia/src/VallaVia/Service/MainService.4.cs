@@ -8,7 +8,7 @@ using VallaVia.Core.SQL;
 
 namespace VallaVia.Service
 {
-    public class MainService
+    public partial class MainService
     {
         public List<ResultGameUseList> GetGameUseList(int shopNo, int pcNo, string visitKey, int memNo, int gradeNo, string startDate, string endDate)
         {

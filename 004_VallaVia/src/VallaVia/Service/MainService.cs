@@ -4,7 +4,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using Dapper;
 using VallaVia.Common;
-using VallaVia.Common.EF;
 using VallaVia.Core;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
@@ -65,7 +64,7 @@ namespace VallaVia.Service
             }
 
             PcInfoState pcInfoState = oCommonService.GetPcInfoState(shopNo, pcNo);
-            if (pcInfoState.UseState == UseState.Ready || pcInfoState.Trouble)
+            if (pcInfoState.UseState == PcUseState.PCEND || pcInfoState.Trouble)
             {
                 resultData.ResCode = 1;
                 resultData.ResMsg = "사용이 종료된 좌석입니다.";
@@ -186,7 +185,7 @@ namespace VallaVia.Service
             }
 
             PcInfoState pcInfoState = oCommonService.GetPcInfoState(shopNo, pcNo);
-            if (pcInfoState.UseState == UseState.Ready || pcInfoState.Trouble)
+            if (pcInfoState.UseState == PcUseState.PCEND || pcInfoState.Trouble)
             {
                 resultData.ResCode = 1;
                 resultData.ResMsg = "사용이 종료된 좌석입니다.";

@@ -43,7 +43,7 @@ namespace VallaVia.Service
                 DynamicParameters dynamicParameters = new DynamicParameters();
                 dynamicParameters.Add("ShopNo",         shopNo,                     null, null, null);
                 dynamicParameters.Add("MemNo",          pcUseInfo.MemNo,            null, null, null);
-                dynamicParameters.Add("GuestGradeNo",   (int)DefAppInfo.GuestGradeNo, null, null, null);
+                dynamicParameters.Add("GuestGradeNo",   (int)MemberGradeEnum.Guest, null, null, null);
 
                 // 사용중인지 확인, ( 관리자 모드, 정액권, 방문권 확인 )
                 PcInfoState state = commonService.GetPcInfoState(shopNo, pcNo);
@@ -61,7 +61,7 @@ namespace VallaVia.Service
                         return resultParameter;
                     }
                     
-                    if (pcUseInfo.GradeNo > (int)DefAppInfo.GuestGradeNo)
+                    if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                     {
                         memberType = 1;
                         Member member;
@@ -166,7 +166,7 @@ namespace VallaVia.Service
                 DynamicParameters dynamicParameters = new DynamicParameters();
                 dynamicParameters.Add("ShopNo",         shopNo,                         null, null, null);
                 dynamicParameters.Add("MemNo",          pcUseInfo.MemNo,                null, null, null);
-                dynamicParameters.Add("GuestGradeNo",   (int)DefAppInfo.GuestGradeNo,   null, null, null);
+                dynamicParameters.Add("GuestGradeNo",   (int)MemberGradeEnum.Guest,   null, null, null);
 
                 var recentData = query.GetQuery(ProcessSql.SelectRecentGameList);
                 if (recentData != null)

@@ -18,7 +18,7 @@ namespace VallaVia.Service
             string memID = HelperCommon.NullVal(receiveData.Id, "").Trim();
             string memName = HelperCommon.NullVal(receiveData.Name, "").Trim();
             string birthDate = HelperCommon.NullVal(receiveData.BirthDate, "").Trim();
-            string sex = HelperCommon.NullVal(receiveData.Sex, (int)MemberSexEnum.ALL).ToString();
+            string sex = HelperCommon.NullVal(receiveData.Sex, (int)EnumMemberGender.Unknown).ToString();
             string phoneNumber = HelperCommon.NullVal(receiveData.PhoneNumber, "").Trim();
             string memCertInfo = HelperCommon.NullVal(receiveData.CI, "").Trim();
 
@@ -167,7 +167,7 @@ namespace VallaVia.Service
             string memName = HelperCommon.NullVal(receiveData.Name, "").Trim();
             string memPassword = HelperCommon.NullVal(receiveData.Password, "").Trim();
             string birthDate = HelperCommon.NullVal(receiveData.BirthDate, "").Trim();
-            string sex = HelperCommon.NullVal(receiveData.Sex, (int)MemberSexEnum.ALL).ToString();
+            string sex = HelperCommon.NullVal(receiveData.Sex, (int)EnumMemberGender.Unknown).ToString();
             string phoneNumber = HelperCommon.NullVal(receiveData.PhoneNumber, "").Trim();
             string parentPhoneNumber = HelperCommon.NullVal(receiveData.ParentPhoneNumber, "").Trim();
             string memAddress1 = HelperCommon.NullVal(receiveData.Address1, "").Trim();
@@ -266,7 +266,7 @@ namespace VallaVia.Service
                 {
                     foreach (var item in dbCon.Query<dynamic>(query, new DynamicParameters(new { ShopNo = shopNo })))
                     {
-                        bIsCert = (HelperCommon.NullVal(item.IsCert, (int)Model.PcbangConfig.eIsCert.OFF) == (int)Model.PcbangConfig.eIsCert.ON);
+                        bIsCert = (HelperCommon.NullVal(item.IsCert, (int)UseType.NotUse) == (int)UseType.Use);
                         defaultMemGrade = HelperCommon.NullVal(item.DefaultGrade, (int)MemberGradeEnum.NOT_MEMBER_GRADE);
                     }
                 }

@@ -416,7 +416,7 @@ namespace VallaVia.Service
                             long memberTotUseMoney = commonService.GetMemberTotUseMoney(shopNo, memberNo);
                             resultNotifyList = commonService.CheckTableNotifyOnUseMoney(shopNo, pcNo, memberTotUseMoney, memberTotUseMoney - (long)approvedAmount);
                         }
-                        if (resultSystemLogList.Any<ResultSystemLog>(l => l.Cate == SystemLogCateEnum.GOODSSALESOLDOUT))
+                        if (resultSystemLogList.Any<ResultSystemLog>(l => l.Cate == (int)SystemLogCateEnum.GOODSSALESOLDOUT))
                             resultNotifyList.Add(new ResultNotify()
                             {
                                 PcNo = pcNo,
@@ -424,7 +424,7 @@ namespace VallaVia.Service
                                 NotiType = 1,
                                 NotiMsg = 29.ToString()
                             });
-                        if (resultSystemLogList.Any<ResultSystemLog>(l => l.Cate == SystemLogCateEnum.GOODSRUNOUT))
+                        if (resultSystemLogList.Any<ResultSystemLog>(l => l.Cate == (int)SystemLogCateEnum.GOODSRUNOUT))
                             resultNotifyList.Add(new ResultNotify()
                             {
                                 PcNo = pcNo,

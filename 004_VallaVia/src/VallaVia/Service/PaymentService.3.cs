@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using VallaVia.Model;
-using VallaVia.Data;
 
 
 namespace VallaVia.Service
@@ -105,15 +104,15 @@ namespace VallaVia.Service
                     ReportPaymentInfo paymentInfo = new ReportPaymentInfo();
 
                     // 혼합결제 시: AlvafenPay/네이버페이 할인충전금 각각 할당
-                    if (paymentMember.PaymentType == (int)PaymentTypeEnum.ALVAFEN_PAY)
+                    if (paymentMember.PaymentType == (int)PaymentMethod.AlvafenPay)
                     {
                         paymentInfo.AlvafenPay = amountCash;
                     }
-                    else if (paymentMember.PaymentType == (int)PaymentTypeEnum.RENLAREN_PAY)
+                    else if (paymentMember.PaymentType == (int)PaymentMethod.RenlarenPay)
                     {
                         paymentInfo.RenlarenPay = amountCash;
                     }
-                    else if (paymentMember.PaymentType == (int)PaymentTypeEnum.MIXED_PAY)
+                    else if (paymentMember.PaymentType == (int)PaymentMethod.CreditCardCombine)
                     {
                         int alvafenPayAssigned = 0, renlarenPayAssigned = 0;
                         int remaining = amountCash;
@@ -289,13 +288,13 @@ namespace VallaVia.Service
             }
             else
             {
-                if (paymentMember.PaymentType == (int)PaymentTypeEnum.CASH || paymentMember.PaymentType == (int)PaymentTypeEnum.CARD || paymentMember.PaymentType == (int)PaymentTypeEnum.KACE) // 서비스 없이 일반 결제
+                if (paymentMember.PaymentType == (int)PaymentMethod.Cash || paymentMember.PaymentType == (int)PaymentMethod.CreditCard || paymentMember.PaymentType == (int)PaymentMethod.RemoteCardReader) // 서비스 없이 일반 결제
                 {
                     status = 0; // 대기상태(무인키오스크에서 즉시 결제시)
                 }
             }
 
-            if (paymentMember.PaymentType == (int)PaymentTypeEnum.TICKET)
+            if (paymentMember.PaymentType == (int)PaymentMethod.Ticket)
             {
                 ticketPayMoney = amount;
                 ticketPayTime = tenderedAmount;
@@ -366,7 +365,7 @@ namespace VallaVia.Service
                 }
 
                 // 서비스 없이 일반 결제
-                if (paymentMember.PaymentType == (int)PaymentTypeEnum.CASH || paymentMember.PaymentType == (int)PaymentTypeEnum.CARD || paymentMember.PaymentType == (int)PaymentTypeEnum.KACE)
+                if (paymentMember.PaymentType == (int)PaymentMethod.Cash || paymentMember.PaymentType == (int)PaymentMethod.CreditCard || paymentMember.PaymentType == (int)PaymentMethod.RemoteCardReader)
                 {
                     foreach (var item in goodsList)
                     {
@@ -431,7 +430,7 @@ namespace VallaVia.Service
 
                         int cate = int.Parse("2");
                         int reportCate = int.Parse("10301");
-                        if (paymentMember.PaymentType == (int)PaymentTypeEnum.TICKET) // 상품을 결제하는 시간 금액
+                        if (paymentMember.PaymentType == (int)PaymentMethod.Ticket) // 상품을 결제하는 시간 금액
                         {
                             cate = int.Parse("7");
                             reportCate = int.Parse("10308");
@@ -449,14 +448,14 @@ namespace VallaVia.Service
                         int amountCredit = 0;          // 크레딧 결제 금액
                         int amountOrderTime = 0;    // JallaFen Key 로 결제한 서비스이용 시간
 
-                        if (paymentMember.PaymentType == (int)PaymentTypeEnum.TICKET)
+                        if (paymentMember.PaymentType == (int)PaymentMethod.Ticket)
                         {
                             amountCredit = payAmount;      // 크레딧로 결제할 금액
                             amountOrderTime = common.GetOrderTimeByAmount(paymentMember.ShopNo, paymentMember.VisitKey, amountCredit);
                         }
 
                         ReportPaymentInfo paymentInfo = new ReportPaymentInfo();
-                        if (paymentMember.PaymentType == (int)PaymentTypeEnum.TICKET) // 서비스 시간 결제
+                        if (paymentMember.PaymentType == (int)PaymentMethod.Ticket) // 서비스 시간 결제
                         {
                             paymentInfo.TicketMoney = payAmount;
                         }
@@ -598,14 +597,14 @@ namespace VallaVia.Service
                             int amountCreditOption = 0;          // 크레딧 결제 금액
                             int amountOrderTimeOption = 0;    // JallaFen Key 로 결제한 서비스이용 시간
 
-                            if (paymentMember.PaymentType == (int)PaymentTypeEnum.TICKET)
+                            if (paymentMember.PaymentType == (int)PaymentMethod.Ticket)
                             {
                                 amountCreditOption = payAmountOption;      // 크레딧로 결제할 금액
                                 amountOrderTimeOption = common.GetOrderTimeByAmount(paymentMember.ShopNo, paymentMember.VisitKey, amountCreditOption);
                             }
 
                             ReportPaymentInfo paymentInfoOption = new ReportPaymentInfo();
-                            if (paymentMember.PaymentType == (int)PaymentTypeEnum.TICKET) // 서비스 시간 결제
+                            if (paymentMember.PaymentType == (int)PaymentMethod.Ticket) // 서비스 시간 결제
                             {
                                 paymentInfoOption.TicketMoney = payAmountOption;
                             }

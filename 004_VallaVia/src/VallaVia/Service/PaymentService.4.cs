@@ -32,7 +32,7 @@ namespace VallaVia.Service
             string ticketKey = string.Empty;
             string memName = "손님(" + memberNo.ToString() + ")";
             string gradeName = "비회원";
-            int sex = (int)SexType.NONE;
+            int sex = (int)EnumMemberGender.Unknown;
             int age = 0;
 
             var regDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
@@ -191,7 +191,7 @@ namespace VallaVia.Service
                 memName = member.MemName;
                 gradeNo = member.MemGrade;
                 gradeName = member.MemGradeName;
-                sex = member.MemSex == "" ? (int)SexType.NONE : int.Parse(member.MemSex);
+                sex = member.MemSex == "" ? (int)EnumMemberGender.Unknown : int.Parse(member.MemSex);
                 age = HelperCommon.GetAge(member.MemBirth, (int)AeType.NON_PC_ADUT);
             }
             

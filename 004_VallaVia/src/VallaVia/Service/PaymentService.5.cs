@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VallaVia.DAO;
 using VallaVia.Model;
 
 namespace VallaVia.Service

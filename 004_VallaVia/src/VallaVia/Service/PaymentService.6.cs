@@ -5,7 +5,7 @@ using VallaVia.Core.SQL;
 
 namespace VallaVia.Service
 {
-    public class PaymentService
+    public partial class PaymentService
     {
         public PendingPaymentInfo GetRenlarenPayPaymentInfo(int shopNo, string tid, string merchantOrderId)
         {

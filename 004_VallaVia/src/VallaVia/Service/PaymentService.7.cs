@@ -1,12 +1,7 @@
 using Dapper;
 using VallaVia.Core;
-using VallaVia.Core.Config;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Model.Join;
-using VallaVia.Model.Request;
-using VallaVia.Model.Response;
-using VallaVia.Model.Dto;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Google.Protobuf.WellKnownTypes;

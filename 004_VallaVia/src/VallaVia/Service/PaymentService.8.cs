@@ -1,6 +1,5 @@
 using Dapper;
 using VallaVia.Core.SQL;
-using VallaVia.Core.Utility;
 using VallaVia.Model;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using Dapper;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using BRALADORServer.Core.Query;
 using System;
 
 namespace VallaVia.Service

@@ -564,7 +564,7 @@ namespace VallaVia.Service
                         }
                         else
                         {
-                            if (commonService.SetGuestInfo(shopNo, memNo) == 0)
+                            if (commonService.SetGuestInfo(shopNo, memNo, 0, 1) == 0)
                             {
                                 responseData.rescode = "1";
                                 responseData.resmsg = "매장카드 발급이 실패하였습니다.\n재시도 해주세요.";

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Security.Policy;
 
-using static VallaVia.Core.SqlConstant;
 
 namespace VallaVia.Service
 {
@@ -19,7 +18,7 @@ namespace VallaVia.Service
         public List<ResultSystemLog> UsageEnd(int shopNo, int pcNo, Model.PcInfoDetail pcUseInfo, List<Model.PaidGameUseInfo> paidGameUseList, DateTime now, string memo = null
             , string regAdmin = null, int? counterNo = 0, string counterIP = null)
         {
-            HelperLogger.Log(HelperConstant.LogLevel.INFO,
+            HelperLogger.Log(LogLevel.INFO,
             $"UsageEnd Start ShopNo={shopNo}, pcNo={pcNo}, pcUseInfo={Newtonsoft.Json.JsonConvert.SerializeObject(pcUseInfo)}");
 
             List<ResultSystemLog> list = new List<ResultSystemLog>();
@@ -44,7 +43,7 @@ namespace VallaVia.Service
             // 차감관련 
             int tempDeductTime = 0;
             int tempAutoDeductTime = 0;
-            if (pcUseInfo.PayType == (int)PcUseInfo.PayType.PREPAID)
+            if (pcUseInfo.PayType == (int)PcPayType.PAYPRE)
             {
                 // 기본시간 차감
                 if (paidDefault.DeductTime > 0 && pcUseInfo.UseTime < paidDefault.DeductTime)
@@ -89,7 +88,7 @@ namespace VallaVia.Service
             SetPcInfoDetailCalcDelete(shopNo, pcUseInfo.VisitKey, pcUseInfo.MemNo, pcUseInfo.GradeNo);
             SetPcInfoDetailCalcInsert(shopNo, pcNo, pcUseInfo.VisitKey, effectiveTime);
 
-            if (pcUseInfo.PayType == (int)PcUseInfo.PayType.PREPAID)
+            if (pcUseInfo.PayType == (int)PcPayType.PAYPRE)
             {
                 if (remainTime > 0)
                 {
@@ -103,12 +102,12 @@ namespace VallaVia.Service
             }
 
             int systemLogCate = int.Parse("10101");
-            if (pcUseInfo.PayType == (int)PcUseInfo.PayType.FREE)
+            if (pcUseInfo.PayType == (int)PcPayType.PAYPREFREE)
             {
                 systemLogCate = int.Parse("10102");
             }
 
-            string salesShopName = pcUseInfo.PayType == (int)PcUseInfo.PayType.PREPAID ? commonService.GetSalesTicketShopName(shopNo, pcUseInfo.TicketKey) : "";
+            string salesShopName = pcUseInfo.PayType == (int)PcPayType.PAYPRE ? commonService.GetSalesTicketShopName(shopNo, pcUseInfo.TicketKey) : "";
 
             // 상세내역 변경
             string detail = "";
@@ -185,7 +184,7 @@ namespace VallaVia.Service
             commonService.SetReportLog(tempUsageHis);
 
             // 회원정보 업데이트
-            if (pcUseInfo.GradeNo > (int)eMemberGrade.GUEST)
+            if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
             {
                 if (memo != null && memo != "")
                 {
@@ -199,7 +198,7 @@ namespace VallaVia.Service
                 // 방문횟수 업데이트
                 commonService.SetMemberVisitCount(shopNo, pcUseInfo.MemNo, 1, effectiveTime);
 
-                if (pcUseInfo.GradeNo > (int)eMemberGrade.MEMBER)
+                if (pcUseInfo.GradeNo > (int)MemberGradeEnum.BASIC)
                 {
                     // 회원등급 승급여부 확인 및 자동 승급
                     Model.MemberGrade currentGrade = commonService.GetMemGradeCheck(shopNo, pcUseInfo.GradeNo);
@@ -235,7 +234,7 @@ namespace VallaVia.Service
             if (pcDeductInfo.PcDeductInfoEnd(shopNo, pcNo) == true)
             {
                 string useMemberInfo = pcUseInfo.MemName;
-                if (pcUseInfo.GradeNo > (int)eMemberGrade.GUEST)
+                if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                 {
                     useMemberInfo += "(" + pcUseInfo.MemNo.ToString() + ")";
                 }
@@ -259,7 +258,7 @@ namespace VallaVia.Service
             SetPcInfoDetailDelete(shopNo, pcNo, pcUseInfo.VisitKey);
 
             // 게스트 정보 추가
-            if (pcUseInfo.GradeNo == (int)eMemberGrade.GUEST)
+            if (pcUseInfo.GradeNo == (int)MemberGradeEnum.Guest)
             {
                 commonService.SetGuestInfo(shopNo, pcUseInfo.MemNo, 1, 0);
             }
@@ -275,7 +274,7 @@ namespace VallaVia.Service
 
             string log2;
             SystemLogCateEnum logCate;
-            if (pcUseInfo.PayType == (int)PcUseInfo.PayType.PREPAID)
+            if (pcUseInfo.PayType == (int)PcPayType.PAYPRE)
             {
                 log2 = string.Format("사용시간 [{0}]", HelperCommon.SimpleTime(pcUseInfo.UseTime, false));
                 if (pcUseInfo.PauseTime > 0)
@@ -296,7 +295,7 @@ namespace VallaVia.Service
 
             list.Add(workLog2);
 
-            HelperLogger.Log(HelperConstant.LogLevel.INFO, $"UsageEnd End ShopNo={shopNo}, pcNo={pcNo}, pcUseInfo={Newtonsoft.Json.JsonConvert.SerializeObject(pcUseInfo)}");
+            HelperLogger.Log(LogLevel.INFO, $"UsageEnd End ShopNo={shopNo}, pcNo={pcNo}, pcUseInfo={Newtonsoft.Json.JsonConvert.SerializeObject(pcUseInfo)}");
 
             return list;
         }
@@ -311,7 +310,7 @@ namespace VallaVia.Service
             salesTicktetService.SetSalesTicketStatusEnd(shopNo, pcUseInfo.TicketKey);
             salesTicktetService.SetSalesTicketNotAccumEnd(shopNo, pcUseInfo.VisitKey, pcUseInfo.MemNo);
 
-            pcUseInfo.UseState = (int)PcUseInfo.UseState.STANDBY;
+            pcUseInfo.UseState = (int)PcUseState.PCCALCWAIT;
             UpdateDB_PcUseInfo(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.MemNo, "UseState", pcUseInfo.UseState.ToString());
 
             pauseInfo.SetPauseInfoInsert(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.TicketKey, pcUseInfo.MemNo, pcUseInfo.GradeNo, pauseTime);
@@ -332,7 +331,7 @@ namespace VallaVia.Service
             param.Add("MemNo", memNo);
             param.Add("GradeNo", gradeNo);
             param.Add("VisitKey", visitKey);
-            param.Add("GuestGradeNo", (int)eMemberGrade.GUEST);
+            param.Add("GuestGradeNo", (int)MemberGradeEnum.Guest);
 
             Query = qm.GetQuery(VallaVia.Core.SQL.PcUseInfoSql.DeletePcInfoDetailCalcMemNo);
             if (Query != null)
@@ -482,7 +481,7 @@ namespace VallaVia.Service
             PcDeductService pcDeductInfo = new PcDeductService();
             PaidGameService paidGameInfo = new PaidGameService();
 
-            pcUseInfo.UseState = (int)PcUseInfo.UseState.PAUSE;
+            pcUseInfo.UseState = (int)PcUseState.PCPAUSE;
             UpdateDB_PcUseInfo(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.MemNo, "UseState", pcUseInfo.UseState.ToString());
 
             pauseInfo.SetPauseInfoInsert(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.TicketKey, pcUseInfo.MemNo, pcUseInfo.GradeNo, now, regAdmin);
@@ -519,7 +518,7 @@ namespace VallaVia.Service
                 , pcUseInfo.VisitKey, pcUseInfo.TicketKey);
             list.Add(workLog);
 
-            pcUseInfo.UseState = (int)PcUseInfo.UseState.USING;
+            pcUseInfo.UseState = (int)PcUseState.PCUSING;
             UpdateDB_PcUseInfo(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.MemNo, "UseState", pcUseInfo.UseState.ToString());
 
             return list;

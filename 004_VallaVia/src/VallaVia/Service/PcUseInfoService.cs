@@ -1,6 +1,5 @@
 using Dapper;
 using VallaVia.Model;
-using VallaVia.Model.Enum;
 using System;
 using System.Collections.Generic;
 using System.Linq;

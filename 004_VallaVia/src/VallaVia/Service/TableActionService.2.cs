@@ -1,18 +1,14 @@
 using Dapper;
 using VallaVia.Common;
-using VallaVia.DataAccess.Dao;
-using VallaVia.Enum;
 using VallaVia.Model;
-using VallaVia.Util;
 using System.Collections.Generic;
-using static VallaVia.Service.ServiceCommon;
 
 namespace VallaVia.Service
 {
     /// <summary>
     /// 테이블 동작 처리 서비스
     /// </summary>
-    public partial class TableActionService : MySQLWorker
+    public partial class TableActionService : DbConnection
     {
         /// <summary>
         /// 유료 게임 요금 차감 결과 생성

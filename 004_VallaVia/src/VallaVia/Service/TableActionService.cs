@@ -1,5 +1,4 @@
 using MySql.Data.MySqlClient;
-using VallaVia.BLL;
 using VallaVia.Model;
 using Dapper;
 using System.Collections.Generic;

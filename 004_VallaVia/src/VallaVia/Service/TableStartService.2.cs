@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace VallaVia.Service
 {
-    public class TableStartService
+    public partial class TableStartService
     {
         public List<SalesTicket> GetGuestSalesTicketList(int shopNo, string visitKey, int memNo)
         {

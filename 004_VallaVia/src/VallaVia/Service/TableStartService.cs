@@ -2,13 +2,12 @@ using MySql.Data.MySqlClient;
 using VallaVia.Core;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Repository;
 using System;
 using Dapper;
 
 namespace VallaVia.Service
 {
-    public class TableStartService
+    public partial class TableStartService
     {
         public bool GetUsageSalesTicketInfo(int shopNo, int pcNo, Member memberInfo, string visitKey, string regAdmin, out SalesTicket salesTicketInfo)
         {

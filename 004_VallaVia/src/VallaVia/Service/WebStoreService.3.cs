@@ -8,7 +8,7 @@ namespace VallaVia.Service
     using System.Collections.Generic;
     using System.Linq;
 
-    public class WebStoreService
+    public partial class WebStoreService
     {
         /// <summary>
         /// Web 이용현황 조회
@@ -190,7 +190,7 @@ namespace VallaVia.Service
                 string fromDate = receiveData.FromDate;
                 string toDate = receiveData.ToDate;
                 int dayKind = receiveData.DayKind;
-                int searchType = receiveData.SearchType;
+                int searchType = HelperCommon.NullVal(receiveData.SearchType, 0);
                 string memberType = receiveData.MemberType;
                 string standardTime = receiveData.StandardTime;
 

@@ -2,12 +2,11 @@ using System;
 using Dapper;
 using VallaVia.Core;
 using VallaVia.Core.SQL;
-using VallaVia.Database;
 using VallaVia.Interface;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         /// <summary>
         /// 웹스토어 통계

@@ -6,7 +6,7 @@ using System;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         #region WebStoreDailySale
         /// <summary>

@@ -8,7 +8,7 @@ namespace VallaVia.Service
     /// <summary>
     /// 웹스토어 서비스 구현
     /// </summary>
-    public class WebStoreService
+    public partial class WebStoreService
     {
         /// <summary>
         /// 웹스토어 이용 현황 조회 처리

@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         public ResultParameter WebStoreSaleDay(int shopNo, ReceiveWebStoreSaleDay receiveData)
         {

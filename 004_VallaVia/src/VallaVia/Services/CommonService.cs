@@ -1,7 +1,6 @@
 using Dapper;
 using Newtonsoft.Json;
 using VallaVia.Core;
-using VallaVia.Core.Network;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
 

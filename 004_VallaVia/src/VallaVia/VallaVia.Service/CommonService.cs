@@ -6,7 +6,7 @@ namespace VallaVia.Service
     using VallaVia.Model;
     using System.Collections.Generic;
 
-    public class CommonService
+    public partial class CommonService
     {
         public MemberGrade GetMemGradeCheck(int shopNo, int gradeNo)
         {

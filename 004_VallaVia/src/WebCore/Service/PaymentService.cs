@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.Eventing.Reader;
 using System.Linq;
-using static VallaVia.ModelCommon;
 
 namespace VallaVia.Service
 {
@@ -184,7 +183,7 @@ namespace VallaVia.Service
 
             #region 상품 판매시간 체크
             string checkTime;
-            if (checkGoodsSale == true && paymentType != (int)PayCate.TICKET)// 정액권구매는 체크 안함
+            if (checkGoodsSale == true && paymentType != (int)PaymentMethod.Ticket)// 정액권구매는 체크 안함
             {
                 checkTime = "[" + goodsSaleTimeH + " ~ " + goodsSaleTimeM + "]";
                 checkTime += "까지 무인시간으로, \r\n현금 또는 신용카드 결제가 불가합니다. \r\n다시 시도해 주세요.";
@@ -298,7 +297,7 @@ namespace VallaVia.Service
             #endregion 상품판매시간, 재고 체크
 
             #region 원격카드 1 -> 3
-            if (paymentType == (int)PayCate.CARD && configGoodsOrder.UseRemoteCard == (int)CommonValue.USE_TRUE)
+            if (paymentType == (int)PaymentMethod.CreditCard && configGoodsOrder.UseRemoteCard == (int)CommonValue.USE_TRUE)
             {
                 if (configGoodsOrder.UseRemoteCardReader == (int)CommonValue.USE_TRUE || configGoodsOrder.UseRemoteCardAlvafenOrder == (int)CommonValue.USE_TRUE)
                 {
@@ -370,7 +369,7 @@ namespace VallaVia.Service
                 int availableOverTime;
                 int availableTicketTimeTotal;
                 int IsTime;
-                if (paymentType == (int)PayCate.TICKET)
+                if (paymentType == (int)PaymentMethod.Ticket)
                 {
                     if (paymentAmount <= 0)
                     {
@@ -414,7 +413,7 @@ namespace VallaVia.Service
                         Tid = paymentMember.Oid.Substring(0, 18),
                         Amount = paymentAmount,
                         Status = 0,
-                        PaymentType = (int)PayCate.TICKET,
+                        PaymentType = (int)PaymentMethod.Ticket,
                         TicketPayTime = IsTime
                     };
                     paymentDetails.Add(paymentDetail);
@@ -454,7 +453,7 @@ namespace VallaVia.Service
                     result.AddProperty("SystemLog", systemLogList);
                     
                     #region 잔여시간반영
-                    if (paymentType == (int)PayCate.TICKET)
+                    if (paymentType == (int)PaymentMethod.Ticket)
                     {
                         PcInfoDetail pcInfoDetailNow = pcUseInfoService.GetPcUseInfo(shopNo, pcNo); // 잔여시간을 다시 카운터에 전송
                         DateTime CurDay;
@@ -485,7 +484,7 @@ namespace VallaVia.Service
                     // 피카플레이 이벤트 상품 리스트 추가
                     try
                     {
-                        if (paymentType == (int)PayCate.TICKET)
+                        if (paymentType == (int)PaymentMethod.Ticket)
                         {
                             List<ResultJallaFenEventProduct> eventProductList = new List<ResultJallaFenEventProduct>();
                             foreach (ReceiveClientPaymenGoodsList goods in receiveData.GoodsList)
@@ -552,16 +551,16 @@ namespace VallaVia.Service
                 ReportPaymentInfo PAYMENTINFO = new ReportPaymentInfo();
                 switch (paymentMember.PaymentType)
                 {
-                    case (int)PayCate.PICAPAY: // 피카페이
+                    case (int)PaymentMethod.AlvafenPay: // 피카페이
                         PAYMENTINFO.AlvafenPay = salesTicketInfo.TicketMoney;
                         break;
-                    case (int)PayCate.NAVERPAY: // 네이버페이
+                    case (int)PaymentMethod.RenlarenPay: // 네이버페이
                         PAYMENTINFO.RenlarenPay = salesTicketInfo.TicketMoney;
                         break;
-                    case (int)PayCate.KAKAOPAY: // 카카오페이
+                    case (int)PaymentMethod.KakaoPay: // 카카오페이
                         PAYMENTINFO.KakaoPay = salesTicketInfo.TicketMoney;
                         break;
-                    case (int)PayCate.RFID:
+                    case (int)PaymentMethod.RemoteCardReader:
                         int subAlvafenPayAmount = 0;
                         int subRenlarenPayAmount = 0;
                         int balanceAmount = salesTicketInfo.TicketMoney;
@@ -721,16 +720,16 @@ namespace VallaVia.Service
                         // 23.08.22 피카포인트, 네이버페이 추가
                         switch (paymentMember.PaymentType)
                         {
-                            case (int)PayCate.PICAPAY: // 피카페이
+                            case (int)PaymentMethod.AlvafenPay: // 피카페이
                                 PAYMENTINFO.AlvafenPay = saleMoney;
                                 break;
-                            case (int)PayCate.NAVERPAY: // 네이버페이
+                            case (int)PaymentMethod.RenlarenPay: // 네이버페이
                                 PAYMENTINFO.RenlarenPay = saleMoney;
                                 break;
-                            case (int)PayCate.KAKAOPAY: // 카카오페이
+                            case (int)PaymentMethod.KakaoPay: // 카카오페이
                                 PAYMENTINFO.KakaoPay = saleMoney;
                                 break;
-                            case (int)PayCate.RFID:
+                            case (int)PaymentMethod.RemoteCardReader:
                                 int subAlvafenPayAmount = 0;
                                 int subRenlarenPayAmount = 0;
                                 int balanceAmount = saleMoney;
@@ -858,7 +857,7 @@ namespace VallaVia.Service
                 }
                 else if (useStatus == 2)
                 {
-                    WaitMemberInfo waitMemberInfo = commonService.GetWaitMemberInfo(paymentMember.ShopNo, paymentMember.MemNo, paymentMember.GradeNo);
+                    WaitMember waitMemberInfo = commonService.GetWaitMemberInfo(paymentMember.ShopNo, paymentMember.MemNo, paymentMember.GradeNo);
                     if (waitMemberInfo.TicketNo == (int)CommonValue.REMOTE_PAY) // -1 원격결제인 경우
                     {
                         SetWaitMemberTicketUpdate(salesTicketInfo);

@@ -1,7 +1,5 @@
 using Dapper;
 using VallaVia.Core.SQL;
-using VallaVia.DAC;
-using VallaVia.Framework.Utilities;
 using VallaVia.Interface;
 using System;
 using System.Collections.Generic;

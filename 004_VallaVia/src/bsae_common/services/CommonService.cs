@@ -1,11 +1,10 @@
 using VallaVia.Core;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Utils;
 
 namespace VallaVia.Service
 {
-    public class CommonService
+    public partial class CommonService
     {
 
         public bool GetSalesTicketInfo(int shopNo, string ticketKey, out SalesTicket salesTicketInfo)

@@ -1,8 +1,6 @@
 using Dapper;
-using VallaVia.Core.Protobuf;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using NPLMobileServer;
 using System.Collections.Generic;
 
 namespace VallaVia.Service
@@ -14,7 +12,7 @@ namespace VallaVia.Service
     /// Summary : 관리자 테이블관리 데이터 조회 쿼리 실행 결과를 반환하는 관리
     ///          데이터 조회가 필요한 매소드 작성
     /// </summary>
-    public class TableStartService
+    public partial class TableStartService
     {
         public int GetGuestPcInfoDetailCnt(int shopNo, string visitKey)
         {

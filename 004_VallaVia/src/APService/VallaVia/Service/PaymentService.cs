@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VallaVia.Model;
-using VallaVia.DAL;
 
 namespace VallaVia.Service
 {
-public class PaymentService
+public partial class PaymentService
 {
     public ResultParameter CounterGoodsOrderPayment(int shopNo, ReceiveCounterGoodsOrderPayment receiveData)
     {
@@ -42,7 +41,7 @@ public class PaymentService
             }
             else
             {
-                reqPaymentType = (int)PaymentTypeEnum.CounterCoupon;
+                reqPaymentType = (int)PaymentMethod.Coupon;
             }
         }
 
@@ -162,7 +161,7 @@ public class PaymentService
             paymentData.CounterIp = reqCounterIP;
 
             string tid = reqConfirmDate + reqConfirmNum;
-            if (reqPaymentType == 0 || reqPaymentType == (int)PaymentTypeEnum.CounterCoupon)
+            if (reqPaymentType == 0 || reqPaymentType == (int)PaymentMethod.Coupon)
             {
                 tid = paymentData.Oid.Substring(0, 18);
             }
@@ -333,7 +332,7 @@ public class PaymentService
             return resultParam;
         }
 
-        if (orderInfo.Status != (int)GoodsOrderStatusEnum.취소)
+        if (orderInfo.Status != (int)GoodsOrderStatus.SaleCancel)
         {
             resultData.ResCode = 1;
             resultData.ResMsg = "재주문할 수 없습니다.(3)";
@@ -373,7 +372,7 @@ public class PaymentService
         payGameUseStateList = pcDao.GetPaidGameUseList(shopNo, pcNo);
         pcDao.GetPcUseInfoRemainTime(shopNo, pcNo, pcInfo, payGameUseStateList, DateTime.Now, out DateTime endDateTime, out DayUseTime dayUseData);
 
-        if (pcInfo.PayType != 7 && orderDefaultInfo.UseOrderTime == (int)BasicUse.YES && pcInfo.RemainTime < orderDefaultInfo.OrderBlockTime)
+        if (pcInfo.PayType != 7 && orderDefaultInfo.UseOrderTime == (int)UseType.Use && pcInfo.RemainTime < orderDefaultInfo.OrderBlockTime)
         {
             resultData.ResCode = 1;
             resultData.ResMsg = "선불종료 " + orderDefaultInfo.OrderBlockTime + "분 전 주문불가 설정되어 있어 재주문할 수 없습니다.";
@@ -435,7 +434,7 @@ public class PaymentService
             paymentData.MemSex = pcInfo.Sex;
             paymentData.MemAge = pcInfo.Age;
             paymentData.Oid = convertOid;
-            paymentData.PaymentType = (int)PaymentTypeEnum.CounterCash;//현금
+            paymentData.PaymentType = (int)PaymentMethod.Cash;//현금
             paymentData.KioskNo = 0;
             paymentData.KioskTid = "";
             paymentData.ShopName = commonService.GetShopName(shopNo);
@@ -445,11 +444,11 @@ public class PaymentService
             paymentData.CounterIp = "";
 
             GoodsOrder goodsOrderData = new GoodsOrder();
-            goodsOrderData.Status = (int)GoodsOrderStatusEnum.판매진행;
+            goodsOrderData.Status = (int)GoodsOrderStatus.BeforeSale;
             goodsOrderData.CookState = 0;
-            goodsOrderData.OrderType = (int)GoodsOrderTypeEnum.카운터;
+            goodsOrderData.OrderType = (int)GoodsOrderType.Counter;
             goodsOrderData.OrderRequest = orderInfo.OrderRequest;
-            goodsOrderData.MoneyToPay = (orderInfo.PaymentType == (int)PaymentTypeEnum.CounterCash) ? orderInfo.MoneyToPay : orderInfo.TotalAmount;
+            goodsOrderData.MoneyToPay = (orderInfo.PaymentType == (int)PaymentMethod.Cash) ? orderInfo.MoneyToPay : orderInfo.TotalAmount;
             goodsOrderData.TotalAmount = orderInfo.TotalAmount;
             goodsOrderData.TicketPayMoney = 0;
             goodsOrderData.TicketPayTime = 0;
@@ -484,12 +483,12 @@ public class PaymentService
 
                         foreach (Goods setDetailGoodsInfo in setGoodsList)
                         {
-                            SetGoodsDisplayCountUpdate(paymentData.ShopNo, setDetailGoodsInfo.GoodsNo, setDetailGoodsInfo.GoodsCount * detailInfo.GoodsCount, isAdd:false);
+                            SetGoodsDisplayCountUpdate(paymentData.ShopNo, setDetailGoodsInfo.GoodsNo, setDetailGoodsInfo.GoodsCount * detailInfo.GoodsCount, isCancel:false);
                         }
                     }
                     else
                     {
-                        SetGoodsDisplayCountUpdate(paymentData.ShopNo, refillGoodsNo, detailInfo.GoodsCount, isAdd: false);
+                        SetGoodsDisplayCountUpdate(paymentData.ShopNo, refillGoodsNo, detailInfo.GoodsCount, isCancel: false);
                     }
 
                     ResultSystemLog addSystemLogList = systemLogService.SetSystemLog

@@ -1,6 +1,5 @@
 using Dapper;
 using VallaVia.Core.SQL;
-using VallaVia.SP;
 using System;
 using System.Collections.Generic;
 

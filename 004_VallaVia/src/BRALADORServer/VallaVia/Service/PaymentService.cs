@@ -75,14 +75,14 @@ namespace VallaVia.Service
                 ResultSystemLog systemLogResult = logCmd.SetSystemLog_Kiosk(paymentMember.ShopNo, paymentMember.PcNo, logCate, message, paymentMember.MemNo, paymentMember.MemName, paymentMember.GradeNo, paymentMember.KioskNo, paymentMember.RegAdmin, paymentMember.VisitKey, paymentMember.TicketKey, paymentMember.PaymentType.ToString());
                 systemLogList.Add(systemLogResult);
 
-                if (paymentMember.GradeNo > Member.MEMBER_GUEST_GRADE)
+                if (paymentMember.GradeNo > (int)MemberGradeEnum.Guest)
                 {
                     //비회원이 아니라면
                     cmd.SetMemberUseMoney(paymentMember.ShopNo, paymentMember.MemNo, totalAmount);
                 }
 
                 //함께 구매한 상품이 존재하면
-                if (salesTicketInfo.UseGoods == SalesTicket.SALES_GOODS_USE)
+                if (salesTicketInfo.UseGoods == (int)UseType.Use)
                 {
                     int nGoodsCount = 0;
 
@@ -91,7 +91,7 @@ namespace VallaVia.Service
                     //주문서 데이터 DB Insert
                     GoodsOrder goodsOrder = new GoodsOrder()
                     {
-                        Status = (IsGoodsSelfManage) ? (int)GoodsOrder.GoodsOrderStatus.SHOP_CONFIRM : (int)GoodsOrder.GoodsOrderStatus.ORDER_PENDING,
+                        Status = (IsGoodsSelfManage) ? (int)GoodsOrderStatus.SaleComplete : (int)GoodsOrderStatus.BeforeSale,
                         CookState = 0,        //조리상태
                         OrderType = 2,    //주문타입(1:STAFF, 2:KIOSK, 3:ONLINE)
                         OrderRequest = "선불기기",   //배달요청사항
@@ -206,7 +206,7 @@ namespace VallaVia.Service
                         SetReportLogInsert(paymentMember, reportLogGoods);
 
                         /* 세트 상품일 때 세트 상품에 포함된 내역을 저장 */
-                        if (goodsInfo.GoodsType == (int)Goods.GoodsTypeEnum.SET_GOODS)
+                        if (goodsInfo.GoodsType == (int)GoodsTypeEnum.SET)
                         {
                             foreach (Goods data2 in GetGoodsSetProductList(paymentMember.ShopNo, goodsNo))
                             {
@@ -247,14 +247,14 @@ namespace VallaVia.Service
                         systemLogList.Add(systemLogGoodsKioskResult);
                     }
 
-                    if (paymentMember.GradeNo > Member.MEMBER_GUEST_GRADE)
+                    if (paymentMember.GradeNo > (int)MemberGradeEnum.Guest)
                     {
                         //비회원이 아니라면
                         cmd.SetMemberGoodsMoney(paymentMember.ShopNo, paymentMember.MemNo, nOrderTotalPrice);
                     }
                 }
 
-                if (useStatus == (int)SalesTicket.UseState.USE)
+                if (useStatus == (int)TicketUseMthdCulEnum.USE_NOW)
                 {
                     //현재 좌석이 사용 중인 상태라면
                     PcUseInfoService pcUseCmd = new PcUseInfoService();
@@ -296,12 +296,12 @@ namespace VallaVia.Service
                         pcUseInfo.TicketRemainTime = usageSalesTicketInfo.RemainTime;
                         pcUseInfo.TicketMoney = (usageSalesTicketInfo.TicketType == 1) ? usageSalesTicketInfo.TicketMoney : usageSalesTicketInfo.PropDeductMoney;
                         pcUseInfo.TicketUseUsage = usageSalesTicketInfo.UseUsage;
-                        pcUseInfo.TicketUsePaidGameDeduct = SalesTicket.USE_PAID_GAME_DEDUCT; //유료 게임차감은 선불로 결제할 때는 값을 순익에 잡고 차감도 해야 한다.
-                        pcUseInfo.UseState = (int)SalesTicket.UseState.USE;
+                        pcUseInfo.TicketUsePaidGameDeduct = (int)UseType.Use; //유료 게임차감은 선불로 결제할 때는 값을 순익에 잡고 차감도 해야 한다.
+                        pcUseInfo.UseState = (int)TicketUseMthdCulEnum.USE_NOW;
                         pcUseInfo.PayType = 1;
                         pcUseInfo.CTK = paymentMember.CTK;
 
-                        if (pcUseInfo.TicketUseUsage == (int)SalesTicket.FixedFeeType.UNLIMITED)
+                        if (pcUseInfo.TicketUseUsage == (int)UseCalcType.UNLIMITED)
                         {
                             //좌석 종료시간 추가
                             pcUseInfo.EndTime = usageSalesTicketInfo.TicketEndTime;
@@ -315,7 +315,7 @@ namespace VallaVia.Service
                         if (pcDeductCmd.PcDeductInfoStart(paymentMember.ShopNo, paymentMember.PcNo, pcUseInfo.VisitKey, pcUseInfo.TicketKey, pcUseInfo.MemNo, pcUseInfo.GradeNo))
                         {
                             string memberName = pcUseInfo.MemName;
-                            if (pcUseInfo.GradeNo > Member.MEMBER_GUEST_GRADE)
+                            if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                             {
                                 memberName = memberName + "(" + pcUseInfo.MemNo.ToString() + ")";
                             }
@@ -342,7 +342,7 @@ namespace VallaVia.Service
                         ResultSystemLog systemLogUsePcResult = logCmd.SetSystemLog_Kiosk(paymentMember.ShopNo, paymentMember.PcNo, SystemLogCateEnum.PC_USAGE_START, usageMessage, pcUseInfo.MemNo, pcUseInfo.MemName, pcUseInfo.GradeNo, paymentMember.KioskNo, paymentMember.RegAdmin, pcUseInfo.VisitKey, pcUseInfo.TicketKey, null);
                         systemLogList.Add(systemLogUsePcResult);
 
-                        if (paymentMember.GradeNo > Member.MEMBER_GUEST_GRADE)
+                        if (paymentMember.GradeNo > (int)MemberGradeEnum.Guest)
                         {
                             //비회원이 아니라면 시작 시간을 등록
                             List<PaidGameUseInfo> pauseList = new List<PaidGameUseInfo>();
@@ -355,7 +355,7 @@ namespace VallaVia.Service
                     }
 
 
-                    if (useStatus == (int)SalesTicket.UseState.WAIT)
+                    if (useStatus == (int)TicketUseMthdCulEnum.USE_HOLD)
                     {
                         //현재 좌석이 대기 중인 상태라면
 
@@ -363,7 +363,7 @@ namespace VallaVia.Service
                         {
                             //좌석을 선택하지 않았다면
 
-                            if (cmd.GetWaitMemberInfo(paymentMember.ShopNo, paymentMember.MemNo, paymentMember.GradeNo).TicketNo == Member.NO_USAGE_TICKET_NO)
+                            if (cmd.GetWaitMemberInfo(paymentMember.ShopNo, paymentMember.MemNo, paymentMember.GradeNo).TicketNo == (int)ConstCommonNo.ZeroValue)
                             {
                                 //업데이트
                                 SetWaitMemberTicketUpdate(salesTicketInfo);
@@ -377,7 +377,7 @@ namespace VallaVia.Service
                     }
                     else
                     {
-                        if (paymentMember.PcNo == 0 && paymentMember.GradeNo == Member.MEMBER_GUEST_GRADE)
+                        if (paymentMember.PcNo == 0 && paymentMember.GradeNo == (int)MemberGradeEnum.Guest)
                         {
                             //좌석을 선택하지 않았고 비회원일 때만
                             //대기 등록
@@ -425,7 +425,7 @@ namespace VallaVia.Service
                 //주문서 데이터 DB Insert
                 GoodsOrder goodsOrder = new GoodsOrder()
                 {
-                    Status = (IsGoodsSelfManage) ? (int)GoodsOrder.GoodsOrderStatus.SHOP_CONFIRM : (int)GoodsOrder.GoodsOrderStatus.ORDER_PENDING,
+                    Status = (IsGoodsSelfManage) ? (int)GoodsOrderStatus.SaleComplete : (int)GoodsOrderStatus.BeforeSale,
                     CookState = 0,        //조리상태
                     OrderType = 2,    //주문타입(1:STAFF, 2:KIOSK, 3:ONLINE)
                     OrderRequest = "선불기기",   //배달요청사항
@@ -525,17 +525,17 @@ namespace VallaVia.Service
 
                     switch (paymentMember.PaymentType)
                     {
-                        case (int)PaymentMember.Payment.CASH:
+                        case (int)PaymentMethod.Cash:
                             nCash = nSaleMoney;
                             reportPayGoods.Cash = nSaleMoney;
                             break;
-                        case (int)PaymentMember.Payment.CARD:
+                        case (int)PaymentMethod.CreditCard:
                             reportPayGoods.CardMoney = nSaleMoney;
                             break;
-                        case (int)PaymentMember.Payment.RENLAREN:
+                        case (int)PaymentMethod.RenlarenPay:
                             reportPayGoods.RenlarenPay = nSaleMoney;
                             break;
-                        case (int)PaymentMember.Payment.KAKAO:
+                        case (int)PaymentMethod.KakaoPay:
                             reportPayGoods.KakaoPay = nSaleMoney;
                             break;
                     }
@@ -587,7 +587,7 @@ namespace VallaVia.Service
                     SetReportLogInsert(paymentMember, reportLogGoods);
 
                     /* 세트 상품일 때 세트 상품에 포함된 내역을 저장 */
-                    if (goodsInfo.GoodsType == (int)Goods.GoodsTypeEnum.SET_GOODS)
+                    if (goodsInfo.GoodsType == (int)GoodsTypeEnum.SET)
                     {
                         foreach (Goods data2 in GetGoodsSetProductList(paymentMember.ShopNo, goodsNo))
                         {
@@ -639,7 +639,7 @@ namespace VallaVia.Service
                             paymentMember.RegDate, paymentMember.RegAdmin, paymentMember.ShopName,
                             out ticketName, out serviceTime);
 
-                        string userInfo = ((paymentMember.GradeNo > Member.MEMBER_GUEST_GRADE) ? paymentMember.MemName + "(" + paymentMember.MemNo.ToString() + ")" : paymentMember.MemName);
+                        string userInfo = ((paymentMember.GradeNo > (int)MemberGradeEnum.Guest) ? paymentMember.MemName + "(" + paymentMember.MemNo.ToString() + ")" : paymentMember.MemName);
                         string sysMsg = String.Format("{0}에게 [{1}] 서비스시간 지급", userInfo, serviceTime);
 
                         //서비스시간 지급 로그 기록
@@ -686,17 +686,17 @@ namespace VallaVia.Service
 
                         switch (paymentMember.PaymentType)
                         {
-                            case (int)PaymentMember.Payment.CASH:
+                            case (int)PaymentMethod.Cash:
                                 nOptionCash = nOptionSaleMoney;
                                 reportPayOptionGoods.Cash = nOptionSaleMoney;
                                 break;
-                            case (int)PaymentMember.Payment.CARD:
+                            case (int)PaymentMethod.CreditCard:
                                 reportPayOptionGoods.CardMoney = nOptionSaleMoney;
                                 break;
-                            case (int)PaymentMember.Payment.RENLAREN:
+                            case (int)PaymentMethod.RenlarenPay:
                                 reportPayOptionGoods.RenlarenPay = nOptionSaleMoney;
                                 break;
-                            case (int)PaymentMember.Payment.KAKAO:
+                            case (int)PaymentMethod.KakaoPay:
                                 reportPayOptionGoods.KakaoPay = nOptionSaleMoney;
                                 break;
                         }
@@ -764,7 +764,7 @@ namespace VallaVia.Service
                     }
                 }
 
-                if (paymentMember.GradeNo > Member.MEMBER_GUEST_GRADE)
+                if (paymentMember.GradeNo > (int)MemberGradeEnum.Guest)
                 {
                     //비회원이 아니라면
                     cmd.SetMemberGoodsMoney(paymentMember.ShopNo, paymentMember.MemNo, nOrderTotalPrice);

@@ -6,7 +6,7 @@ namespace VallaVia.Service
     /// <summary>
     /// 결제 관련 조회
     /// </summary>
-    public class PaymentService
+    public partial class PaymentService
     {
         /// <summary>
         /// 주문 정보 조회

@@ -1,22 +1,15 @@
-using CloudStructures;
 using MySql.Data.MySqlClient;
 using VallaVia.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;
-using static VallaVia.MethodFactory;
 using System.Transactions;
-using VallaVia.Model.Request;
-using VallaVia.Model.Response;
-using VallaVia.Util;
-using static VallaVia.ServiceFactory;
-using static VallaVia.RepositoryFactory;
 using VallaVia.Service;
 
 namespace VallaVia.Service
 {
-    public class PaymentService
+    public partial class PaymentService
     {
         /// <summary>
         /// 상품 구매 내역 (키오스크 네이버페이 결제)
@@ -291,22 +284,22 @@ namespace VallaVia.Service
 
             int isGoodsSelfManage;
             string goodsSelfManageMsg = "";
-            commonService.IsGoodsSelfManage(shopNo, out isGoodsSelfManage, out goodsSelfManageMsg);
+            isGoodsSelfManage = commonService.IsGoodsSelfManage(shopNo, out _, out goodsSelfManageMsg) ? 1 : 0;
 
             int paymentType = 0;
             switch (orderInfo.PayMethod)
             {
                 case 1: // CARD
-                    paymentType = (int)PaymentTypeEnum.CARD;
+                    paymentType = (int)PaymentMethod.CreditCard;
                     break;
                 case 2: // KakaoPay
-                    paymentType = (int)PaymentTypeEnum.KakaoPay;
+                    paymentType = (int)PaymentMethod.KakaoPay;
                     break;
                 case 3: // RenlarenPay
-                    paymentType = (int)PaymentTypeEnum.RenlarenPay;
+                    paymentType = (int)PaymentMethod.RenlarenPay;
                     break;
                 default:// CASH
-                    paymentType = (int)PaymentTypeEnum.CASH;
+                    paymentType = (int)PaymentMethod.Cash;
                     break;
             }
 
@@ -409,7 +402,7 @@ namespace VallaVia.Service
                 if (memberReceivePass == 0 && orderInfo.PcNo > 0)
                 {
                     PcInfoState pc = commonService.GetPcInfoState(shopNo, orderInfo.PcNo);
-                    if (pc.UseState != PcStatusTypeEnum.Normal
+                    if (pc.UseState != PcUseState.PCUSING
                         || pc.Trouble == true)
                     {
                         orderInfo.PcNo = 0;
@@ -449,12 +442,12 @@ namespace VallaVia.Service
                 oid = commonService.GetPaymentOid(shopNo, orderInfo.PcNo, visitKey);
                 shopName = commonService.GetShopName(shopNo);
 
-                int paymentCate = (int)PaymentsCateEnum.TicketSale; //전체분류 (1.이용권, 2.상품, 3.이용권상품)
+                int paymentCate = (int)PaymentCate.Ticket; //전체분류 (1.이용권, 2.상품, 3.이용권상품)
                 string goodsName = "";
                 string detail = "";
                 if (orderInfo.TicketNo > 0 && orderInfo.GoodsList.Count > 0)
                 {
-                    paymentCate = (int)PaymentsCateEnum.TicketAndProductSale; //전체분류 (1.이용권, 2.상품, 3.이용권상품)
+                    paymentCate = (int)PaymentCate.TicketAndGoods; //전체분류 (1.이용권, 2.상품, 3.이용권상품)
                     goodsName = salesTicket.TicketName;
                     goodsName += " 외 " + orderInfo.GoodsList.Count + "건";
 
@@ -462,7 +455,7 @@ namespace VallaVia.Service
                 }
                 else if (orderInfo.TicketNo > 0)
                 {
-                    paymentCate = (int)PaymentsCateEnum.TicketSale; //전체분류 (1.이용권, 2.상품, 3.이용권상품)
+                    paymentCate = (int)PaymentCate.Ticket; //전체분류 (1.이용권, 2.상품, 3.이용권상품)
                     goodsName = salesTicket.TicketName;
 
                     detail = goodsName;
@@ -470,7 +463,7 @@ namespace VallaVia.Service
                 else if (orderInfo.GoodsList.Count > 0)
                 {
                     //주문번호 만들기 위해 전체분류를 정함.
-                    paymentCate = (int)PaymentsCateEnum.ProductSale; //전체분류 (1.이용권, 2.상품, 3.이용권상품)
+                    paymentCate = (int)PaymentCate.Goods; //전체분류 (1.이용권, 2.상품, 3.이용권상품)
                     int i = 0;
 
                     foreach (var goodsItem in orderInfo.GoodsList)
@@ -506,10 +499,10 @@ namespace VallaVia.Service
                     MemAge = memAge,
                     Oid = oid,
                     PaymentType = paymentType,
-                    PaymentDevice = (int)PaymentDeviceEnum.KioskDevice,
+                    PaymentDevice = (int)PaymentMethodDevice.Kiosk,
                     KioskNo = kioskNo,
                     KioskTid = kioskTid,
-                    CTK = orderInfo.MiraRixKey,
+                    CTK = orderInfo.CraftBoxKey,
                     ShopName = shopName,
                     RegDate = regDate,
                     RegAdmin = regAdmin,
@@ -629,17 +622,17 @@ namespace VallaVia.Service
                 ReportPaymentInfo pmi = new ReportPaymentInfo();
                 switch (paymentMember.PaymentType)
                 {
-                    case (int)PaymentTypeEnum.CASH:
+                    case (int)PaymentMethod.Cash:
                         cash = ticketPrice;
                         pmi.Cash = ticketPrice;
                         break;
-                    case (int)PaymentTypeEnum.CARD:
+                    case (int)PaymentMethod.CreditCard:
                         pmi.CardMoney = ticketPrice;
                         break;
-                    case (int)PaymentTypeEnum.RenlarenPay:
+                    case (int)PaymentMethod.RenlarenPay:
                         pmi.RenlarenPay = ticketPrice;
                         break;
-                    case (int)PaymentTypeEnum.KakaoPay:
+                    case (int)PaymentMethod.KakaoPay:
                         pmi.KakaoPay = ticketPrice;
                         break;
                 }
@@ -704,7 +697,7 @@ namespace VallaVia.Service
                 }
 
                 // 상품 판매 처리
-                if (salesTicketInfo.UseGoods == (int)Common.UseStateEnum.Used)
+                if (salesTicketInfo.UseGoods == (int)UseType.Use)
                 {
                     int totalAmount = 0;
                     int goodsIdx = 0;
@@ -789,20 +782,20 @@ namespace VallaVia.Service
                         int goodsPriceData = item.GoodsPrice;
                         switch (paymentMember.PaymentType)
                         {
-                            case (int)PaymentTypeEnum.CASH:
+                            case (int)PaymentMethod.Cash:
                                 cashData = goodsPriceData;
                                 pmiData.Cash = goodsPriceData;
                                 break;
 
-                            case (int)PaymentTypeEnum.CARD:
+                            case (int)PaymentMethod.CreditCard:
                                 pmiData.CardMoney = goodsPriceData;
                                 break;
 
-                            case (int)PaymentTypeEnum.RenlarenPay:
+                            case (int)PaymentMethod.RenlarenPay:
                                 pmiData.RenlarenPay = goodsPriceData;
                                 break;
 
-                            case (int)PaymentTypeEnum.KakaoPay:
+                            case (int)PaymentMethod.KakaoPay:
                                 pmiData.KakaoPay = goodsPriceData;
                                 break;
                         }

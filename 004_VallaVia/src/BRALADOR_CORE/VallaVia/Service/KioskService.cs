@@ -1,12 +1,11 @@
 using Dapper;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Response;
 using static Dapper.SqlMapper;
 
 namespace VallaVia.Service
 {
-    public class KioskService
+    public partial class KioskService
     {
         public bool SetKioskWithdrawSafeLogInsert_Lite(int shopNo, int kioskNo, string startTime, string regDate, int depositSafe, int paperSafe, string safeCheckFlag)
         {

@@ -39,7 +39,7 @@ namespace VallaVia.Service
             ClientConfig config = common.GetConfigClient(shopNo);
             string MainCounterAccessAdmin = common.GetMainCounterAccessAdmin(shopNo);
             // PC 사용중이 아니면 Error
-            if (pcInfoState.UseState == UseStateEnum.ToReady || pcInfoState.Trouble)
+            if (pcInfoState.UseState == PcUseState.PCEND || pcInfoState.Trouble)
             {
                 result.AddProperty("ResponseData", responseData);
                 return result;

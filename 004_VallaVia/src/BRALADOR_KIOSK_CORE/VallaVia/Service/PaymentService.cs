@@ -1,7 +1,6 @@
 using System;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Service.Utility;
 
 namespace VallaVia.Service
 {

@@ -1,6 +1,5 @@
 using Dapper;
 using VallaVia.Common;
-using VallaVia.DataModels;
 using VallaVia.Core.SQL;
 using MySql.Data.MySqlClient;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ using Dapper;
 
 namespace VallaVia.Service
 {
-    public class PaymentService
+    public partial class PaymentService
     {
         /// <summary>
         /// 판매 이용권 사용이력 확인

@@ -13,5 +13,6 @@ namespace VallaVia
         CounterRegWithCert = 8, // 손님pc 배정불가_실명인증필요
         KioskReg = 9,           // 손님pc 배정불가_결제전용회원
         NomalLoginLimit = 10,     // 성인전용입장시간 입장제한 일반회원에 회원가입만 필요할 때
+        Unrecognition = 11,       // 회원정보 인식 불가
     }
 }

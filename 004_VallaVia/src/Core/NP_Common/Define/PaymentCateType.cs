@@ -6,6 +6,9 @@ namespace VallaVia
         Goods =2,
         TicketAndGoods =3,
         Calc =4,
-        Discharge =5
+        Discharge =5,
+        TicketProduct = Ticket,
+        AddProduct = Goods,
+        PayDeferred = 6
     }
 }

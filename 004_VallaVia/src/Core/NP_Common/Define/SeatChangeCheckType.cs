@@ -7,6 +7,7 @@ namespace VallaVia
         SeatReserve  = 2,
         GoodsSaleWaiting = 3,
         SeatUsing = 4,
-        ScreenLock = 5
+        ScreenLock = 5,
+        SeatAddUse = 6
     }
 }

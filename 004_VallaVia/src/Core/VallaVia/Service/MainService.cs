@@ -1,11 +1,8 @@
 using Dapper;
 using VallaVia.Core.SQL;
-using VallaVia.Model.SP;
 using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
-using static VallaVia.Model.Dto.RequestType;
-using static VallaVia.Model.Dto.ResponseType;
 
 namespace VallaVia.Service
 {

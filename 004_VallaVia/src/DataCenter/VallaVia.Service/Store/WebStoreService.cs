@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         public ResultParameter WebStoreStatPcRate(int shopNo, ReceiveWebStoreStatPcRate receiveData)
         {

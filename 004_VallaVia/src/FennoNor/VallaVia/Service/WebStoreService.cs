@@ -2,7 +2,6 @@ using Dapper;
 using VallaVia.Common;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Repository;
 
 namespace VallaVia.Service
 {

@@ -125,7 +125,7 @@ namespace VallaVia.Service
                 // 시간권 회원의 경우 사용시간 제외
                 if (pcUseInfo.TicketType != 2)
                 {
-                    cs.SetMemberUseTime(shopNo, pcUseInfo.MemNo, useTime);
+                    cs.SetMemberUseTime(shopNo, pcUseInfo.MemNo, useTime, false);
                 }
                 cs.SetMemberVisitCount(shopNo, pcUseInfo.MemNo, 1, endTime);
 
@@ -354,7 +354,7 @@ namespace VallaVia.Service
                 // 시간권 회원의 경우 사용시간 제외
                 if (pcUseInfo.TicketType != 2)
                 {
-                    cs.SetMemberUseTime(shopNo, pcUseInfo.MemNo, useTime);
+                    cs.SetMemberUseTime(shopNo, pcUseInfo.MemNo, useTime, false);
                 }
                 cs.SetMemberVisitCount(shopNo, pcUseInfo.MemNo, 1, endTime);
 

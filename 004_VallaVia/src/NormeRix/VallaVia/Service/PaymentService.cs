@@ -10,7 +10,7 @@ namespace VallaVia.Service
     /// <summary>
     /// 결제 서비스
     /// </summary>
-    public class PaymentService
+    public partial class PaymentService
     {
         /// <summary>
         /// 카운터 결제 및 주문 취소 처리
@@ -45,7 +45,7 @@ namespace VallaVia.Service
             int gradeNo = 0;
             string memName = "손님(" + memNo.ToString() + ")";
             string gradeName = "비회원";
-            int memSex = (int)EnumManager.MemberSexCate.Unknown;
+            int memSex = (int)EnumMemberGender.Unknown;
             string regDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             int memAge = 0;
 
@@ -62,7 +62,7 @@ namespace VallaVia.Service
             responseData.Amount = paymentPrice;
 
             bool useSaleCancel = false;
-            int saleOrderStatus = (int)EnumManager.GoodsOrderStatus.Cancel;
+            int saleOrderStatus = (int)GoodsOrderStatus.SaleCancel;
             VallaVia.Model.GoodsOrder goodsOrderInfo = new VallaVia.Model.GoodsOrder();
 
             PaymentInfo paymentInfo = GetPaymentInfo(shopNo, paymentOid);
@@ -70,7 +70,7 @@ namespace VallaVia.Service
 
             goodsOrderInfo = GetGoodsOrderInfo(shopNo, paymentOid);
             useSaleCancel = goodsOrderInfo.VisitKey == "" ? false : true;
-            saleOrderStatus = goodsOrderInfo.VisitKey == "" ? (int)EnumManager.GoodsOrderStatus.Success : goodsOrderInfo.Status;
+            saleOrderStatus = goodsOrderInfo.VisitKey == "" ? (int)GoodsOrderStatus.SaleComplete : goodsOrderInfo.Status;
 
             bool useSalesTicket = false;
             SalesTicket salesTicketInfo = new SalesTicket();
@@ -107,11 +107,11 @@ namespace VallaVia.Service
             }
 
             Member memberInfo;
-            if (memNo > 0 && gradeNo > (int)EnumManager.MemberGrade.Guest)
+            if (memNo > 0 && gradeNo > (int)MemberGradeEnum.Guest)
             {
                 if (commonService.GetMemberInfo(shopNo, memNo, out memberInfo) == 1)
                 {
-                    memSex = memberInfo.MemSex == "" ? (int)EnumManager.MemberSexCate.Unknown : int.Parse(memberInfo.MemSex);
+                    memSex = memberInfo.MemSex == "" ? (int)EnumMemberGender.Unknown : int.Parse(memberInfo.MemSex);
                     memAge = HelperCommon.GetAge(memberInfo.MemBirth);
                 }
             }
@@ -148,7 +148,7 @@ namespace VallaVia.Service
                             return resultData;
                         }
 
-                        if (goodsOrderInfo.Status > (int)EnumManager.GoodsOrderStatus.Ready && goodsOrderInfo.TotalAmount != paymentPrice)
+                        if (goodsOrderInfo.Status > (int)GoodsOrderStatus.BeforeSale && goodsOrderInfo.TotalAmount != paymentPrice)
                         {
                             responseData.ResCode = (int)EnumManager.ResultCode.Failure;
                             responseData.ResMsg = "주문취소 실패 했습니다.(1)";
@@ -166,7 +166,7 @@ namespace VallaVia.Service
                             return resultData;
                         }
 
-                        if (goodsOrderInfo.Status == (int)EnumManager.GoodsOrderStatus.Cancel)
+                        if (goodsOrderInfo.Status == (int)GoodsOrderStatus.SaleCancel)
                         {
                             responseData.ResCode = (int)EnumManager.ResultCode.Failure;
                             responseData.ResMsg = "이미 취소 되었습니다.";
@@ -244,7 +244,7 @@ namespace VallaVia.Service
                             return resultData;
                         }
 
-                        if (paymentInfo.Cate == (int)EnumManager.PaymentCate.PayDeferred)
+                        if (paymentInfo.Cate == (int)PaymentCate.PayDeferred)
                         {
                             responseData.ResCode = (int)EnumManager.ResultCode.Failure;
                             responseData.ResMsg = "외상상환 내역은 취소 할 수 없습니다.";
@@ -457,7 +457,7 @@ namespace VallaVia.Service
                             // 사용 시간 삭제
                             int pcUseNo = 0;
                             string usePcVisitKey = paymentMember.VisitKey;
-                            if (paymentMember.GradeNo > (int)EnumManager.MemberGrade.Guest)
+                            if (paymentMember.GradeNo > (int)MemberGradeEnum.Guest)
                             {
                                 pcUseNo = commonService.IsUsePc(shopNo, paymentMember.MemNo, paymentMember.GradeNo);
                             }
@@ -486,7 +486,7 @@ namespace VallaVia.Service
                                 AvailTime = remianTime,
                                 RemainTime = remianTime,
                                 ExpirePeriod = 0,
-                                IsAccum = (int)EnumManager.Use.Y,
+                                IsAccum = (int)UseType.Use,
                                 Buyable = (int)EnumManager.SalesTicketBuyable.No,
                                 TicketMoney = paymentPrice,
                                 PropDeductMoney = paymentPrice,
@@ -494,7 +494,7 @@ namespace VallaVia.Service
                                 PaymentType = 0,
                                 SalesShopNo = paymentMember.ShopNo,
                                 SalesShopName = paymentMember.ShopName,
-                                IsTicketShare = (int)EnumManager.Use.Y,
+                                IsTicketShare = (int)UseType.Use,
                                 RegDate = paymentMember.RegDate,
                                 RegAdmin = adminName,
                                 ExpireDate = "2099-12-31 23:59:59",
@@ -549,7 +549,7 @@ namespace VallaVia.Service
                             if (useSaleCancel == true && paymentType == (int)EnumManager.CounterPaymentSubType.CashNoneReceipt)
                             {
                                 int usePcNo = 0;
-                                if (paymentMember.GradeNo > (int)EnumManager.MemberGrade.Guest)
+                                if (paymentMember.GradeNo > (int)MemberGradeEnum.Guest)
                                 {
                                     usePcNo = commonService.IsUsePc(shopNo, paymentMember.MemNo, paymentMember.GradeNo);
                                 }
@@ -588,7 +588,7 @@ namespace VallaVia.Service
                                 //피카플레이 후 발행된 이벤트 상품이 있는지 확인 반납 처리
                                 try
                                 {
-                                    var evnetResult = GetGoodsLogList(paymentMember.ShopNo, paymentMember.Oid, 0, (int)EnumManager.GoodsOrderStatus.Ready).
+                                    var evnetResult = GetGoodsLogList(paymentMember.ShopNo, paymentMember.Oid, 0, (int)GoodsOrderStatus.BeforeSale).
                                                         Where(x => x.JallaFenEventNo > 0).Select(s => new ResultJallaFenEventProduct()
                                                         {
                                                             JallaFenEventNo = s.JallaFenEventNo,
@@ -600,7 +600,7 @@ namespace VallaVia.Service
                                                             GoodsAmount = s.Amount,
                                                             GoodsMoney = s.GoodsMoney,
                                                             GoodsCash = s.Cash,
-                                                            IsProductAvail = (int)EnumManager.Use.Y,
+                                                            IsProductAvail = (int)UseType.Use,
                                                             ProductResultCode = (int)EnumManager.ResultCode.Success,
                                                             ProductResultMessage = "",
                                                         }).ToList();
@@ -660,10 +660,10 @@ namespace VallaVia.Service
             GoodsOrderDefault configGoodsOrder = commonService.GetConfigGoodsOrder(paymentMember.ShopNo);
             try
             {
-                int goodsOrderState = (int)EnumManager.GoodsOrderStatus.WaitPayment;
-                if (IsGoodsSelfManage == true || configGoodsOrder.UsePaymentPending == (int)EnumManager.Use.N)
+                int goodsOrderState = (int)GoodsOrderStatus.Stanby;
+                if (IsGoodsSelfManage == true || configGoodsOrder.UsePaymentPending == (int)UseType.NotUse)
                 {
-                    goodsOrderState = (int)EnumManager.GoodsOrderStatus.Success;
+                    goodsOrderState = (int)GoodsOrderStatus.SaleComplete;
                 }
                 SetGoodsOrderStatus(paymentMember.ShopNo, paymentMember.Oid, goodsOrderState, paymentMember.RegDate, paymentMember.RegAdmin);
 

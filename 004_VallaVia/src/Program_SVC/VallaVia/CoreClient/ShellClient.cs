@@ -1,19 +1,7 @@
-using HIDCommunication;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using VallaVia.Core;
-using VallaVia.Core.ADMIN;
-using VallaVia.Core.DB;
-using VallaVia.Core.LOG;
-using VallaVia.Core.MOBILE;
-using VallaVia.Core.RESOURCE;
-using VallaVia.Core.SHARED;
 using VallaVia.Core.SQL;
-using VallaVia.Core.UTIL;
-using VallaVia.Core.WEB;
-using VallaVia.Core.XML;
-using VallaVia.Device;
-using VallaVia.Properties;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -22,7 +10,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
 using System.Security.Principal;
-using System.Windows.Forms;
 
 namespace VallaVia.Service
 {

@@ -1,11 +1,10 @@
-using VallaVia.DB;
 using VallaVia.Model;
 using System;
 using System.Collections.Generic;
 
 namespace VallaVia.Service
 {
-    public class TableActionService
+    public partial class TableActionService
     {
         public TableActionService()
         {

@@ -2,11 +2,10 @@ using Dapper;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
 using VallaVia.Service;
-using braviren;
 
 namespace VallaVia.Service
 {
-    public class PaymentService
+    public partial class PaymentService
     {
         /// <summary>
         /// 상품권 주문 정보 조회

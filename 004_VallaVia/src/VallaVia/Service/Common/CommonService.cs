@@ -5,7 +5,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class CommonService
+    public partial class CommonService
     {
         public PcInfoState GetPcInfoState(int shopNo, int pcNo)
         {

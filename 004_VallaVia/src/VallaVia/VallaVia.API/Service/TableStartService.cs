@@ -5,18 +5,11 @@ namespace VallaVia.Service
 
     using Newtonsoft.Json;
     using VallaVia.Common;
-    using VallaVia.Controllers.NewBizController.CenterFunction;
     using VallaVia.Core.SQL;
-    using VallaVia.Data;
-    using VallaVia.Data.Common;
     using VallaVia.Model;
 
-    using VallaVia.Modules.ObjectVariable;
-    using VallaVia.Modules.PayCore.Interface;
-    using VallaVia.Package;
-    using Protocols;
 
-    public class TableStartService
+    public partial class TableStartService
     {
         /// <summary>
         /// Client Admin Control.

@@ -3,13 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VallaVia.Interface;
-using VallaVia.Core.Common;
 using VallaVia.Core.SQL;
 using VallaVia.Service;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         #region <<Method>> WebStore
 
@@ -19,8 +18,8 @@ namespace VallaVia.Service
             ResultWebStoreSale resultWebStoreSale = new ResultWebStoreSale();
 
             CommonService commonService = new CommonService();
-            Core.Common.DbConnection dbConnection = new Core.Common.DbConnection();
-            Core.SQL.QueryManager queryManager = new Core.SQL.QueryManager();
+            DbConnection dbConnection = new DbConnection();
+            QueryManager queryManager = new QueryManager();
             string query;
 
             Dapper.DynamicParameters dynamicParameters = new Dapper.DynamicParameters();

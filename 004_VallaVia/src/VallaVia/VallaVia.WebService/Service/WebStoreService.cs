@@ -1,11 +1,7 @@
 using Dapper;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
-using VallaVia.Core.Message;
-using VallaVia.Core.Enum;
 using VallaVia.Core.SQL;
-using VallaVia.Core.Common;
-using VallaVia.Models;
 
 
 namespace VallaVia.Service

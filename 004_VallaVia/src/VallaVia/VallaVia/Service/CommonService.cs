@@ -4,7 +4,7 @@ using System;
 
 namespace VallaVia.Service
 {
-    public class CommonService
+    public partial class CommonService
     {
         // ShopName 획득
         public string GetShopName(int shopNo)

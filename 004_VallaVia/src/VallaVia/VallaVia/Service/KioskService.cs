@@ -8,7 +8,7 @@ using MySql.Data.MySqlClient;
 using VallaVia.Core;
 
 namespace VallaVia.Service {
-public class KioskService {
+public partial class KioskService {
 public bool KioskWithdrawal(int shopNo, ReceiveKioskCashWithdrawal receiveData, KioskInfo kioskInfo, out List<ResultSystemLog> systemLogList) {
     CommonService commonService = new CommonService();
     SystemLogService systemLogService = new SystemLogService();

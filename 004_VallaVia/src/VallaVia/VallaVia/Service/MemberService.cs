@@ -1,9 +1,6 @@
 using Dapper;
 using VallaVia.Common;
-using VallaVia.Controllers;
 using VallaVia.Core.SQL;
-using VallaVia.Core.SQL.Messages;
-using VallaVia.Core.Logger;
 using Google.Protobuf.WellKnownTypes;
 using MySql.Data.MySqlClient;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using System;
 
 namespace VallaVia.Service
 {
-    public class TableStartService
+    public partial class TableStartService
     {
         /// <summary>
         /// 정량제 이용권 정보 조회

@@ -13,7 +13,7 @@ namespace VallaVia.Service
     /// <summary>
     /// 결제 서비스
     /// </summary>
-    public class PaymentService
+    public partial class PaymentService
     {
         public PaymentService()
         {
@@ -203,7 +203,7 @@ namespace VallaVia.Service
                 memSex = pcUseInfo.Sex;
                 memAge = pcUseInfo.Age;
                 bool IsCheckPcUseInfo = false;
-                if (gradeNo == (int)GradeTag.Default)
+                if (gradeNo == (int)MemberGradeEnum.Guest)
                 {
                     if (memNo == pcUseInfo.MemNo && gradeNo == pcUseInfo.GradeNo)
                     {
@@ -212,7 +212,7 @@ namespace VallaVia.Service
                 }
                 else
                 {
-                    if (memNo == pcUseInfo.MemNo && pcUseInfo.GradeNo > (int)GradeTag.Default)
+                    if (memNo == pcUseInfo.MemNo && pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                     {
                         IsCheckPcUseInfo = true;
                     }
@@ -235,7 +235,7 @@ namespace VallaVia.Service
                 ticketKey = HelperCommon.GetTicketKey(pcNo);  // PC별 ticketKey 생성
             }
 
-            if (payType == (int)PaymentTag.Ticket)
+            if (payType == (int)PaymentMethod.Ticket)
             {
                 if (pcNo <= 0)
                 {
@@ -334,7 +334,7 @@ namespace VallaVia.Service
                     return jsonData;
                 }
 
-                if (DischargeMoney > 0 && gradeNo <= (int)GradeTag.Default)
+                if (DischargeMoney > 0 && gradeNo <= (int)MemberGradeEnum.Guest)
                 {
                     result.ResCode = 1;
                     result.ResMsg = "외상 결제를 할 수 없습니다.";
@@ -342,7 +342,7 @@ namespace VallaVia.Service
                     return jsonData;
                 }
 
-                if (TotOrderMoney == 0 && payType != (int)PaymentTag.Cash)
+                if (TotOrderMoney == 0 && payType != (int)PaymentMethod.Cash)
                 {
                     result.ResCode = 1;
                     result.ResMsg = "0원 결제는 현금만 가능합니다.";
@@ -358,7 +358,7 @@ namespace VallaVia.Service
 
             try
             {
-                if (payType == (int)PaymentTag.JallaFen)
+                if (payType == (int)PaymentMethod.AlvafenOrder)
                 {
                     oid = cs.GetJallaFenPaymentOid(shopNo, pcNo, visitKey);
                 }
@@ -391,11 +391,11 @@ namespace VallaVia.Service
                 };
                 if (DischargeMoney > 0)
                 { // 한번에 같이 결제 처리 (외상값과 나머지 금액)
-                    if (gradeNo > (int)GradeTag.Default)
+                    if (gradeNo > (int)MemberGradeEnum.Guest)
                     {
                         payType = 99;  // 구분을 위해서 별도 번호
                         paymentMember.PaymentType = 99;
-                        SetDischargeInsert(paymentMember, DischargeMoney, DiscountMoney);
+                        SetDischargeInsert(paymentMember, DischargeMoney, DiscountMoney, null);
                     }
                     else
                     {
@@ -420,7 +420,7 @@ namespace VallaVia.Service
                     List<Model.PaymentDetail> paymentDetailList = new List<Model.PaymentDetail>();
                     switch (paymentMember.PaymentType)
                     {
-                        case (int)PaymentTag.Cash:
+                        case (int)PaymentMethod.Cash:
                             Model.PaymentDetail paymentDetailCash = new Model.PaymentDetail()
                             {
                                 Tid = paymentMember.Oid.Substring(0, 18),
@@ -430,7 +430,7 @@ namespace VallaVia.Service
                             };
                             paymentDetailList.Add(paymentDetailCash);
                             break;
-                        case (int)PaymentTag.Ticket:
+                        case (int)PaymentMethod.Ticket:
                             payment.Status = (int)Model.PaymentStatusTag.Ready;
                             Model.PaymentDetail paymentDetailTicket = new Model.PaymentDetail()
                             {
@@ -442,7 +442,7 @@ namespace VallaVia.Service
                             };
                             paymentDetailList.Add(paymentDetailTicket);
                             break;
-                        case (int)PaymentTag.Card:
+                        case (int)PaymentMethod.CreditCard:
                             payment.PaymentDevice = (int)PaymentDeviceTag.Slot;
                             Model.PaymentDetail paymentDetailCard = new Model.PaymentDetail()
                             {
@@ -460,7 +460,7 @@ namespace VallaVia.Service
                             };
                             paymentDetailList.Add(paymentDetailCard);
                             break;
-                        case (int)PaymentTag.Mix:
+                        case (int)PaymentMethod.CreditCardCombine:
                             payment.PaymentDevice = (int)PaymentDeviceTag.Slot;
 
                             // 순수현금
@@ -469,7 +469,7 @@ namespace VallaVia.Service
                                 Tid = paymentMember.Oid.Substring(0, 18),
                                 Amount = payCash,
                                 Status = (int)Model.PaymentStatusTag.Done,
-                                PaymentType = (int)PaymentTag.Cash
+                                PaymentType = (int)PaymentMethod.Cash
                             };
                             paymentDetailList.Add(paymentDetailMixCash);
 
@@ -485,11 +485,11 @@ namespace VallaVia.Service
                                 CardCorp = cardCorpName,
                                 CardNo = cardNo,
                                 ApplStoreNo = cardAppNo,
-                                PaymentType = (int)PaymentTag.Card
+                                PaymentType = (int)PaymentMethod.CreditCard
                             };
                             paymentDetailList.Add(paymentDetailMixCard);
                             break;
-                        case (int)PaymentTag.JallaFen:
+                        case (int)PaymentMethod.AlvafenOrder:
                             Model.PaymentDetail paymentDetailAlvafenPay = new Model.PaymentDetail()
                             {
                                 Tid = alvafenPayTid,
@@ -515,12 +515,12 @@ namespace VallaVia.Service
 
                 Model.GoodsOrder goodsOrder = new Model.GoodsOrder
                 {
-                    Status = (int)Model.GoodsOrderStatusTag.Done,
+                    Status = (int)GoodsOrderStatus.SaleComplete,
                     CookState = (int)Model.GoodsOrderCookStateTag.OrderCompleted,
                     OrderType = (int)GoodsOrderTypeTag.Basic,
                     OrderRequest = "카운터주문",
                     MoneyToPay = 0,
-                    TotalAmount = paymentMember.PaymentType == (int)PaymentTag.Ticket ? 0 : TotOrderMoney,
+                    TotalAmount = paymentMember.PaymentType == (int)PaymentMethod.Ticket ? 0 : TotOrderMoney,
                     TicketPayMoney = payTicket,
                     TicketPayTime = payTicketTime
                 };
@@ -552,7 +552,7 @@ namespace VallaVia.Service
                     return jsonData;
                 }
 
-                if (payType == (int)PaymentTag.Ticket)
+                if (payType == (int)PaymentMethod.Ticket)
                 {
                     if (PaymentTicketPay(paymentMember, pcUseInfo, availableTicketTime, payTicketTime, remainTime, out int payTicketDeductPlayTime))
                     {
@@ -582,16 +582,16 @@ namespace VallaVia.Service
                 int paymentTicketMoney = 0;
                 switch (payType)
                 {
-                    case (int)PaymentTag.Ticket:
+                    case (int)PaymentMethod.Ticket:
                         paymentTicketMoney = payTicket;
                         break;
-                    case (int)PaymentTag.Cash:
-                    case (int)PaymentTag.Card:
-                    case (int)PaymentTag.Mix:
+                    case (int)PaymentMethod.Cash:
+                    case (int)PaymentMethod.CreditCard:
+                    case (int)PaymentMethod.CreditCardCombine:
                         paymentCard = payCard;
                         paymentCash = payCash;
                         break;
-                    case (int)PaymentTag.JallaFen:
+                    case (int)PaymentMethod.AlvafenOrder:
                         paymentAlvafenPay = TotOrderMoney;
                         break;
                     default:
@@ -606,7 +606,7 @@ namespace VallaVia.Service
                     string goodsMemo = string.Format("[{0}] {1}개, {2}원 판매", rec.GoodsName, rec.GoodsCount, HelperCommon.AddComma(rec.GoodsMoney * rec.GoodsCount));
                     int logCate = int.Parse(CategoryTag.SaleGoods);
                     int reportLogCate = int.Parse(ReportLogCodeTag.GOODS_SALE_COUNT);
-                    if (payType == (int)PaymentTag.Ticket)
+                    if (payType == (int)PaymentMethod.Ticket)
                     {
                         logCate = int.Parse(CategoryTag.PrePaidSaleGoods);
                         reportLogCate = int.Parse(ReportLogCodeTag.PRODUCT_AND_SERVICE_TIME_PURCHASE);
@@ -761,7 +761,7 @@ namespace VallaVia.Service
                             GoodsSaleServiceTicket(shopNo, pcNo, memNo, memName, gradeNo, gradeName, memSex, memAge
                             , visitKey, oid, payType, goodsInfo.TicketNo, saleDate, adminName, shopName, out string ipVisitKey, out string serviceTimeLog);
 
-                            string tempMemName = gradeNo > (int)GradeTag.Default ? memName + "(" + memNo.ToString() + ")" : memName;
+                            string tempMemName = gradeNo > (int)MemberGradeEnum.Guest ? memName + "(" + memNo.ToString() + ")" : memName;
                             string logMes = string.Format("{0}에게 [{1}] 서비스시간 지급", tempMemName, serviceTimeLog);
                             ResultSystemLog ResultLog2 = logService.SetSystemLog(shopNo, pcNo, SystemLogCateEnum.SERVICE_TIME_ADD, logMes, memNo, memName, gradeNo, visitKey, ipVisitKey, payType.ToString(), adminName);
                             systemLogList.Add(ResultLog2);
@@ -772,7 +772,7 @@ namespace VallaVia.Service
                 // 외상추가 로그 및 외상금액 갱신
                 if (payType == 99)
                 {
-                    string tempMemName = gradeNo > (int)GradeTag.Default ? memName + "(" + memNo.ToString() + ")" : memName;
+                    string tempMemName = gradeNo > (int)MemberGradeEnum.Guest ? memName + "(" + memNo.ToString() + ")" : memName;
                     string logMes = string.Format("{0} [{1}] 외상추가", tempMemName, DischargeMoney);
                     ResultSystemLog ResultLog = logService.SetSystemLog(shopNo, pcNo, SystemLogCateEnum.DISCHARGE_ADD, logMes, memNo, memName, gradeNo, visitKey, ticketKey, payType.ToString(), adminName);
                     systemLogList.Add(ResultLog);
@@ -806,7 +806,7 @@ namespace VallaVia.Service
 
                 if (pcNo > 0)
                 {
-                    if (payType == (int)PaymentTag.Ticket || payType == 99)
+                    if (payType == (int)PaymentMethod.Ticket || payType == 99)
                     {
                         Model.PcInfoDetail tRec = puis.GetPcUseInfo(shopNo, pcNo);
                         puis.GetPcUseInfoRemainTime(shopNo, pcNo, tRec, paidGameUseList, DateTime.Now, out DateTime tStartDate, out DayUseTime tDayUsetime);

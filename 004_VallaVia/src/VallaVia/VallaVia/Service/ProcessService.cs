@@ -4,7 +4,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class ProcessService
+    public partial class ProcessService
     {
         public PaidGameInfo GetPaidGameCheck(int shopNo, ReceiveClientProcess list)
         {

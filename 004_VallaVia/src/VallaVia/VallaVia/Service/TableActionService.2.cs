@@ -50,7 +50,7 @@ namespace VallaVia.Service
                 }
 
                 // 게스트, 회원 체크
-                if (pcUseInfo.GradeNo == (int)GradeType.Guest)
+                if (pcUseInfo.GradeNo == (int)MemberGradeEnum.Guest)
                 {
                     if (pcUseInfo.MemNo.ToString() != guestNumber)
                     {

@@ -30,7 +30,7 @@ namespace VallaVia.Service
             string receiveName = HelperCommon.NullVal(receiveData.Name, "").Trim();
             string receivePassword = HelperCommon.NullVal(receiveData.Password, "").Trim();
             string receiveBirth = HelperCommon.NullVal(receiveData.BirthDate, "").Trim();
-            string receiveSex = HelperCommon.NullVal(receiveData.Sex, (int)GenderTypeEnum.E).ToString();
+            string receiveSex = HelperCommon.NullVal(receiveData.Sex, (int)EnumMemberGender.Unknown).ToString();
             string receiveHP = HelperCommon.NullVal(receiveData.PhoneNumber, "").Trim();
             string receiveParent_HP = HelperCommon.NullVal(receiveData.ParentPhoneNumber, "").Trim();
             string receiveAddr1 = HelperCommon.NullVal(receiveData.Address1, "").Trim();
@@ -305,7 +305,7 @@ namespace VallaVia.Service
             }
 
             PcInfoState pcInfoState = commonService.GetPcInfoState(shopNo, receivePcNo);
-            if (pcInfoState.UseState == UseStateEnum.EMPTY || pcInfoState.Trouble)
+            if (pcInfoState.UseState == PcUseState.PCEND || pcInfoState.Trouble)
             {
                 resultData.Result = (int)RequestResultCode.Server_Comm_Already_Connected;
 

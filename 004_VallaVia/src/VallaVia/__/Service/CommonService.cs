@@ -1,12 +1,6 @@
 using Dapper;
 using MySql.Data.MySqlClient;
-using VallaVia.Const;
-using VallaVia.DataModels;
-using VallaVia.DataModels.Table;
-using VallaVia.ERPModels;
 using VallaVia.Model;
-using VallaVia.Rep;
-using VallaVia.Utils;
 using System.Collections.Generic;
 using System.Web;
 

@@ -35,7 +35,7 @@ namespace VallaVia.Service
             int checkRequest = receiveData.IsCheckRequest;
             string kioskTid = receiveData.KioskTid;
             int isMember = receiveData.IsMember;
-            int memId = receiveData.MemId;
+            int memId = HelperCommon.NullVal(receiveData.MemId, 0);
 
             int memberNo = receiveData.MemberNo;
             int pcNo = receiveData.PcNo;
@@ -61,7 +61,7 @@ namespace VallaVia.Service
 
             int visitMemberGradeNo = 1;
             string visitMemberGradeName = "비회원";
-            int visitMemberSex = (int)GenderEnum.NONE;
+            int visitMemberSex = (int)EnumMemberGender.Unknown;
             int visitMemberAge = 0;
 
             string nowDatetime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
@@ -118,7 +118,7 @@ namespace VallaVia.Service
                     visitMemberName = memberInfo.MemName;
                     visitMemberGradeNo = memberInfo.MemGrade;
                     visitMemberGradeName = memberInfo.MemGradeName;
-                    visitMemberSex = memberInfo.MemSex == "" ? (int)GenderEnum.NONE : int.Parse(memberInfo.MemSex);
+                    visitMemberSex = memberInfo.MemSex == "" ? (int)EnumMemberGender.Unknown : int.Parse(memberInfo.MemSex);
                     visitMemberAge = HelperCommon.GetAge(memberInfo.MemBirth);//만나이
 
                     if (memberInfo.IsTemp == 2)
@@ -562,7 +562,7 @@ namespace VallaVia.Service
                     MemAge = visitMemberAge,
                     Oid = paymentOid,
                     PaymentType = payType,
-                    PaymentDevice = (int)PaymentDeviceEnum.KIOSK,
+                    PaymentDevice = (int)PaymentMethodDevice.Kiosk,
                     KioskNo = kioskNo,
                     KioskTid = kioskTid,
                     CTK = craftBoxKey,
@@ -643,7 +643,7 @@ namespace VallaVia.Service
 
                 if (isSuccess)
                 {
-                    if (visitMemberGradeNo == (int)GradeTypeEnum.NOTMEMBER)
+                    if (visitMemberGradeNo == (int)MemberGradeEnum.Guest)
                     {
                         resData.CardNo = memberNo;
                     }
@@ -661,7 +661,7 @@ namespace VallaVia.Service
                     //블랙리스트, 외상잔액, 비고사항 로그인시 표시..
                     if (loginState == (int)LoginStateEnum.Login)
                     {
-                        if (visitMemberGradeNo > (int)GradeTypeEnum.NOTMEMBER)
+                        if (visitMemberGradeNo > (int)MemberGradeEnum.Guest)
                         {
                             //외상잔액, 블랙리스트, 고객코멘트 알림체크 위해 서버최신정보 다시 가져오기
                             long memberTotUseMoney = commonService.GetMemberTotUseMoney(shopNo, paymentMember.MemNo);
@@ -676,7 +676,7 @@ namespace VallaVia.Service
                         {
                             ClientConfig configClient = commonService.GetConfigClient(shopNo);
                             CounterConfig configCounter = commonService.GetConfigCounter(shopNo); //깜빡임설정값
-                            if (resultInfo.GradeNo > (int)GradeTypeEnum.NOTMEMBER)
+                            if (resultInfo.GradeNo > (int)MemberGradeEnum.Guest)
                             {
                                 notifyList.Add(new ResultNotify { PcNo = pcNo, PositionType = (int)NotifyPositionTypeEnum.ALL, NotiType = (int)ClientNotifyTypeEnum.START_FRMUSING_TIME_AUTO_MODAL, NotiMsg = ((int)SettingsAutoFormTypeEnum.FrmUsingTimeAuto).ToString() });
 
@@ -686,20 +686,20 @@ namespace VallaVia.Service
                                     notifyList.Add(new ResultNotify { PcNo = pcNo, PositionType = (int)NotifyPositionTypeEnum.ALL, NotiType = (int)ClientNotifyTypeEnum.SHOW_CONFIRM, NotiMsg = txt });
 
                                     //고객화면알림
-                                    if (configClient.AlramCreditMember == (int)OnOffTypeEnum.ON)
+                                    if (configClient.AlramCreditMember == (int)UseType.Use)
                                     {
                                         txt = string.Format("회원님께서는 현재 ({0})원의 외상금액이 있습니다.", HelperCommon.AddComma((long)resultInfo.DischargeMoney));
                                         notifyList.Add(new ResultNotify { PcNo = pcNo, PositionType = (int)NotifyPositionTypeEnum.PC, NotiType = (int)ClientNotifyTypeEnum.SHOW_CONFIRM, NotiMsg = txt });
                                     }
                                 }
 
-                                if (resultInfo.BlackList == (int)BlackListEnum.ON)
+                                if (resultInfo.BlackList == (int)UseType.Use)
                                 {
                                     string txt = string.Format("블랙리스트 회원 [{0}]이 \n [{1}]번 PC에 로그인 하였습니다.", resultInfo.MemName, pcNo);
                                     notifyList.Add(new ResultNotify { PcNo = pcNo, PositionType = (int)NotifyPositionTypeEnum.ALL, NotiType = (int)ClientNotifyTypeEnum.SHOW_CONFIRM, NotiMsg = txt });
                                 }
 
-                                if (configClient.AlramMemberMemo == (int)OnOffTypeEnum.ON && resultInfo.Memo.Length > 0)
+                                if (configClient.AlramMemberMemo == (int)UseType.Use && resultInfo.Memo.Length > 0)
                                 {
                                     notifyList.Add(new ResultNotify { PcNo = pcNo, PositionType = (int)NotifyPositionTypeEnum.ALL, NotiType = (int)ClientNotifyTypeEnum.SHOW_CONFIRM, NotiMsg = resultInfo.Memo });
                                 }
@@ -753,7 +753,7 @@ namespace VallaVia.Service
                             notifyList.Add(new ResultNotify { PcNo = pcNo, PositionType = (int)NotifyPositionTypeEnum.PC, NotiType = (int)ClientNotifyTypeEnum.START_FRMUSING_TIME_AUTO_MODAL, NotiMsg = "45" });
 
                             //PC로그인창 실행(깜빡임시작)
-                            if (configCounter.BlinkLogin == (int)OnOffTypeEnum.ON)
+                            if (configCounter.BlinkLogin == (int)UseType.Use)
                             {
                                 notifyList.Add(new ResultNotify { PcNo = pcNo, PositionType = (int)NotifyPositionTypeEnum.ALL, NotiType = (int)ClientNotifyTypeEnum.START_BLINK, TableEffect = configCounter.BlinkLoginTime });
                             }

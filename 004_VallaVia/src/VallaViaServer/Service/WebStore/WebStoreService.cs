@@ -1,11 +1,6 @@
 using Dapper;
 using VallaVia.Core.SQL;
-using VallaVia.Core.SQL.Command;
-using VallaVia.Core.SQL.E;
-using VallaVia.Core.SQL.S;
-using VallaVia.Core.SQL.U;
 using VallaVia.Interface;
-using VallaVia.Log;
 using VallaVia.Model;
 using System;
 using System.Collections.Concurrent;

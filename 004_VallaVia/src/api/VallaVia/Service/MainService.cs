@@ -1,22 +1,7 @@
 using Dapper;
 using MySqlX.XDevAPI.Common;
-using Renlaren.Compute.VallaVia.Commance;
-using Renlaren.Compute.VallaVia.Data;
-using Renlaren.Compute.VallaVia.Data.Entity;
-using VallaVia.Commance.Options;
 using VallaVia.Common;
 using VallaVia.Core.SQL;
-using VallaVia.Data;
-using VallaVia.Data.Dao;
-using VallaVia.Data.Entity;
-using VallaVia.Data.Entity.ApiRequest;
-using VallaVia.Data.Entity.ApiRequest.Setting;
-using VallaVia.Data.Entity.ApiResult.Setting;
-using VallaVia.HttpRequests;
-using VallaVia.TaskScheduler;
-using VallaVia.Util;
-using VallaVia.Util.Bitmasking;
-using VallaVia.Util.Logger;
 using System.Collections.Generic;
 using System.Net.Http;
 

@@ -7,7 +7,7 @@ using System.Dynamic;
 
 namespace VallaVia.Service
 {
-    public class CommonService
+    public partial class CommonService
     {
 
         #region 샵 설정

@@ -7,7 +7,7 @@ using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class KioskService
+    public partial class KioskService
     {
         #region 키오스크 시재 관련
 

@@ -1,9 +1,7 @@
 using Dapper;
-using VallaVia.BillIn;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
 using VallaVia.Service;
-using VallaVia.Util;
 
 namespace VallaVia.Service
 {

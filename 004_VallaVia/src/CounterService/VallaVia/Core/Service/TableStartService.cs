@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using VallaVia.Core.Common;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
 
 using Dapper;
 using MySql.Data.MySqlClient;
 
-using VallaVia.Core.Extentions;
 
 namespace VallaVia.Service
 {
@@ -64,7 +62,7 @@ namespace VallaVia.Service
 
             PcInfoState pcInfo = commonService.GetPcInfoState(shopNo, pcNo);
 
-            if (pcInfo.UseState != PC_USE_STATE.READY)
+            if (pcInfo.UseState != PcUseState.PCEND)
             {
                 resultData.Result = 52;
                 resultData.Message = "이미 사용중인 좌석입니다.";
@@ -460,8 +458,8 @@ namespace VallaVia.Service
                     pcUseInfo.TicketMoney = salesTicket.TicketType == TICKET_TYPE.COUPON ? salesTicket.TicketMoney : salesTicket.PropDeductMoney;
                     pcUseInfo.TicketUseUsage = salesTicket.UseUsage;
                     pcUseInfo.TicketUsePaidGameDeduct = TICKET_USE_STATE_DEFINE.USE_STATE_ON;
-                    pcUseInfo.UseState = PC_USE_STATE.USING.GetHashCode();
-                    pcUseInfo.PayType = PAY_DEFINE.PAY.GetHashCode();
+                    pcUseInfo.UseState = PcUseState.PCUSING.GetHashCode();
+                    pcUseInfo.PayType = PcPayType.PAYPRE.GetHashCode();
 
                     if (pcUseInfo.TicketUseUsage == TICKET_USE_USAGE.USE_USAGE_TIME)
                     {
@@ -583,8 +581,8 @@ namespace VallaVia.Service
 
                     if (member.MemGrade == 2)
                     {
-                        pcUseInfo.UseState = PC_USE_STATE.USING.GetHashCode();
-                        pcUseInfo.PayType = PAY_DEFINE.FREE.GetHashCode();
+                        pcUseInfo.UseState = PcUseState.PCUSING.GetHashCode();
+                        pcUseInfo.PayType = PcPayType.PAYPREFREE.GetHashCode();
                     }
                     else
                     {
@@ -611,8 +609,8 @@ namespace VallaVia.Service
                         pcUseInfo.TicketMoney = salesTicket.TicketType == TICKET_TYPE.COUPON ? salesTicket.TicketMoney : salesTicket.PropDeductMoney;
                         pcUseInfo.TicketUseUsage = salesTicket.UseUsage;
                         pcUseInfo.TicketUsePaidGameDeduct = TICKET_USE_STATE_DEFINE.USE_STATE_ON;
-                        pcUseInfo.UseState = PC_USE_STATE.USING.GetHashCode();
-                        pcUseInfo.PayType = PAY_DEFINE.PAY.GetHashCode();
+                        pcUseInfo.UseState = PcUseState.PCUSING.GetHashCode();
+                        pcUseInfo.PayType = PcPayType.PAYPRE.GetHashCode();
 
                         if (pcUseInfo.TicketUseUsage == TICKET_USE_USAGE.USE_USAGE_TIME)
                         {
@@ -626,7 +624,7 @@ namespace VallaVia.Service
 
 
 
-                if (pcUseInfo.PayType == PAY_DEFINE.PAY.GetHashCode() && new PcDeductService().PcDeductInfoStart(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.TicketKey, 
+                if (pcUseInfo.PayType == PcPayType.PAYPRE.GetHashCode() && new PcDeductService().PcDeductInfoStart(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.TicketKey, 
                     pcUseInfo.MemNo, pcUseInfo.GradeNo))
                 {
                     //좌석 추가 차감권 좌석에서 사용시작 로그
@@ -772,7 +770,7 @@ namespace VallaVia.Service
                 //시스템로그 남기기
 
                 string log2;
-                if (pcUseInfo.PayType == PAY_DEFINE.FREE.GetHashCode())
+                if (pcUseInfo.PayType == PcPayType.PAYPREFREE.GetHashCode())
                 {
                     log2 = "무료사용 시작";
                 }

@@ -3,7 +3,6 @@ using Google.Protobuf.Collections;
 using MySql.Data.MySqlClient;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
-using VallaVia.Model.Response;
 using System.Security.AccessControl;
 using System.Security.Policy;
 

@@ -5,7 +5,7 @@ using System;
 
 namespace VallaVia.Service
 {
-    public class PaymentService
+    public partial class PaymentService
     {
         /// <summary>
         /// 결제 로그에 데이터 추가

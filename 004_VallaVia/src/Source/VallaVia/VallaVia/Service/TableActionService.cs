@@ -9,11 +9,11 @@ using System.Linq;
 
 namespace VallaVia.Service
 {
-    public class TableActionService
+    public partial class TableActionService
     {
         public ResultParameter CounterDeductList_Old(int shopNo, ReceiveCounterDeductList receiveData)
         {
-            PcUseInfo pcUseInfo;
+            PcInfoDetail pcUseInfo;
             var result = new ResultParameter();
             var resultInfo = new ResultCounterDeductList();
             var commonService = new CommonService();

@@ -6,7 +6,7 @@ using MySql.Data.MySqlClient;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         /// <summary>
         /// 홈키핑 마감현황 조회

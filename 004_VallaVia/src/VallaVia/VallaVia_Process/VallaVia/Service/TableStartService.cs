@@ -1,19 +1,8 @@
 using Dapper;
 using MySql.Data.MySqlClient;
-using BRALADOR.CORE;
 using VallaVia.Core;
-using VallaVia.Core.Digital;
 using VallaVia.Core.SQL;
-using VallaVia.Core.Result;
-using VallaVia.Game.API.Tech.Josn.Res;
-using VallaVia.Game.API.TechJson.Josn.Res;
-using VallaVia.Game.API.BbinJson.Josn.Res;
-using VallaVia.Game.API.OctJson.Josn.Res;
-using VallaVia.Game.API.Evo.Json.Res;
-using VallaVia.Game.API.Acti.Json.Res;
 using static Dapper.SqlMapper;
-using VallaVia.Core.Result.TableStart;
-using VallaVia.Game.API.Ameba.Json.Res;
 namespace VallaVia.Service
 {
     public partial class TableStartService 

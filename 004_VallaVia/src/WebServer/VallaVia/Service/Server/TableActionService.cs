@@ -173,7 +173,7 @@ namespace VallaVia.Service
             {
                 //사용자 정보체크
                 bool checkIsUser = false;
-                if (gradeNo == (int)PcGrade.Ghost)
+                if (gradeNo == (int)MemberGradeEnum.Guest)
                 {
                     //Ghost || 비회원
                     if (memNo == pcUseInfo.MemNo && gradeNo == pcUseInfo.GradeNo)
@@ -184,7 +184,7 @@ namespace VallaVia.Service
                 else
                 {
                     //회원
-                    if (memNo == pcUseInfo.MemNo && pcUseInfo.GradeNo > (int)PcGrade.Ghost)
+                    if (memNo == pcUseInfo.MemNo && pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
                     {
                         checkIsUser = true;
                     }
@@ -459,7 +459,7 @@ namespace VallaVia.Service
                 PcInfoDetailCheck fromPcUseInfoChk = comService.GetPcUseInfoCheck(shopNo, fromPcNo);
 
                 bool checkIsUser = false;
-                if (fromGrade == (int)PcGrade.Ghost)
+                if (fromGrade == (int)MemberGradeEnum.Guest)
                 {
                     //Ghost || 비회원
                     if (fromMemNo == fromPcUseInfoChk.MemNo && fromGrade == fromPcUseInfoChk.GradeNo)
@@ -470,7 +470,7 @@ namespace VallaVia.Service
                 else
                 {
                     //회원
-                    if (fromMemNo == fromPcUseInfoChk.MemNo && fromPcUseInfoChk.GradeNo > (int)PcGrade.Ghost)
+                    if (fromMemNo == fromPcUseInfoChk.MemNo && fromPcUseInfoChk.GradeNo > (int)MemberGradeEnum.Guest)
                     {
                         checkIsUser = true;
                     }
@@ -505,7 +505,7 @@ namespace VallaVia.Service
                     PcInfoDetailCheck toPcUseInfoChk = comService.GetPcUseInfoCheck(shopNo, toPcNo);
 
                     checkIsUser = false;
-                    if (toGradeNo == (int)PcGrade.Ghost)
+                    if (toGradeNo == (int)MemberGradeEnum.Guest)
                     {
                         //Ghost || 비회원
                         if (toMemNo == toPcUseInfoChk.MemNo && toGradeNo == toPcUseInfoChk.GradeNo)
@@ -516,7 +516,7 @@ namespace VallaVia.Service
                     else
                     {
                         //회원
-                        if (toMemNo == toPcUseInfoChk.MemNo && toPcUseInfoChk.GradeNo > (int)PcGrade.Ghost)
+                        if (toMemNo == toPcUseInfoChk.MemNo && toPcUseInfoChk.GradeNo > (int)MemberGradeEnum.Guest)
                         {
                             checkIsUser = true;
                         }

@@ -6,7 +6,6 @@ using Dapper;
 using Google.Protobuf.Collections;
 using MySqlX.XDevAPI.Relational;
 using VallaVia.Model;
-using VallaVia.Repository;
 using VallaVia.Core.SQL;
 
 namespace VallaVia.Service

@@ -4,9 +4,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
 using VallaVia.Model;
-using VallaVia.Protocol.ClientPCCommon;
-using VallaVia.Protocol.TableResult;
-using static VallaVia.AppContants.Constants;
 
 namespace VallaVia.Service
 {
@@ -31,7 +28,7 @@ namespace VallaVia.Service
 
             PcInfoState state = commonService.GetPcInfoState(shopNo, pcNo);
 
-            if (state.UseState == ConstantUseState.None || state.Trouble)
+            if (state.UseState == PcUseState.PCEND || state.Trouble)
             {
                 returnData.Result = (int)ConstantResults.STATE_POS_MAKE_TROUBLE;
                 result.AddProperty("ResponseData", returnData);
@@ -113,7 +110,7 @@ namespace VallaVia.Service
 
             PcInfoState state = commonService.GetPcInfoState(shopNo, pcNo);
 
-            if (state.UseState == ConstantUseState.None || state.Trouble)
+            if (state.UseState == PcUseState.PCEND || state.Trouble)
             {
                 returnData.Result = (int)ConstantResults.STATE_POS_MAKE_TROUBLE;
                 result.AddProperty("ResponseData", returnData);

@@ -5,12 +5,12 @@ using Dapper;
 using System.Security.Cryptography;
 using System.IO.Ports;
 using Newtonsoft.Json;
-using static VallaVia.Core.SQL;
+using VallaVia.Core.SQL;
 
 
 namespace VallaVia.Service
 {
-    public class MainService
+    public partial class MainService
     {
         #region 인수인계 조회
         public ResultCounterHandoverInfo GetHandoverInfoSearch(int shopNo, int handoverNo)

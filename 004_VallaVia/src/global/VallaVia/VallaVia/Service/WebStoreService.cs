@@ -5,7 +5,7 @@ using System;
 
 namespace VallaVia.Service
 {
-    public class WebStoreService
+    public partial class WebStoreService
     {
         public ResultParameter WebStoreMemberUseState(int shopNo, ReceiveWebStoreMemberUseState receiveData)
         {

@@ -65,9 +65,9 @@ namespace VallaVia.Service
                 if(pcInfoState.UseState == PcUseState.PCCALCWAIT)
                 {
                     //기간권구간제시 대기종료시 이용중상태로 변환
-                    if(receivePcUseInfo.UseState == (int)Enums.PcUseState.USEPIECE)
+                    if(receivePcUseInfo.UseState == (int)PcUseState.PCCALCWAIT)
                     {
-                        receivePcUseInfo.UseState = (int)Enums.PcUseState.USING;
+                        receivePcUseInfo.UseState = (int)PcUseState.PCUSING;
                     }
                 }
 
@@ -133,7 +133,7 @@ namespace VallaVia.Service
                     //오프라인시간경과로 이용종료
                     string closeAccessAdmin = commonService.GetMainCounterAccessAdmin(shopNo);
                     string logContents = receivePcUseInfo.MemName;
-                    if (receivePcUseInfo.GradeNo > (int)MemberGrade.NONE)
+                    if (receivePcUseInfo.GradeNo > (int)MemberGradeEnum.NOT_MEMBER_GRADE)
                     {
                         logContents += "(" + receivePcUseInfo.MemNo.ToString() + ")";
                     }
@@ -574,7 +574,7 @@ namespace VallaVia.Service
                     //이용금액별(게임레벨)차감시 잔여금액에 따른 잔여시간 메시지표시
                     try
                     {
-                        if (pcInfoState.UseState == PcUseState.PCUSING && receivePcUseInfo.PayType == (int)Enums.TicketPayType.CashForTime && receivePcUseInfo.TicketType != (int)Enums.TicketType.TIMETICKET && receivePcUseInfo.GradeNo > (int)Enums.MemberGrade.NONE)
+                        if (pcInfoState.UseState == PcUseState.PCUSING && receivePcUseInfo.PayType == (int)Enums.TicketPayType.CashForTime && receivePcUseInfo.TicketType != (int)TicketType.TIME_USAGE && receivePcUseInfo.GradeNo > (int)MemberGradeEnum.NOT_MEMBER_GRADE)
                         {
                             int intUseTime = receivePcUseInfo.UseTime - receivePcUseInfo.PrevUseTime; //증가된 사용시간(초단위)
                             List<CounterTableConfig> cfgList = commonService.GetConfigCounterTable(shopNo, (int)Enums.ConfigCode.CODE_TABLE_COLOR);
@@ -754,7 +754,7 @@ namespace VallaVia.Service
             }
 
             //일반회원일때만 방전량검사
-            if (receivePcUseInfo.GradeNo > (int)MemberGrade.NONE)
+            if (receivePcUseInfo.GradeNo > (int)MemberGradeEnum.NOT_MEMBER_GRADE)
             {
                 int intDischargeMoney = commonService.GetMemberDischargeMoney(shopNo, receivePcUseInfo.MemNo);
                 UpdateDB_PcUseInfo(shopNo, receivePcNo, receivePcUseInfo.VisitKey, receivePcUseInfo.MemNo, "DischargeMoney", intDischargeMoney.ToString());
@@ -790,7 +790,7 @@ namespace VallaVia.Service
             }
 
             //일반회원일때만 CTK정보 저장
-            if (receivePcUseInfo.GradeNo > (int)MemberGrade.NONE)
+            if (receivePcUseInfo.GradeNo > (int)MemberGradeEnum.NOT_MEMBER_GRADE)
             {
                 UpdateDB_PcUseInfo(shopNo, receivePcNo, receivePcUseInfo.VisitKey, receivePcUseInfo.MemNo, "CTK", receivePcUseInfo.CTK);
                 UpdateDB_PcUseInfo(shopNo, receivePcNo, receivePcUseInfo.VisitKey, receivePcUseInfo.MemNo, "UnionMemNo", receivePcUseInfo.UnionMemNo.ToString());

@@ -1,4 +1,3 @@
-using VallaVia.Core.Module;
 
 namespace VallaVia
 {

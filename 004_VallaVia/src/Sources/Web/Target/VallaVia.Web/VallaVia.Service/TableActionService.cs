@@ -2,7 +2,6 @@ using Dapper;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using VallaVia.Entity;
 using System;
 using System.Collections.Generic;
 using System.Data;

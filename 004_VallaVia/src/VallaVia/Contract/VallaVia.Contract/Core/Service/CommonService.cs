@@ -2,18 +2,11 @@ using System.Collections.Generic;
 using Dapper;
 using VallaVia.Core;
 using VallaVia.Core.SQL;
-using VallaVia.Core.Helper;
-using VallaVia.Core.Log;
-using VallaVia.Core.Equipment;
-using VallaVia.Core.WebClient;
-using VallaVia.Core.Interface;
-using VallaVia.Core.WebProtocol;
-using VallaVia.Contract;
 using VallaVia.Model;
 
 namespace VallaVia.Service
 {
-    public class CommonService
+    public partial class CommonService
     {
 
         /// <summary>

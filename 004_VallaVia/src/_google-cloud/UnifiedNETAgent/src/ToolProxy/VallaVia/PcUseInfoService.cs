@@ -1,10 +1,7 @@
 using Dapper;
 using VallaVia.Core.SQL;
-using VallaVia.Core.SQLFunction;
-using VallaVia.Legacy;
 using VallaVia.Model;
 using System.Collections.Generic;
-using static VallaVia.Core.SQLFunction.Query;
 
 
 namespace VallaVia.Service

@@ -1,0 +1,61 @@
+using Dapper;
+using MySql.Data.MySqlClient;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+
+namespace VallaVia
+{
+    /// <summary>
+    /// npl_db 접속(Dapper + MySql.Data). 접속문자열: 환경변수 NPL_DB_CONNECTION, 없으면 app.config connectionStrings "npl_db"
+    /// </summary>
+    public class DbConnection
+    {
+        public const string ConnectionEnvironmentName = "NPL_DB_CONNECTION";
+        public const string ConnectionStringName = "npl_db";
+
+        public static string ConnectionString
+        {
+            get
+            {
+                string connectionString = Environment.GetEnvironmentVariable(ConnectionEnvironmentName);
+                if (string.IsNullOrEmpty(connectionString))
+                    connectionString = ConfigurationManager.ConnectionStrings[ConnectionStringName]?.ConnectionString;
+                if (string.IsNullOrEmpty(connectionString))
+                    throw new InvalidOperationException("No connection string: set " + ConnectionEnvironmentName + " or connectionStrings '" + ConnectionStringName + "'");
+                return connectionString;
+            }
+        }
+
+        private MySqlConnection Open()
+        {
+            var connection = new MySqlConnection(ConnectionString);
+            connection.Open();
+            return connection;
+        }
+
+        public IEnumerable<T> Query<T>(string query, object param = null)
+        {
+            using (MySqlConnection connection = Open())
+                return connection.Query<T>(query, param);
+        }
+
+        public IEnumerable<dynamic> Query(string query, object param = null)
+        {
+            using (MySqlConnection connection = Open())
+                return connection.Query(query, param);
+        }
+
+        public int Execute(string query, object param = null)
+        {
+            using (MySqlConnection connection = Open())
+                return connection.Execute(query, param);
+        }
+
+        public T ExecuteScalarQuery<T>(string query, object param = null)
+        {
+            using (MySqlConnection connection = Open())
+                return connection.ExecuteScalar<T>(query, param);
+        }
+    }
+}
