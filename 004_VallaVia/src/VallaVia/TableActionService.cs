@@ -14,13 +14,13 @@ namespace VallaVia.Service
             {
                 ResultCounterDeduct ResultCounterDeduct = new ResultCounterDeduct();
                 ResultCounterDeduct obj = ResultCounterDeduct;
-                int isEnabled = a.IsCurrent.NullVal(0);
+                int isEnabled = HelperCommon.NullVal(a.IsCurrent, 0);
                 obj.IsEnabled = isEnabled;
                 ResultCounterDeduct obj2 = ResultCounterDeduct;
-                int calcFlag = a.CalcFlag.NullVal(0);
+                int calcFlag = HelperCommon.NullVal(a.CalcFlag, 0);
                 obj2.CalcFlag = calcFlag;
                 ResultCounterDeduct obj3 = ResultCounterDeduct;
-                string useTicket = a.TicketName.NullVal("");
+                string useTicket = HelperCommon.NullVal(a.TicketName, "");
                 obj3.UseTicket = useTicket;
                 ResultCounterDeduct.DeductType = 4;
                 ResultCounterDeduct.DeductTypeName = "상품구매차감";
@@ -34,7 +34,7 @@ namespace VallaVia.Service
                 int useTime = a.UseTime;
                 obj6.UseTime = useTime;
                 ResultCounterDeduct obj7 = ResultCounterDeduct;
-                int deductTime = a.DeductTime.NullVal(0);
+                int deductTime = HelperCommon.NullVal(a.DeductTime, 0);
                 obj7.DeductTime = deductTime;
                 ResultCounterDeduct.MergeCount = 1;
                 return ResultCounterDeduct;
@@ -58,10 +58,10 @@ namespace VallaVia.Service
                 ResultCounterDeduct ResultCounterDeduct = new ResultCounterDeduct();
                 ResultCounterDeduct.IsEnabled = 0;
                 ResultCounterDeduct obj = ResultCounterDeduct;
-                int calcFlag = a.CalcFlag.NullVal(0);
+                int calcFlag = HelperCommon.NullVal(a.CalcFlag, 0);
                 obj.CalcFlag = calcFlag;
                 ResultCounterDeduct obj2 = ResultCounterDeduct;
-                string useTicket = a.TicketName.NullVal("");
+                string useTicket = HelperCommon.NullVal(a.TicketName, "");
                 obj2.UseTicket = useTicket;
                 ResultCounterDeduct.DeductType = 2;
                 ResultCounterDeduct.DeductTypeName = "좌석추가차감";

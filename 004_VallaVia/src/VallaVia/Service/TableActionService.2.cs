@@ -25,14 +25,14 @@ namespace VallaVia.Service
                 IsEnabled = 0
             };
 
-            result.CalcFlag        = paidGame.CalcFlag.NullVal(0);
+            result.CalcFlag        = HelperCommon.NullVal(paidGame.CalcFlag, 0);
 
 
-            result.UseTicket       = paidGame.TicketName.NullVal("");
+            result.UseTicket       = HelperCommon.NullVal(paidGame.TicketName, "");
             result.DeductType      = 1;
             result.DeductTypeName  = "유료게임";
-            result.GameGroupName   = paidGame.GameGroupName.NullVal(""); 
-            result.GameName        = paidGame.ProgramName.NullVal("");
+            result.GameGroupName   = HelperCommon.NullVal(paidGame.GameGroupName, ""); 
+            result.GameName        = HelperCommon.NullVal(paidGame.ProgramName, "");
             result.StartTime       = paidGame.StartTime;
             result.EndTime         = paidGame.EndTime;
 

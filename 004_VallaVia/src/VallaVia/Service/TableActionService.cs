@@ -17,8 +17,8 @@ namespace VallaVia.Service
                 return new ResultCounterDeduct
                 {
                     IsEnabled = 0,
-                    CalcFlag = (int)ele.CalcFlag.NullVal(0),
-                    UseTicket = (string)ele.TicketName.NullVal(""),
+                    CalcFlag = (int)HelperCommon.NullVal(ele.CalcFlag, 0),
+                    UseTicket = (string)HelperCommon.NullVal(ele.TicketName, ""),
                     DeductType = 3,
                     DeductTypeName = "요일추가차감",
                     StartTime = (string)ele.StartTime,
