@@ -728,7 +728,7 @@ CREATE TABLE `bralador_paid_game` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_paid_game_calc_list` (
-  `IDX` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `StartTime` DATETIME NULL DEFAULT NULL,
   `EndTime` DATETIME NULL DEFAULT NULL,
@@ -742,6 +742,7 @@ CREATE TABLE `bralador_paid_game_calc_list` (
   `DeductUnit` INT(11) NULL DEFAULT 0,
   `UseFlag` INT(11) NULL DEFAULT 0,
   `PcNo` INT(11) NULL DEFAULT 0,
+  `IDX` VARCHAR(255) NULL DEFAULT '',
   `MemNo` INT(11) NULL DEFAULT 0,
   `GradeNo` INT(11) NULL DEFAULT 0,
   `Uid` VARCHAR(255) NULL DEFAULT '',
@@ -750,7 +751,7 @@ CREATE TABLE `bralador_paid_game_calc_list` (
   `DeductOnlyOne` INT(11) NULL DEFAULT 0,
   `GroupDeductOnlyOne` INT(11) NULL DEFAULT 0,
   `AutoType` INT(11) NULL DEFAULT 0,
-  PRIMARY KEY (`IDX`),
+  PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_PAID_GAME_CALC_LIST_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
@@ -781,9 +782,10 @@ CREATE TABLE `bralador_paid_game_group_recommend` (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
 CREATE TABLE `bralador_paid_game_use_list` (
-  `IDX` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
+  `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,
   `ShopNo` INT(11) NULL DEFAULT 0,
   `ProgramName` VARCHAR(255) NULL DEFAULT '',
+  `IDX` VARCHAR(255) NULL DEFAULT '',
   `Uid` VARCHAR(255) NULL DEFAULT '',
   `Hwnd` INT(11) UNSIGNED NOT NULL DEFAULT 0,
   `GameID` INT(11) NULL DEFAULT 0,
@@ -803,7 +805,7 @@ CREATE TABLE `bralador_paid_game_use_list` (
   `MemNo` INT(11) NULL DEFAULT 0,
   `GradeNo` INT(11) NULL DEFAULT 0,
   `AutoType` INT(11) NULL DEFAULT 0,
-  PRIMARY KEY (`IDX`),
+  PRIMARY KEY (`SeqNo`),
   KEY `BRALADOR_PAID_GAME_USE_LIST_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
