@@ -36,26 +36,39 @@ namespace VallaVia
 
         public IEnumerable<T> Query<T>(string query, object param = null)
         {
-            using (MySqlConnection connection = Open())
-                return connection.Query<T>(query, param);
+            return Run(query, connection => connection.Query<T>(query, param));
         }
 
         public IEnumerable<dynamic> Query(string query, object param = null)
         {
-            using (MySqlConnection connection = Open())
-                return connection.Query(query, param);
+            return Run(query, connection => connection.Query(query, param));
         }
 
         public int Execute(string query, object param = null)
         {
-            using (MySqlConnection connection = Open())
-                return connection.Execute(query, param);
+            return Run(query, connection => connection.Execute(query, param));
         }
 
         public T ExecuteScalarQuery<T>(string query, object param = null)
         {
-            using (MySqlConnection connection = Open())
-                return connection.ExecuteScalar<T>(query, param);
+            return Run(query, connection => connection.ExecuteScalar<T>(query, param));
+        }
+
+        /// <summary>
+        /// 쿼리 실행, 실패하면 쿼리와 오류를 _Db 로그에 남기고 다시 던진다(호출부가 오류를 삼켜도 원인이 남도록)
+        /// </summary>
+        private T Run<T>(string query, Func<MySqlConnection, T> work)
+        {
+            try
+            {
+                using (MySqlConnection connection = Open())
+                    return work(connection);
+            }
+            catch (MySqlException ex)
+            {
+                HelperLogger.Log(LogLevel.ERROR, query, "_Db", ex);
+                throw;
+            }
         }
     }
 }
