@@ -1,18 +1,14 @@
 using Dapper;
 using VallaVia.Common;
-using VallaVia.DataAccess.Dao;
-using VallaVia.Enum;
 using VallaVia.Model;
-using VallaVia.Util;
 using System.Collections.Generic;
-using static VallaVia.Service.ServiceCommon;
 
 namespace VallaVia.Service
 {
     /// <summary>
     /// 테이블 동작 처리 서비스
     /// </summary>
-    public partial class TableActionService : MySQLWorker
+    public partial class TableActionService : DbConnection
     {
         /// <summary>
         /// 유료 게임 요금 차감 결과 생성
@@ -29,14 +25,14 @@ namespace VallaVia.Service
                 IsEnabled = 0
             };
 
-            result.CalcFlag        = paidGame.CalcFlag.NullVal(0);
+            result.CalcFlag        = HelperCommon.NullVal(paidGame.CalcFlag, 0);
 
 
-            result.UseTicket       = paidGame.TicketName.NullVal("");
+            result.UseTicket       = HelperCommon.NullVal(paidGame.TicketName, "");
             result.DeductType      = 1;
             result.DeductTypeName  = "유료게임";
-            result.GameGroupName   = paidGame.GameGroupName.NullVal(""); 
-            result.GameName        = paidGame.ProgramName.NullVal("");
+            result.GameGroupName   = HelperCommon.NullVal(paidGame.GameGroupName, ""); 
+            result.GameName        = HelperCommon.NullVal(paidGame.ProgramName, "");
             result.StartTime       = paidGame.StartTime;
             result.EndTime         = paidGame.EndTime;
 
