@@ -20,6 +20,7 @@ using Microsoft.IdentityModel.Tokens;
 using System.Security.Cryptography;
 
 using App.Services;
+using NPL.Dao;
 
 namespace BRALADOR
 {

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using BRALADOR.Core;
 using static BRALADOR.Core.Win32Api;
 using BRALADOR.Class;
-using BRALADOR.Class.NplWebApi;
+using static BRALADOR.Class.NplWebApi;
 
 namespace App.Services
 {
@@ -1183,6 +1183,23 @@ namespace App.Services
             SendNplServerData(hProxy, 2, 31332, sJsonBuffer, false, 0);
             stream.Close();
         }
+        internal void RequestTableLayout(nint hProxy, string sAdminName)
+        {
+            NPL_MESSAGE_BASE_INFO_SEND msgSend = new NPL_MESSAGE_BASE_INFO_SEND();
+            msgSend.ShopNo = AppSettings.getInstance.ShopNo;
+            msgSend.AdminName = sAdminName;
+            msgSend.CounterNo = AppSettings.getInstance.CounterNo;
+            msgSend.CounterIP = FormRegistry.GetLocalIPAddress();
+
+            MemoryStream stream = new MemoryStream();
+            new DataContractJsonSerializer(typeof(NPL_MESSAGE_BASE_INFO_SEND)).WriteObject(stream, msgSend);
+            stream.Position = 0;
+            string sJsonBuffer = new StreamReader(stream).ReadToEnd();
+
+            SendNplServerData(hProxy, 2, 31100, sJsonBuffer, false, 0);
+            stream.Close();
+        }
+
         internal void SendBaseInfoAlt(nint hProxy, string sAdminName)
         {
             NPL_MESSAGE_BASE_INFO_SEND msgSend = new NPL_MESSAGE_BASE_INFO_SEND();

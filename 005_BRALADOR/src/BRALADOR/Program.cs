@@ -41,9 +41,9 @@ namespace AppCore
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Logger.Logger.Write("FrmMain 시작 전", LogLevel.Info);
+            Logger.Write("FrmMain 시작 전", LogLevel.Info);
             var mainForm = new FrmMain();
-            Logger.Logger.Write("FrmMain 시작 후", LogLevel.Info);
+            Logger.Write("FrmMain 시작 후", LogLevel.Info);
             FrmLogin frmLogin = new FrmLogin(mainForm, "");
             Application.Run(frmLogin);
 

@@ -1,9 +1,10 @@
 using App.Services;
 using Microsoft.Web.WebView2.WinForms;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 using BRALADOR.CustomControl;
 using NPL.Dao;
 using NPL.Popup;
+using BRALADOR.Popup;
 using NPL.Popup.Auth;
 using System;
 using System.Collections.Generic;
@@ -372,6 +373,9 @@ namespace BRALADOR.Class
 			public int PcNo { get; set; }
 			public string Uid { get; set; }
 			public int MergeCount { get; set; }
+			public string RegDate { get; set; }
+			public int CashAmount { get; set; }
+			public int RemainAmount { get; set; }
 		}
 
 		public class ConnectionAdminListResp

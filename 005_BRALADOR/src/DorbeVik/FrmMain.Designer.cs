@@ -313,8 +313,8 @@ namespace BRALADOR
             doneGridView.OptionsView.ShowIndicator = false;
             doneGridView.OptionsView.ShowVerticalLines = DevExpress.Utils.DefaultBoolean.False;
             doneGridView.PopupMenuShowing += OnDonePopupMenuShowing;
-            doneGridView.MouseDown += OnDoneGridMouseDown;
-            doneGridView.MouseUp += OnDoneGridMouseUp;
+            doneGridView.MouseDown += OnGridMouseDown;
+            doneGridView.MouseUp += OnGridMouseUp;
             doneGridView.MouseMove += OnDoneGridMouseMove;
             calcMemberNameColumn.AppearanceCell.Font = new System.Drawing.Font("맑은 고딕", 9F);
             calcMemberNameColumn.AppearanceCell.Options.UseFont = true;
@@ -892,7 +892,7 @@ namespace BRALADOR
             topBarPanel.Padding = new System.Windows.Forms.Padding(0, 0, 16, 0);
             topBarPanel.Size = new System.Drawing.Size(1680, 50);
             topBarPanel.TabIndex = 8;
-            topBarPanel.Paint += PaintBottomBar;
+            topBarPanel.Paint += panel11_Paint;
             // 
             // btnTest
             // 
@@ -1439,7 +1439,7 @@ namespace BRALADOR
             hardwareView.OptionsView.ShowIndicator = false;
             hardwareView.RowHeight = 22;
             hardwareView.RowCellStyle += ColorChangedHardwareCells;
-            hardwareView.RowStyle += OnPcStatusRowStyle;
+            hardwareView.RowStyle += OnGridRowStyle;
             hardwareView.DoubleClick += OnGridDoubleClick;
             pcStatePcNoColumn.AppearanceCell.Font = new System.Drawing.Font("맑은 고딕", 9F);
             pcStatePcNoColumn.AppearanceCell.Options.UseFont = true;
@@ -1666,7 +1666,7 @@ namespace BRALADOR
             processGridView.OptionsView.ShowHorizontalLines = DevExpress.Utils.DefaultBoolean.False;
             processGridView.OptionsView.ShowIndicator = false;
             processGridView.RowHeight = 22;
-            processGridView.RowStyle += OnProcessRowStyle;
+            processGridView.RowStyle += OnGridRowStyle;
             processGridView.PopupMenuShowing += OnProcessPopupMenuShowing;
             useProcPcNoColumn.AppearanceCell.Font = new System.Drawing.Font("맑은 고딕", 9F);
             useProcPcNoColumn.AppearanceCell.Options.UseFont = true;
@@ -2011,8 +2011,8 @@ namespace BRALADOR
             actionButtonPanel.Name = "pnlSubToolbar";
             actionButtonPanel.Size = new System.Drawing.Size(1680, 58);
             actionButtonPanel.TabIndex = 16;
-            actionButtonPanel.Paint += PaintActionButtonPanel;
-            actionButtonPanel.MouseDown += OnActionButtonPanelMouseDown;
+            actionButtonPanel.Paint += panel2_Paint;
+            actionButtonPanel.MouseDown += panel1_MouseDown;
             // 
             // pnlTopMenu
             // 
@@ -2097,8 +2097,8 @@ namespace BRALADOR
             reportMenuButton.TabStop = false;
             reportMenuButton.Tag = "보고서";
             reportMenuButton.Click += OnMenuPictureClick;
-            reportMenuButton.MouseEnter += OnReportMenuMouseEnter;
-            reportMenuButton.MouseLeave += OnReportMenuMouseLeave;
+            reportMenuButton.MouseEnter += pb_report_MouseEnter;
+            reportMenuButton.MouseLeave += pb_report_MouseLeave;
             // 
             // picTopMenuBtnGoods
             // 
@@ -2110,8 +2110,8 @@ namespace BRALADOR
             goodsMenuButton.TabStop = false;
             goodsMenuButton.Tag = "상품";
             goodsMenuButton.Click += OnMenuPictureClick;
-            goodsMenuButton.MouseEnter += OnGoodsMenuMouseEnter;
-            goodsMenuButton.MouseLeave += OnGoodsMenuMouseLeave;
+            goodsMenuButton.MouseEnter += pb_goods_MouseEnter;
+            goodsMenuButton.MouseLeave += pb_goods_MouseLeave;
             // 
             // picTopMenuBtnSeemore
             // 
@@ -2123,8 +2123,8 @@ namespace BRALADOR
             seeMoreMenuButton.TabStop = false;
             seeMoreMenuButton.Tag = "더보기";
             seeMoreMenuButton.Click += OnMenuPictureClick;
-            seeMoreMenuButton.MouseEnter += OnSeeMoreMenuMouseEnter;
-            seeMoreMenuButton.MouseLeave += OnSeeMoreMenuMouseLeave;
+            seeMoreMenuButton.MouseEnter += pb_more_MouseEnter;
+            seeMoreMenuButton.MouseLeave += pb_more_MouseLeave;
             // 
             // picTopMenuBtnMarketing
             // 
@@ -2137,7 +2137,7 @@ namespace BRALADOR
             marketingMenuButton.Tag = "마케팅";
             marketingMenuButton.Visible = false;
             marketingMenuButton.Click += OnMenuPictureClick;
-            marketingMenuButton.MouseLeave += OnMarketingMenuMouseLeave;
+            marketingMenuButton.MouseLeave += pb_marketing_MouseLeave;
             // 
             // picTopMenuBtnPayment
             // 
@@ -2149,8 +2149,8 @@ namespace BRALADOR
             paymentMenuButton.TabStop = false;
             paymentMenuButton.Tag = "결제";
             paymentMenuButton.Click += OnMenuPictureClick;
-            paymentMenuButton.MouseEnter += OnPaymentMenuMouseEnter;
-            paymentMenuButton.MouseLeave += OnPaymentMenuMouseLeave;
+            paymentMenuButton.MouseEnter += pb_payment_MouseEnter;
+            paymentMenuButton.MouseLeave += pb_payment_MouseLeave;
             // 
             // picTopMenuBtnCharge
             // 
@@ -2162,8 +2162,8 @@ namespace BRALADOR
             chargeMenuButton.TabStop = false;
             chargeMenuButton.Tag = "요금";
             chargeMenuButton.Click += OnMenuPictureClick;
-            chargeMenuButton.MouseEnter += OnChargeMenuMouseEnter;
-            chargeMenuButton.MouseLeave += OnChargeMenuMouseLeave;
+            chargeMenuButton.MouseEnter += pb_charge_MouseEnter;
+            chargeMenuButton.MouseLeave += pb_charge_MouseLeave;
             // 
             // picTopMenuBtnMember
             // 
@@ -2175,8 +2175,8 @@ namespace BRALADOR
             memberMenuButton.TabStop = false;
             memberMenuButton.Tag = "회원";
             memberMenuButton.Click += OnMenuPictureClick;
-            memberMenuButton.MouseEnter += OnMemberMenuMouseEnter;
-            memberMenuButton.MouseLeave += OnMemberMenuMouseLeave;
+            memberMenuButton.MouseEnter += pb_member_MouseEnter;
+            memberMenuButton.MouseLeave += pb_member_MouseLeave;
             // 
             // picTopMenuBtnShop
             // 
@@ -2188,8 +2188,8 @@ namespace BRALADOR
             storeMenuButton.TabStop = false;
             storeMenuButton.Tag = "매장";
             storeMenuButton.Click += OnMenuPictureClick;
-            storeMenuButton.MouseEnter += OnStoreMenuMouseEnter;
-            storeMenuButton.MouseLeave += OnStoreMenuMouseLeave;
+            storeMenuButton.MouseEnter += pb_store_MouseEnter;
+            storeMenuButton.MouseLeave += pb_store_MouseLeave;
             // 
             // lblRate
             // 
@@ -2233,7 +2233,7 @@ namespace BRALADOR
             actionButton.Text = "URL";
             actionButton.UseVisualStyleBackColor = true;
             actionButton.Visible = false;
-            actionButton.Click += OnActionButtonClick;
+            actionButton.Click += pb_url_Click;
             actionButton.MouseEnter += OnActionButtonMouseEnter;
             actionButton.MouseLeave += OnActionButtonMouseLeave;
             // 
@@ -2396,5 +2396,152 @@ namespace BRALADOR
             leftDetailPanel.ResumeLayout(false);
             ResumeLayout(false);
         }
+
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private BRALADOR.CustomControl.UcDoubleBufferPanel detailHost;
+        private System.Windows.Forms.PictureBox hiddenPictureBox;
+        private DevExpress.XtraEditors.PanelControl leftPanelControl;
+        private System.Windows.Forms.Label summaryEmptyLabel;
+        private DevExpress.XtraGrid.GridControl doneGridControl;
+        private DevExpress.XtraGrid.Views.Grid.GridView doneGridView;
+        private DevExpress.XtraGrid.Columns.GridColumn calcMemberNameColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn calcPcNoColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn calcEndTimeColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn calcMemberNoColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn calcMemberGradeNoColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn calcRemainTimeColumn;
+        private DevExpress.XtraEditors.PanelControl listPanel;
+        private System.Windows.Forms.Label listEmptyLabel;
+        private DevExpress.XtraGrid.GridControl waitingGridControl;
+        private DevExpress.XtraGrid.Views.Grid.GridView listPanelView;
+        private DevExpress.XtraGrid.Columns.GridColumn waitMemberNameColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn waitMemberGradeColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn waitTicketNameColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn waitMemberNoColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn waitMemberGradeNoColumn;
+        private System.Windows.Forms.Label startTimeLabel;
+        private System.Windows.Forms.PictureBox gradeIconBox;
+        private System.Windows.Forms.Label pcNoLabel;
+        private System.Windows.Forms.Label ageLevelLabel;
+        private System.Windows.Forms.Label gradeLabel;
+        private System.Windows.Forms.Label birthLabel;
+        private System.Windows.Forms.Label memIdLabel;
+        private DevExpress.XtraGrid.GridControl feeGameGrid;
+        private DevExpress.XtraGrid.Views.Grid.GridView feeGameView;
+        private DevExpress.XtraGrid.Columns.GridColumn feeGameNameColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn gameUseTimeColumn;
+        private System.Windows.Forms.Label memNameLabel;
+        private System.Windows.Forms.Label pauseTimeLabel;
+        private System.Windows.Forms.Label serviceTimeLabel;
+        private System.Windows.Forms.Label remainTimeLabel;
+        private System.Windows.Forms.Label deduct4Label;
+        private System.Windows.Forms.Label deduct3Label;
+        private System.Windows.Forms.Label deduct2Label;
+        private System.Windows.Forms.Label deduct1Label;
+        private System.Windows.Forms.Label useProcessLabel;
+        private System.Windows.Forms.Label doneModeLabel;
+        private System.Windows.Forms.Label addWaitMemberLabel;
+        private System.Windows.Forms.Label overviewTab;
+        private BRALADOR.CustomControl.ctlHintTextBox searchHintTextBox;
+        private System.Windows.Forms.Panel topBarPanel;
+        private System.Windows.Forms.Button testButton;
+        private CustomRendering.BadgeLabel notificationBadge;
+        private System.Windows.Forms.Label jallaFenLabel;
+        private CustomRendering.BadgeLabel jallaFenBadge;
+        private CustomRendering.BadgeLabel wrongConnectBadge;
+        private System.Windows.Forms.Label VersionLabel;
+        private CustomRendering.BadgeLabel orderListBadge;
+        private System.Windows.Forms.Label OtherSalesLabel;
+        private System.Windows.Forms.Label CardSalesLabel;
+        private System.Windows.Forms.Label CashSalesLabel;
+        private System.Windows.Forms.Label TotalSalesLabel;
+        private System.Windows.Forms.Label totalCaptionLabel;
+        private System.Windows.Forms.Label kioskSafeCaptionLabel;
+        private System.Windows.Forms.Label counterSafeCaptionLabel;
+        private System.Windows.Forms.Label receivedCaptionLabel;
+        private System.Windows.Forms.Panel seatLayoutPanel;
+        private System.Windows.Forms.PictureBox freePositionIcon;
+        private System.Windows.Forms.PictureBox positionModeIcon;
+        private BRALADOR.CustomControl.UcActionButton zone6Button;
+        private BRALADOR.CustomControl.UcActionButton zone5Button;
+        private BRALADOR.CustomControl.UcActionButton zone4Button;
+        private BRALADOR.CustomControl.UcActionButton zone3Button;
+        private BRALADOR.CustomControl.UcActionButton zone2Button;
+        private BRALADOR.CustomControl.UcActionButton zone1Button;
+        private System.Windows.Forms.Label seatEditorLabel;
+        private System.Windows.Forms.PictureBox zoneSettingIcon;
+        private System.Windows.Forms.Button cancelLayoutButton;
+        private System.Windows.Forms.Button saveLayoutButton;
+        private System.Windows.Forms.Panel bottomInfoPanel;
+        private System.Windows.Forms.RichTextBox memoBox2;
+        private System.Windows.Forms.PictureBox systemLogIcon;
+        private DevExpress.XtraGrid.GridControl pcStatusGrid;
+        private DevExpress.XtraGrid.Views.Grid.GridView hardwareView;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStatePcNoColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateOsColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateHddColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateRamColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateCpuColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateVgaColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateBootTimeColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateClientVerColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateOldRamColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateOldCpuColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn pcStateOldVgaColumn;
+        private DevExpress.XtraGrid.GridControl programListGrid;
+        private DevExpress.XtraGrid.Views.Grid.GridView processGridView;
+        private DevExpress.XtraGrid.Columns.GridColumn useProcPcNoColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn useProcMemberNameColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn useProcMemberIdColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn useProcCaptionColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn useProcProcessNameColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn useProcClassNameColumn;
+        private System.Windows.Forms.PictureBox memoIcon;
+        private DevExpress.XtraGrid.GridControl systemLogGrid;
+        private DevExpress.XtraGrid.Views.Grid.GridView systemLogView;
+        private DevExpress.XtraGrid.Columns.GridColumn systemLogDateColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn systemLogCateColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn systemLogContentsColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn systemLogPaymentTypeColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn systemLogPcNoColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn systemLogMemNameColumn;
+        private DevExpress.XtraGrid.Columns.GridColumn systemLogAdminNameColumn;
+        private System.Windows.Forms.Label pcStatusTab;
+        private System.Windows.Forms.Label programListTab;
+        private System.Windows.Forms.Label InfoLabel;
+        private System.Windows.Forms.PictureBox bottomToggleButton;
+        private System.Windows.Forms.Panel actionButtonPanel;
+        private System.Windows.Forms.Panel topMenuPanel;
+        private System.Windows.Forms.Label counterLabelRight;
+        private System.Windows.Forms.Label counterLabelMiddle;
+        private BRALADOR.CustomControl.ctlHintTextBox hintTextBox;
+        private System.Windows.Forms.Panel topMenuButtonPanel;
+        private System.Windows.Forms.PictureBox reportMenuButton;
+        private System.Windows.Forms.PictureBox goodsMenuButton;
+        private System.Windows.Forms.PictureBox seeMoreMenuButton;
+        private System.Windows.Forms.PictureBox marketingMenuButton;
+        private System.Windows.Forms.PictureBox paymentMenuButton;
+        private System.Windows.Forms.PictureBox chargeMenuButton;
+        private System.Windows.Forms.PictureBox memberMenuButton;
+        private System.Windows.Forms.PictureBox storeMenuButton;
+        private System.Windows.Forms.Label counterRateLabel;
+        private System.Windows.Forms.PictureBox searchBox;
+        private System.Windows.Forms.PictureBox useRateBox;
+        private System.Windows.Forms.Button actionButton;
+        private BRALADOR.CustomControl.MainTableView mainTableView2;
+        private System.Windows.Forms.SplitContainer bottomSplitContainer;
+        private System.Windows.Forms.SplitContainer leftSplitContainer;
+        private System.Windows.Forms.Panel leftDetailPanel;
+        private System.Windows.Forms.RichTextBox memoBox;
     }
 }

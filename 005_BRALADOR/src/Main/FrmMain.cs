@@ -544,7 +544,7 @@ namespace BRALADOR
 
         private void OpenOrderHistory(object sender, EventArgs e)
         {
-            OpenWebView("주문내역");
+            NewWebViewForm("주문내역");
         }
 
         // 사운드 파일 재생

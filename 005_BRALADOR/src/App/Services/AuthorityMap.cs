@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 
 
 

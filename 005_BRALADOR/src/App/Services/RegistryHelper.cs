@@ -6,7 +6,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using System.Windows.Forms;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 using Microsoft.Win32;
 
 namespace App.Services

@@ -10,7 +10,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using BRALADOR.Class;
 using System.IO;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 using System.Threading;
 using System.Threading.Tasks;
 

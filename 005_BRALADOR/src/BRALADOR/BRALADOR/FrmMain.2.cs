@@ -24,8 +24,8 @@ namespace BRALADOR
 {
     public partial class FrmMain : Form
     {
-        [DllImport("KisCatDll.dll", CallingConvention = CallingConvention.Cdecl)]
-        private static extern int CAT_Print(int PortNumber, int SpeedIdx, byte[] message, int lenMessage);
+        [DllImport("KisCatDll.dll", EntryPoint = "CAT_Print", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CAT_Print2(int PortNumber, int SpeedIdx, byte[] message, int lenMessage);
 
         private void HandleProxyMessage(IntPtr pHandle, string accessid)
         {

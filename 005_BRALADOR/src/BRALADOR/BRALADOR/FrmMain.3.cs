@@ -13,7 +13,7 @@ using App.Services;
 using BRALADOR.Core;
 using BRALADOR.Class;
 using NPL.Popup;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 using PMCRYPTLib;
 
 namespace BRALADOR
@@ -261,7 +261,7 @@ namespace BRALADOR
                 }
 
                 if (stRecv.NotificationCount > 0 && FormRegistry.IsFormOpen("", true) == true)
-                    menuElement3_Click(null, null);
+                    OnNotificationClick(null, null);
             }
             catch (Exception ex)
             {
@@ -485,7 +485,7 @@ namespace BRALADOR
                         return;
                 }
 
-                EndUsage(stRecv.SoundFileList);                
+                PlaySoundList(stRecv.SoundFileList);                
             }
             catch (Exception ex)
             {

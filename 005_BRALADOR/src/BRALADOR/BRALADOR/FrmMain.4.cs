@@ -11,7 +11,7 @@ using DevExpress.XtraTab;
 using Microsoft.Win32;
 using BRALADOR.Class;
 using BRALADOR.Core;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 using NPL.Popup;
 using System;
 using System.Data;
@@ -657,10 +657,10 @@ namespace BRALADOR
                     {
                         AppSettings.getInstance.UpdateViewInfo(Data.TotCount, Data.DisplayType, Data.PCZoneInfo, Data.PcPositionList, Data.BlockPositionList);
                     }
-                    OnViewModeIconClick(Data.DisplayType == 1 ? positionModeIcon : gridModeIcon, null);
-                    if (mainViewPanel.InvokeRequired)
+                    OnPositionModeClick(Data.DisplayType == 1 ? positionModeIcon : freePositionIcon, null);
+                    if (mainTableView2.InvokeRequired)
                     {
-                        mainViewPanel.Invoke((MethodInvoker)RefreshViewPosition);
+                        mainTableView2.Invoke((MethodInvoker)RefreshViewPosition);
                     }
                     else
                     {

@@ -1,7 +1,7 @@
 using App.Services;
 using DevExpress.XtraGrid.Views.Grid;
 using BRALADOR.Class;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 using BRALADOR.CustomControl;
 using NPL.Popup;
 using NPL.Properties;
@@ -19,7 +19,7 @@ namespace BRALADOR;
 public partial class FrmMain : Form
 {
 	[DllImport("KisCatDll.dll", EntryPoint = "CAT_Print", CallingConvention = CallingConvention.Cdecl)]
-	private static extern int CAT_Print(int nType, int nQty, byte[] pData, int iLen);
+	private static extern int CAT_Print3(int nType, int nQty, byte[] pData, int iLen);
 
 	private void UpdateProgramUsageRows()
 	{

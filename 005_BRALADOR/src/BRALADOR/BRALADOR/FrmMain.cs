@@ -412,23 +412,23 @@ namespace BRALADOR
                 }
                 else if (menuName == "알림")
                 {
-                    pictureBox6_Click(null, null);
+                    OnNotificationClick(null, null);
                 }
                 else if (menuName == "피카플레이")
                 {
-                    pb_gg_MouseDown(null, null);
+                    OnJallaFenClick(null, null);
                 }
                 else if (menuName == "예약내역")
                 {
-                    pb_rigist_Click(null, null);
+                    OnReserveListClick(null, null);
                 }
                 else if (menuName == "연결이상")
                 {
-                    pb_networkstatus_Click(null, null);
+                    OnWrongConnectClick(null, null);
                 }
                 else if (menuName == "업데이트")
                 {
-                    pb_rigist_Click(null, null);
+                    OnReserveListClick(null, null);
                 }
                 else if (menuName == "주문내역")
                 {
@@ -595,7 +595,7 @@ namespace BRALADOR
                     {
                         this.Invoke(new Action(() =>
                         {
-                            SendNplServer_MSG_CONNECT(connInfo.productKey, connInfo.passwd, connInfo.version);
+                            ConnectToServer(connInfo.ServerIp, connInfo.ServerPort, connInfo.ProductKey, connInfo.Type == 0);
                         }));
                     }
                     catch (ObjectDisposedException)

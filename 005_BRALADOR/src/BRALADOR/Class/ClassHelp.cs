@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using System.Linq;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 using System.IO;
 
 namespace BRALADOR.Class

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using BRALADOR.Core.Win32Api;
+using static BRALADOR.Core.Win32Api;
 using NPL.Properties;
 using App.Services;
 using DevExpress.XtraBars;
@@ -315,6 +315,16 @@ namespace BRALADOR.CustomControl
             string SaveString = customPanel.GetSaveInfoString();
             SaveString += MainForm.GetTopButtonString();
             _initialSettings = SaveString;
+        }
+
+        /// <summary>
+        /// 서버에 저장된 배치로 다시 그리고, 지금 배치를 저장된 상태로 삼는다
+        /// </summary>
+        internal void RefreshLayout()
+        {
+            RefreshViewPosition();
+            if (_isEditNode)
+                SaveCurrentInfo();
         }
 
         internal void SetPanelZoom(float compensation)

@@ -32,7 +32,7 @@ namespace BRALADOR.CustomControl
             InitializeComponent();
         }
 
-        internal void SetOptionInfo(int stockView, Win32Api.BRALADOR_MESSAGE_GOODS_OPTION_INFO optionInfo)
+        internal void SetOptionInfo(int stockView, Win32Api.NPL_MESSAGE_GOODS_OPTION_INFO optionInfo)
         {
             _maxSelectCount = optionInfo.MaxSelectCount;
             _selectType = optionInfo.SelectType;

@@ -30,7 +30,7 @@ namespace BRALADOR
             public System.Timers.Timer ReconnectTimer;
         }
 
-        private delegate void ReceiveMessageHandler(int nCmd, IntPtr hProxy, uint nRelayToken, string strRecvMsg);
+        private delegate void ReceiveMessageHandler2(int nCmd, IntPtr hProxy, uint nRelayToken, string strRecvMsg);
 
         private delegate void SimpleNotifier();
     }

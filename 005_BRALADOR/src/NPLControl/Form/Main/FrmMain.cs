@@ -711,8 +711,8 @@ namespace BRALADOR
 
         #endregion
 
-        [DllImport("KisCatDll.dll", CallingConvention = CallingConvention.Cdecl)]
-        private static extern int CAT_Print(Int32 nFdid, Int32 nTicketNo, Byte[] sFileName, int nType);
+        [DllImport("KisCatDll.dll", EntryPoint = "CAT_Print", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CAT_Print5(Int32 nFdid, Int32 nTicketNo, Byte[] sFileName, int nType);
 
 
 

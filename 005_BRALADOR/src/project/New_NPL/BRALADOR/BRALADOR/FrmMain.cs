@@ -1,6 +1,6 @@
 using App.Services;
 using BRALADOR.Class;
-using BRALADOR.Class.NplWebApi;
+using static BRALADOR.Class.NplWebApi;
 using BRALADOR.Core;
 using BRALADOR.CustomControl;
 using NPL.Popup;
@@ -18,7 +18,7 @@ namespace BRALADOR
     public partial class FrmMain : Form
     {
         [DllImport("KisCatDll.dll", EntryPoint = "CAT_Print", CallingConvention = CallingConvention.Cdecl)]
-        private static extern int CAT_Print(int param1, int param2, byte[] data, int dataLength);
+        private static extern int CAT_Print4(int param1, int param2, byte[] data, int dataLength);
 
         private void OnGoodsStockSettingSave(string strRecvMsg)
         {
@@ -343,7 +343,7 @@ namespace BRALADOR
                         }
 
                         paymentCancelSendInfo.CancelType = 1;
-                        SendPaymentCancel(paymentCancelSendInfo.ViewType, paymentCancelSendInfo.CancelType, paymentCancelSendInfo.OID, paymentCancelSendInfo.PaymentType, paymentCancelSendInfo.MixPaymentList,
+                        SendNplServer_MSG_NPL_PAYMENT_CANCEL(paymentCancelSendInfo.ViewType, paymentCancelSendInfo.CancelType, paymentCancelSendInfo.OID, paymentCancelSendInfo.PaymentType, paymentCancelSendInfo.MixPaymentList,
                                           paymentCancelSendInfo.Amount, paymentCancelSendInfo.CancelReason, paymentCancelSendInfo.ApplNo, paymentCancelSendInfo.ApplDate, paymentCancelSendInfo.Status);
                         return;
                     }

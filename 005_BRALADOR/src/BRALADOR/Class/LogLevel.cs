@@ -1,0 +1,9 @@
+namespace BRALADOR.Class
+{
+    public enum LogLevel
+    {
+        Info,
+        Debug,
+        Error
+    }
+}
