@@ -1,0 +1,42 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using App.Services;
+using NPL.Dao;
+using BRALADOR;
+
+namespace NPL.Popup.Auth
+{
+    /// <summary>
+    /// 매장 추가: 다른 매장 서버의 주소와 제품키
+    /// </summary>
+    public class FrmShopAddAuth : FrmBasePopup
+    {
+        public FrmMain.ProxyConnectionInfo resProxyConnectionInfo { get; private set; }
+
+        public FrmShopAddAuth(FrmMain mainForm)
+        {
+            Text = "매장 추가";
+            TextBox txtShopName = AddInputRow("매장명", 16);
+            TextBox txtProductKey = AddInputRow("제품키", 46);
+            TextBox txtServerIp = AddInputRow("서버 주소", 76, "127.0.0.1");
+            TextBox txtServerPort = AddInputRow("서버 포트", 106);
+            AddOkCancelButtons(142, () =>
+            {
+                if (txtShopName.Text.Trim() == "" || txtProductKey.Text.Trim() == "" || !int.TryParse(txtServerPort.Text, out int port) || port <= 0)
+                    return false;
+                resProxyConnectionInfo = new FrmMain.ProxyConnectionInfo
+                {
+                    Handle = new IntPtr(-1),
+                    Type = 1,
+                    ShopName = txtShopName.Text.Trim(),
+                    ProductKey = txtProductKey.Text.Trim(),
+                    ServerIp = txtServerIp.Text.Trim(),
+                    ServerPort = port,
+                    RegDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+                };
+                return true;
+            });
+        }
+    }
+}
