@@ -11,7 +11,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 
-using DevExpress.XtraGrid.Views.BandedGrid;
 
 using System.Net.Http;
 using System.Management;

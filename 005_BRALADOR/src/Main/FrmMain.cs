@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using BRALADOR.Class;
 using BRALADOR.CustomControl;
 using NPL.Popup;
-using DPModule;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using static BRALADOR.Core.Win32Api;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using DevExpress.XtraBars;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraPrinting;
 using System.Windows.Forms;
 using static BRALADOR.Core.Win32Api;
 using Microsoft.Win32;

@@ -1,7 +1,6 @@
 namespace BRALADOR
 {
     using App.Services;
-    using DevExpress.Utils.Extensions;
     using BRALADOR.Class;
     using BRALADOR.Core;
     using BRALADOR.CustomControl;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using static BRALADOR.Core.Win32Api;
 using NPL.Properties;
 using App.Services;
-using DevExpress.XtraBars;
 using BRALADOR.CustomControl;
 
 
