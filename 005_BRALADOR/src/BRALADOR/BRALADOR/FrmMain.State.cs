@@ -125,11 +125,9 @@ namespace BRALADOR
             {
                 try
                 {
+                    // Mono의 AxHost는 ActiveX 컨트롤을 만들지도 보이지도 못한다: 창 없는 단말기 장치를 붙인다
                     CALLEMEXPay = new AxAlraTec.AxCALLEMEXPayOcx();
-                    ((ISupportInitialize)CALLEMEXPay).BeginInit();
-                    CALLEMEXPay.Visible = false;
-                    Controls.Add(CALLEMEXPay);
-                    ((ISupportInitialize)CALLEMEXPay).EndInit();
+                    AlraTec.CALLEMEXPayDevice.Attach(CALLEMEXPay);
                 }
                 catch (Exception ex)
                 {

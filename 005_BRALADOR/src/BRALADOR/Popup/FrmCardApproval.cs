@@ -49,11 +49,9 @@ namespace BRALADOR.Popup
             {
                 if (_terminal == null)
                 {
+                    // Mono의 AxHost는 ActiveX 컨트롤을 만들지 못한다: 창 없는 단말기 장치를 붙인다
                     _terminal = new AxCALLEMEXPayOcx();
-                    ((ISupportInitialize)_terminal).BeginInit();
-                    _terminal.Visible = false;
-                    Controls.Add(_terminal);
-                    ((ISupportInitialize)_terminal).EndInit();
+                    AlraTec.CALLEMEXPayDevice.Attach(_terminal);
                     _terminal.OnCompletedJob += (s, e) => CompleteJob(e.nResultCode, e.strMSG);
                 }
                 _terminal.CMDMakePair("AMOUNT", _amount.ToString());
