@@ -78,6 +78,7 @@ namespace App.Services
             try
             {
                 var player = new SoundPlayer(sPath);
+                player.Load();   // 파일이 없으면 여기서 예외 (Mono의 Play는 비동기로 읽어 잡히지 않는 예외로 끝난다)
                
                 if (bSync)
                     player.PlaySync();

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using App.Services;
 using NPL.Dao;
 using BRALADOR;
+using Microsoft.Win32;
 
 namespace NPL.Popup.Auth
 {
@@ -35,6 +36,15 @@ namespace NPL.Popup.Auth
                     ServerPort = port,
                     RegDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
                 };
+                // 매장 목록(레지스트리, 하위 키 = ProductKey)에 등록: 다음 실행에도 읽힌다
+                using (RegistryKey shopKey = Registry.CurrentUser.CreateSubKey(FrmMain.CounterRegistryPath + "\\" + resProxyConnectionInfo.ProductKey))
+                {
+                    shopKey.SetValue("ServerIp", resProxyConnectionInfo.ServerIp);
+                    shopKey.SetValue("ServerPort", port.ToString());
+                    shopKey.SetValue("ShopName", resProxyConnectionInfo.ShopName);
+                    shopKey.SetValue("RegDate", resProxyConnectionInfo.RegDate);
+                }
+                mainForm.proxyConnections[resProxyConnectionInfo.ProductKey] = resProxyConnectionInfo;
                 return true;
             });
         }
