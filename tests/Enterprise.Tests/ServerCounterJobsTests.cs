@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -11,12 +12,14 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// Loads 004_VallaVia/db/schema.sql into a database of its own once and runs the migrations; each test then
-    /// works in a shop number of its own, so the rows of one test do not meet another's.
+    /// Loads 004_VallaVia/db/schema.sql once into a database of its own, reached by a user that sees only that
+    /// database (the migrations look columns up in INFORMATION_SCHEMA by table name only); each test then works in
+    /// a shop number of its own, so the rows of one test do not meet another's.
     /// </summary>
     public class ServerCounterJobsDatabase : IDisposable
     {
         const string Database = "npl_db_counter_test";
+        const string User = "npl_db_counter_test";
         public const string ProductKey = "COUNTER-TEST-KEY";
 
         readonly string rootConnection;
@@ -26,9 +29,11 @@ namespace Enterprise.Tests
         {
             rootConnection = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION")
                 ?? "Server=127.0.0.1;Port=23306;Database=npl_db;Uid=root;Pwd=;SslMode=None;AllowUserVariables=True;CharSet=utf8mb4";
-            ConnectionString = new MySqlConnectionStringBuilder(rootConnection) { Database = Database }.ConnectionString;
+            ConnectionString = new MySqlConnectionStringBuilder(rootConnection) { Database = Database, UserID = User, Password = "" }.ConnectionString;
 
-            Run(rootConnection, $"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database} CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;");
+            Run(rootConnection,
+                $"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database} CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;" +
+                $"CREATE USER IF NOT EXISTS '{User}'@'%'; GRANT ALL ON {Database}.* TO '{User}'@'%';");
             Run(ConnectionString, File.ReadAllText(FindSchema()));
             Run(ConnectionString, $"INSERT INTO bralador_nstore (ShopNo, ShopName, PKey) VALUES (1, 'test', HEX('{ProductKey}'))");
         }
@@ -176,6 +181,101 @@ namespace Enterprise.Tests
 
             Assert.Equal(1, (int)sale["ResponseData"]["ResCode"]);
             Assert.Equal("사용이 종료된 좌석입니다.", (string)sale["ResponseData"]["ResMsg"]);
+        }
+        [Fact]
+        public void Wait_members_are_added_listed_and_deleted()
+        {
+            Sql("INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemStatus, IsDelete) VALUES (@Shop, 501, 'KIM', '김손님', 2, 1, 0)");
+
+            JObject add = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_ADD, new { RegAdmin = "관리자", WaitList = new[] { new { MemNo = 501 } } });
+            Assert.Equal("대기손님으로 등록되었습니다.", (string)add["ResponseData"]["ResMsg"]);
+
+            JObject again = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_ADD, new { RegAdmin = "관리자", WaitList = new[] { new { MemNo = 501 } } });
+            Assert.Equal("대기창에 이미 등록된 회원입니다.", (string)again["ResponseData"]["ResMsg"]);
+
+            JObject list = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER, "");
+            Assert.Equal("김손님", (string)list["ResponseData"]["List"].Single()["MemName"]);
+            Assert.Equal(501, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_MAIN_INFO_DATA, "")["WaitMemeberList"].Single()["MemNo"]);
+
+            JObject del = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_DEL, new { AdminName = "관리자", MemNo = 501, GradeNo = 2 });
+            Assert.Equal(0, (int)del["ResponseData"]["ResCode"]);
+            Assert.Empty(Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER, "")["ResponseData"]["List"]);
+        }
+
+        [Fact]
+        public void Calc_info_gives_the_remaining_time_and_calc_end_frees_the_seat_into_the_calc_member_list()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(5, 90);
+            pcUseInfo.MemNo = 705;
+            pcUseInfo.TicketRemainTime = 120;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 5, pcUseInfo);
+
+            JObject info = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_INFO, new { PcNo = 5, MemNo = 705, GradeNo = 1, PcUseInfo = pcUseInfo });
+            Assert.Equal(0, (int)info["ResponseData"]["ResCode"]);
+            Assert.Equal(30, (int)info["ResponseData"]["AlertList"][0]["RemainTime"]);
+
+            JObject wrongMember = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_END, new { PcNo = 5, MemNo = 999, GradeNo = 1, CalcTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), PcUseInfo = pcUseInfo });
+            Assert.Equal(39, (int)wrongMember["ResponseData"]["ResCode"]);
+
+            JObject end = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_END, new { PcNo = 5, MemNo = 705, GradeNo = 1, AdminName = "관리자", CalcTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), PcUseInfo = pcUseInfo });
+            Assert.Equal(0, (int)end["ResponseData"]["ResCode"]);
+            Assert.Equal(0, (int)end["PcUseInfo"]["UseState"]);
+            Assert.Equal(705, (int)end["CalcMemberList"].Single()["MemNo"]);
+            Assert.Equal(705, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_MEMBER, "")["ResponseData"]["List"].Single()["MemNo"]);
+            Assert.Equal("0", Scalar("SELECT COUNT(1) FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 5 AND sKey = 'UseState' AND sValue = '1'"));
+        }
+
+        [Fact]
+        public void Calc_info_takes_the_seat_deduction_from_the_ticket_time()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(6, 90);
+            pcUseInfo.MemNo = 706;
+            pcUseInfo.TicketRemainTime = 300;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 6, pcUseInfo);
+            // 1,000 won for 60 minutes; the seat adds 600 won an hour: 90 minutes = 900 won = 54 minutes of ticket time
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60)");
+            Sql($"INSERT INTO bralador_pc_deduct_info (ShopNo, PcNo, AddPcNo, VisitKey, TicketKey, StartTime, EndTime, SeatMoney, DeductInfo, DeductUnit, UseFlag, CalcFlag) VALUES (@Shop, 6, 6, '{pcUseInfo.VisitKey}', '{pcUseInfo.TicketKey}', '{pcUseInfo.StartTime}', NOW(), 600, 0, 100, 1, 1)");
+
+            JObject info = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_INFO, new { PcNo = 6, MemNo = 706, GradeNo = 1, PcUseInfo = pcUseInfo });
+
+            JToken alert = info["ResponseData"]["AlertList"][0];
+            Assert.Equal(54, (int)alert["DeductTime"]);
+            Assert.Equal(300 - 90 - 54, (int)alert["RemainTime"]);
+        }
+
+        [Fact]
+        public void Handover_is_saved_when_the_money_adds_up_and_found_again()
+        {
+            string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            var handover = new { AdminName = "관리자", FromAdmin = "김인계", ToAdmin = "이인수", StartDate = "2025-01-01 00:00:00", RegDate = now, OutMoney = 100, NextMoney = 0, LossMoney = 0 };
+
+            JObject wrong = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_HANDOVER_SAVE, handover);
+            Assert.Equal("금액을 정확하게 입력해 주세요.", (string)wrong["ResponseData"]["ResMsg"]);
+
+            JObject save = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_HANDOVER_SAVE, new { handover.AdminName, handover.FromAdmin, handover.ToAdmin, handover.StartDate, RegDate = now, OutMoney = 0, NextMoney = 0, LossMoney = 0 });
+            Assert.Equal(0, (int)save["ResponseData"]["ResCode"]);
+            Assert.Equal("이인수", (string)save["ResponseData"]["AdminName"]);
+
+            int handoverNo = int.Parse(Scalar("SELECT MAX(HandoverNo) FROM bralador_admin_handover_log WHERE ShopNo = @Shop"));
+            JObject found = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_HANDOVER_INFO_SEARCH, new { HandoverNo = handoverNo });
+            Assert.Equal("김인계", (string)found["ResponseData"]["FromAdmin"]);
+            Assert.Equal(now, (string)found["ResponseData"]["RegDate"]);
+        }
+
+        [Fact]
+        public void Pc_move_moves_the_use_info_to_the_other_seat()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(11, 30);
+            pcUseInfo.MemNo = 711;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 11, pcUseInfo);
+            Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 12)");
+
+            JObject move = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_MOVE, new { AdminName = "관리자", FromPcNo = 11, FromMemNo = 711, FromGradeNo = 1, ToPcNo = 12 });
+
+            Assert.Equal(0, (int)move["ResponseData"]["ResCode"]);
+            Assert.Equal(pcUseInfo.VisitKey, (string)move["ToPcUseInfo"]["VisitKey"]);
+            Assert.Equal(pcUseInfo.VisitKey, Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 12 AND sKey = 'VisitKey'"));
+            Assert.Equal("", Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 11 AND sKey = 'VisitKey'"));
         }
     }
 }

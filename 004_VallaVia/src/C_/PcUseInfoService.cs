@@ -168,7 +168,7 @@ namespace VallaVia.Service
             List<PauseInfo> pauseInfoList; // 정지정보
             pauseTime = pause.GetPauseTime(shopNo, pcNo, out pauseInfoList);
 
-            if (pcUseInfo.PayType == (int)PayType.TIME_PASS)
+            if (pcUseInfo.PayType == (int)PcPayType.PAYPRE)
             {
                 // DB 차감시간
                 PcDeductService pcDeductService = new PcDeductService();
@@ -193,13 +193,13 @@ namespace VallaVia.Service
             // 현재 사용시간 (분단위)
             useTime = HelperCommon.DateDiff("N", startTime, currentTime) - pauseTime + seatDeductTime + dayDeductTime + paidGameDeductTime;
 
-            if (pcUseInfo.PayType == (int)PayType.LIMIT_MONEY)
+            if (pcUseInfo.PayType == (int)PcPayType.PAYLASTFREE)
             {
                 remainTime = 0;
                 remainMinus = 0;
                 serviceTime = 0;
             }
-            else if (pcUseInfo.PayType == (int)PayType.COUNT_PASS)
+            else if (pcUseInfo.PayType == (int)PcPayType.PAYPREFREE)
             {
                 remainTime = pcUseInfo.TicketRemainTime - useTime;
                 remainMinus = pcUseInfo.TicketRemainTime - useTime;
@@ -209,7 +209,7 @@ namespace VallaVia.Service
 
                 serviceTime = 0;
             }
-            else if (pcUseInfo.PayType == (int)PayType.TIME_PASS)
+            else if (pcUseInfo.PayType == (int)PcPayType.PAYPRE)
             {
                 int totalRemainTime = cm.GetSalesTicketTotalRemainTime(shopNo, pcUseInfo.VisitKey, out serviceTime);
                 remainTime = pcUseInfo.TicketRemainTime - useTime;
@@ -220,7 +220,7 @@ namespace VallaVia.Service
             }
 
             // 무제한은 시간이 흐르면 흐를 수록 이용시간이 증가하고 잔여시간에는 변동이 없다. -> 새로고침시 갱신되니까
-            if (pcUseInfo.PayType != (int)PayType.LIMIT_MONEY &&
+            if (pcUseInfo.PayType != (int)PcPayType.PAYLASTFREE &&
                 remainTime <= 0)
             {
                 // 변경일자 : 2017-09-06 요금중지시간 미반영 : 종료일시(자리배정 생성시점+기간)보다 현재시간이 많을 경우 잔여시간 처리

@@ -51,8 +51,8 @@ namespace VallaVia.Service
                     (new
                     {
                         ShopNo = shopNo,
-                        ChangePCNo = toPcNo,
-                        PCNo = 0
+                        PcNo = toPcNo,
+                        UpdatePcNo = 0
                     }));
                 }
                 #endregion
@@ -65,8 +65,8 @@ namespace VallaVia.Service
                     (new
                     {
                         ShopNo = shopNo,
-                        ChangePCNo = fromPcNo,
-                        PCNo = toPcNo
+                        PcNo = fromPcNo,
+                        UpdatePcNo = toPcNo
                     }));
                 }
                 #endregion
@@ -79,8 +79,8 @@ namespace VallaVia.Service
                     (new
                     {
                         ShopNo = shopNo,
-                        ChangePCNo = 0,
-                        PCNo = fromPcNo
+                        PcNo = 0,
+                        UpdatePcNo = fromPcNo
                     }));
                 }
                 #endregion

@@ -205,10 +205,6 @@ namespace VallaVia
     public enum PayType
     {
         TICKET = 1,
-        TIME_PASS = 2,
-        COUNT_PASS = 3,
-        LIMIT_MONEY = 4,
-        COUPON = 5,
     }
 
     public enum PcReserveType

@@ -113,17 +113,17 @@ namespace VallaVia.Service
                             SQL = qm.GetQuery(TableStartSql.UpdatePcInfoDetailPcNo);
                             if (SQL != null)
                             {
-                                dapper.Execute(SQL, new DynamicParameters(new { ShopNo = shopNo, PcNo = pcNo, MoveRequest = 0 }));
+                                dapper.Execute(SQL, new DynamicParameters(new { ShopNo = shopNo, PcNo = pcNo, UpdatePcNo = 0 }));
                             }
                             SQL = qm.GetQuery(TableStartSql.UpdatePcInfoDetailPcNo);
                             if (SQL != null)
                             {
-                                dapper.Execute(SQL, new DynamicParameters(new { ShopNo = shopNo, PcNo = movePcNo, MoveRequest = pcNo }));
+                                dapper.Execute(SQL, new DynamicParameters(new { ShopNo = shopNo, PcNo = movePcNo, UpdatePcNo = pcNo }));
                             }
                             SQL = qm.GetQuery(TableStartSql.UpdatePcInfoDetailPcNo);
                             if (SQL != null)
                             {
-                                dapper.Execute(SQL, new DynamicParameters(new { ShopNo = shopNo, PcNo = 0, MoveRequest = movePcNo }));
+                                dapper.Execute(SQL, new DynamicParameters(new { ShopNo = shopNo, PcNo = 0, UpdatePcNo = movePcNo }));
                             }
                             //지금 현재 정보 다시 조회
 

@@ -183,7 +183,7 @@ namespace VallaVia.Service
                 DbConnection conn = new DbConnection();
                 QueryManager manager = new QueryManager();
 
-                if (paymentMember.PaymentType != (int)PayType.COUPON)           //상품권이 아닌경우만
+                if (paymentMember.PaymentType != (int)PaymentMethod.Coupon)           //상품권이 아닌경우만
                 {
                     #region 부가세
                     if (payment.Amount > 0)
