@@ -277,5 +277,40 @@ namespace Enterprise.Tests
             Assert.Equal(pcUseInfo.VisitKey, Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 12 AND sKey = 'VisitKey'"));
             Assert.Equal("", Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 11 AND sKey = 'VisitKey'"));
         }
+        [Fact]
+        public void Pc_use_info_and_its_refresh_give_the_use_and_remaining_time_from_the_sales_tickets()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(21, 30);
+            pcUseInfo.TicketRemainTime = 120;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 21, pcUseInfo);
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60, 120, 1, 1)");
+
+            JObject info = Cmd(NPLCMD.BRALADOR_CMD_GET_PC_USE_INFO, new { PcNo = 21 });
+            Assert.Equal(pcUseInfo.VisitKey, (string)info["PcUseInfo"]["VisitKey"]);
+            Assert.Equal(30, (int)info["PcUseInfo"]["UseTime"]);
+            Assert.Equal(90, (int)info["PcUseInfo"]["RemainTime"]);
+
+            JObject refresh = Cmd(NPLCMD.BRALADOR_CMD_GET_PC_USE_INFO_REFRESH, new { PcNo = 21, PcUseInfo = pcUseInfo });
+            Assert.Equal(30, (int)refresh["UseTime"]);
+            Assert.Equal(90, (int)refresh["RemainTime"]);
+        }
+
+        [Fact]
+        public void Goods_sale_init_gives_the_order_money_the_remaining_ticket_time_buys()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(22, 30);
+            pcUseInfo.MemNo = 722;
+            pcUseInfo.TicketRemainTime = 120;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 22, pcUseInfo);
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60, 120, 1, 1)");
+            Sql("INSERT INTO npl_goods_order_default (ShopNo, sKey, sValue) VALUES (@Shop, 'TicketPayDeductInfo', '1')");
+
+            JObject init = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE_INIT, new { PcNo = 22, PcUseInfo = pcUseInfo });
+
+            // 90 minutes left, 30 kept back: 60 minutes of a 1,000 won / 60 minute ticket
+            Assert.Equal(0, (int)init["ResponseData"]["ResCode"]);
+            Assert.Equal(60, (int)init["ResponseData"]["AvailableTime"]);
+            Assert.Equal(1000, (int)init["ResponseData"]["AvailableAmount"]);
+        }
     }
 }

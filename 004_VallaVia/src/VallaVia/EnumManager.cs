@@ -66,7 +66,10 @@ namespace VallaVia
     /// </summary>
     public static class ErrorCode
     {
-        public const int Ng = 1;
+        /// <summary>
+        /// 사용중 이용권 없음(SalesTicketService.GetSalesTicketUsageStatus 의 0)
+        /// </summary>
+        public const int Ng = 0;
 
         public enum Counter { NO_ERROR = 0, CONTER_NOT_FOUND = 1, DEDUCT_INVALID_USERINFO = 2 }
         public enum Api { IC_END_STATUS_ERROR = 100 }
