@@ -312,5 +312,35 @@ namespace Enterprise.Tests
             Assert.Equal(60, (int)init["ResponseData"]["AvailableTime"]);
             Assert.Equal(1000, (int)init["ResponseData"]["AvailableAmount"]);
         }
+        [Fact]
+        public void Goods_sale_takes_the_stock_and_writes_the_payment_and_payment_cancel_gives_it_back()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(31, 30);
+            pcUseInfo.MemNo = 731;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 31, pcUseInfo);
+            Sql("INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsType, GoodsMoney, GoodsCount, DisplayCount, IsStockCheck, IsSale, IsDelete) VALUES (@Shop, 31, '콜라', 1, 1500, 10, 10, 1, 1, 0)");
+            Sql("INSERT INTO bralador_pcbang_config (ShopNo, sKey, sValue) VALUES (@Shop, 'IsGoodsMinusStock', '0')");
+            var goods = new[] { new { GoodsNo = 31, GoodsName = "콜라", GoodsCount = 2, GoodsMoney = 1500 } };
+
+            JObject wrongMoney = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE, new { PcNo = 31, MemNo = 731, GradeNo = 1, Type = 0, TotOrderMoney = 2000, Cash = 2000, GoodsOrderList = goods, PcUseInfo = pcUseInfo });
+            Assert.Equal("결제금액이 맞지 않습니다.", (string)wrongMoney["ResponseData"]["ResMsg"]);
+
+            JObject sale = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE, new { PcNo = 31, MemNo = 731, GradeNo = 1, Type = 1, AdminName = "관리자", TotOrderMoney = 3000, PaymentType = 0, Cash = 3000, GoodsOrderList = goods, PcUseInfo = pcUseInfo });
+            Assert.Equal(0, (int)sale["ResponseData"]["ResCode"]);
+            string oid = (string)sale["ResponseData"]["Oid"];
+            Assert.Equal("8", Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = @Shop AND GoodsNo = 31"));
+            Assert.Equal("3000", Scalar($"SELECT Amount FROM bralador_payment_list WHERE ShopNo = @Shop AND Oid = '{oid}'"));
+
+            var cancel = new { AdminName = "관리자", ViewType = 0, CancelType = 0, OID = oid, PaymentType = 0, Amount = 3000, CancelReason = "단순변심" };
+            Assert.Equal(0, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, cancel)["ResponseData"]["ResCode"]);
+            JObject done = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, new { cancel.AdminName, cancel.ViewType, CancelType = 1, cancel.OID, cancel.PaymentType, cancel.Amount, cancel.CancelReason });
+            Assert.Equal(0, (int)done["ResponseData"]["ResCode"]);
+
+            Assert.Equal("2", Scalar($"SELECT Status FROM bralador_payment_list WHERE ShopNo = @Shop AND Oid = '{oid}'"));
+            Assert.Equal("10", Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = @Shop AND GoodsNo = 31"));
+            Assert.Equal("{Cash:-3000,CardMoney:0,TicketMoney:0,AlvafenOrder:0,AlvafenPay:0,RenlarenPay:0,KakaoPay:0}",
+                Scalar($"SELECT PaymentInfo FROM bralador_goods_log WHERE ShopNo = @Shop AND Oid = '{oid}' AND GoodsCount < 0"));
+            Assert.Equal("이미 승인취소 된 내역입니다.", (string)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, cancel)["ResponseData"]["ResMsg"]);
+        }
     }
 }

@@ -478,8 +478,8 @@ namespace VallaVia
 
     public static class CategoryTag
     {
-        public const string SaleGoods = "240010";
-        public const string PrePaidSaleGoods = "240020";
+        public const string SaleGoods = "2";
+        public const string PrePaidSaleGoods = "7";
     }
 
     public enum ControlOption
@@ -571,8 +571,8 @@ namespace VallaVia
 
     public static class ReportLogCodeTag
     {
-        public const string GOODS_SALE_COUNT = "240010";
-        public const string PRODUCT_AND_SERVICE_TIME_PURCHASE = "250010";
+        public const string GOODS_SALE_COUNT = "10301";
+        public const string PRODUCT_AND_SERVICE_TIME_PURCHASE = "10302";
     }
 
     public enum SaleStatus

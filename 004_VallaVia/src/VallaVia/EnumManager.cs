@@ -6,17 +6,17 @@ namespace VallaVia
     public static class EnumManager
     {
         public enum CounterPaymentCancelCate { GoodsSale = 1, AddedGoodsSale = 2 }
-        public enum CounterPaymentCancelType { Cancel = 1 }
+        public enum CounterPaymentCancelType { Cancel = 0 }
         public enum CounterPaymentCancelViewType { Order = 1 }
         public enum CounterPaymentSubType { CashNoneReceipt = 20, Card = 1, AlvafenOrder = 3, RenlarenPay = 5, KakaoPay = 6, CashReceiptOmit = 21, Card_Pg = 11, Renlaren = 15, Kakao = 16 }
-        public enum GoodsLogCateType { Sales = 1 }
+        public enum GoodsLogCateType { Sales = 2 }
         public enum GoodsSaleOrderType { Manager = 0, KioskSale = 2 }
         public enum GoodsSaleSubType { Cash = 0, Card = 1, Pika = 4, Card_Pg = 11 }
         public enum GoodsSaleTicketType { Usetime = 1, TicketAdd = 2 }
         public enum GoodsType { GoodsAndGoods = 3 }
-        public enum PaymentCancelStatus { Ready = 0, Cancel = 1 }
+        public enum PaymentCancelStatus { Ready = 0, Cancel = 2 }
         public enum PaymentDeductType { TicketSale = 1, GoodsTime = 2 }
-        public enum ReportLogCate { GoodsSale = 2400 }
+        public enum ReportLogCate { GoodsSale = 103 }
         public enum ReportLogPayType { GoodsSale = 2 }
         public enum ResultCode { Success = 0, Failure = 1, SystemError = 2, PaymentNotDataInfo = 3 }
         public enum SalesTicketBuyable { No = 0 }

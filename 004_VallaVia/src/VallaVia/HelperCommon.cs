@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Configuration;
 using System.Globalization;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -169,9 +170,12 @@ namespace VallaVia
             }
         }
 
+        /// <summary>
+        /// 결제수단별 금액 "{Cash:1000,CardMoney:0,...}" (취소 시 GoodsSaleCancel 이 같은 형식으로 읽어 음수로 기록)
+        /// </summary>
         public static string ToPaymentString(this ReportPaymentInfo paymentInfo)
         {
-            return JsonConvert.SerializeObject(paymentInfo);
+            return "{" + string.Join(",", typeof(ReportPaymentInfo).GetProperties().Select(property => property.Name + ":" + property.GetValue(paymentInfo))) + "}";
         }
         #endregion
 
