@@ -156,7 +156,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Counter_pause_pauses_a_seat_in_use_and_resumes_it()
+        public void Counter_pause_pauses_a_seat_in_use_and_resumes_it_and_only_a_free_seat_goes_under_inspection()
         {
             PcInfoDetail pcUseInfo = SeatInUse(3, 30);
 
@@ -170,6 +170,12 @@ namespace Enterprise.Tests
             JObject resume = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAUSE, new { PcNo = 3, Type = 1, AdminName = "관리자", PcUseInfo = pcUseInfo });
             Assert.Equal(0, (int)resume["ResponseData"]["ResCode"]);
             Assert.Equal(((int)PcUseState.PCUSING).ToString(), UseState(3));
+
+            // a seat in use cannot be put under inspection, a free one can
+            Assert.Equal(1, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_STATE_SET, new { PcNo = 3, State = 0 })["ResponseData"]["ResCode"]);
+            Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 9)");
+            Assert.Equal(0, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_STATE_SET, new { PcNo = 9, State = 0 })["ResponseData"]["ResCode"]);
+            Assert.Equal("1", Scalar("SELECT Trouble FROM bralador_pc_info WHERE ShopNo = @Shop AND PcNo = 9"));
         }
 
         [Fact]
