@@ -348,5 +348,20 @@ namespace Enterprise.Tests
                 Scalar($"SELECT PaymentInfo FROM bralador_goods_log WHERE ShopNo = @Shop AND Oid = '{oid}' AND GoodsCount < 0"));
             Assert.Equal("이미 승인취소 된 내역입니다.", (string)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, cancel)["ResponseData"]["ResMsg"]);
         }
+        [Fact]
+        public void Start_time_edit_moves_the_start_of_the_seat_and_logs_the_change()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(13, 60);
+            pcUseInfo.MemNo = 713;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 13, pcUseInfo);
+            string before = pcUseInfo.StartTime;
+            string after = DateTime.Parse(before).AddMinutes(20).ToString("yyyy-MM-dd HH:mm:ss");
+
+            JObject edit = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_START_TIME_EDIT, new { PcNo = 13, MemNo = 713, GradeNo = 1, FixType = 0, StartTime = after, AdminName = "관리자", PcUseInfo = pcUseInfo });
+
+            Assert.Equal(0, (int)edit["ResponseData"]["ResCode"]);
+            Assert.Equal(after, Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 13 AND sKey = 'StartTime'"));
+            Assert.Equal(before + "|" + after, Scalar("SELECT CONCAT(DATE_FORMAT(BeforeStartTime, '%Y-%m-%d %H:%i:%S'), '|', DATE_FORMAT(AfterStartTime, '%Y-%m-%d %H:%i:%S')) FROM bralador_starttime_log WHERE ShopNo = @Shop"));
+        }
     }
 }
