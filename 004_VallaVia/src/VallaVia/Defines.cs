@@ -68,25 +68,29 @@ namespace VallaVia
         EffectCounterPcMargin = 8,
     }
 
+    /// <summary>
+    /// 좌석 시작/대기손님 응답코드: ErrorMessage 의 같은 뜻의 값
+    /// </summary>
     public static class ResCode
     {
-        public const int Success = 0;
-        public const int Fail = 1;
-        public const int Fail_FormatMissMatch = 2;
-        public const int Fail_WrongInfoMember = 3;
-        public const int Fail_SignUpTempMember_in_PrePaid = 4;
-        public const int GUEST_NOT_DELETE_in_PREPAID = 5;
-        public const int Already_Using_Member = 10;
-        public const int Comfirm_Not_Found_member = 11;
-        public const int Comfirm_No_Rates = 12;
-        public const int Comfirm_PC_Is_Inspection = 13;
-        public const int Comfirm_PC_Is_Reserve = 14;
-        public const int Comfirm_Use_of_Administator = 15;
-        public const int Comfirm_Use_of_Other_Guest = 16;
-        public const int Comfirm_anonymousmember_Not_allow_time = 17;
-        public const int Comfirm_minormember_not_allow_time = 18;
-        public const int Comfirm_not_verifiedmember_not_allow_time = 19;
+        public const int Success = (int)ErrorMessage.Success;
+        public const int Fail = 800;
+        public const int Fail_FormatMissMatch = 797;
+        public const int Already_Using_Member = 59;
+        public const int Comfirm_Use_of_Other_Guest = (int)ErrorMessage.ErrorNPLUsedPC;
+        public const int Comfirm_Use_of_Administator = (int)ErrorMessage.ErrorNPLAdminLoginPC;
+        public const int Comfirm_Not_Found_member = (int)ErrorMessage.ErrorNPLInvalidWaitMember;
+        public const int Comfirm_anonymousmember_Not_allow_time = (int)ErrorMessage.ErrorNPLInvalidNonMemberTime;
+        public const int Fail_WrongInfoMember = (int)ErrorMessage.ErrorNPLInvalidMemberInfo;
+        public const int Comfirm_minormember_not_allow_time = (int)ErrorMessage.ErrorNPLAdultOnlyTime;
+        public const int Comfirm_not_verifiedmember_not_allow_time = (int)ErrorMessage.ErrorNPLAdultOnlyTime;
+        public const int Fail_SignUpTempMember_in_PrePaid = (int)ErrorMessage.ErrorNPLKioskSignMember;
+        public const int GUEST_NOT_DELETE_in_PREPAID = (int)ErrorMessage.ErrorNPLKioskSignMember;
+        public const int Comfirm_No_Rates = (int)ErrorMessage.ErrorNPLNoTicket;
+        public const int Comfirm_PC_Is_Inspection = (int)ErrorMessage.ErrorNPLTroublePC;
+        public const int Comfirm_PC_Is_Reserve = 35;
     }
+
 
     public enum MemberGradeEnum
     {
