@@ -363,5 +363,22 @@ namespace Enterprise.Tests
             Assert.Equal(after, Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 13 AND sKey = 'StartTime'"));
             Assert.Equal(before + "|" + after, Scalar("SELECT CONCAT(DATE_FORMAT(BeforeStartTime, '%Y-%m-%d %H:%i:%S'), '|', DATE_FORMAT(AfterStartTime, '%Y-%m-%d %H:%i:%S')) FROM bralador_starttime_log WHERE ShopNo = @Shop"));
         }
+        [Fact]
+        public void Pc_start_starts_a_free_seat_on_the_guest_ticket_sold_at_the_counter()
+        {
+            Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 14)");
+            Sql("INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketNo, TicketType, TicketName, TicketMoney, AvailTime, RemainTime, Status, Buyable, MemNo, GradeNo, MemName, ExpireDate) " +
+                "VALUES (@Shop, 'T14', 'V14', 1, 1, '1시간', 1000, 60, 60, 0, 1, 714, 1, '손님', DATE_ADD(NOW(), INTERVAL 30 DAY))");
+
+            JObject start = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_START, new { PcNo = 14, MemberYN = 0, MemNo = 714, TicketKey = "T14", RegAdmin = "관리자" });
+
+            Assert.Equal(0, (int)start["ResponseData"]["ResCode"]);
+            Assert.Equal("V14", (string)start["PcUseInfo"]["VisitKey"]);
+            Assert.Equal(((int)PcUseState.PCUSING).ToString(), UseState(14));
+            Assert.Equal("1", Scalar("SELECT Status FROM bralador_sales_ticket WHERE ShopNo = @Shop AND TicketKey = 'T14'"));
+
+            JObject again = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_START, new { PcNo = 15, MemberYN = 0, MemNo = 714, TicketKey = "T14", RegAdmin = "관리자" });
+            Assert.Equal("14번 자리에서 사용중입니다.", (string)again["ResponseData"]["ResMsg"]);
+        }
     }
 }
