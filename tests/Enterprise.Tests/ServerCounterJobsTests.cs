@@ -203,7 +203,7 @@ namespace Enterprise.Tests
             Assert.Equal("김손님", (string)list["ResponseData"]["List"].Single()["MemName"]);
             Assert.Equal(501, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_MAIN_INFO_DATA, "")["WaitMemeberList"].Single()["MemNo"]);
 
-            JObject del = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_DEL, new { AdminName = "관리자", MemNo = 501, GradeNo = 2 });
+            JObject del = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_DEL, new { AdminName = "관리자", MemberType = 2, MemberNo = 501 });
             Assert.Equal(0, (int)del["ResponseData"]["ResCode"]);
             Assert.Empty(Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER, "")["ResponseData"]["List"]);
         }
