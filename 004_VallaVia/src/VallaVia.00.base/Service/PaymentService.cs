@@ -72,10 +72,10 @@ namespace VallaVia.Service
             switch (productPaymentType)
             {
                 case "1":
-                    paymentType = (int)PaymentMethod.Cash;
+                    paymentType = (int)PaymentMethod.AlvafenPay;
                     break;
                 case "2":
-                    paymentType = (int)PaymentMethod.CashApproved;
+                    paymentType = (int)PaymentMethod.AlvafenPayCombine;
                     break;
                 case "3":
                     paymentType = (int)PaymentMethod.RenlarenPay;
@@ -507,14 +507,14 @@ namespace VallaVia.Service
                 };
 
                 List<PaymentDetail> pd = new List<PaymentDetail>();
-                if (paymentType == (int)PaymentMethod.Cash) //현금일 경우
+                if (paymentType == (int)PaymentMethod.AlvafenPay) //현금일 경우
                 {
                     PaymentDetail pd1 = new PaymentDetail
                     {
                         Tid = useNo,
                         Amount = cash,
                         Status = (int)SaleStatus.Before,
-                        PaymentType = (int)PaymentMethod.Cash,
+                        PaymentType = (int)PaymentMethod.AlvafenPay,
                         Barcode = cbarcode
                     };
                     pd.Add(pd1);

@@ -31,26 +31,26 @@ namespace VallaVia.Service
                 int totalCount = HelperCommon.NullVal(row.TotalCount, 0);
                 long totalUseMoney = HelperCommon.NullValLong(row.TotalUseMoney, 0);
 
-                result.VipUseMoneyAverage = HelperCommon.NullVal(row.VIP_UseMoney_Avg, 0).AddComma();
-                result.NormalUseMoneyAverage = HelperCommon.NullVal(row.Etc_UseMoney_Avg, 0).AddComma();
-                result.VipUseMoney1TimeAverage = HelperCommon.NullVal(row.Visit_UseMoney_Avg, 0).AddComma();
-                result.VipUseVisitCountAverage = HelperCommon.NullVal(row.VIP_Visit_Avg, 0).AddComma();
-                result.NormalUseVisitCountAverage = HelperCommon.NullVal(row.Etc_Visit_Avg, 0).AddComma();
+                result.VipUseMoneyAverage = HelperCommon.NullVal((object)row.VIP_UseMoney_Avg, 0).AddComma();
+                result.NormalUseMoneyAverage = HelperCommon.NullVal((object)row.Etc_UseMoney_Avg, 0).AddComma();
+                result.VipUseMoney1TimeAverage = HelperCommon.NullVal((object)row.Visit_UseMoney_Avg, 0).AddComma();
+                result.VipUseVisitCountAverage = HelperCommon.NullVal((object)row.VIP_Visit_Avg, 0).AddComma();
+                result.NormalUseVisitCountAverage = HelperCommon.NullVal((object)row.Etc_Visit_Avg, 0).AddComma();
                 result.VipUseTime1TimeAverage = ToHourMinute(HelperCommon.NullVal(row.Visit_UseTime_Avg, 0));
 
-                result.Top10AverageUseMoney = HelperCommon.NullVal(row.Top10_UseMoney_Avg, 0).AddComma();
+                result.Top10AverageUseMoney = HelperCommon.NullVal((object)row.Top10_UseMoney_Avg, 0).AddComma();
                 result.Top10AverageUseMoneyRate = Rate(HelperCommon.NullValLong(row.Top10_UseMoney, 0), totalUseMoney);
-                result.Top30AverageUseMoney = HelperCommon.NullVal(row.Top30_UseMoney_Avg, 0).AddComma();
+                result.Top30AverageUseMoney = HelperCommon.NullVal((object)row.Top30_UseMoney_Avg, 0).AddComma();
                 result.Top30AverageUseMoneyRate = Rate(HelperCommon.NullValLong(row.Top30_UseMoney, 0), totalUseMoney);
-                result.Top100AverageUseMoney = HelperCommon.NullVal(row.Top100_UseMoney_Avg, 0).AddComma();
+                result.Top100AverageUseMoney = HelperCommon.NullVal((object)row.Top100_UseMoney_Avg, 0).AddComma();
                 result.Top100AverageUseMoneyRate = Rate(HelperCommon.NullValLong(row.Top100_UseMoney, 0), totalUseMoney);
-                result.NormalAverageUseMoney = HelperCommon.NullVal(row.Etc_UseMoney_Avg, 0).AddComma();
+                result.NormalAverageUseMoney = HelperCommon.NullVal((object)row.Etc_UseMoney_Avg, 0).AddComma();
                 result.NormalAverageUseMoneyRate = Rate(HelperCommon.NullValLong(row.Etc_UseMoney, 0), totalUseMoney);
 
-                result.GoodsSales1ManAverage = HelperCommon.NullVal(row.GoodsUseMoney_Avg, 0).AddComma();
-                result.GoodsSalesZero = HelperCommon.NullVal(row.GoodsSale_Lv1, 0).AddComma();
-                result.GoodsSaleUnderAvarge = HelperCommon.NullVal(row.GoodsSale_Lv2, 0).AddComma();
-                result.GoodsSaleOverAvarge = HelperCommon.NullVal(row.GoodsSale_Lv3, 0).AddComma();
+                result.GoodsSales1ManAverage = HelperCommon.NullVal((object)row.GoodsUseMoney_Avg, 0).AddComma();
+                result.GoodsSalesZero = HelperCommon.NullVal((object)row.GoodsSale_Lv1, 0).AddComma();
+                result.GoodsSaleUnderAvarge = HelperCommon.NullVal((object)row.GoodsSale_Lv2, 0).AddComma();
+                result.GoodsSaleOverAvarge = HelperCommon.NullVal((object)row.GoodsSale_Lv3, 0).AddComma();
 
                 result.UseTimeOnesAvarge = ToHourMinute(HelperCommon.NullVal(row.TotalUseTime_Avg, 0));
                 result.UseTime2HourUnder = CountRate(HelperCommon.NullVal(row.UseTime_Lv1, 0), totalCount);
