@@ -1875,7 +1875,7 @@ CREATE TABLE `npl_receipt_info` (
   `PcbangName` VARCHAR(255) NULL DEFAULT '',
   `Address1` VARCHAR(255) NULL DEFAULT '',
   `BusinessNumber` VARCHAR(255) NULL DEFAULT '',
-  `TelNo` INT(11) NULL DEFAULT 0,
+  `TelNo` VARCHAR(255) NULL DEFAULT '',
   PRIMARY KEY (`SeqNo`),
   KEY `NPL_RECEIPT_INFO_IDX1` (`ShopNo`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
@@ -1952,6 +1952,7 @@ CREATE TABLE `npl_wait_member` (
 CREATE VIEW `npl_admin` AS SELECT * FROM `bralador_admin`;
 CREATE VIEW `npl_admin_grade` AS SELECT * FROM `bralador_admin_grade`;
 CREATE VIEW `npl_cash_item` AS SELECT * FROM `bralador_cash_item`;
+CREATE VIEW `npl_db_manager` AS SELECT * FROM `bralador_db_manager`;
 CREATE VIEW `npl_deduct_seat` AS SELECT * FROM `bralador_deduct_seat`;
 CREATE VIEW `npl_deduct_weekday` AS SELECT * FROM `bralador_deduct_weekday`;
 CREATE VIEW `npl_discharge` AS SELECT * FROM `bralador_discharge`;
