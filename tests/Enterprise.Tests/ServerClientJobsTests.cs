@@ -262,6 +262,21 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Kiosk_member_joins_and_lists_the_tickets_it_can_buy_by_its_ID()
+        {
+            Sql("INSERT INTO bralador_ticket (ShopNo, TicketNo, TicketType, TicketName, AvailTime, TicketMoney, Buyable, MemberType, ViewArea, KioskPayMethod) VALUES (@Shop, 3, 1, '2시간', 120, 2000, 1, '0', '1,2', '1,2')");
+            Sql("INSERT INTO bralador_ticket_member_grade (ShopNo, TicketNo, MemGradeNo) VALUES (@Shop, 3, 0)");
+
+            Assert.Equal(0, (int)Cmd(NPLCMD.BRALADOR_CMD_KIOSK_MEMBER_JOIN, new { KioskNo = 1, MemName = "박민수", MemID = "park09", Pwd = "abc" })["ResponseData"]["ResultCode"]);
+            Assert.Equal(1, (int)Cmd(NPLCMD.BRALADOR_CMD_KIOSK_IDCHECK, new { KioskNo = 1, MemId = "park09" })["ResponseData"]["ResultCode"]);
+            JObject list = Cmd(NPLCMD.BRALADOR_CMD_KIOSK_TICKET_LIST, new { KioskNo = 1, IsMember = 1, MemID = "park09", PaymentMethod = 1 });
+
+            Assert.Equal(0, (int)list["ResponseData"]["ResultCode"]);
+            Assert.Equal("박민수", (string)list["ResponseData"]["MemName"]);
+            Assert.Equal("2시간", (string)list["ResponseData"]["TicketList"][0]["TicketName"]);
+        }
+
+        [Fact]
         public void Cancel_of_an_unknown_order_is_refused()
         {
             JObject kiosk = Cmd(NPLCMD.BRALADOR_CMD_KIOSK_PAYMENT_CANCEL, new { KioskNo = 1, KioskTid = "NO-SUCH-TID" });

@@ -114,7 +114,7 @@ namespace VallaVia.Service
                         foreach (dynamic item in pooledDbConnection.Query<dynamic>(sql2, new
                         {
                             ShopNo = shopNo,
-                            MemIDEnc = memIDEnc,
+                            Search_MemID = memIDEnc,
                         }))
                         {
                             isMemberCheck = true;

@@ -102,7 +102,7 @@ namespace VallaVia.Service
 
                 if (query != null)
                 {
-                    lastMoney = conn.ExecuteScalarQuery<int>(query, new DynamicParameters(new { ShopNo = shopNo, LastDate = lastDate }));
+                    lastMoney = conn.ExecuteScalarQuery<int>(query, new DynamicParameters(new { ShopNo = shopNo, ChangeDate = lastDate }));
                 }
 
                 query = querys.GetQuery(AdminHandoverLogSql.SelectKioskInfo);
