@@ -85,7 +85,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void SeatMapSelectsAcrossZonesAndZoneChangeDropsOtherSeats()
+        public void SeatMapSelectsAcrossZonesAndSelectAllStaysInTheZone()
         {
             AppSettings.getInstance.UpdateViewInfo(20, 1,
                 new List<NPL_MESSAGE_MAIN_INFO_SETTING_NOTIFY_PCZONEINFO>
@@ -102,6 +102,8 @@ namespace Enterprise.Tests
                 Assert.Empty(view.GetSelectedPcs());
                 view.ApplyPanelIndex(99);   // 없는 좌석
                 Assert.Empty(view.GetSelectedPcs());
+                view.ApplyPanelIndex(0);    // Ctrl+A: 지금 구역의 모든 좌석
+                Assert.Equal(Enumerable.Range(1, 10), view.GetSelectedPcs());
             }
         }
     }
