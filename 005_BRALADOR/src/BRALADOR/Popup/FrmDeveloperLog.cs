@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using BRALADOR.Class;
 using NPL.Popup;
 
 namespace BRALADOR.Popup
@@ -19,6 +20,7 @@ namespace BRALADOR.Popup
             FormBorderStyle = FormBorderStyle.Sizable;
             ClientSize = new Size(800, 500);
             txtLog = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, BackColor = Color.Black, ForeColor = Color.LightGreen };
+            txtLog.PreviewKeyDown += ClassHelp.textBox_PreviewKeyDown;
             Controls.Add(txtLog);
         }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using BRALADOR;
+using BRALADOR.Class;
 using static BRALADOR.Core.Win32Api;
 
 namespace NPL.Popup
@@ -26,6 +27,7 @@ namespace NPL.Popup
             ClientSize = new Size(560, 420);
             txtSearch = new TextBox { Location = new Point(16, 16), Size = new Size(420, 21) };
             txtSearch.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Search(); };
+            txtSearch.PreviewKeyDown += ClassHelp.textBox_PreviewKeyDown;
             var btnSearch = new Button { Text = "검색", Location = new Point(446, 14), Size = new Size(98, 25), FlatStyle = FlatStyle.Flat };
             btnSearch.Click += (s, e) => Search();
             lvMember = new ListView { Location = new Point(16, 48), Size = new Size(528, 356), View = View.Details, FullRowSelect = true, MultiSelect = false };
