@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using System.Reflection;
 using System.Windows.Forms;
 using App.Services;
@@ -104,6 +108,37 @@ namespace Enterprise.Tests
                 Assert.Empty(view.GetSelectedPcs());
                 view.ApplyPanelIndex(0);    // Ctrl+A: 지금 구역의 모든 좌석
                 Assert.Equal(Enumerable.Range(1, 10), view.GetSelectedPcs());
+            }
+        }
+        [Fact]
+        public void RenlarenPayAuthSendsALengthPrefixedTelegramAndReturnsTheVanAnswer()
+        {
+            var van = new TcpListener(IPAddress.Loopback, 31218);
+            van.Start();
+            try
+            {
+                Task<string> request = Task.Run(() =>
+                {
+                    using (TcpClient client = van.AcceptTcpClient())
+                    {
+                        var buffer = new byte[1024];
+                        int n = client.GetStream().Read(buffer, 0, buffer.Length);
+                        client.GetStream().Write(Encoding.ASCII.GetBytes("0000APPROVED"), 0, 12);
+                        return Encoding.ASCII.GetString(buffer, 0, n);
+                    }
+                });
+                string response = "";
+                Assert.True(RenlarenPayGateway.SendRenlarenPayAuth("000123", "CAT01", "1234567890", ref response));
+                Assert.StartsWith("0000APPROVED", response);
+
+                string sent = request.Result;
+                Assert.Equal(sent.Length - 4, int.Parse(sent.Substring(0, 4)));
+                Assert.StartsWith("POS0200000123" + "90NMDW\u001cCAT01\u001c1234567890\u001c", sent.Substring(4));
+                Assert.EndsWith("\u001c\r", sent);
+            }
+            finally
+            {
+                van.Stop();
             }
         }
     }
