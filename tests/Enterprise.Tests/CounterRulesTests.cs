@@ -91,6 +91,8 @@ namespace Enterprise.Tests
         [Fact]
         public void SeatMapSelectsAcrossZonesAndSelectAllStaysInTheZone()
         {
+            AppSettings settings = AppSettings.getInstance;
+            var saved = (settings.TotalPcCount, settings.DisplayType, settings.ZoneInfoList, settings.PcPositionList, settings.BlockPositionList);
             AppSettings.getInstance.UpdateViewInfo(20, 1,
                 new List<NPL_MESSAGE_MAIN_INFO_SETTING_NOTIFY_PCZONEINFO>
                 {
@@ -109,6 +111,7 @@ namespace Enterprise.Tests
                 view.ApplyPanelIndex(0);    // Ctrl+A: 지금 구역의 모든 좌석
                 Assert.Equal(Enumerable.Range(1, 10), view.GetSelectedPcs());
             }
+            settings.UpdateViewInfo(saved.TotalPcCount, saved.DisplayType, saved.ZoneInfoList, saved.PcPositionList, saved.BlockPositionList);
         }
         [Fact]
         public void RenlarenPayAuthSendsALengthPrefixedTelegramAndReturnsTheVanAnswer()
