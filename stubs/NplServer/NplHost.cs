@@ -1,0 +1,268 @@
+// Stand-in for the native NPL server: does the host's part (handshake, admin list and login, the main screen's
+// seat and setting data) and hands every counter command of VallaVia.Interface.ReceiveProtocol to
+// BRALADORManager.Cmd in-process, sending the result back as that message's reply.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using VallaVia;
+using VallaVia.Interface;
+using VallaVia.Model;
+using VallaVia.Service;
+
+namespace NplServer
+{
+    public class NplHost
+    {
+        public const int MSG_NPL_HANDSHAKE = 31000;
+        public const int MSG_NPL_LOGIN_ADMIN_LIST = 31001;
+        public const int MSG_NPL_LOGIN = 31002;
+        public const int MSG_NPL_MAIN_INFO_SETTING_NOTIFY = 31100;
+
+        // Seat fields the counter's seat map reads from the seat's use info (PcInfoDetail).
+        private static readonly string[] SeatUseInfoFields = { "MemNo", "MemID", "MemName", "Birth", "GradeNo", "GradeName", "MemRegular",
+            "AgeLevel", "UseState", "RemainTime", "UseTime", "JallaFenAppReserveType", "ScreenLockUseFlag", "PcControlLock" };
+
+        private readonly TcpListener listener;
+        private readonly List<CounterSession> sessions = new List<CounterSession>();
+        private readonly HashSet<int> counterCommands;
+
+        public BRALADORManager Manager { get; } = new BRALADORManager();
+        public int ShopNo { get; }
+        public string Version { get; }
+        public string DownloadUrl { get; }
+        public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
+
+        public NplHost(int port, int shopNo, string version, string downloadUrl)
+        {
+            listener = new TcpListener(IPAddress.Loopback, port);
+            ShopNo = shopNo;
+            Version = version;
+            DownloadUrl = downloadUrl;
+            counterCommands = new HashSet<int>(typeof(ReceiveProtocol).GetFields()
+                .Where(field => field.IsLiteral && field.Name.StartsWith("CMD_COUNTER_"))
+                .Select(field => (int)field.GetRawConstantValue()));
+        }
+
+        public void Start()
+        {
+            listener.Start();
+            new Thread(AcceptCounters) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            listener.Stop();
+            lock (sessions)
+                sessions.ToList().ForEach(session => session.Close());
+        }
+
+        private void AcceptCounters()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = listener.AcceptTcpClient();
+                }
+                catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException)
+                {
+                    return;
+                }
+                var session = new CounterSession(this, client);
+                lock (sessions)
+                    sessions.Add(session);
+                new Thread(session.Run) { IsBackground = true }.Start();
+            }
+        }
+
+        internal void Remove(CounterSession session)
+        {
+            lock (sessions)
+                sessions.Remove(session);
+        }
+
+        internal void Handle(CounterSession session, int msgId, uint relayToken, string json)
+        {
+            Console.WriteLine($"counter {session.CounterNo}: {msgId}");
+            JObject request = string.IsNullOrWhiteSpace(json) ? new JObject() : JObject.Parse(json);
+            switch (msgId)
+            {
+                case MSG_NPL_HANDSHAKE:
+                    session.Reply(msgId, relayToken, Handshake(session, request));
+                    break;
+                case MSG_NPL_LOGIN_ADMIN_LIST:
+                    session.Reply(msgId, relayToken, new JObject { ["ResCode"] = 0, ["ResMsg"] = "", ["AdminList"] = JArray.FromObject(new MainService().GetAdminList(ShopNo)) });
+                    break;
+                case MSG_NPL_LOGIN:
+                    JObject login = Login(session, request);
+                    session.Reply(msgId, relayToken, login);
+                    if ((int)login["ResCode"] == 0)
+                    {
+                        session.Notify(MSG_NPL_MAIN_INFO_SETTING_NOTIFY, MainInfoSetting());
+                        session.Notify(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, MainInfoData());
+                    }
+                    break;
+                case MSG_NPL_MAIN_INFO_SETTING_NOTIFY:
+                    session.Reply(msgId, relayToken, MainInfoSetting());
+                    break;
+                case ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL:
+                    session.Reply(msgId, relayToken, MainInfoData());
+                    break;
+                default:
+                    if (!counterCommands.Contains(msgId))
+                    {
+                        Console.WriteLine($"{msgId}: the native server's own message, not served by this stand-in");
+                        break;
+                    }
+                    session.Reply(msgId, relayToken, CounterReply(Manager.Cmd(msgId, ShopNo, WithPcUseInfo(request).ToString(Formatting.None))));
+                    NotifyMainInfo();
+                    break;
+            }
+        }
+
+        // The seats changed by a command show on every logged-in counter.
+        private void NotifyMainInfo()
+        {
+            List<CounterSession> loggedIn;
+            lock (sessions)
+                loggedIn = sessions.Where(session => session.AdminName != "").ToList();
+            if (loggedIn.Count == 0)
+                return;
+            JObject mainInfo = MainInfoData();
+            loggedIn.ForEach(session => session.Notify(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, mainInfo));
+        }
+
+        private JObject Handshake(CounterSession session, JObject request)
+        {
+            JObject shop = Rows($"SELECT ShopName, IFNULL(PKey, '') AS PKey FROM bralador_nstore WHERE ShopNo = {ShopNo}").FirstOrDefault();
+            if (shop == null)
+                return new JObject { ["ResCode"] = 1, ["ResMsg"] = $"매장 {ShopNo} 정보가 없습니다." };
+            session.CounterNo = AssignCounterNo(session);
+            string version = string.IsNullOrEmpty(Version) ? (string)request["Version"] : Version;
+            return new JObject
+            {
+                ["ResCode"] = 0, ["ResMsg"] = "", ["ShopNo"] = ShopNo, ["ProductKey"] = shop["PKey"], ["ShopName"] = shop["ShopName"],
+                ["CounterNo"] = session.CounterNo, ["Version"] = version, ["ServerVersion"] = version, ["URL"] = DownloadUrl,
+                ["SessionKey"] = Guid.NewGuid().ToString("N"), ["SerialNo"] = "", ["PID"] = ""
+            };
+        }
+
+        // The shop's first counter number that no other connection holds.
+        private int AssignCounterNo(CounterSession session)
+        {
+            lock (sessions)
+            {
+                var used = sessions.Where(other => other != session).Select(other => other.CounterNo).ToList();
+                var counters = Rows($"SELECT CounterNo FROM bralador_counter WHERE ShopNo = {ShopNo} AND IsDelete = 0 ORDER BY CounterType DESC, CounterNo")
+                    .Select(row => (int)row["CounterNo"]);
+                return counters.Concat(Enumerable.Range(1, used.Count + 1)).First(counterNo => !used.Contains(counterNo));
+            }
+        }
+
+        private JObject Login(CounterSession session, JObject request)
+        {
+            string adminName = (string)request["AdminName"] ?? "";
+            var service = new MainService();
+            if (!service.GetAdminCheck(ShopNo, adminName, (string)request["Password"] ?? ""))
+                return new JObject { ["ResCode"] = 1, ["ResMsg"] = "관리자 이름 또는 비밀번호가 일치하지 않습니다." };
+            AdminInfo admin = service.GetAdminInfo(ShopNo, adminName);
+            service.SetAdminAccessDate(ShopNo, admin.AdminName, admin.AdminGradeNo, session.CounterNo);
+            session.AdminName = admin.AdminName;
+            return new JObject
+            {
+                ["ResCode"] = 0, ["ResMsg"] = "", ["WToken"] = Guid.NewGuid().ToString("N"), ["AdminName"] = admin.AdminName,
+                ["AuthoritySeqNo"] = admin.AdminGradeNo, ["AdminNo"] = admin.AdminNo
+            };
+        }
+
+        // Seat map layout: zones, seat positions, table icons and colours of the shop.
+        private JObject MainInfoSetting()
+        {
+            var config = new PcbangConfig();
+            var values = Rows($"SELECT sKey, sValue FROM bralador_pcbang_config WHERE ShopNo = {ShopNo} AND sKey IN ('DisplayType', 'TableIcon1', 'TableIcon2', 'TableIcon3', 'TableIcon4', 'TableIcon5')")
+                .ToDictionary(row => (string)row["sKey"], row => (string)row["sValue"]);
+            int Value(string key, int fallback) => values.TryGetValue(key, out string value) && int.TryParse(value, out int number) ? number : fallback;
+            List<JObject> pcs = Pcs();
+            return new JObject
+            {
+                ["ShopNo"] = ShopNo, ["TotCount"] = pcs.Count, ["DisplayType"] = Value("DisplayType", config.DisplayType),
+                ["PCZoneInfo"] = new JArray(Rows($"SELECT ZoneNo, ZoneName, IsUse, StartPcNo, EndPcNo FROM bralador_zone WHERE ShopNo = {ShopNo} ORDER BY ZoneNo")),
+                ["PcPositionList"] = new JArray(pcs.Select(pc => new JObject { ["PcNo"] = pc["PcNo"], ["Left"] = pc["Left"], ["Top"] = pc["Top"], ["TableColor"] = pc["TableColor"] })),
+                ["BlockPositionList"] = new JArray(),
+                ["TableIcon1"] = Value("TableIcon1", config.TableIcon1), ["TableIcon2"] = Value("TableIcon2", config.TableIcon2),
+                ["TableIcon3"] = Value("TableIcon3", config.TableIcon3), ["TableIcon4"] = Value("TableIcon4", config.TableIcon4),
+                ["TableIcon5"] = Value("TableIcon5", config.TableIcon5),
+                ["ColorList"] = new JArray(Rows($"SELECT Title, ConditionType, CustomColor AS Color FROM bralador_pcbang_config_color WHERE ShopNo = {ShopNo} AND IsDelete = 0 AND IsUse = 1 ORDER BY SeqNo"))
+            };
+        }
+
+        // CounterMainInfoData (money, wait and calc lists) with the seats the host keeps: every PC and its use info.
+        private JObject MainInfoData()
+        {
+            JObject data = CounterReply(Manager.Cmd(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, ShopNo, "{}"));
+            var pcInfoList = new JArray();
+            foreach (JObject pc in Pcs())
+            {
+                JObject useInfo = PcUseInfo((int)pc["PcNo"]);
+                var seat = new JObject
+                {
+                    ["PcNo"] = pc["PcNo"], ["IP"] = pc["IP"], ["Connected"] = pc["Connected"], ["Color"] = pc["TableColor"], ["Character"] = pc["Character"],
+                    ["Reserve"] = pc["Reserve"], ["IsReserveSeat"] = pc["IsReserveSeat"], ["AdminLogin"] = pc["AdminLogin"],
+                    ["SeatChangeFlag"] = (int?)useInfo["MoveRequest"] ?? 0, ["IsBlackList"] = (int?)useInfo["BlackList"] ?? 0,
+                    ["MemoFlag"] = string.IsNullOrEmpty((string)useInfo["Memo"]) ? 0 : 1
+                };
+                foreach (string field in SeatUseInfoFields.Where(field => useInfo[field] != null))
+                    seat[field] = useInfo[field];
+                pcInfoList.Add(seat);
+            }
+            int useCount = pcInfoList.Count(seat => (int?)seat["MemNo"] > 0);
+            data["TotCount"] = pcInfoList.Count;
+            data["UseCount"] = useCount;
+            data["UseRate"] = pcInfoList.Count == 0 ? 0 : useCount * 100.0 / pcInfoList.Count;
+            data["PcInfoList"] = pcInfoList;
+            return data;
+        }
+
+        private List<JObject> Pcs() =>
+            Rows($"SELECT PcNo, IP, Connected, Reserve, IsReserveSeat, AdminLogin, `Character`, `Left`, `Top`, TableColor FROM bralador_pc_info WHERE ShopNo = {ShopNo} ORDER BY PcNo");
+
+        private JObject PcUseInfo(int pcNo)
+        {
+            string result = Manager.Cmd(ReceiveProtocol.CMD_SERVER_PC_USE_INFO, ShopNo, new JObject { ["ShopNo"] = ShopNo, ["PcNo"] = pcNo }.ToString(Formatting.None));
+            return JObject.Parse(result)["PcUseInfo"] as JObject ?? new JObject();
+        }
+
+        // The seat's use info, which the host keeps, goes with every seat command that names a seat.
+        private JObject WithPcUseInfo(JObject request)
+        {
+            if ((int?)request["PcNo"] > 0 && request["PcUseInfo"] == null)
+                request["PcUseInfo"] = PcUseInfo((int)request["PcNo"]);
+            return request;
+        }
+
+        // Cmd answers {ResultCode, ResultMsg, ...}; the counter reads ResponseData when there is one, else the whole answer, with ResCode/ResMsg.
+        private static JObject CounterReply(string result)
+        {
+            JObject answer = JObject.Parse(result);
+            if (answer["ResponseData"] is JObject responseData)
+                return responseData;
+            answer["ResCode"] = answer["ResultCode"];
+            answer["ResMsg"] = answer["ResultMsg"];
+            return answer;
+        }
+
+        private List<JObject> Rows(string query)
+        {
+            JObject result = JObject.Parse(Manager.GetData(query));
+            if ((int)result["ResultCode"] != 0)
+                throw new InvalidOperationException((string)result["ResultMsg"]);
+            return result["DataValue"].Children<JObject>().ToList();
+        }
+    }
+}
