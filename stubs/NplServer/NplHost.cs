@@ -22,6 +22,7 @@ namespace NplServer
         public const int MSG_NPL_LOGIN_ADMIN_LIST = 31001;
         public const int MSG_NPL_LOGIN = 31002;
         public const int MSG_NPL_MAIN_INFO_SETTING_NOTIFY = 31100;
+        public const int MSG_NPL_MAIN_SYSTEMLOG_ADD = 31304;
 
         // Seat fields the counter's seat map reads from the seat's use info (PcInfoDetail).
         private static readonly string[] SeatUseInfoFields = { "MemNo", "MemID", "MemName", "Birth", "GradeNo", "GradeName", "MemRegular",
@@ -120,22 +121,45 @@ namespace NplServer
                         Console.WriteLine($"{msgId}: the native server's own message, not served by this stand-in");
                         break;
                     }
-                    session.Reply(msgId, relayToken, CounterReply(Manager.Cmd(msgId, ShopNo, WithPcUseInfo(request).ToString(Formatting.None))));
+                    JObject answer = JObject.Parse(Manager.Cmd(msgId, ShopNo, WithPcUseInfo(request).ToString(Formatting.None)));
+                    session.Reply(msgId, relayToken, CounterReply(answer));
+                    NotifySystemLog(answer["SystemLog"]);
                     NotifyMainInfo();
                     break;
             }
         }
 
+        private List<CounterSession> LoggedInSessions()
+        {
+            lock (sessions)
+                return sessions.Where(session => session.AdminName != "").ToList();
+        }
+
         // The seats changed by a command show on every logged-in counter.
         private void NotifyMainInfo()
         {
-            List<CounterSession> loggedIn;
-            lock (sessions)
-                loggedIn = sessions.Where(session => session.AdminName != "").ToList();
+            List<CounterSession> loggedIn = LoggedInSessions();
             if (loggedIn.Count == 0)
                 return;
             JObject mainInfo = MainInfoData();
             loggedIn.ForEach(session => session.Notify(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, mainInfo));
+        }
+
+        // The system log lines a command wrote go to the system log of every logged-in counter, one message a line.
+        private void NotifySystemLog(JToken systemLog)
+        {
+            if (systemLog == null)
+                return;
+            foreach (JObject log in systemLog is JArray lines ? lines.Children<JObject>().ToList() : new List<JObject> { (JObject)systemLog })
+            {
+                var notify = new JObject
+                {
+                    ["RegDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["CateStr"] = log["CategoryName"], ["CateNo"] = log["CategoryNo"],
+                    ["Contents"] = log["Content"], ["PaymentTypeName"] = log["PaymentTypeName"], ["PcNo"] = log["PcNo"], ["MemName"] = log["MemName"],
+                    ["AdminName"] = log["RegAdmin"]
+                };
+                LoggedInSessions().ForEach(session => session.Notify(MSG_NPL_MAIN_SYSTEMLOG_ADD, notify));
+            }
         }
 
         private JObject Handshake(CounterSession session, JObject request)
@@ -205,7 +229,7 @@ namespace NplServer
         // CounterMainInfoData (money, wait and calc lists) with the seats the host keeps: every PC and its use info.
         private JObject MainInfoData()
         {
-            JObject data = CounterReply(Manager.Cmd(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, ShopNo, "{}"));
+            JObject data = CounterReply(JObject.Parse(Manager.Cmd(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, ShopNo, "{}")));
             var pcInfoList = new JArray();
             foreach (JObject pc in Pcs())
             {
@@ -247,9 +271,8 @@ namespace NplServer
         }
 
         // Cmd answers {ResultCode, ResultMsg, ...}; the counter reads ResponseData when there is one, else the whole answer, with ResCode/ResMsg.
-        private static JObject CounterReply(string result)
+        private static JObject CounterReply(JObject answer)
         {
-            JObject answer = JObject.Parse(result);
             if (answer["ResponseData"] is JObject responseData)
                 return responseData;
             answer["ResCode"] = answer["ResultCode"];
