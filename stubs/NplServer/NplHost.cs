@@ -121,9 +121,14 @@ namespace NplServer
                         Console.WriteLine($"{msgId}: the native server's own message, not served by this stand-in");
                         break;
                     }
-                    JObject answer = JObject.Parse(Manager.Cmd(msgId, ShopNo, WithPcUseInfo(request).ToString(Formatting.None)));
-                    session.Reply(msgId, relayToken, CounterReply(answer));
-                    NotifySystemLog(answer["SystemLog"]);
+                    JObject reply = null;
+                    foreach (JObject seatRequest in SeatRequests(request))
+                    {
+                        JObject answer = JObject.Parse(Manager.Cmd(msgId, ShopNo, WithPcUseInfo(seatRequest).ToString(Formatting.None)));
+                        NotifySystemLog(answer["SystemLog"]);
+                        reply = Merge(reply, CounterReply(answer));
+                    }
+                    session.Reply(msgId, relayToken, reply);
                     NotifyMainInfo();
                     break;
             }
@@ -256,18 +261,58 @@ namespace NplServer
         private List<JObject> Pcs() =>
             Rows($"SELECT PcNo, IP, Connected, Reserve, IsReserveSeat, AdminLogin, `Character`, `Left`, `Top`, TableColor FROM bralador_pc_info WHERE ShopNo = {ShopNo} ORDER BY PcNo");
 
-        private JObject PcUseInfo(int pcNo)
-        {
-            string result = Manager.Cmd(ReceiveProtocol.CMD_SERVER_PC_USE_INFO, ShopNo, new JObject { ["ShopNo"] = ShopNo, ["PcNo"] = pcNo }.ToString(Formatting.None));
-            return JObject.Parse(result)["PcUseInfo"] as JObject ?? new JObject();
-        }
+        // The seat's use info and paid games: {PcUseInfo, PaidGameUseList, ...}.
+        private JObject SeatUseInfo(int pcNo) =>
+            JObject.Parse(Manager.Cmd(ReceiveProtocol.CMD_SERVER_PC_USE_INFO, ShopNo, new JObject { ["ShopNo"] = ShopNo, ["PcNo"] = pcNo }.ToString(Formatting.None)));
 
-        // The seat's use info, which the host keeps, goes with every seat command that names a seat.
+        private JObject PcUseInfo(int pcNo) => SeatUseInfo(pcNo)["PcUseInfo"] as JObject ?? new JObject();
+
+        // The seat's use info and paid games, which the host keeps, go with every seat command that names a seat.
         private JObject WithPcUseInfo(JObject request)
         {
             if ((int?)request["PcNo"] > 0 && request["PcUseInfo"] == null)
-                request["PcUseInfo"] = PcUseInfo((int)request["PcNo"]);
+            {
+                JObject seat = SeatUseInfo((int)request["PcNo"]);
+                request["PcUseInfo"] = seat["PcUseInfo"];
+                request["PaidGameUseList"] = seat["PaidGameUseList"];
+            }
             return request;
+        }
+
+        // A counter message for several seats (PcList / PcNoList) is one command a seat, each with that seat's fields.
+        private static IEnumerable<JObject> SeatRequests(JObject request)
+        {
+            JProperty seats = request.Properties().FirstOrDefault(property => (property.Name == "PcList" || property.Name == "PcNoList") && property.Value is JArray list && list.Count > 0);
+            if (seats == null || request["PcNo"] != null)
+            {
+                yield return request;
+                yield break;
+            }
+            foreach (JObject seat in seats.Value.Children<JObject>())
+            {
+                var seatRequest = (JObject)request.DeepClone();
+                seatRequest[seats.Name] = new JArray(seat.DeepClone());
+                foreach (JProperty field in seat.Properties())
+                    seatRequest[field.Name] = field.Value.DeepClone();
+                yield return seatRequest;
+            }
+        }
+
+        // The seats' replies as one: the first failure's ResCode/ResMsg, the lists of all seats.
+        private static JObject Merge(JObject replies, JObject reply)
+        {
+            if (replies == null)
+                return reply;
+            foreach (JProperty list in reply.Properties().Where(property => property.Value is JArray))
+                if (replies[list.Name] is JArray earlier)
+                    foreach (JToken item in list.Value)
+                        earlier.Add(item.DeepClone());
+            if ((int?)replies["ResCode"] == 0 && (int?)reply["ResCode"] != 0)
+            {
+                replies["ResCode"] = reply["ResCode"];
+                replies["ResMsg"] = reply["ResMsg"];
+            }
+            return replies;
         }
 
         // Cmd answers {ResultCode, ResultMsg, ...}; the counter reads ResponseData when there is one, else the whole answer, with ResCode/ResMsg.
