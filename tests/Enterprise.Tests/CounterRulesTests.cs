@@ -144,5 +144,25 @@ namespace Enterprise.Tests
                 van.Stop();
             }
         }
+        [Fact]
+        public void ChatPopupHoldsServerMessagesUntilThePageHasLoaded()
+        {
+            string Chat(string text) => "{\"PcNo\":5,\"MemNo\":7,\"SenderName\":\"kim\",\"Message\":\"" + text + "\",\"RegDate\":\"2026-01-01\"}";
+            using (var chat = new FrmWebViewPopup(null, "메시지 보내기", "https://shop.example/popup/chatting/5", Chat("first")))
+            {
+                chat.Tag = 5;
+                var posted = chat.WebView.CoreWebView2.PostedMessages;
+                chat.Send_PostData(Chat("second"));
+                Assert.Empty(posted);
+
+                chat.WebView.PostWebMessageFromPage("{\"MsgID\":1016,\"Data\":null}");   // 페이지 로드 완료
+                Assert.Equal(2, posted.Count);
+                Assert.Contains("\"MsgID\":1003", posted[0]);
+                Assert.Contains("\"MemName\":\"kim\"", posted[0]);
+                Assert.Contains("first", posted[0]);
+                Assert.Contains("second", posted[1]);
+                Assert.Equal("5", chat.ProcessNo);
+            }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Text.Json;
@@ -8,6 +9,7 @@ using BRALADOR;
 using BRALADOR.Class;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
+using static BRALADOR.Core.Win32Api;
 
 namespace NPL.Popup
 {
@@ -16,20 +18,36 @@ namespace NPL.Popup
     /// </summary>
     public class FrmWebViewPopup : FrmBasePopup, AlvafenPayHandler
     {
+        private const string ChattingCaption = "메시지 보내기";
+        private static readonly JsonSerializerOptions FieldOptions = new JsonSerializerOptions { IncludeFields = true };
+
         private readonly FrmMain _mainForm;
+        private readonly string _caption;
         private readonly WebView2 _webView;
+        private readonly Queue<string> _messages = new Queue<string>();
         private string _postData;
+        private bool _isWebViewLoaded;
         private bool _messageQueueStarted;
 
-        // 웹 페이지가 로드 완료(MSG_NPL_WEB_PAGE_LOAD_COMPLETE)를 알렸는지
-        public bool isWebViewLoaded { get; set; }
+        // 웹 페이지가 로드 완료(MSG_NPL_WEB_PAGE_LOAD_COMPLETE)를 알렸는지: 메시지 보내기 창은 이때부터 대화를 넘긴다
+        public bool isWebViewLoaded
+        {
+            get => _isWebViewLoaded;
+            set
+            {
+                _isWebViewLoaded = value;
+                if (value && _caption == ChattingCaption)
+                    StartMessageQueue();
+            }
+        }
 
-        // 주소의 6번째 조각 (메시지 보내기: 좌석번호)
+        // 주소의 마지막 조각이 좌석번호면 그 번호 (메시지 보내기: 대화 상대 PC), 아니면 "0"
         public string ProcessNo { get; private set; }
 
         public FrmWebViewPopup(FrmMain mainForm, string caption, string url, string postData)
         {
             _mainForm = mainForm;
+            _caption = caption;
             Tag = caption;
             _webView = new WebView2 { Dock = DockStyle.Fill };
             Controls.Add(_webView);
@@ -46,17 +64,13 @@ namespace NPL.Popup
         public void Reload(string url, string postData)
         {
             _postData = postData;
-            string[] parts = (url ?? "").Split('/');
-            ProcessNo = parts.Length > 5 && int.TryParse(parts[5], out _) ? parts[5] : "0";
+            string last = (url ?? "").TrimEnd('/').Split('/').Last();
+            ProcessNo = int.TryParse(last, out _) ? last : "0";
             Name = "FrmWebViewPopup/" + ProcessNo;
             if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri))
             {
-                isWebViewLoaded = false;
+                _isWebViewLoaded = false;
                 _webView.Source = uri;
-            }
-            else if (isWebViewLoaded)
-            {
-                Send_PostData(Convert.ToString(Tag));
             }
         }
 
@@ -74,24 +88,50 @@ namespace NPL.Popup
         }
 
         /// <summary>
-        /// 창을 열 때 받은 자료(JSON)를 웹으로 보낸다
+        /// 창 이름(caption)이면 창을 열 때 받은 자료를 웹으로 보내고,
+        /// 그 밖에는 새로 온 대화(서버 메시지)로 보고 차례대로 웹에 넘긴다
         /// </summary>
-        public void Send_PostData(string caption)
+        public void Send_PostData(string data)
         {
-            if (!string.IsNullOrEmpty(_postData) && isWebViewLoaded)
-                _webView.CoreWebView2.PostWebMessageAsJson(_postData);
+            if (data == _caption)
+            {
+                if (!string.IsNullOrEmpty(_postData) && _isWebViewLoaded)
+                    _webView.CoreWebView2.PostWebMessageAsJson(_postData);
+                return;
+            }
+            _messages.Enqueue(data);
+            FlushMessages();
         }
 
         /// <summary>
-        /// 메시지 보내기: 로드가 끝난 뒤부터 받은 대화를 웹으로 넘긴다
+        /// 메시지 보내기: 창을 연 대화부터 웹으로 넘기기 시작한다
         /// </summary>
         public void StartMessageQueue()
         {
+            if (!_messageQueueStarted && !string.IsNullOrEmpty(_postData))
+                _webView.CoreWebView2.PostWebMessageAsJson(ToWebChatMessage(_postData));
             _messageQueueStarted = true;
-            Send_PostData(Convert.ToString(Tag));
+            FlushMessages();
         }
 
-        public bool IsMessageQueueStarted => _messageQueueStarted;
+        private void FlushMessages()
+        {
+            while (_messageQueueStarted && _isWebViewLoaded && _messages.Count > 0)
+                _webView.CoreWebView2.PostWebMessageAsJson(ToWebChatMessage(_messages.Dequeue()));
+        }
+
+        // 서버의 대화 알림 -> 웹의 대화 메시지 (MSG_NPL_WEB_CHAT_MESSAGE)
+        private static string ToWebChatMessage(string json)
+        {
+            var notify = JsonSerializer.Deserialize<NPL_MESSAGE_CHATTING_MESSAGE_NOTIFY>(json, FieldOptions);
+            return JsonSerializer.Serialize(new NplWebApi.WebMessageResHeader<NplWebApi.ChatMessage>
+            {
+                MsgID = NplWebApi.MSG_NPL_WEB_CHAT_MESSAGE,
+                ResCode = 1000,
+                ResMessage = "Success",
+                Data = new NplWebApi.ChatMessage { PcNo = notify.PcNo, MemNo = notify.MemNo, MemName = notify.SenderName, Message = notify.Message, RegDate = notify.RegDate }
+            });
+        }
 
         public void UpdateOrderList(string oid)
         {
