@@ -11,7 +11,7 @@ namespace App.Services
     {
         private static readonly object _lock = new object();
 
-        public static string LogDirectory = Path.Combine(Application.StartupPath, "Log");
+        private static readonly string LogDirectory = Path.Combine(Application.StartupPath, "Log");
 
         /// <summary>
         /// 개발자 로그 사용 여부 (레지스트리 LogFlag = 1)

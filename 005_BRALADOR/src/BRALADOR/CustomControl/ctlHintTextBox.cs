@@ -15,7 +15,7 @@ namespace BRALADOR.CustomControl
         // 실제 입력 글자색
         public Color DefaultColor { get; set; } = Color.Black;
 
-        public Color HintColor { get; set; } = Color.Gray;
+        private readonly Color HintColor = Color.Gray;
 
         public string PlaceHolderText
         {

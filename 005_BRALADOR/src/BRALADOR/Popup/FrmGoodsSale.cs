@@ -70,7 +70,7 @@ namespace BRALADOR.Popup
                 AddGoods(barcodeGoods);
         }
 
-        public int TotalMoney => _cart.Sum(g => g.GoodsMoney * g.GoodsCount);
+        private int TotalMoney => _cart.Sum(g => g.GoodsMoney * g.GoodsCount);
 
         private void ShowGoods(List<NPL_MESSAGE_GOODS_CATEGORY> categoryList)
         {
@@ -84,7 +84,7 @@ namespace BRALADOR.Popup
         /// 상품을 담는다. 옵션 상품은 옵션 목록을 먼저 서버에 요청한다.
         /// 마이너스 재고를 허용하지 않으면 재고보다 많이 담을 수 없다.
         /// </summary>
-        public bool AddGoods(NPL_MESSAGE_GOODS_INFO goods)
+        private bool AddGoods(NPL_MESSAGE_GOODS_INFO goods)
         {
             var line = _cart.FirstOrDefault(g => g.GoodsNo == goods.GoodsNo && g.ParentGoodsNo == 0);
             int count = (line?.GoodsCount ?? 0) + 1;

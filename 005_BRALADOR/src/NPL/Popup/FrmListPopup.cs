@@ -39,11 +39,5 @@ namespace NPL.Popup
                 list.Items.Add(new ListViewItem(fields.Select(f => System.Convert.ToString(f.GetValue(item))).ToArray()) { Tag = item });
             page.Controls.Add(list);
         }
-
-        public int ListCount(string title)
-        {
-            TabPage page = tabLists.TabPages[title];
-            return page == null ? 0 : page.Controls.OfType<ListView>().Sum(l => l.Items.Count);
-        }
     }
 }

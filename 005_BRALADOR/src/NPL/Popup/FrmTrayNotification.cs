@@ -38,8 +38,6 @@ namespace NPL.Popup
             _hideTimer.Tick += (s, e) => { _hideTimer.Stop(); Hide(); };
         }
 
-        public IEnumerable<TRAY_NOTIFICATION> Messages => _messages;
-
         public void AddMessage(TRAY_NOTIFICATION message)
         {
             _messages.Enqueue(message);
