@@ -125,6 +125,8 @@ namespace BRALADOR.Core
         public const int MSG_NPL_MAIN_CONNECTION_ADMIN_LIST = 31348;
 
         // 수신 메시지 ID (서버 응답/알림은 보낸 메시지와 같은 ID로 온다)
+        // CANCEL_USAGE_END, START_TIME_CHANGE, FREE_LOGIN_PCS, GOODS_SALE_SEND 는 같은 뜻의 ID를 다른 이름이 쓰고 있어,
+        // 공통 응답 처리(HandleCommonRecv)로 가는 나머지 ID(31119, 31281, 31311, 31341)를 쓴다
         public enum NPL_COMMAND
         {
             NPL_MSG_HANDSHAKE_RECV = MSG_NPL_HANDSHAKE,
