@@ -124,10 +124,16 @@ namespace Enterprise.Tests
                 {
                     using (TcpClient client = van.AcceptTcpClient())
                     {
+                        NetworkStream stream = client.GetStream();
+                        var telegram = new StringBuilder();
                         var buffer = new byte[1024];
-                        int n = client.GetStream().Read(buffer, 0, buffer.Length);
-                        client.GetStream().Write(Encoding.ASCII.GetBytes("0000APPROVED"), 0, 12);
-                        return Encoding.ASCII.GetString(buffer, 0, n);
+                        int n;
+                        while ((telegram.Length < 4 || telegram.Length < 4 + int.Parse(telegram.ToString(0, 4))) && (n = stream.Read(buffer, 0, buffer.Length)) > 0)
+                            telegram.Append(Encoding.ASCII.GetString(buffer, 0, n));
+                        stream.Write(Encoding.ASCII.GetBytes("0000APPROVED"), 0, 12);
+                        client.Client.Shutdown(SocketShutdown.Send);
+                        while (stream.Read(buffer, 0, buffer.Length) > 0) { }
+                        return telegram.ToString();
                     }
                 });
                 string response = "";
