@@ -207,6 +207,7 @@ namespace BRALADOR
 
             OnTabLabelClick(overviewTab, null);
             OnSideTabClick(InfoLabel, null);
+            ShowPc(0);
             LayoutControls(null, null);
         }
 
