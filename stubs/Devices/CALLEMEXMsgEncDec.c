@@ -3,6 +3,7 @@
    decodes a telegram (here: copied unchanged); CALLEMEXLogPathSet names its log file. The VAN server address
    the caller passes is replaced by the setting CALLEMEX_VAN_ADDRESS (default 127.0.0.1). */
 #include <arpa/inet.h>
+#include <errno.h>
 #include <netinet/in.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -50,13 +51,27 @@ int CALLEMEXTransaction(const char *strIP, int nPort, const char *strSnd, int nS
         close(sock);
         return -1;
     }
-    if (send(sock, strSnd, (size_t)nSndLen, 0) != nSndLen) {
-        close(sock);
-        return -2;
+    /* the runtime's signals may interrupt the calls: go on where they stopped */
+    int sent = 0, n;
+    while (sent < nSndLen) {
+        n = (int)send(sock, strSnd + sent, (size_t)(nSndLen - sent), MSG_NOSIGNAL);
+        if (n < 0 && errno == EINTR)
+            continue;
+        if (n <= 0) {
+            close(sock);
+            return -2;
+        }
+        sent += n;
     }
-    int total = 0, n;
-    while (total < OUT_SIZE && (n = (int)recv(sock, strOutData + total, (size_t)(OUT_SIZE - total), 0)) > 0)
+    int total = 0;
+    while (total < OUT_SIZE) {
+        n = (int)recv(sock, strOutData + total, (size_t)(OUT_SIZE - total), 0);
+        if (n < 0 && errno == EINTR)
+            continue;
+        if (n <= 0)
+            break;
         total += n;
+    }
     close(sock);
     return total > 0 ? total : -3;
 }

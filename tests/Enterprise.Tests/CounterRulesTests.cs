@@ -137,7 +137,7 @@ namespace Enterprise.Tests
                     }
                 });
                 string response = "";
-                Assert.True(RenlarenPayGateway.SendRenlarenPayAuth("000123", "CAT01", "1234567890", ref response));
+                Assert.True(RenlarenPayGateway.SendRenlarenPayAuth("000123", "CAT01", "1234567890", ref response), response);
                 Assert.StartsWith("0000APPROVED", response);
 
                 string sent = request.Result;
