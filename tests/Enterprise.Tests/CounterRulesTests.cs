@@ -124,14 +124,20 @@ namespace Enterprise.Tests
                 {
                     using (TcpClient client = van.AcceptTcpClient())
                     {
+                        NetworkStream stream = client.GetStream();
+                        var telegram = new StringBuilder();
                         var buffer = new byte[1024];
-                        int n = client.GetStream().Read(buffer, 0, buffer.Length);
-                        client.GetStream().Write(Encoding.ASCII.GetBytes("0000APPROVED"), 0, 12);
-                        return Encoding.ASCII.GetString(buffer, 0, n);
+                        int n;
+                        while ((telegram.Length < 4 || telegram.Length < 4 + int.Parse(telegram.ToString(0, 4))) && (n = stream.Read(buffer, 0, buffer.Length)) > 0)
+                            telegram.Append(Encoding.ASCII.GetString(buffer, 0, n));
+                        stream.Write(Encoding.ASCII.GetBytes("0000APPROVED"), 0, 12);
+                        client.Client.Shutdown(SocketShutdown.Send);
+                        while (stream.Read(buffer, 0, buffer.Length) > 0) { }
+                        return telegram.ToString();
                     }
                 });
                 string response = "";
-                Assert.True(RenlarenPayGateway.SendRenlarenPayAuth("000123", "CAT01", "1234567890", ref response));
+                Assert.True(RenlarenPayGateway.SendRenlarenPayAuth("000123", "CAT01", "1234567890", ref response), response);
                 Assert.StartsWith("0000APPROVED", response);
 
                 string sent = request.Result;
@@ -142,6 +148,26 @@ namespace Enterprise.Tests
             finally
             {
                 van.Stop();
+            }
+        }
+        [Fact]
+        public void ChatPopupHoldsServerMessagesUntilThePageHasLoaded()
+        {
+            string Chat(string text) => "{\"PcNo\":5,\"MemNo\":7,\"SenderName\":\"kim\",\"Message\":\"" + text + "\",\"RegDate\":\"2026-01-01\"}";
+            using (var chat = new FrmWebViewPopup(null, "메시지 보내기", "https://shop.example/popup/chatting/5", Chat("first")))
+            {
+                chat.Tag = 5;
+                var posted = chat.WebView.CoreWebView2.PostedMessages;
+                chat.Send_PostData(Chat("second"));
+                Assert.Empty(posted);
+
+                chat.WebView.PostWebMessageFromPage("{\"MsgID\":1016,\"Data\":null}");   // 페이지 로드 완료
+                Assert.Equal(2, posted.Count);
+                Assert.Contains("\"MsgID\":1003", posted[0]);
+                Assert.Contains("\"MemName\":\"kim\"", posted[0]);
+                Assert.Contains("first", posted[0]);
+                Assert.Contains("second", posted[1]);
+                Assert.Equal("5", chat.ProcessNo);
             }
         }
     }
