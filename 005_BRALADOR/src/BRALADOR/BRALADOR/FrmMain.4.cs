@@ -16,8 +16,6 @@ using System.Drawing;
 using System.Linq;
 using System.Web.Script.Serialization;
 using System.Windows.Forms;
-using static BRALADOR.FrmViewPositionSetting;
-using static BRALADOR.WaitingNotice;
 namespace BRALADOR
 {
     public partial class FrmMain : Form
