@@ -339,6 +339,7 @@ namespace Enterprise.Tests
             JObject pay = Cmd(NPLCMD.BRALADOR_CMD_PICAORDER_PAYMENT, new { productkey = "PK", order_no = oid, pc_no = "1", auth_code = "0000", auth_no = "A123", auth_datetime = "20261210120000", auth_amount = "6000", vat = "545", installment = "0", manager_name = "직원" });
             Assert.Equal("0", (string)pay["ResponseData"]["rescode"]);
             Assert.Equal("A123", Scalar($"SELECT ApplNo FROM bralador_payment_detail WHERE ShopNo = @Shop AND Oid = '{oid}'"));
+            Assert.Equal("6000", Scalar($"SELECT SUM(Amount) FROM bralador_report_log WHERE ShopNo = @Shop AND Oid = '{oid}'"));
             Assert.Equal("A123", (string)Cmd(NPLCMD.BRALADOR_CMD_PICAORDER_PAYMENT_DETAIL, new { productkey = "PK", order_no = oid })["ResponseData"]["auth_no"]);
 
             JObject cancel = Cmd(NPLCMD.BRALADOR_CMD_PICAORDER_PAYMENT_CANCEL, new { productkey = "PK", order_no = oid, auth_no = "A123", auth_amount = "6000", vat = "545", installment = "0", manager_name = "직원", reason = "고객요청" });

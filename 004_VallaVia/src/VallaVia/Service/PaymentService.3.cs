@@ -288,7 +288,7 @@ namespace VallaVia.Service
             }
             else
             {
-                if (paymentMember.PaymentType == (int)PaymentMethod.Cash || paymentMember.PaymentType == (int)PaymentMethod.CreditCard || paymentMember.PaymentType == (int)PaymentMethod.RemoteCardReader) // 서비스 없이 일반 결제
+                if (paymentMember.PaymentType == (int)PaymentMethod.Cash || paymentMember.PaymentType == (int)PaymentMethod.CreditCard || paymentMember.PaymentType == (int)PaymentMethod.AlvafenOrder) // 서비스 없이 일반 결제
                 {
                     status = 0; // 대기상태(무인키오스크에서 즉시 결제시)
                 }
@@ -365,7 +365,7 @@ namespace VallaVia.Service
                 }
 
                 // 서비스 없이 일반 결제
-                if (paymentMember.PaymentType == (int)PaymentMethod.Cash || paymentMember.PaymentType == (int)PaymentMethod.CreditCard || paymentMember.PaymentType == (int)PaymentMethod.RemoteCardReader)
+                if (paymentMember.PaymentType == (int)PaymentMethod.Cash || paymentMember.PaymentType == (int)PaymentMethod.CreditCard || paymentMember.PaymentType == (int)PaymentMethod.AlvafenOrder)
                 {
                     foreach (var item in goodsList)
                     {
