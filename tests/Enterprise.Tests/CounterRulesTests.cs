@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using System.Reflection;
 using System.Windows.Forms;
 using App.Services;
@@ -85,8 +89,10 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void SeatMapSelectsAcrossZonesAndZoneChangeDropsOtherSeats()
+        public void SeatMapSelectsAcrossZonesAndSelectAllStaysInTheZone()
         {
+            AppSettings settings = AppSettings.getInstance;
+            var saved = (settings.TotalPcCount, settings.DisplayType, settings.ZoneInfoList, settings.PcPositionList, settings.BlockPositionList);
             AppSettings.getInstance.UpdateViewInfo(20, 1,
                 new List<NPL_MESSAGE_MAIN_INFO_SETTING_NOTIFY_PCZONEINFO>
                 {
@@ -102,6 +108,66 @@ namespace Enterprise.Tests
                 Assert.Empty(view.GetSelectedPcs());
                 view.ApplyPanelIndex(99);   // 없는 좌석
                 Assert.Empty(view.GetSelectedPcs());
+                view.ApplyPanelIndex(0);    // Ctrl+A: 지금 구역의 모든 좌석
+                Assert.Equal(Enumerable.Range(1, 10), view.GetSelectedPcs());
+            }
+            settings.UpdateViewInfo(saved.TotalPcCount, saved.DisplayType, saved.ZoneInfoList, saved.PcPositionList, saved.BlockPositionList);
+        }
+        [Fact]
+        public void RenlarenPayAuthSendsALengthPrefixedTelegramAndReturnsTheVanAnswer()
+        {
+            var van = new TcpListener(IPAddress.Loopback, 31218);
+            van.Start();
+            try
+            {
+                Task<string> request = Task.Run(() =>
+                {
+                    using (TcpClient client = van.AcceptTcpClient())
+                    {
+                        NetworkStream stream = client.GetStream();
+                        var telegram = new StringBuilder();
+                        var buffer = new byte[1024];
+                        int n;
+                        while ((telegram.Length < 4 || telegram.Length < 4 + int.Parse(telegram.ToString(0, 4))) && (n = stream.Read(buffer, 0, buffer.Length)) > 0)
+                            telegram.Append(Encoding.ASCII.GetString(buffer, 0, n));
+                        stream.Write(Encoding.ASCII.GetBytes("0000APPROVED"), 0, 12);
+                        client.Client.Shutdown(SocketShutdown.Send);
+                        while (stream.Read(buffer, 0, buffer.Length) > 0) { }
+                        return telegram.ToString();
+                    }
+                });
+                string response = "";
+                Assert.True(RenlarenPayGateway.SendRenlarenPayAuth("000123", "CAT01", "1234567890", ref response), response);
+                Assert.StartsWith("0000APPROVED", response);
+
+                string sent = request.Result;
+                Assert.Equal(sent.Length - 4, int.Parse(sent.Substring(0, 4)));
+                Assert.StartsWith("POS0200000123" + "90NMDW\u001cCAT01\u001c1234567890\u001c", sent.Substring(4));
+                Assert.EndsWith("\u001c\r", sent);
+            }
+            finally
+            {
+                van.Stop();
+            }
+        }
+        [Fact]
+        public void ChatPopupHoldsServerMessagesUntilThePageHasLoaded()
+        {
+            string Chat(string text) => "{\"PcNo\":5,\"MemNo\":7,\"SenderName\":\"kim\",\"Message\":\"" + text + "\",\"RegDate\":\"2026-01-01\"}";
+            using (var chat = new FrmWebViewPopup(null, "메시지 보내기", "https://shop.example/popup/chatting/5", Chat("first")))
+            {
+                chat.Tag = 5;
+                var posted = chat.WebView.CoreWebView2.PostedMessages;
+                chat.Send_PostData(Chat("second"));
+                Assert.Empty(posted);
+
+                chat.WebView.PostWebMessageFromPage("{\"MsgID\":1016,\"Data\":null}");   // 페이지 로드 완료
+                Assert.Equal(2, posted.Count);
+                Assert.Contains("\"MsgID\":1003", posted[0]);
+                Assert.Contains("\"MemName\":\"kim\"", posted[0]);
+                Assert.Contains("first", posted[0]);
+                Assert.Contains("second", posted[1]);
+                Assert.Equal("5", chat.ProcessNo);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -11,12 +12,14 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// Loads 004_VallaVia/db/schema.sql into a database of its own once and runs the migrations; each test then
-    /// works in a shop number of its own, so the rows of one test do not meet another's.
+    /// Loads 004_VallaVia/db/schema.sql once into a database of its own, reached by a user that sees only that
+    /// database (the migrations look columns up in INFORMATION_SCHEMA by table name only); each test then works in
+    /// a shop number of its own, so the rows of one test do not meet another's.
     /// </summary>
     public class ServerCounterJobsDatabase : IDisposable
     {
         const string Database = "npl_db_counter_test";
+        const string User = "npl_db_counter_test";
         public const string ProductKey = "COUNTER-TEST-KEY";
 
         readonly string rootConnection;
@@ -26,9 +29,11 @@ namespace Enterprise.Tests
         {
             rootConnection = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION")
                 ?? "Server=127.0.0.1;Port=23306;Database=npl_db;Uid=root;Pwd=;SslMode=None;AllowUserVariables=True;CharSet=utf8mb4";
-            ConnectionString = new MySqlConnectionStringBuilder(rootConnection) { Database = Database }.ConnectionString;
+            ConnectionString = new MySqlConnectionStringBuilder(rootConnection) { Database = Database, UserID = User, Password = "" }.ConnectionString;
 
-            Run(rootConnection, $"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database} CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;");
+            Run(rootConnection,
+                $"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database} CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;" +
+                $"CREATE USER IF NOT EXISTS '{User}'@'%'; GRANT ALL ON {Database}.* TO '{User}'@'%';");
             Run(ConnectionString, File.ReadAllText(FindSchema()));
             Run(ConnectionString, $"INSERT INTO bralador_nstore (ShopNo, ShopName, PKey) VALUES (1, 'test', HEX('{ProductKey}'))");
         }
@@ -151,7 +156,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Counter_pause_pauses_a_seat_in_use_and_resumes_it()
+        public void Counter_pause_pauses_a_seat_in_use_and_resumes_it_and_only_a_free_seat_goes_under_inspection()
         {
             PcInfoDetail pcUseInfo = SeatInUse(3, 30);
 
@@ -165,6 +170,12 @@ namespace Enterprise.Tests
             JObject resume = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAUSE, new { PcNo = 3, Type = 1, AdminName = "관리자", PcUseInfo = pcUseInfo });
             Assert.Equal(0, (int)resume["ResponseData"]["ResCode"]);
             Assert.Equal(((int)PcUseState.PCUSING).ToString(), UseState(3));
+
+            // a seat in use cannot be put under inspection, a free one can
+            Assert.Equal(1, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_STATE_SET, new { PcNo = 3, State = 0 })["ResponseData"]["ResCode"]);
+            Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 9)");
+            Assert.Equal(0, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_STATE_SET, new { PcNo = 9, State = 0 })["ResponseData"]["ResCode"]);
+            Assert.Equal("1", Scalar("SELECT Trouble FROM bralador_pc_info WHERE ShopNo = @Shop AND PcNo = 9"));
         }
 
         [Fact]
@@ -176,6 +187,198 @@ namespace Enterprise.Tests
 
             Assert.Equal(1, (int)sale["ResponseData"]["ResCode"]);
             Assert.Equal("사용이 종료된 좌석입니다.", (string)sale["ResponseData"]["ResMsg"]);
+        }
+        [Fact]
+        public void Wait_members_are_added_listed_and_deleted()
+        {
+            Sql("INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemStatus, IsDelete) VALUES (@Shop, 501, 'KIM', '김손님', 2, 1, 0)");
+
+            JObject add = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_ADD, new { RegAdmin = "관리자", WaitList = new[] { new { MemNo = 501 } } });
+            Assert.Equal("대기손님으로 등록되었습니다.", (string)add["ResponseData"]["ResMsg"]);
+
+            JObject again = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_ADD, new { RegAdmin = "관리자", WaitList = new[] { new { MemNo = 501 } } });
+            Assert.Equal("대기창에 이미 등록된 회원입니다.", (string)again["ResponseData"]["ResMsg"]);
+
+            JObject list = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER, "");
+            Assert.Equal("김손님", (string)list["ResponseData"]["List"].Single()["MemName"]);
+            Assert.Equal(501, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_MAIN_INFO_DATA, "")["WaitMemeberList"].Single()["MemNo"]);
+
+            JObject del = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_DEL, new { AdminName = "관리자", MemberType = 2, MemberNo = 501 });
+            Assert.Equal(0, (int)del["ResponseData"]["ResCode"]);
+            Assert.Empty(Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER, "")["ResponseData"]["List"]);
+        }
+
+        [Fact]
+        public void Calc_info_gives_the_remaining_time_and_calc_end_frees_the_seat_into_the_calc_member_list()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(5, 90);
+            pcUseInfo.MemNo = 705;
+            pcUseInfo.TicketRemainTime = 120;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 5, pcUseInfo);
+
+            JObject info = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_INFO, new { PcNo = 5, MemNo = 705, GradeNo = 1, PcUseInfo = pcUseInfo });
+            Assert.Equal(0, (int)info["ResponseData"]["ResCode"]);
+            Assert.Equal(30, (int)info["ResponseData"]["AlertList"][0]["RemainTime"]);
+
+            JObject wrongMember = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_END, new { PcNo = 5, MemNo = 999, GradeNo = 1, CalcTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), PcUseInfo = pcUseInfo });
+            Assert.Equal(39, (int)wrongMember["ResponseData"]["ResCode"]);
+
+            JObject end = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_END, new { PcNo = 5, MemNo = 705, GradeNo = 1, AdminName = "관리자", CalcTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), PcUseInfo = pcUseInfo });
+            Assert.Equal(0, (int)end["ResponseData"]["ResCode"]);
+            Assert.Equal(0, (int)end["PcUseInfo"]["UseState"]);
+            Assert.Equal(705, (int)end["CalcMemberList"].Single()["MemNo"]);
+            Assert.Equal(705, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_MEMBER, "")["ResponseData"]["List"].Single()["MemNo"]);
+            Assert.Equal("0", Scalar("SELECT COUNT(1) FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 5 AND sKey = 'UseState' AND sValue = '1'"));
+        }
+
+        [Fact]
+        public void Calc_info_takes_the_seat_deduction_from_the_ticket_time()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(6, 90);
+            pcUseInfo.MemNo = 706;
+            pcUseInfo.TicketRemainTime = 300;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 6, pcUseInfo);
+            // 1,000 won for 60 minutes; the seat adds 600 won an hour: 90 minutes = 900 won = 54 minutes of ticket time
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60)");
+            Sql($"INSERT INTO bralador_pc_deduct_info (ShopNo, PcNo, AddPcNo, VisitKey, TicketKey, StartTime, EndTime, SeatMoney, DeductInfo, DeductUnit, UseFlag, CalcFlag) VALUES (@Shop, 6, 6, '{pcUseInfo.VisitKey}', '{pcUseInfo.TicketKey}', '{pcUseInfo.StartTime}', NOW(), 600, 0, 100, 1, 1)");
+
+            JObject info = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_INFO, new { PcNo = 6, MemNo = 706, GradeNo = 1, PcUseInfo = pcUseInfo });
+
+            JToken alert = info["ResponseData"]["AlertList"][0];
+            Assert.Equal(54, (int)alert["DeductTime"]);
+            Assert.Equal(300 - 90 - 54, (int)alert["RemainTime"]);
+        }
+
+        [Fact]
+        public void Handover_is_saved_when_the_money_adds_up_and_found_again()
+        {
+            string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            var handover = new { AdminName = "관리자", FromAdmin = "김인계", ToAdmin = "이인수", StartDate = "2025-01-01 00:00:00", RegDate = now, OutMoney = 100, NextMoney = 0, LossMoney = 0 };
+
+            JObject wrong = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_HANDOVER_SAVE, handover);
+            Assert.Equal("금액을 정확하게 입력해 주세요.", (string)wrong["ResponseData"]["ResMsg"]);
+
+            JObject save = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_HANDOVER_SAVE, new { handover.AdminName, handover.FromAdmin, handover.ToAdmin, handover.StartDate, RegDate = now, OutMoney = 0, NextMoney = 0, LossMoney = 0 });
+            Assert.Equal(0, (int)save["ResponseData"]["ResCode"]);
+            Assert.Equal("이인수", (string)save["ResponseData"]["AdminName"]);
+
+            int handoverNo = int.Parse(Scalar("SELECT MAX(HandoverNo) FROM bralador_admin_handover_log WHERE ShopNo = @Shop"));
+            JObject found = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_HANDOVER_INFO_SEARCH, new { HandoverNo = handoverNo });
+            Assert.Equal("김인계", (string)found["ResponseData"]["FromAdmin"]);
+            Assert.Equal(now, (string)found["ResponseData"]["RegDate"]);
+        }
+
+        [Fact]
+        public void Pc_move_moves_the_use_info_to_the_other_seat()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(11, 30);
+            pcUseInfo.MemNo = 711;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 11, pcUseInfo);
+            Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 12)");
+
+            JObject move = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_MOVE, new { AdminName = "관리자", FromPcNo = 11, FromMemNo = 711, FromGradeNo = 1, ToPcNo = 12 });
+
+            Assert.Equal(0, (int)move["ResponseData"]["ResCode"]);
+            Assert.Equal(pcUseInfo.VisitKey, (string)move["ToPcUseInfo"]["VisitKey"]);
+            Assert.Equal(pcUseInfo.VisitKey, Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 12 AND sKey = 'VisitKey'"));
+            Assert.Equal("", Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 11 AND sKey = 'VisitKey'"));
+        }
+        [Fact]
+        public void Pc_use_info_and_its_refresh_give_the_use_and_remaining_time_from_the_sales_tickets()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(21, 30);
+            pcUseInfo.TicketRemainTime = 120;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 21, pcUseInfo);
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60, 120, 1, 1)");
+
+            JObject info = Cmd(NPLCMD.BRALADOR_CMD_GET_PC_USE_INFO, new { PcNo = 21 });
+            Assert.Equal(pcUseInfo.VisitKey, (string)info["PcUseInfo"]["VisitKey"]);
+            Assert.Equal(30, (int)info["PcUseInfo"]["UseTime"]);
+            Assert.Equal(90, (int)info["PcUseInfo"]["RemainTime"]);
+
+            JObject refresh = Cmd(NPLCMD.BRALADOR_CMD_GET_PC_USE_INFO_REFRESH, new { PcNo = 21, PcUseInfo = pcUseInfo });
+            Assert.Equal(30, (int)refresh["UseTime"]);
+            Assert.Equal(90, (int)refresh["RemainTime"]);
+        }
+
+        [Fact]
+        public void Goods_sale_init_gives_the_order_money_the_remaining_ticket_time_buys()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(22, 30);
+            pcUseInfo.MemNo = 722;
+            pcUseInfo.TicketRemainTime = 120;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 22, pcUseInfo);
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60, 120, 1, 1)");
+            Sql("INSERT INTO npl_goods_order_default (ShopNo, sKey, sValue) VALUES (@Shop, 'TicketPayDeductInfo', '1')");
+
+            JObject init = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE_INIT, new { PcNo = 22, PcUseInfo = pcUseInfo });
+
+            // 90 minutes left, 30 kept back: 60 minutes of a 1,000 won / 60 minute ticket
+            Assert.Equal(0, (int)init["ResponseData"]["ResCode"]);
+            Assert.Equal(60, (int)init["ResponseData"]["AvailableTime"]);
+            Assert.Equal(1000, (int)init["ResponseData"]["AvailableAmount"]);
+        }
+        [Fact]
+        public void Goods_sale_takes_the_stock_and_writes_the_payment_and_payment_cancel_gives_it_back()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(31, 30);
+            pcUseInfo.MemNo = 731;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 31, pcUseInfo);
+            Sql("INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsType, GoodsMoney, GoodsCount, DisplayCount, IsStockCheck, IsSale, IsDelete) VALUES (@Shop, 31, '콜라', 1, 1500, 10, 10, 1, 1, 0)");
+            Sql("INSERT INTO bralador_pcbang_config (ShopNo, sKey, sValue) VALUES (@Shop, 'IsGoodsMinusStock', '0')");
+            var goods = new[] { new { GoodsNo = 31, GoodsName = "콜라", GoodsCount = 2, GoodsMoney = 1500 } };
+
+            JObject wrongMoney = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE, new { PcNo = 31, MemNo = 731, GradeNo = 1, Type = 0, TotOrderMoney = 2000, Cash = 2000, GoodsOrderList = goods, PcUseInfo = pcUseInfo });
+            Assert.Equal("결제금액이 맞지 않습니다.", (string)wrongMoney["ResponseData"]["ResMsg"]);
+
+            JObject sale = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE, new { PcNo = 31, MemNo = 731, GradeNo = 1, Type = 1, AdminName = "관리자", TotOrderMoney = 3000, PaymentType = 0, Cash = 3000, GoodsOrderList = goods, PcUseInfo = pcUseInfo });
+            Assert.Equal(0, (int)sale["ResponseData"]["ResCode"]);
+            string oid = (string)sale["ResponseData"]["Oid"];
+            Assert.Equal("8", Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = @Shop AND GoodsNo = 31"));
+            Assert.Equal("3000", Scalar($"SELECT Amount FROM bralador_payment_list WHERE ShopNo = @Shop AND Oid = '{oid}'"));
+
+            var cancel = new { AdminName = "관리자", ViewType = 0, CancelType = 0, OID = oid, PaymentType = 0, Amount = 3000, CancelReason = "단순변심" };
+            Assert.Equal(0, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, cancel)["ResponseData"]["ResCode"]);
+            JObject done = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, new { cancel.AdminName, cancel.ViewType, CancelType = 1, cancel.OID, cancel.PaymentType, cancel.Amount, cancel.CancelReason });
+            Assert.Equal(0, (int)done["ResponseData"]["ResCode"]);
+
+            Assert.Equal("2", Scalar($"SELECT Status FROM bralador_payment_list WHERE ShopNo = @Shop AND Oid = '{oid}'"));
+            Assert.Equal("10", Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = @Shop AND GoodsNo = 31"));
+            Assert.Equal("{Cash:-3000,CardMoney:0,TicketMoney:0,AlvafenOrder:0,AlvafenPay:0,RenlarenPay:0,KakaoPay:0}",
+                Scalar($"SELECT PaymentInfo FROM bralador_goods_log WHERE ShopNo = @Shop AND Oid = '{oid}' AND GoodsCount < 0"));
+            Assert.Equal("이미 승인취소 된 내역입니다.", (string)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, cancel)["ResponseData"]["ResMsg"]);
+        }
+        [Fact]
+        public void Start_time_edit_moves_the_start_of_the_seat_and_logs_the_change()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(13, 60);
+            pcUseInfo.MemNo = 713;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 13, pcUseInfo);
+            string before = pcUseInfo.StartTime;
+            string after = DateTime.Parse(before).AddMinutes(20).ToString("yyyy-MM-dd HH:mm:ss");
+
+            JObject edit = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_START_TIME_EDIT, new { PcNo = 13, MemNo = 713, GradeNo = 1, FixType = 0, StartTime = after, AdminName = "관리자", PcUseInfo = pcUseInfo });
+
+            Assert.Equal(0, (int)edit["ResponseData"]["ResCode"]);
+            Assert.Equal(after, Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 13 AND sKey = 'StartTime'"));
+            Assert.Equal(before + "|" + after, Scalar("SELECT CONCAT(DATE_FORMAT(BeforeStartTime, '%Y-%m-%d %H:%i:%S'), '|', DATE_FORMAT(AfterStartTime, '%Y-%m-%d %H:%i:%S')) FROM bralador_starttime_log WHERE ShopNo = @Shop"));
+        }
+        [Fact]
+        public void Pc_start_starts_a_free_seat_on_the_guest_ticket_sold_at_the_counter()
+        {
+            Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 14)");
+            Sql("INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketNo, TicketType, TicketName, TicketMoney, AvailTime, RemainTime, Status, Buyable, MemNo, GradeNo, MemName, ExpireDate) " +
+                "VALUES (@Shop, 'T14', 'V14', 1, 1, '1시간', 1000, 60, 60, 0, 1, 714, 1, '손님', DATE_ADD(NOW(), INTERVAL 30 DAY))");
+
+            JObject start = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_START, new { PcNo = 14, MemberYN = 0, MemNo = 714, TicketKey = "T14", RegAdmin = "관리자" });
+
+            Assert.Equal(0, (int)start["ResponseData"]["ResCode"]);
+            Assert.Equal("V14", (string)start["PcUseInfo"]["VisitKey"]);
+            Assert.Equal(((int)PcUseState.PCUSING).ToString(), UseState(14));
+            Assert.Equal("1", Scalar("SELECT Status FROM bralador_sales_ticket WHERE ShopNo = @Shop AND TicketKey = 'T14'"));
+
+            JObject again = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PC_START, new { PcNo = 15, MemberYN = 0, MemNo = 714, TicketKey = "T14", RegAdmin = "관리자" });
+            Assert.Equal("14번 자리에서 사용중입니다.", (string)again["ResponseData"]["ResMsg"]);
         }
     }
 }
