@@ -1,7 +1,15 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AlraTec;
+using App.Services;
+using BRALADOR;
 using BRALADOR.Popup;
 using NPL.Popup;
 using Xunit;
@@ -10,15 +18,19 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// The web admin pages' bridge (NplWebApi): messages posted as a page posts them through the WebView2 stand-in,
-    /// dialogs answered through their own buttons, replies read from what the counter posted back.
+    /// dialogs answered through their own buttons, replies read from what the counter posted back; the card terminal
+    /// stand-in behind the counter's AxCALLEMEXPayOcx, the NPL server's end of the proxy, the VAN behind CALLEMEXMsgEncDec.
     /// </summary>
     public class WebBridgeTests
     {
+        const string Order = "{\"posOrderNo\":5,\"oid\":\"O-1\",\"pcNo\":3,\"memName\":\"kim\",\"status\":1,\"orderType\":0,\"totalAmount\":4500,\"paymentType\":0,\"kioskNo\":0,"
+            + "\"orderRequest\":\"덜 맵게\",\"regDate\":\"2026-12-10 10:00:00\",\"orderList\":[{\"goodsNo\":1,\"goodsName\":\"라면\",\"goodsCount\":2,\"goodsMoney\":4500,\"orderOptionList\":[]}]}";
+
         // Answers the first dialog of type T that shows up (a modal dialog runs its own message loop, so a timer ticks
         // in it); one left open after 10 s is closed, so that a broken answer fails the test instead of hanging the run
         static void WhenShown<T>(Action<T> answer) where T : Form
         {
-            var timer = new Timer { Interval = 50 };
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
             int ticks = 0;
             T dialog = null;
             timer.Tick += (s, e) =>
@@ -38,6 +50,24 @@ namespace Enterprise.Tests
             form.Controls.OfType<Button>().First(b => b.Text == buttonText).PerformClick();
         }
 
+        // Runs the counter's messages (proxy window messages, print queue) until done or 10 s have passed
+        static void PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        // FrmMain with the card terminal (reader type 1) and the order printer on, as the shop's Setting.ini sets them
+        static FrmMain NewCounter()
+        {
+            AppSettings.getInstance.CardReaderInfo.ReaderType = 1;
+            AppSettings.getInstance.PrinterUse[(int)PRINTER_KIND.SERVER_PRINTER] = true;
+            return new FrmMain { adminName = "admin" };
+        }
+
         [Fact]
         public void CardApprovalDialogsResultIsPostedBackToThePage()
         {
@@ -53,6 +83,132 @@ namespace Enterprise.Tests
                 Assert.Contains("\"Amount\":11000,\"TaxAmount\":1000", reply);
                 Assert.Contains("\"ApplNo\":\"" + terminal.GetResultByName("APPLNO") + "\"", reply);
             }
+        }
+
+        [Fact]
+        public void KioskDepositReportIsSentToTheNplServer()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            int port = ((IPEndPoint)server.LocalEndpoint).Port;
+            // the NPL server's end of the proxy: frames of {uint32 size, uint16 type, uint16 id, uint32 relay token} + JSON
+            Task<string> deposit = Task.Run(() =>
+            {
+                using (TcpClient counter = server.AcceptTcpClient())
+                {
+                    NetworkStream stream = counter.GetStream();
+                    stream.ReadTimeout = 10000;
+                    while (true)
+                    {
+                        byte[] header = ReadFully(stream, 12);
+                        string json = Encoding.UTF8.GetString(ReadFully(stream, BitConverter.ToInt32(header, 0)));
+                        if (BitConverter.ToUInt16(header, 6) == BRALADOR.Core.Win32Api.MSG_NPL_MAIN_KIOSK_DEPOSIT)
+                            return json;
+                    }
+                }
+            });
+            try
+            {
+                using (FrmMain main = NewCounter())
+                using (var web = new FrmWebView(main, "더보기", "http://127.0.0.1/more"))
+                {
+                    main.proxyConnections["WEB-TEST"] = new FrmMain.ProxyConnectionInfo { Handle = new IntPtr(-1), ServerIp = "127.0.0.1", ServerPort = port, ProductKey = "WEB-TEST", ShopName = "test" };
+                    main.ConnectToServer("127.0.0.1", port, "WEB-TEST", true);
+
+                    web.WebView.PostWebMessageFromPage("{\"MsgID\":1023,\"Data\":{\"KioskNo\":2,\"In1000Cnt\":3,\"In10000Cnt\":1}}");
+                    PumpUntil(() => deposit.IsCompleted);
+                    Assert.True(deposit.IsCompleted, "no kiosk deposit reached the server");
+                    string sent = deposit.Result;
+                    Assert.Contains("\"AdminName\":\"admin\"", sent);
+                    Assert.Contains("\"In10000Cnt\":1,\"In1000Cnt\":3,\"In100Cnt\":0", sent);
+                    Assert.Contains("\"KioskNo\":2", sent);
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        static byte[] ReadFully(NetworkStream stream, int size)
+        {
+            var buffer = new byte[size];
+            for (int done = 0, n; done < size; done += n)
+                if ((n = stream.Read(buffer, done, size - done)) <= 0)
+                    throw new EndOfStreamException();
+            return buffer;
+        }
+
+        [Fact]
+        public void OrderReceiptReprintReachesTheTerminalsPrinter()
+        {
+            using (FrmMain main = NewCounter())
+            using (var web = new FrmWebView(main, "주문내역", "http://127.0.0.1/order"))
+            {
+                CALLEMEXPayDevice printer = CALLEMEXPayDevice.Last;
+                web.WebView.PostWebMessageFromPage("{\"MsgID\":1018,\"Data\":" + Order + "}");
+                PumpUntil(() => printer.Printed.Count > 0);
+
+                string receipt = printer.Printed.Single();
+                Assert.Contains("PC번호 : 3번", receipt);
+                Assert.Contains("주문번호 5", receipt);
+                Assert.Contains("1.라면[1]개\n2.라면[1]개\n", receipt);   // 한 개에 한 줄
+                Assert.Contains("계산금액 : 4,500", receipt);
+                Assert.Contains("요청사항 : 덜 맵게", receipt);
+            }
+        }
+
+        [Fact]
+        public void LogOutClosesTheMenusAndAsksForALoginAgain()
+        {
+            FrmMain main = NewCounter();
+            var web = new FrmWebView(main, "매장", "http://127.0.0.1/shop");
+            web.Show();
+            bool loginAsked = false;
+            WhenShown<FrmLogin>(login => { loginAsked = true; login.Close(); });   // 로그인하지 않고 닫으면 카운터가 끝난다
+
+            web.WebView.PostWebMessageFromPage("{\"MsgID\":1032,\"Data\":null}");
+
+            Assert.True(loginAsked);
+            Assert.True(web.IsDisposed);
+            Assert.Equal("", main.AdminName);
+            Assert.True(main.IsDisposed);
+        }
+
+        [Fact]
+        public void RenlarenPayCancelTelegramCarriesAmountAndTaxAndTheVanAnswerComesBack()
+        {
+            var van = new TcpListener(IPAddress.Loopback, 31218);
+            van.Start();
+            try
+            {
+                Task<string> request = Task.Run(() =>
+                {
+                    using (TcpClient client = van.AcceptTcpClient())
+                    {
+                        NetworkStream stream = client.GetStream();
+                        string length = Encoding.ASCII.GetString(ReadFully(stream, 4));
+                        string telegram = length + Encoding.ASCII.GetString(ReadFully(stream, int.Parse(length)));
+                        byte[] answer = Encoding.ASCII.GetBytes("0011POS04210000");
+                        stream.Write(answer, 0, answer.Length);
+                        return telegram;
+                    }
+                });
+                string response = "";
+                Assert.True(RenlarenPayGateway.SendRenlarenPayCancelData("000124", "CAT01", "OTC9", "30001234", "261210", 11000, ref response), response);
+                Assert.StartsWith("0011POS04210000", response);
+                string body = "POS0420000124" + "11NMDW\u001cCAT01\u001c02\u001cOTC9\u001c00\u001c000000011000\u001c00000000\u001c00001000\u001c30001234\u001c261210\u001c"
+                    + new string(' ', 16) + "\u001c\r";
+                Assert.Equal(body.Length.ToString("D4") + body, request.Result);
+            }
+            finally
+            {
+                van.Stop();
+            }
+
+            string refused = "";
+            Assert.False(RenlarenPayGateway.SendRenlarenPayCancelData("000125", "CAT01", "OTC9", "30001234", "261210", 11000, ref refused));   // VAN이 받지 않으면
+            Assert.StartsWith("ERROR (", refused);
         }
     }
 }
