@@ -21,8 +21,17 @@ namespace Enterprise.Tests
     /// dialogs answered through their own buttons, replies read from what the counter posted back; the card terminal
     /// stand-in behind the counter's AxCALLEMEXPayOcx, the NPL server's end of the proxy, the VAN behind CALLEMEXMsgEncDec.
     /// </summary>
-    public class WebBridgeTests
+    public class WebBridgeTests : IDisposable
     {
+        readonly int savedReaderType = AppSettings.getInstance.CardReaderInfo.ReaderType;
+        readonly bool[] savedPrinterUse = (bool[])AppSettings.getInstance.PrinterUse.Clone();
+
+        public void Dispose()
+        {
+            AppSettings.getInstance.CardReaderInfo.ReaderType = savedReaderType;
+            AppSettings.getInstance.PrinterUse = savedPrinterUse;
+        }
+
         const string Order = "{\"posOrderNo\":5,\"oid\":\"O-1\",\"pcNo\":3,\"memName\":\"kim\",\"status\":1,\"orderType\":0,\"totalAmount\":4500,\"paymentType\":0,\"kioskNo\":0,"
             + "\"orderRequest\":\"덜 맵게\",\"regDate\":\"2026-12-10 10:00:00\",\"orderList\":[{\"goodsNo\":1,\"goodsName\":\"라면\",\"goodsCount\":2,\"goodsMoney\":4500,\"orderOptionList\":[]}]}";
 
