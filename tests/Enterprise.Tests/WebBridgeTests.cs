@@ -95,7 +95,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void KioskDepositReportIsSentToTheNplServer()
+        public void KioskDepositReportGoesToTheNplServerAndItsAnswerToThePage()
         {
             var server = new TcpListener(IPAddress.Loopback, 0);
             server.Start();
@@ -111,26 +111,36 @@ namespace Enterprise.Tests
                     {
                         byte[] header = ReadFully(stream, 12);
                         string json = Encoding.UTF8.GetString(ReadFully(stream, BitConverter.ToInt32(header, 0)));
-                        if (BitConverter.ToUInt16(header, 6) == BRALADOR.Core.Win32Api.MSG_NPL_MAIN_KIOSK_DEPOSIT)
-                            return json;
+                        if (BitConverter.ToUInt16(header, 6) != BRALADOR.Core.Win32Api.MSG_NPL_MAIN_KIOSK_DEPOSIT)
+                            continue;
+                        byte[] answer = Encoding.UTF8.GetBytes("{\"ResCode\":0,\"ResMsg\":\"\",\"KioskNo\":2,\"KioskTid\":\"K-7\",\"In1000Cnt\":3,\"In10000Cnt\":1}");
+                        Array.Copy(BitConverter.GetBytes(answer.Length), header, 4);
+                        stream.Write(header, 0, 12);
+                        stream.Write(answer, 0, answer.Length);
+                        return json;
                     }
                 }
             });
             try
             {
                 using (FrmMain main = NewCounter())
-                using (var web = new FrmWebView(main, "더보기", "http://127.0.0.1/more"))
+                using (var web = new FrmWebView(main, "더보기", "http://127.0.0.1/more") { Text = "더보기" })
                 {
+                    web.Show();
                     main.proxyConnections["WEB-TEST"] = new FrmMain.ProxyConnectionInfo { Handle = new IntPtr(-1), ServerIp = "127.0.0.1", ServerPort = port, ProductKey = "WEB-TEST", ShopName = "test" };
                     main.ConnectToServer("127.0.0.1", port, "WEB-TEST", true);
 
                     web.WebView.PostWebMessageFromPage("{\"MsgID\":1023,\"Data\":{\"KioskNo\":2,\"In1000Cnt\":3,\"In10000Cnt\":1}}");
-                    PumpUntil(() => deposit.IsCompleted);
+                    var posted = web.WebView.CoreWebView2.PostedMessages;
+                    PumpUntil(() => posted.Count > 0);
                     Assert.True(deposit.IsCompleted, "no kiosk deposit reached the server");
                     string sent = deposit.Result;
                     Assert.Contains("\"AdminName\":\"admin\"", sent);
                     Assert.Contains("\"In10000Cnt\":1,\"In1000Cnt\":3,\"In100Cnt\":0", sent);
                     Assert.Contains("\"KioskNo\":2", sent);
+                    // the server's answer goes back to the page through the counter's proxy window message
+                    Assert.Contains("\"MsgID\":1023", posted.Single());
+                    Assert.Contains("\"KioskNo\":2,\"KioskTid\":\"K-7\"", posted.Single());
                 }
             }
             finally
