@@ -19,34 +19,28 @@ namespace Enterprise.Tests
     [Collection("Database")]
     public class DatabaseTests : IDisposable
     {
-        const string Database = "npl_db_test";
-        const string User = "npl_db_test";
         const string ProductKey = "TEST-PRODUCT-KEY";
 
-        readonly string rootConnection;
+        class TestDatabase : SchemaDatabase
+        {
+            public TestDatabase() : base("npl_db_test", ProductKey)
+            {
+            }
+        }
+
+        readonly TestDatabase database = new TestDatabase();
         readonly string savedConnection;
 
         public DatabaseTests()
         {
             savedConnection = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION");
-            rootConnection = savedConnection
-                ?? "Server=127.0.0.1;Port=23306;Database=npl_db;Uid=root;Pwd=;SslMode=None;AllowUserVariables=True;CharSet=utf8mb4";
-
-            string schema = File.ReadAllText(FindSchema());
-            Run(rootConnection,
-                $"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database} CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;" +
-                $"CREATE USER IF NOT EXISTS '{User}'@'%'; GRANT ALL ON {Database}.* TO '{User}'@'%';");
-
-            var test = new MySqlConnectionStringBuilder(rootConnection) { Database = Database, UserID = User, Password = "" };
-            Run(test.ConnectionString, schema);
-            Run(test.ConnectionString, $"INSERT INTO bralador_nstore (ShopNo, ShopName, PKey) VALUES (1, 'test', HEX('{ProductKey}'))");
-            Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", test.ConnectionString);
+            Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", database.ConnectionString);
         }
 
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", savedConnection);
-            Run(rootConnection, $"DROP DATABASE IF EXISTS {Database}");
+            database.Dispose();
         }
 
         [Fact]
@@ -110,25 +104,6 @@ namespace Enterprise.Tests
                 connection.Open();
                 return Convert.ToString(new MySqlCommand(sql, connection).ExecuteScalar());
             }
-        }
-
-        static void Run(string connectionString, string sql)
-        {
-            using (var connection = new MySqlConnection(connectionString))
-            {
-                connection.Open();
-                new MySqlCommand(sql, connection).ExecuteNonQuery();
-            }
-        }
-
-        static string FindSchema()
-        {
-            for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "004_VallaVia", "db", "schema.sql");
-                if (File.Exists(path)) return path;
-            }
-            throw new FileNotFoundException("004_VallaVia/db/schema.sql");
         }
     }
 }

@@ -11,55 +11,12 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>
-    /// Loads 004_VallaVia/db/schema.sql once into a database of its own, reached by a user that sees only that
-    /// database (the migrations look columns up in INFORMATION_SCHEMA by table name only); each test then works in
-    /// a shop number of its own, so the rows of one test do not meet another's.
-    /// </summary>
-    public class ServerCounterJobsDatabase : IDisposable
+    public class ServerCounterJobsDatabase : SchemaDatabase
     {
-        const string Database = "npl_db_counter_test";
-        const string User = "npl_db_counter_test";
         public const string ProductKey = "COUNTER-TEST-KEY";
 
-        readonly string rootConnection;
-        public readonly string ConnectionString;
-
-        public ServerCounterJobsDatabase()
+        public ServerCounterJobsDatabase() : base("npl_db_counter_test", ProductKey)
         {
-            rootConnection = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION")
-                ?? "Server=127.0.0.1;Port=23306;Database=npl_db;Uid=root;Pwd=;SslMode=None;AllowUserVariables=True;CharSet=utf8mb4";
-            ConnectionString = new MySqlConnectionStringBuilder(rootConnection) { Database = Database, UserID = User, Password = "" }.ConnectionString;
-
-            Run(rootConnection,
-                $"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database} CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;" +
-                $"CREATE USER IF NOT EXISTS '{User}'@'%'; GRANT ALL ON {Database}.* TO '{User}'@'%';");
-            Run(ConnectionString, File.ReadAllText(FindSchema()));
-            Run(ConnectionString, $"INSERT INTO bralador_nstore (ShopNo, ShopName, PKey) VALUES (1, 'test', HEX('{ProductKey}'))");
-        }
-
-        public void Dispose()
-        {
-            Run(rootConnection, $"DROP DATABASE IF EXISTS {Database}");
-        }
-
-        public static void Run(string connectionString, string sql)
-        {
-            using (var connection = new MySqlConnection(connectionString))
-            {
-                connection.Open();
-                new MySqlCommand(sql, connection) { CommandTimeout = 300 }.ExecuteNonQuery();
-            }
-        }
-
-        static string FindSchema()
-        {
-            for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "004_VallaVia", "db", "schema.sql");
-                if (File.Exists(path)) return path;
-            }
-            throw new FileNotFoundException("004_VallaVia/db/schema.sql");
         }
     }
 
