@@ -23,6 +23,7 @@ namespace NplServer
         public const int MSG_NPL_LOGIN = 31002;
         public const int MSG_NPL_MAIN_INFO_SETTING_NOTIFY = 31100;
         public const int MSG_NPL_MAIN_SYSTEMLOG_ADD = 31304;
+        public const int MSG_NPL_MAIN_SHOP_PC_USE_INFO = 31315;
 
         // Seat fields the counter's seat map reads from the seat's use info (PcInfoDetail).
         private static readonly string[] SeatUseInfoFields = { "MemNo", "MemID", "MemName", "Birth", "GradeNo", "GradeName", "MemRegular",
@@ -114,6 +115,9 @@ namespace NplServer
                     break;
                 case ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL:
                     session.Reply(msgId, relayToken, MainInfoData());
+                    break;
+                case MSG_NPL_MAIN_SHOP_PC_USE_INFO:
+                    session.Reply(msgId, relayToken, ShopPcUse());
                     break;
                 default:
                     if (!counterCommands.Contains(msgId))
@@ -235,6 +239,33 @@ namespace NplServer
         private JObject MainInfoData()
         {
             JObject data = CounterReply(JObject.Parse(Manager.Cmd(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, ShopNo, "{}")));
+            JArray pcInfoList = Seats();
+            int useCount = pcInfoList.Count(seat => (int?)seat["MemNo"] > 0);
+            data["TotCount"] = pcInfoList.Count;
+            data["UseCount"] = useCount;
+            data["UseRate"] = pcInfoList.Count == 0 ? 0 : useCount * 100.0 / pcInfoList.Count;
+            data["PcInfoList"] = pcInfoList;
+            return data;
+        }
+
+        // The shop's seat use and money for the shop list of the login window.
+        private JObject ShopPcUse()
+        {
+            JObject mainInfo = MainInfoData();
+            var config = new PcbangConfig();
+            var values = Rows($"SELECT sKey, sValue FROM bralador_pcbang_config WHERE ShopNo = {ShopNo} AND sKey IN ('ReportBaseDay', 'ReportBaseTime')")
+                .ToDictionary(row => (string)row["sKey"], row => (string)row["sValue"]);
+            return new JObject
+            {
+                ["ResCode"] = 0, ["ResMsg"] = "", ["TotCount"] = mainInfo["TotCount"], ["UseCount"] = mainInfo["UseCount"], ["UseRate"] = mainInfo["UseRate"],
+                ["TotalMoney"] = mainInfo["TotalMoney"],
+                ["ReportBaseDay"] = values.TryGetValue("ReportBaseDay", out string day) && int.TryParse(day, out int baseDay) ? baseDay : config.ReportBaseDay,
+                ["ReportBaseTime"] = values.TryGetValue("ReportBaseTime", out string time) ? time : config.ReportBaseTime
+            };
+        }
+
+        private JArray Seats()
+        {
             var pcInfoList = new JArray();
             foreach (JObject pc in Pcs())
             {
@@ -250,12 +281,7 @@ namespace NplServer
                     seat[field] = useInfo[field];
                 pcInfoList.Add(seat);
             }
-            int useCount = pcInfoList.Count(seat => (int?)seat["MemNo"] > 0);
-            data["TotCount"] = pcInfoList.Count;
-            data["UseCount"] = useCount;
-            data["UseRate"] = pcInfoList.Count == 0 ? 0 : useCount * 100.0 / pcInfoList.Count;
-            data["PcInfoList"] = pcInfoList;
-            return data;
+            return pcInfoList;
         }
 
         private List<JObject> Pcs() =>

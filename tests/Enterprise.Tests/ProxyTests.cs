@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using BRALADOR;
+using BRALADOR.CustomControl;
+using BRALADOR.Popup;
+using MySql.Data.MySqlClient;
+using NplServer;
+using VallaVia;
+using Xunit;
+using static BRALADOR.Core.Win32Api;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The counter as started by AppCore.Startup.Main, through the pmNPLProxy stand-in (window message 1199) and the
+    /// NPL server stand-in to BRALADORManager and MariaDB (shop 1 of the ServerCounterJobsDatabase).
+    /// </summary>
+    [Collection("Database")]
+    public class ProxyTests : IClassFixture<ServerCounterJobsDatabase>, IDisposable
+    {
+        readonly ServerCounterJobsDatabase db;
+        readonly string savedConnection;
+        readonly NplHost host;
+        readonly Thread counterThread;
+        FrmMain mainForm;
+        FrmLogin login;
+        Exception failure;
+
+        public ProxyTests(ServerCounterJobsDatabase db)
+        {
+            this.db = db;
+            savedConnection = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION");
+            Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", db.ConnectionString);
+            new BRALADORManager().DbMigration(ServerCounterJobsDatabase.ProductKey);
+            ServerCounterJobsDatabase.Run(db.ConnectionString,
+                "DELETE FROM bralador_admin WHERE ShopNo = 1; DELETE FROM bralador_pc_info WHERE ShopNo = 1; DELETE FROM bralador_pc_info_detail WHERE ShopNo = 1; DELETE FROM npl_guest_info WHERE ShopNo = 1;" +
+                "INSERT INTO bralador_admin (ShopNo, AdminNo, AdminName, AdminGradeNo, Pwd) VALUES (1, 1, 'admin', 1, 'pass1234');" +
+                "INSERT INTO bralador_pc_info (ShopNo, PcNo, IP) VALUES (1, 1, '127.0.0.11'), (1, 2, '127.0.0.12');" +
+                "INSERT INTO npl_guest_info (ShopNo, MemNo, IsUse) VALUES (1, 1, 0), (1, 2, 0);");
+
+            // Mono looks for libpmNPLProxy.so beside BRALADOR.exe (or on LD_LIBRARY_PATH); the test host runs a shadow copy of it
+            string library = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/pmNPLProxy/libpmNPLProxy.so"));
+            string besideCounter = Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "libpmNPLProxy.so");
+            if (File.Exists(library) && !File.Exists(besideCounter))
+                File.Copy(library, besideCounter);
+
+            host = new NplHost(0, 1, "", "");
+            host.Start();
+            Environment.SetEnvironmentVariable("NPL_SERVER_ADDRESS", "127.0.0.1");
+            Environment.SetEnvironmentVariable("NPL_SERVER_PORT", host.Port.ToString());
+
+            // AppCore.Startup.Main without its single-instance mutex, which another test of this process holds
+            counterThread = new Thread(() =>
+            {
+                try
+                {
+                    mainForm = new FrmMain();
+                    login = new FrmLogin(mainForm, "");
+                    Application.Run(login);
+                    if (login.IsAuthenticated)
+                        Application.Run(mainForm);
+                }
+                catch (Exception ex) { failure = ex; }
+            });
+            counterThread.SetApartmentState(ApartmentState.STA);
+            counterThread.Start();
+        }
+
+        public void Dispose()
+        {
+            foreach (Form form in new Form[] { login, mainForm }.Where(form => form != null && form.IsHandleCreated && !form.IsDisposed && counterThread.IsAlive))
+                form.BeginInvoke(new Action(form.Close));
+            counterThread.Join(20000);
+            host.Stop();
+            Environment.SetEnvironmentVariable("NPL_SERVER_ADDRESS", null);
+            Environment.SetEnvironmentVariable("NPL_SERVER_PORT", null);
+            Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", savedConnection);
+        }
+
+        T WaitFor<T>(Func<T> get)
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                if (failure != null)
+                    throw new InvalidOperationException("the counter stopped", failure);
+                T value = get();
+                if (!EqualityComparer<T>.Default.Equals(value, default(T)))
+                    return value;
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException();
+        }
+
+        static T Find<T>(Control parent) where T : Control =>
+            parent.Controls.OfType<T>().Concat(parent.Controls.Cast<Control>().Select(Find<T>)).FirstOrDefault(control => control != null);
+
+        // Waits for the shop list to show the shop's seats (31315), picks the shop, waits for the server's admin list and
+        // sends the admin's password.
+        void SendLogin(string password)
+        {
+            WaitFor(() => login != null && login.IsHandleCreated && login.Visible);
+            WaitFor(() => (bool)login.Invoke(new Func<bool>(() => Find<ctrlLoginShopItem>(login)?.Controls.OfType<Label>().Any(label => label.Text == "2") == true)));
+            login.Invoke(new Action(() => mainForm.ShopConnection(mainForm.proxyConnections.Keys.First())));
+            WaitFor(() => (bool)login.Invoke(new Func<bool>(() => Find<ComboBox>(login).Visible && Find<ComboBox>(login).Items.Count > 0)));
+            login.Invoke(new Action(() =>
+            {
+                Find<TextBox>(login).Text = password;
+                login.Login();
+            }));
+        }
+
+        void LogIn()
+        {
+            SendLogin("pass1234");
+            WaitFor(() => mainForm.IsHandleCreated && (int)mainForm.Invoke(new Func<int>(() => mainForm.Visible ? mainForm.TpcInfoList.Count : 0)) == 2);
+        }
+
+        [Fact]
+        public void Login_with_a_wrong_password_is_refused_with_the_servers_reason_and_the_right_one_opens_the_seat_map()
+        {
+            SendLogin("wrong");
+            FrmMessageBox box = WaitFor(() => Application.OpenForms.OfType<FrmMessageBox>().FirstOrDefault(form => form.Visible));
+            Assert.Equal("관리자 이름 또는 비밀번호가 일치하지 않습니다.", (string)box.Invoke(new Func<string>(() => Find<Label>(box).Text)));
+            Assert.False(mainForm.Visible);
+            box.Invoke(new Action(box.Close));
+
+            login.Invoke(new Action(() =>
+            {
+                Find<TextBox>(login).Text = "pass1234";
+                login.Login();
+            }));
+            WaitFor(() => mainForm.IsHandleCreated && (int)mainForm.Invoke(new Func<int>(() => mainForm.Visible ? mainForm.TpcInfoList.Count : 0)) == 2);
+            Assert.Null(failure);
+            Assert.Equal("admin", mainForm.AdminName);
+            Assert.Equal("127.0.0.12", mainForm.TpcInfoList[2].IP);
+        }
+
+        [Fact]
+        public void Free_login_of_a_seat_from_the_counters_sender_starts_the_seat_in_the_database_and_on_the_seat_map()
+        {
+            LogIn();
+            mainForm.Invoke(new Action(() => mainForm.serverMessenger.SendFreeLogin(mainForm.connectionHandle, mainForm.adminName, new List<NPL_MESSAGE_PCNO> { new NPL_MESSAGE_PCNO { PcNo = 2 } }, 60)));
+
+            int memNo = WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[2].MemNo)));
+            using (var connection = new MySqlConnection(db.ConnectionString))
+            {
+                connection.Open();
+                Assert.Equal(memNo.ToString(), Convert.ToString(new MySqlCommand("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = 1 AND PcNo = 2 AND sKey = 'MemNo'", connection).ExecuteScalar()));
+            }
+            Assert.Equal(0, mainForm.TpcInfoList[1].MemNo);
+            Assert.Null(failure);
+        }
+    }
+}
