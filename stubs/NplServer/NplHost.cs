@@ -52,6 +52,10 @@ namespace NplServer
 
         public void Start()
         {
+            // The host brings the shop's database to the version of the registered migrations before it serves counters.
+            JObject shop = Shop();
+            if (shop != null && Manager.DbMigration((string)shop["ProductKey"]) != 0)
+                Console.WriteLine($"DbMigration of shop {ShopNo} failed");
             listener.Start();
             new Thread(AcceptCounters) { IsBackground = true }.Start();
         }
@@ -173,18 +177,21 @@ namespace NplServer
 
         private JObject Handshake(CounterSession session, JObject request)
         {
-            JObject shop = Rows($"SELECT ShopName, IFNULL(PKey, '') AS PKey FROM bralador_nstore WHERE ShopNo = {ShopNo}").FirstOrDefault();
+            JObject shop = Shop();
             if (shop == null)
                 return new JObject { ["ResCode"] = 1, ["ResMsg"] = $"매장 {ShopNo} 정보가 없습니다." };
             session.CounterNo = AssignCounterNo(session);
             string version = string.IsNullOrEmpty(Version) ? (string)request["Version"] : Version;
             return new JObject
             {
-                ["ResCode"] = 0, ["ResMsg"] = "", ["ShopNo"] = ShopNo, ["ProductKey"] = shop["PKey"], ["ShopName"] = shop["ShopName"],
+                ["ResCode"] = 0, ["ResMsg"] = "", ["ShopNo"] = ShopNo, ["ProductKey"] = shop["ProductKey"], ["ShopName"] = shop["ShopName"],
                 ["CounterNo"] = session.CounterNo, ["Version"] = version, ["ServerVersion"] = version, ["URL"] = DownloadUrl,
                 ["SessionKey"] = Guid.NewGuid().ToString("N"), ["SerialNo"] = "", ["PID"] = ""
             };
         }
+
+        private JObject Shop() =>
+            Rows($"SELECT ShopName, CAST(UNHEX(PKey) AS CHAR) AS ProductKey FROM bralador_nstore WHERE ShopNo = {ShopNo}").FirstOrDefault();
 
         // The shop's first counter number that no other connection holds.
         private int AssignCounterNo(CounterSession session)

@@ -9,7 +9,6 @@ using BRALADOR.CustomControl;
 using BRALADOR.Popup;
 using MySql.Data.MySqlClient;
 using NplServer;
-using VallaVia;
 using Xunit;
 using static BRALADOR.Core.Win32Api;
 
@@ -35,7 +34,6 @@ namespace Enterprise.Tests
             this.db = db;
             savedConnection = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION");
             Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", db.ConnectionString);
-            new BRALADORManager().DbMigration(ServerCounterJobsDatabase.ProductKey);
             ServerCounterJobsDatabase.Run(db.ConnectionString,
                 "DELETE FROM bralador_admin WHERE ShopNo = 1; DELETE FROM bralador_pc_info WHERE ShopNo = 1; DELETE FROM bralador_pc_info_detail WHERE ShopNo = 1; DELETE FROM npl_guest_info WHERE ShopNo = 1;" +
                 "INSERT INTO bralador_admin (ShopNo, AdminNo, AdminName, AdminGradeNo, Pwd) VALUES (1, 1, 'admin', 1, 'pass1234');" +
