@@ -24,6 +24,7 @@ namespace NplServer
         public const int MSG_NPL_MAIN_INFO_SETTING_NOTIFY = 31100;
         public const int MSG_NPL_MAIN_SYSTEMLOG_ADD = 31304;
         public const int MSG_NPL_MAIN_SHOP_PC_USE_INFO = 31315;
+        private const int ZoneCount = 6;
 
         // Seat fields the counter's seat map reads from the seat's use info (PcInfoDetail).
         private static readonly string[] SeatUseInfoFields = { "MemNo", "MemID", "MemName", "Birth", "GradeNo", "GradeName", "MemRegular",
@@ -221,7 +222,8 @@ namespace NplServer
             };
         }
 
-        // Seat map layout: zones, seat positions, table icons and colours of the shop.
+        // Seat map layout: zones, seat positions, table icons and colours of the shop. The counter has a button for
+        // each of the shop's zone slots and reads all of them; a slot without a zone row is not in use.
         private JObject MainInfoSetting()
         {
             var config = new PcbangConfig();
@@ -229,10 +231,12 @@ namespace NplServer
                 .ToDictionary(row => (string)row["sKey"], row => (string)row["sValue"]);
             int Value(string key, int fallback) => values.TryGetValue(key, out string value) && int.TryParse(value, out int number) ? number : fallback;
             List<JObject> pcs = Pcs();
+            List<JObject> zones = Rows($"SELECT ZoneNo, ZoneName, IsUse, StartPcNo, EndPcNo FROM bralador_zone WHERE ShopNo = {ShopNo} ORDER BY ZoneNo");
             return new JObject
             {
                 ["ShopNo"] = ShopNo, ["TotCount"] = pcs.Count, ["DisplayType"] = Value("DisplayType", config.DisplayType),
-                ["PCZoneInfo"] = new JArray(Rows($"SELECT ZoneNo, ZoneName, IsUse, StartPcNo, EndPcNo FROM bralador_zone WHERE ShopNo = {ShopNo} ORDER BY ZoneNo")),
+                ["PCZoneInfo"] = new JArray(Enumerable.Range(1, ZoneCount).Select(zoneNo => zones.FirstOrDefault(zone => (int)zone["ZoneNo"] == zoneNo)
+                    ?? new JObject { ["ZoneNo"] = zoneNo, ["ZoneName"] = "", ["IsUse"] = 0, ["StartPcNo"] = 0, ["EndPcNo"] = 0 })),
                 ["PcPositionList"] = new JArray(pcs.Select(pc => new JObject { ["PcNo"] = pc["PcNo"], ["Left"] = pc["Left"], ["Top"] = pc["Top"], ["TableColor"] = pc["TableColor"] })),
                 ["BlockPositionList"] = new JArray(),
                 ["TableIcon1"] = Value("TableIcon1", config.TableIcon1), ["TableIcon2"] = Value("TableIcon2", config.TableIcon2),
