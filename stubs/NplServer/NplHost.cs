@@ -23,6 +23,8 @@ namespace NplServer
         public const int MSG_NPL_LOGIN = 31002;
         public const int MSG_NPL_MAIN_INFO_SETTING_NOTIFY = 31100;
         public const int MSG_NPL_MAIN_SYSTEMLOG_ADD = 31304;
+        public const int MSG_NPL_MAIN_SHOP_PC_USE_INFO = 31315;
+        private const int ZoneCount = 6;
 
         // Seat fields the counter's seat map reads from the seat's use info (PcInfoDetail).
         private static readonly string[] SeatUseInfoFields = { "MemNo", "MemID", "MemName", "Birth", "GradeNo", "GradeName", "MemRegular",
@@ -51,6 +53,10 @@ namespace NplServer
 
         public void Start()
         {
+            // The host brings the shop's database to the version of the registered migrations before it serves counters.
+            JObject shop = Shop();
+            if (shop != null && Manager.DbMigration((string)shop["ProductKey"]) != 0)
+                Console.WriteLine($"DbMigration of shop {ShopNo} failed");
             listener.Start();
             new Thread(AcceptCounters) { IsBackground = true }.Start();
         }
@@ -115,6 +121,9 @@ namespace NplServer
                 case ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL:
                     session.Reply(msgId, relayToken, MainInfoData());
                     break;
+                case MSG_NPL_MAIN_SHOP_PC_USE_INFO:
+                    session.Reply(msgId, relayToken, ShopPcUse());
+                    break;
                 default:
                     if (!counterCommands.Contains(msgId))
                     {
@@ -169,18 +178,21 @@ namespace NplServer
 
         private JObject Handshake(CounterSession session, JObject request)
         {
-            JObject shop = Rows($"SELECT ShopName, IFNULL(PKey, '') AS PKey FROM bralador_nstore WHERE ShopNo = {ShopNo}").FirstOrDefault();
+            JObject shop = Shop();
             if (shop == null)
                 return new JObject { ["ResCode"] = 1, ["ResMsg"] = $"매장 {ShopNo} 정보가 없습니다." };
             session.CounterNo = AssignCounterNo(session);
             string version = string.IsNullOrEmpty(Version) ? (string)request["Version"] : Version;
             return new JObject
             {
-                ["ResCode"] = 0, ["ResMsg"] = "", ["ShopNo"] = ShopNo, ["ProductKey"] = shop["PKey"], ["ShopName"] = shop["ShopName"],
+                ["ResCode"] = 0, ["ResMsg"] = "", ["ShopNo"] = ShopNo, ["ProductKey"] = shop["ProductKey"], ["ShopName"] = shop["ShopName"],
                 ["CounterNo"] = session.CounterNo, ["Version"] = version, ["ServerVersion"] = version, ["URL"] = DownloadUrl,
                 ["SessionKey"] = Guid.NewGuid().ToString("N"), ["SerialNo"] = "", ["PID"] = ""
             };
         }
+
+        private JObject Shop() =>
+            Rows($"SELECT ShopName, CAST(UNHEX(PKey) AS CHAR) AS ProductKey FROM bralador_nstore WHERE ShopNo = {ShopNo}").FirstOrDefault();
 
         // The shop's first counter number that no other connection holds.
         private int AssignCounterNo(CounterSession session)
@@ -210,7 +222,8 @@ namespace NplServer
             };
         }
 
-        // Seat map layout: zones, seat positions, table icons and colours of the shop.
+        // Seat map layout: zones, seat positions, table icons and colours of the shop. The counter has a button for
+        // each of the shop's zone slots and reads all of them; a slot without a zone row is not in use.
         private JObject MainInfoSetting()
         {
             var config = new PcbangConfig();
@@ -218,10 +231,12 @@ namespace NplServer
                 .ToDictionary(row => (string)row["sKey"], row => (string)row["sValue"]);
             int Value(string key, int fallback) => values.TryGetValue(key, out string value) && int.TryParse(value, out int number) ? number : fallback;
             List<JObject> pcs = Pcs();
+            List<JObject> zones = Rows($"SELECT ZoneNo, ZoneName, IsUse, StartPcNo, EndPcNo FROM bralador_zone WHERE ShopNo = {ShopNo} ORDER BY ZoneNo");
             return new JObject
             {
                 ["ShopNo"] = ShopNo, ["TotCount"] = pcs.Count, ["DisplayType"] = Value("DisplayType", config.DisplayType),
-                ["PCZoneInfo"] = new JArray(Rows($"SELECT ZoneNo, ZoneName, IsUse, StartPcNo, EndPcNo FROM bralador_zone WHERE ShopNo = {ShopNo} ORDER BY ZoneNo")),
+                ["PCZoneInfo"] = new JArray(Enumerable.Range(1, ZoneCount).Select(zoneNo => zones.FirstOrDefault(zone => (int)zone["ZoneNo"] == zoneNo)
+                    ?? new JObject { ["ZoneNo"] = zoneNo, ["ZoneName"] = "", ["IsUse"] = 0, ["StartPcNo"] = 0, ["EndPcNo"] = 0 })),
                 ["PcPositionList"] = new JArray(pcs.Select(pc => new JObject { ["PcNo"] = pc["PcNo"], ["Left"] = pc["Left"], ["Top"] = pc["Top"], ["TableColor"] = pc["TableColor"] })),
                 ["BlockPositionList"] = new JArray(),
                 ["TableIcon1"] = Value("TableIcon1", config.TableIcon1), ["TableIcon2"] = Value("TableIcon2", config.TableIcon2),
@@ -235,6 +250,33 @@ namespace NplServer
         private JObject MainInfoData()
         {
             JObject data = CounterReply(JObject.Parse(Manager.Cmd(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, ShopNo, "{}")));
+            JArray pcInfoList = Seats();
+            int useCount = pcInfoList.Count(seat => (int?)seat["MemNo"] > 0);
+            data["TotCount"] = pcInfoList.Count;
+            data["UseCount"] = useCount;
+            data["UseRate"] = pcInfoList.Count == 0 ? 0 : useCount * 100.0 / pcInfoList.Count;
+            data["PcInfoList"] = pcInfoList;
+            return data;
+        }
+
+        // The shop's seat use and money for the shop list of the login window.
+        private JObject ShopPcUse()
+        {
+            JObject mainInfo = MainInfoData();
+            var config = new PcbangConfig();
+            var values = Rows($"SELECT sKey, sValue FROM bralador_pcbang_config WHERE ShopNo = {ShopNo} AND sKey IN ('ReportBaseDay', 'ReportBaseTime')")
+                .ToDictionary(row => (string)row["sKey"], row => (string)row["sValue"]);
+            return new JObject
+            {
+                ["ResCode"] = 0, ["ResMsg"] = "", ["TotCount"] = mainInfo["TotCount"], ["UseCount"] = mainInfo["UseCount"], ["UseRate"] = mainInfo["UseRate"],
+                ["TotalMoney"] = mainInfo["TotalMoney"],
+                ["ReportBaseDay"] = values.TryGetValue("ReportBaseDay", out string day) && int.TryParse(day, out int baseDay) ? baseDay : config.ReportBaseDay,
+                ["ReportBaseTime"] = values.TryGetValue("ReportBaseTime", out string time) ? time : config.ReportBaseTime
+            };
+        }
+
+        private JArray Seats()
+        {
             var pcInfoList = new JArray();
             foreach (JObject pc in Pcs())
             {
@@ -250,12 +292,7 @@ namespace NplServer
                     seat[field] = useInfo[field];
                 pcInfoList.Add(seat);
             }
-            int useCount = pcInfoList.Count(seat => (int?)seat["MemNo"] > 0);
-            data["TotCount"] = pcInfoList.Count;
-            data["UseCount"] = useCount;
-            data["UseRate"] = pcInfoList.Count == 0 ? 0 : useCount * 100.0 / pcInfoList.Count;
-            data["PcInfoList"] = pcInfoList;
-            return data;
+            return pcInfoList;
         }
 
         private List<JObject> Pcs() =>
