@@ -131,6 +131,8 @@ namespace NplServer
                         break;
                     }
                     JObject reply = null;
+                    if (msgId == ReceiveProtocol.CMD_COUNTER_ADMIN_LOGIN && request["State"] == null)
+                        request["State"] = request["Type"];     // the counter sends the login type as Type, the command reads State
                     foreach (JObject seatRequest in SeatRequests(request))
                     {
                         JObject answer = JObject.Parse(Manager.Cmd(msgId, ShopNo, WithPcUseInfo(seatRequest).ToString(Formatting.None)));
