@@ -131,6 +131,9 @@ namespace NplServer
                         break;
                     }
                     JObject reply = null;
+                    // A text the counter leaves null (its serializer writes it out) keeps the command's default, as a field left out does.
+                    foreach (JProperty unset in request.Descendants().OfType<JProperty>().Where(property => property.Value.Type == JTokenType.Null).ToList())
+                        unset.Remove();
                     if (msgId == ReceiveProtocol.CMD_COUNTER_ADMIN_LOGIN && request["State"] == null)
                         request["State"] = request["Type"];     // the counter sends the login type as Type, the command reads State
                     foreach (JObject seatRequest in SeatRequests(request))

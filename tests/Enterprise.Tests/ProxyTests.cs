@@ -9,6 +9,9 @@ using BRALADOR.CustomControl;
 using BRALADOR.Popup;
 using MySql.Data.MySqlClient;
 using NplServer;
+using VallaVia;
+using VallaVia.Model;
+using VallaVia.Service;
 using Xunit;
 using static BRALADOR.Core.Win32Api;
 
@@ -152,5 +155,77 @@ namespace Enterprise.Tests
             Assert.Equal(0, mainForm.TpcInfoList[1].MemNo);
             Assert.Null(failure);
         }
-    }
+    
+        // Seat 1 in use by member 501 on a two-hour ticket.
+        void SeatOneInUse()
+        {
+            var seat = new PcInfoDetail
+            {
+                VisitKey = "V501", TicketKey = "T501", MemNo = 501, MemID = "KIM", MemName = "김손님", GradeNo = 2, UseState = (int)PcUseState.PCUSING, TicketRemainTime = 120,
+                StartTime = DateTime.Now.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss"), LoginTime = DateTime.Now.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss")
+            };
+            new PcUseInfoService().InsertDB_PcUseInfo(1, 1, seat);
+            ServerCounterJobsDatabase.Run(db.ConnectionString,
+                "DELETE FROM bralador_member WHERE ShopNo = 1; DELETE FROM bralador_sales_ticket WHERE ShopNo = 1; DELETE FROM bralador_goods WHERE ShopNo = 1; DELETE FROM bralador_payment_list WHERE ShopNo = 1;" +
+                "INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemStatus, IsDelete) VALUES (1, 501, 'KIM', '김손님', 2, 1, 0);" +
+                "INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketNo, TicketType, TicketName, TicketMoney, AvailTime, RemainTime, Status, Buyable, MemNo, GradeNo, MemName, ExpireDate) " +
+                "VALUES (1, 'T501', 'V501', 1, 1, '2시간', 2000, 120, 120, 1, 1, 501, 2, '김손님', DATE_ADD(NOW(), INTERVAL 30 DAY));");
+        }
+
+        string Scalar(string sql)
+        {
+            using (var connection = new MySqlConnection(db.ConnectionString))
+            {
+                connection.Open();
+                return Convert.ToString(new MySqlCommand(sql, connection).ExecuteScalar());
+            }
+        }
+
+        string MessageBoxText(FrmMessageBox box) => (string)box.Invoke(new Func<string>(() => Find<Label>(box).Text));
+
+        [Fact]
+        public void Goods_sold_at_the_counter_leave_the_stock_and_the_counters_payment_cancel_confirms_the_check_and_gives_them_back()
+        {
+            SeatOneInUse();
+            ServerCounterJobsDatabase.Run(db.ConnectionString, "INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsType, GoodsMoney, GoodsCount, DisplayCount, IsStockCheck, IsSale, IsDelete) VALUES (1, 31, '콜라', 1, 1500, 10, 10, 1, 1, 0)");
+            LogIn();
+
+            mainForm.Invoke(new Action(() => mainForm.SendGoodsSaleRecord(new NPL_MESSAGE_GOODS_SALE_SEND
+            {
+                PcNo = 1, Type = 1, TotOrderMoney = 3000, MoneyToPay = 3000, Cash = 3000, RegDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                GoodsOrderList = new List<NPL_MESSAGE_GOODS_SALE_INFO> { new NPL_MESSAGE_GOODS_SALE_INFO { GoodsNo = 31, GoodsName = "콜라", GoodsCount = 2, GoodsMoney = 1500 } }
+            })));
+            WaitFor(() => Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = 1 AND GoodsNo = 31") == "8");
+            string oid = Scalar("SELECT Oid FROM bralador_payment_list WHERE ShopNo = 1 AND PcNo = 1 AND Amount = 3000 AND Status = 1");
+
+            // the counter asks first (CancelType 0) and, on the server's yes, cancels (CancelType 1)
+            mainForm.Invoke(new Action(() => mainForm.SendNplServer_MSG_NPL_PAYMENT_CANCEL(0, 0, oid, 0, null, 3000, "단순변심", "", "", 0)));
+            FrmMessageBox box = WaitFor(() => Application.OpenForms.OfType<FrmMessageBox>().FirstOrDefault(form => form.Visible));
+            Assert.Equal("결제가 취소되었습니다.\n주문번호 : " + oid, MessageBoxText(box));
+            box.Invoke(new Action(box.Close));
+            Assert.Equal("2", Scalar($"SELECT Status FROM bralador_payment_list WHERE ShopNo = 1 AND Oid = '{oid}'"));
+            Assert.Equal("10", Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = 1 AND GoodsNo = 31"));
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void A_seat_ended_at_the_counter_is_found_by_the_cancel_check_and_the_confirmed_cancel_puts_the_member_back_on_the_seat()
+        {
+            SeatOneInUse();
+            LogIn();
+            Assert.Equal(501, mainForm.TpcInfoList[1].MemNo);
+
+            mainForm.Invoke(new Action(() => mainForm.SendCalcEnd(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), new List<NPL_MESSAGE_CACL_END> { new NPL_MESSAGE_CACL_END { PcNo = 1, MemNo = 501, GradeNo = 2 } })));
+            WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[1].MemNo)) == 0);
+
+            mainForm.Invoke(new Action(() => mainForm.serverMessenger.SendCalcMemberCancelCheck(mainForm.connectionHandle, mainForm.adminName, 2, 501, "김손님", 1, 1)));
+            FrmMessageBox box = WaitFor(() => Application.OpenForms.OfType<FrmMessageBox>().FirstOrDefault(form => form.Visible));
+            Assert.Equal("김손님 님의 사용종료를 취소하시겠습니까?", MessageBoxText(box));
+            box.Invoke(new Action(() => ((Button)box.AcceptButton).PerformClick()));
+
+            Assert.Equal(501, WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[1].MemNo))));
+            Assert.Equal(((int)PcUseState.PCUSING).ToString(), Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = 1 AND PcNo = 1 AND sKey = 'UseState'"));
+            Assert.Null(failure);
+        }
+}
 }
