@@ -80,6 +80,7 @@ namespace Enterprise.Tests
         [Fact]
         public void CardApprovalDialogsResultIsPostedBackToThePage()
         {
+            CALLEMEXPayDevice.CardPresented = true;
             using (var web = new FrmWebView(null, "결제", "http://127.0.0.1/payment"))
             {
                 WhenShown<FrmCardApproval>(dialog => Click(dialog, "승인요청"));
@@ -92,6 +93,7 @@ namespace Enterprise.Tests
                 Assert.Contains("\"Amount\":11000,\"TaxAmount\":1000", reply);
                 Assert.Contains("\"ApplNo\":\"" + terminal.GetResultByName("APPLNO") + "\"", reply);
             }
+            CALLEMEXPayDevice.CardPresented = false;
         }
 
         [Fact]

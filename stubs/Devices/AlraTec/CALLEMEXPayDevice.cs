@@ -2,8 +2,8 @@
 // that AxAlraTec.AxCALLEMEXPayOcx hosts. Under Mono AxHost cannot create an ActiveX control (no ole32.dll), so Attach
 // hands this device to the wrapper the way AxHost would: as the AxHost instance that the wrapper's own AttachInterfaces
 // reads (GetOcx), and with the wrapper's event multicaster as its sink (Mono's ConnectionPointCookie cannot advise it).
-// The device records what it is sent (pairs, jobs, print data), approves (D1) or cancels (D4) with a card of its own,
-// and raises the control's events.
+// The device records what it is sent (pairs, jobs, print data), approves (D1) only a card that a test presents
+// (CardPresented; none by default, so a payment is declined) or cancels (D4), and raises the control's events.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -28,6 +28,9 @@ namespace AlraTec
         // What the counter sent: jobs as "D1 AMOUNT=1000 ...", print data as given
         public List<string> Jobs { get; } = new List<string>();
         public List<string> Printed { get; } = new List<string>();
+
+        // A card on the reader: none unless a test presents one, so the stand-in approves no payment by itself
+        public static bool CardPresented { get; set; }
 
         // The card read for an approval
         public string CardCorp { get; set; } = "비씨카드";
@@ -85,6 +88,8 @@ namespace AlraTec
             switch (strJobCode)
             {
                 case "D1":
+                    if (!CardPresented)
+                        return Complete(-1, "카드를 읽지 못했습니다");
                     results["APPLNO"] = Interlocked.Increment(ref lastApplNo).ToString();
                     results["APPLDATE"] = now;
                     results["INSTALLMENT"] = "0";
