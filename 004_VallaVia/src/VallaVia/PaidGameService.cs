@@ -24,7 +24,7 @@ namespace VallaVia
         }
 
         /// <summary>
-        /// 좌석의 사용중 유료게임 모두 종료
+        /// 좌석의 사용중 유료게임 모두 종료, pcNo 가 CallType.ALL 이면 매장 전체 좌석
         /// </summary>
         public void SetPaidGameEndAll(int shopNo, int pcNo)
         {
@@ -104,7 +104,10 @@ namespace VallaVia
                 param.Add("VisitKey", visitKey);
             }
 
-            dbConnection.Execute(queryManager.GetQuery(ProcessSql.UpdatePaidGameUseAll, conditions), param);
+            if (pcNo == (int)CallType.ALL && visitKey == null)
+                dbConnection.Execute(ProcessSql.UpdatePaidGameUseAllPc, param);
+            else
+                dbConnection.Execute(queryManager.GetQuery(ProcessSql.UpdatePaidGameUseAll, conditions), param);
         }
 
         private void MoveToCalcList(int shopNo, int pcNo, string visitKey, string deleteQuery)
