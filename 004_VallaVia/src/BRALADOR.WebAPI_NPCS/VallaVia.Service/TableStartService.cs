@@ -295,7 +295,7 @@ namespace VallaVia.Service
                 {
                     //무료회원도 구분 해야됨
                     pcUseInfo.UseState = (int)PcUseState.PCUSING;
-                    pcUseInfo.PayType = (int)PaymentMethod.PayFree;
+                    pcUseInfo.PayType = (int)PcPayType.PAYPREFREE;
                 }
                 else
                 {
@@ -312,7 +312,7 @@ namespace VallaVia.Service
                         pcUseInfo.TicketUseUsage = ticket.UseUsage;
                         pcUseInfo.TicketUsePaidGameDeduct = (int)UseType.Use;
                         pcUseInfo.UseState = (int)PcUseState.PCUSING;
-                        pcUseInfo.PayType = (int)PaymentMethod.PayTicket;
+                        pcUseInfo.PayType = (int)PcPayType.PAYPRE;
 
                         //기간시 종료시간 저장     
                         if (pcUseInfo.TicketUseUsage == (int)UseType.Use)
@@ -333,7 +333,7 @@ namespace VallaVia.Service
                 svcPcUse.InsertDB_PcUseInfo(shopNo, pcNo, pcUseInfo);
 
                 //차감 체크 및 시작
-                if (pcUseInfo.PayType == (int)PaymentMethod.PayTicket)
+                if (pcUseInfo.PayType == (int)PcPayType.PAYPRE)
                 {
                     PcDeductService svcDeduct = new PcDeductService();
                     if (svcDeduct.PcDeductInfoStart(shopNo, pcNo, pcUseInfo.VisitKey, pcUseInfo.TicketKey, pcUseInfo.MemNo, pcUseInfo.GradeNo))
@@ -477,7 +477,7 @@ namespace VallaVia.Service
                 }
 
                 //[SET] SystemLog
-                string chCmd = (pcUseInfo.PayType == (int)PaymentMethod.PayFree) ? "무료사용 시작" : $"[{pcUseInfo.TicketName}]으로 사용시작";
+                string chCmd = (pcUseInfo.PayType == (int)PcPayType.PAYPREFREE) ? "무료사용 시작" : $"[{pcUseInfo.TicketName}]으로 사용시작";
                 ResultSystemLog rsUseStart = sysLogSvc.SetSystemLog(shopNo, pcNo, SystemLogCateEnum.PC_USAGE_START, chCmd, pcUseInfo.MemNo, pcUseInfo.MemName, pcUseInfo.GradeNo, adminName, counterNo, counterIP, pcUseInfo.VisitKey, pcUseInfo.TicketKey);
                 systemLog.Add(rsUseStart);
 

@@ -16,7 +16,6 @@ namespace VallaVia
         PayFree = 10,
         PayTicket = 11,
         Coupon = 12,
-        CashApproved = 13,
         AlvafenOrderTablet = 14,
         DischargeMoney = 99,
     }
