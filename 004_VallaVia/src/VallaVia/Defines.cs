@@ -33,12 +33,12 @@ namespace VallaVia
         SUCCESS = 0,
         FAIL = 1,
         ALREADY_USING_1 = 1,
-        BLANK_CARD_17 = 17,
-        USE_OTHER_NOW_24 = 24,
-        MEMBER_NOT_FOUND_28 = 28,
-        TICKET_NOT_FOUND_31 = 31,
-        TROUBLE_PC_32 = 32,
-        FAIL_72 = 72,
+        BLANK_CARD_17 = (int)ErrorMessage.ErrorNPLCounterCardMax,
+        USE_OTHER_NOW_24 = (int)ErrorMessage.ErrorNPLUsedPC,
+        MEMBER_NOT_FOUND_28 = (int)ErrorMessage.ErrorNPLInvalidMemberInfo,
+        TICKET_NOT_FOUND_31 = (int)ErrorMessage.ErrorNPLNoTicket,
+        TROUBLE_PC_32 = (int)ErrorMessage.ErrorNPLTroublePC,
+        FAIL_72 = (int)ErrorMessage.ErrorNPLCounterCardCreate,
     }
 
     public static class COD
@@ -50,10 +50,10 @@ namespace VallaVia
         public const int MEMBER = 1;
         public const int TICKET_TYPE_SEAT = 1;
         public const int SEAT_USE_STATE_IN_USE = 1;
-        public const int ALREADY_USE_SEAT = 24;
-        public const int FAIL_NO_GUEST = 26;
-        public const int CANT_START_SEAT = 32;
-        public const int CANT_START_SEAT_COUNT = 17;
+        public const int ALREADY_USE_SEAT = (int)ErrorMessage.ErrorNPLUsedPC;
+        public const int FAIL_NO_GUEST = (int)ErrorMessage.ErrorNPLCounterCardMax;
+        public const int CANT_START_SEAT = (int)ErrorMessage.ErrorNPLTroublePC;
+        public const int CANT_START_SEAT_COUNT = (int)ErrorMessage.ErrorNPLInvalidCounterFreeLimit;
     }
 
     public enum NotiType
@@ -74,9 +74,9 @@ namespace VallaVia
     public static class ResCode
     {
         public const int Success = (int)ErrorMessage.Success;
-        public const int Fail = 800;
-        public const int Fail_FormatMissMatch = 797;
-        public const int Already_Using_Member = 59;
+        public const int Fail = (int)ErrorMessage.ErrorNPLInternal;
+        public const int Fail_FormatMissMatch = (int)ErrorMessage.ErrorNPLRecvData;
+        public const int Already_Using_Member = (int)ErrorMessage.ErrorNPLClientUseMember;
         public const int Comfirm_Use_of_Other_Guest = (int)ErrorMessage.ErrorNPLUsedPC;
         public const int Comfirm_Use_of_Administator = (int)ErrorMessage.ErrorNPLAdminLoginPC;
         public const int Comfirm_Not_Found_member = (int)ErrorMessage.ErrorNPLInvalidWaitMember;
@@ -88,7 +88,7 @@ namespace VallaVia
         public const int GUEST_NOT_DELETE_in_PREPAID = (int)ErrorMessage.ErrorNPLKioskSignMember;
         public const int Comfirm_No_Rates = (int)ErrorMessage.ErrorNPLNoTicket;
         public const int Comfirm_PC_Is_Inspection = (int)ErrorMessage.ErrorNPLTroublePC;
-        public const int Comfirm_PC_Is_Reserve = 35;
+        public const int Comfirm_PC_Is_Reserve = (int)ErrorMessage.ErrorNPLReservePC;
     }
 
 
@@ -168,8 +168,8 @@ namespace VallaVia
         public const int DBError = 1;
         public const int UnkownError = 2;
         public const int UserInformationMismatch = 3;
-        public const int CustomerNotFound = 28;
-        public const int PaymentApprovalInvalid = 797;
+        public const int CustomerNotFound = (int)ErrorMessage.ErrorNPLInvalidMemberInfo;
+        public const int PaymentApprovalInvalid = (int)ErrorMessage.ErrorNPLRecvData;
     }
 
     public enum ClientNotifyTypeEnum
@@ -296,7 +296,7 @@ namespace VallaVia
     public enum ToClientMessage
     {
         Login_NoPermission = 1,
-        Login_NoTableChange = 59,
+        Login_NoTableChange = (int)ErrorMessage.ErrorNPLClientUseMember,
     }
 
     public enum UseCateType
@@ -558,8 +558,8 @@ namespace VallaVia
 
     public enum PaymentLogTypeEnum
     {
-        PAY_KAKAOPAY = 6,
-        PAY_NAVERPAY = 5,
+        PAY_KAKAOPAY = (int)PaymentMethod.KakaoPay,
+        PAY_NAVERPAY = (int)PaymentMethod.RenlarenPay,
     }
 
     public enum PresentationType
@@ -612,8 +612,8 @@ namespace VallaVia
 
     public enum TableAudioType
     {
-        LOGIN = 1,
-        SEAT_CHANGE = 2,
+        LOGIN = (int)SoundNumber.LOGIN,
+        SEAT_CHANGE = (int)SoundNumber.MOVE_PC,
     }
 
     public enum TicketType
@@ -635,7 +635,7 @@ namespace VallaVia
 
     public enum AgeLevelType
     {
-        ADULT = 5,
+        ADULT = (int)AgeGroup.ADULT,
     }
 
     public enum AldelixOrderCateTag

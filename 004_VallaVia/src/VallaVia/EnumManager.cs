@@ -8,10 +8,10 @@ namespace VallaVia
         public enum CounterPaymentCancelCate { GoodsSale = 1, AddedGoodsSale = 2 }
         public enum CounterPaymentCancelType { Cancel = 0 }
         public enum CounterPaymentCancelViewType { Order = 1 }
-        public enum CounterPaymentSubType { CashNoneReceipt = 20, Card = 1, AlvafenOrder = 3, RenlarenPay = 5, KakaoPay = 6, CashReceiptOmit = 21, Card_Pg = 11, Renlaren = 15, Kakao = 16 }
+        public enum CounterPaymentSubType { CashNoneReceipt = 20, Card = (int)PaymentMethod.CreditCard, AlvafenOrder = (int)PaymentMethod.AlvafenOrder, RenlarenPay = (int)PaymentMethod.RenlarenPay, KakaoPay = (int)PaymentMethod.KakaoPay, CashReceiptOmit = 21, Card_Pg = 11, Renlaren = 15, Kakao = 16 }
         public enum GoodsLogCateType { Sales = 2 }
-        public enum GoodsSaleOrderType { Manager = 0, KioskSale = 2 }
-        public enum GoodsSaleSubType { Cash = 0, Card = 1, Pika = 4, Card_Pg = 11 }
+        public enum GoodsSaleOrderType { Manager = (int)GoodsOrderType.Counter, KioskSale = (int)GoodsOrderType.Kiosk }
+        public enum GoodsSaleSubType { Cash = (int)PaymentMethod.Cash, Card = (int)PaymentMethod.CreditCard, Pika = (int)PaymentMethod.AlvafenPay, Card_Pg = 11 }
         public enum GoodsSaleTicketType { Usetime = 1, TicketAdd = 2 }
         public enum GoodsType { GoodsAndGoods = 3 }
         public enum PaymentCancelStatus { Ready = 0, Cancel = 2 }
