@@ -4,7 +4,6 @@ using static BRALADOR.Core.Win32Api;
 using BRALADOR.CustomControl;
 using NPL.Dao;
 using NPL.Popup;
-using BRALADOR.Popup;
 using NPL.Popup.Auth;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using App.Services;
@@ -37,13 +38,13 @@ namespace NPL.Popup.Auth
                     RegDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
                 };
                 // 매장 목록(레지스트리, 하위 키 = ProductKey)에 등록: 다음 실행에도 읽힌다
-                using (RegistryKey shopKey = Registry.CurrentUser.CreateSubKey(FrmMain.CounterRegistryPath + "\\" + resProxyConnectionInfo.ProductKey))
+                RegistryHelper.SetRegistryValues(Registry.CurrentUser, FrmMain.CounterRegistryPath + "\\" + resProxyConnectionInfo.ProductKey, new Dictionary<string, object>
                 {
-                    shopKey.SetValue("ServerIp", resProxyConnectionInfo.ServerIp);
-                    shopKey.SetValue("ServerPort", port.ToString());
-                    shopKey.SetValue("ShopName", resProxyConnectionInfo.ShopName);
-                    shopKey.SetValue("RegDate", resProxyConnectionInfo.RegDate);
-                }
+                    { "ServerIp", resProxyConnectionInfo.ServerIp },
+                    { "ServerPort", port.ToString() },
+                    { "ShopName", resProxyConnectionInfo.ShopName },
+                    { "RegDate", resProxyConnectionInfo.RegDate }
+                });
                 mainForm.proxyConnections[resProxyConnectionInfo.ProductKey] = resProxyConnectionInfo;
                 return true;
             });
