@@ -1,7 +1,5 @@
 using System;
 using System.Configuration;
-using System.Security.Cryptography;
-using System.Text;
 using System.Windows.Forms;
 using MySqlConnector;
 
@@ -88,41 +86,12 @@ namespace MiveRo
         }
 
         /// <summary>
-        /// 개인정보(생일, 아이디) 암호화(true) / 복호화(false): AES, 키는 환경변수 NPL_MEMBER_KEY 
-        /// (없으면 app.config 의 appSettings MemberKey). 키가 없거나 암호문이 아니면 그대로 돌려준다.
+        /// 개인정보(생일, 아이디) 암호화(true) / 복호화(false): NPL 서버가 읽는 것과 같은 VallaVia.HelperCommon.MemberInfos
+        /// (app.config 의 appSettings MemberInfoKey). 키가 없거나 암호문이 아니면 그대로 돌려준다.
         /// </summary>
         public string MemberInfos(string sValue, bool bEncrypt)
         {
-            string sKey = Environment.GetEnvironmentVariable("NPL_MEMBER_KEY");
-            if (string.IsNullOrEmpty(sKey))
-            {
-                sKey = ConfigurationManager.AppSettings["MemberKey"];
-            }
-            if (string.IsNullOrEmpty(sKey) || string.IsNullOrEmpty(sValue))
-            {
-                return sValue ?? "";
-            }
-            using (Aes aes = Aes.Create())
-            using (SHA256 sha = SHA256.Create())
-            using (MD5 md5 = MD5.Create())
-            {
-                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(sKey));
-                aes.IV = md5.ComputeHash(aes.Key);
-                try
-                {
-                    if (bEncrypt)
-                    {
-                        byte[] src = Encoding.UTF8.GetBytes(sValue);
-                        return Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(src, 0, src.Length));
-                    }
-                    byte[] enc = Convert.FromBase64String(sValue);
-                    return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(enc, 0, enc.Length));
-                }
-                catch (Exception)
-                {
-                    return sValue;
-                }
-            }
+            return VallaVia.HelperCommon.MemberInfos(sValue, bEncrypt);
         }
 
         /// <summary>
