@@ -44,7 +44,7 @@ namespace Enterprise.Tests
         [Fact]
         public void FrmCmdShowsTheCommandsOutput()
         {
-            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+            string stubs = Path.GetDirectoryName(SchemaDatabase.FindFile("stubs/cmd.exe"));
             Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             using (var form = new frmCmd())
             {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using MySql.Data.MySqlClient;
 using Newtonsoft.Json.Linq;
 using VallaVia;
 using Xunit;
@@ -97,13 +96,6 @@ namespace Enterprise.Tests
             Assert.Contains("NoSuchColumn", (string)set["ResultMsg"]);
         }
 
-        string Scalar(string sql)
-        {
-            using (var connection = new MySqlConnection(Environment.GetEnvironmentVariable("NPL_DB_CONNECTION")))
-            {
-                connection.Open();
-                return Convert.ToString(new MySqlCommand(sql, connection).ExecuteScalar());
-            }
-        }
+        string Scalar(string sql) => SchemaDatabase.Scalar(database.ConnectionString, sql);
     }
 }

@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using Microsoft.Data.Sqlite;
 using MiveRo;
-using MySqlConnector;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -46,12 +45,7 @@ INSERT INTO AdminInfo VALUES ('admin', 'adminpw', '2024-01-02 10:00:00', '2024-0
         {
             Environment.SetEnvironmentVariable("MIVERO_SOURCE", SourceFile);
             File.Delete(SourceFile);
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "stubs/SqlSource/source-schema.sql")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            }
-            Source(File.ReadAllText(Path.Combine(dir, "stubs/SqlSource/source-schema.sql")) + Rows);
+            Source(File.ReadAllText(SchemaDatabase.FindFile("stubs/SqlSource/source-schema.sql")) + Rows);
             string sMsg = "";
             Assert.True(ClsMyDBConn.getInstance.DbConnection(ref sMsg), sMsg);
             ClsCommon.getInstance.SetProcessForm(new FrmConvertProcess());
@@ -73,14 +67,7 @@ INSERT INTO AdminInfo VALUES ('admin', 'adminpw', '2024-01-02 10:00:00', '2024-0
             }
         }
 
-        static string Scalar(string sql)
-        {
-            using (var connection = new MySqlConnection(Target))
-            {
-                connection.Open();
-                return Convert.ToString(new MySqlCommand(sql, connection).ExecuteScalar());
-            }
-        }
+        static string Scalar(string sql) => SchemaDatabase.Scalar(Target, sql);
 
         static bool RunConversion(int timeMoney, out string sMsg)
         {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using BRALADOR;
 using BRALADOR.CustomControl;
 using BRALADOR.Popup;
-using MySql.Data.MySqlClient;
 using NplServer;
 using VallaVia;
 using VallaVia.Model;
@@ -114,10 +113,13 @@ namespace Enterprise.Tests
             }));
         }
 
+        void WaitForSeatMap() =>
+            WaitFor(() => mainForm.IsHandleCreated && (int)mainForm.Invoke(new Func<int>(() => mainForm.Visible ? mainForm.TpcInfoList.Count : 0)) == 2);
+
         void LogIn()
         {
             SendLogin("pass1234");
-            WaitFor(() => mainForm.IsHandleCreated && (int)mainForm.Invoke(new Func<int>(() => mainForm.Visible ? mainForm.TpcInfoList.Count : 0)) == 2);
+            WaitForSeatMap();
         }
 
         [Fact]
@@ -125,7 +127,7 @@ namespace Enterprise.Tests
         {
             SendLogin("wrong");
             FrmMessageBox box = WaitFor(() => Application.OpenForms.OfType<FrmMessageBox>().FirstOrDefault(form => form.Visible));
-            Assert.Equal("관리자 이름 또는 비밀번호가 일치하지 않습니다.", (string)box.Invoke(new Func<string>(() => Find<Label>(box).Text)));
+            Assert.Equal("관리자 이름 또는 비밀번호가 일치하지 않습니다.", MessageBoxText(box));
             Assert.False(mainForm.Visible);
             box.Invoke(new Action(box.Close));
 
@@ -134,7 +136,7 @@ namespace Enterprise.Tests
                 Find<TextBox>(login).Text = "pass1234";
                 login.Login();
             }));
-            WaitFor(() => mainForm.IsHandleCreated && (int)mainForm.Invoke(new Func<int>(() => mainForm.Visible ? mainForm.TpcInfoList.Count : 0)) == 2);
+            WaitForSeatMap();
             Assert.Null(failure);
             Assert.Equal("admin", mainForm.AdminName);
             Assert.Equal("127.0.0.12", mainForm.TpcInfoList[2].IP);
@@ -147,11 +149,7 @@ namespace Enterprise.Tests
             mainForm.Invoke(new Action(() => mainForm.serverMessenger.SendFreeLogin(mainForm.connectionHandle, mainForm.adminName, new List<NPL_MESSAGE_PCNO> { new NPL_MESSAGE_PCNO { PcNo = 2 } }, 60)));
 
             int memNo = WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[2].MemNo)));
-            using (var connection = new MySqlConnection(db.ConnectionString))
-            {
-                connection.Open();
-                Assert.Equal(memNo.ToString(), Convert.ToString(new MySqlCommand("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = 1 AND PcNo = 2 AND sKey = 'MemNo'", connection).ExecuteScalar()));
-            }
+            Assert.Equal(memNo.ToString(), Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = 1 AND PcNo = 2 AND sKey = 'MemNo'"));
             Assert.Equal(0, mainForm.TpcInfoList[1].MemNo);
             Assert.Null(failure);
         }
@@ -172,14 +170,7 @@ namespace Enterprise.Tests
                 "VALUES (1, 'T501', 'V501', 1, 1, '2시간', 2000, 120, 120, 1, 1, 501, 2, '김손님', DATE_ADD(NOW(), INTERVAL 30 DAY));");
         }
 
-        string Scalar(string sql)
-        {
-            using (var connection = new MySqlConnection(db.ConnectionString))
-            {
-                connection.Open();
-                return Convert.ToString(new MySqlCommand(sql, connection).ExecuteScalar());
-            }
-        }
+        string Scalar(string sql) => ServerCounterJobsDatabase.Scalar(db.ConnectionString, sql);
 
         string MessageBoxText(FrmMessageBox box) => (string)box.Invoke(new Func<string>(() => Find<Label>(box).Text));
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using MySql.Data.MySqlClient;
+using VallaVia;
 
 namespace Enterprise.Tests
 {
@@ -25,7 +26,7 @@ namespace Enterprise.Tests
             Run(rootConnection,
                 $"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database} CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;" +
                 $"CREATE USER IF NOT EXISTS '{database}'@'%'; GRANT ALL ON {database}.* TO '{database}'@'%';");
-            Run(ConnectionString, File.ReadAllText(FindSchema()));
+            Run(ConnectionString, File.ReadAllText(FindFile("004_VallaVia/db/schema.sql")));
             Run(ConnectionString, $"INSERT INTO bralador_nstore (ShopNo, ShopName, PKey) VALUES (1, 'test', HEX('{productKey}'))");
         }
 
@@ -43,14 +44,34 @@ namespace Enterprise.Tests
             }
         }
 
-        public static string FindSchema()
+        public static string Scalar(string connectionString, string sql)
+        {
+            using (var connection = new MySqlConnection(connectionString))
+            {
+                connection.Open();
+                return Convert.ToString(new MySqlCommand(sql, connection).ExecuteScalar());
+            }
+        }
+
+        // Runs the migrations of the product key's shop, as the NPL server does at its start.
+        protected void Migrate(string productKey)
+        {
+            string saved = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION");
+            Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", ConnectionString);
+            int migration = new BRALADORManager().DbMigration(productKey);
+            Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", saved);
+            if (migration != 0) throw new InvalidOperationException("DbMigration failed");
+        }
+
+        // A file of the repository, found from the test's build folder up.
+        public static string FindFile(string relativePath)
         {
             for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
             {
-                string path = Path.Combine(dir.FullName, "004_VallaVia", "db", "schema.sql");
+                string path = Path.Combine(dir.FullName, relativePath);
                 if (File.Exists(path)) return path;
             }
-            throw new FileNotFoundException("004_VallaVia/db/schema.sql");
+            throw new FileNotFoundException(relativePath);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using VallaVia;
@@ -17,11 +16,7 @@ namespace Enterprise.Tests
 
         public ServerClientJobsDatabase() : base("npl_db_client_test", ProductKey)
         {
-            string saved = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION");
-            Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", ConnectionString);
-            int migration = new BRALADORManager().DbMigration(ProductKey);
-            Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", saved);
-            if (migration != 0) throw new InvalidOperationException("DbMigration failed");
+            Migrate(ProductKey);
         }
     }
 
@@ -65,11 +60,7 @@ namespace Enterprise.Tests
 
         string Scalar(string sql)
         {
-            using (var connection = new MySqlConnection(db.ConnectionString))
-            {
-                connection.Open();
-                return Convert.ToString(new MySqlCommand(sql.Replace("@Shop", shopNo.ToString()), connection).ExecuteScalar());
-            }
+            return ServerClientJobsDatabase.Scalar(db.ConnectionString, sql.Replace("@Shop", shopNo.ToString()));
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using VallaVia;
@@ -17,6 +16,7 @@ namespace Enterprise.Tests
 
         public ServerCounterJobsDatabase() : base("npl_db_counter_test", ProductKey)
         {
+            Migrate(ProductKey);
         }
     }
 
@@ -27,7 +27,6 @@ namespace Enterprise.Tests
     public class ServerCounterJobsTests : IClassFixture<ServerCounterJobsDatabase>, IDisposable
     {
         static int lastShopNo = 100;
-        static bool migrated;
 
         readonly ServerCounterJobsDatabase db;
         readonly string savedConnection;
@@ -39,11 +38,6 @@ namespace Enterprise.Tests
             this.db = db;
             savedConnection = Environment.GetEnvironmentVariable("NPL_DB_CONNECTION");
             Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", db.ConnectionString);
-            if (!migrated)
-            {
-                Assert.Equal(0, manager.DbMigration(ServerCounterJobsDatabase.ProductKey));
-                migrated = true;
-            }
         }
 
         public void Dispose()
@@ -63,11 +57,7 @@ namespace Enterprise.Tests
 
         string Scalar(string sql)
         {
-            using (var connection = new MySqlConnection(db.ConnectionString))
-            {
-                connection.Open();
-                return Convert.ToString(new MySqlCommand(sql.Replace("@Shop", shopNo.ToString()), connection).ExecuteScalar());
-            }
+            return ServerCounterJobsDatabase.Scalar(db.ConnectionString, sql.Replace("@Shop", shopNo.ToString()));
         }
 
         /// <summary>

@@ -81,19 +81,25 @@ namespace Enterprise.Tests
         public void CardApprovalDialogsResultIsPostedBackToThePage()
         {
             CALLEMEXPayDevice.CardPresented = true;
-            using (var web = new FrmWebView(null, "결제", "http://127.0.0.1/payment"))
+            try
             {
-                WhenShown<FrmCardApproval>(dialog => Click(dialog, "승인요청"));
-                web.WebView.PostWebMessageFromPage("{\"MsgID\":1005,\"Data\":{\"Amount\":11000}}");
+                using (var web = new FrmWebView(null, "결제", "http://127.0.0.1/payment"))
+                {
+                    WhenShown<FrmCardApproval>(dialog => Click(dialog, "승인요청"));
+                    web.WebView.PostWebMessageFromPage("{\"MsgID\":1005,\"Data\":{\"Amount\":11000}}");
 
-                CALLEMEXPayDevice terminal = CALLEMEXPayDevice.Last;
-                Assert.Equal("D1 AMOUNT=11000", terminal.Jobs.Last());
-                string reply = web.WebView.CoreWebView2.PostedMessages.Single();
-                Assert.Contains("\"MsgID\":1005", reply);
-                Assert.Contains("\"Amount\":11000,\"TaxAmount\":1000", reply);
-                Assert.Contains("\"ApplNo\":\"" + terminal.GetResultByName("APPLNO") + "\"", reply);
+                    CALLEMEXPayDevice terminal = CALLEMEXPayDevice.Last;
+                    Assert.Equal("D1 AMOUNT=11000", terminal.Jobs.Last());
+                    string reply = web.WebView.CoreWebView2.PostedMessages.Single();
+                    Assert.Contains("\"MsgID\":1005", reply);
+                    Assert.Contains("\"Amount\":11000,\"TaxAmount\":1000", reply);
+                    Assert.Contains("\"ApplNo\":\"" + terminal.GetResultByName("APPLNO") + "\"", reply);
+                }
             }
-            CALLEMEXPayDevice.CardPresented = false;
+            finally
+            {
+                CALLEMEXPayDevice.CardPresented = false;
+            }
         }
 
         [Fact]
