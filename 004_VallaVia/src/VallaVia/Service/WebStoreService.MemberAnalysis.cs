@@ -75,9 +75,10 @@ namespace VallaVia.Service
             }
 
             // 미접속 회원: 기간 중 월별 최근방문 회원 수("00" = 전체 회원 수)
-            Dictionary<string, int> ghost = dbCon.Query<dynamic>(WebStoreSql.SelectGhostMember, param)
-                .ToDictionary(row => (string)HelperCommon.NullVal(row.Period, ""), row => (int)HelperCommon.NullVal(row.MemCount, 0));
-            int totalMember = ghost.TryGetValue("00", out int count) ? count : 0;
+            // rows in the query's month order; a range of a year or more names a month twice
+            List<KeyValuePair<string, int>> ghost = dbCon.Query<dynamic>(WebStoreSql.SelectGhostMember, param)
+                .Select(row => new KeyValuePair<string, int>((string)HelperCommon.NullVal(row.Period, ""), (int)HelperCommon.NullVal(row.MemCount, 0))).ToList();
+            int totalMember = ghost.Where(pair => pair.Key == "00").Sum(pair => pair.Value);
             int visitMember = ghost.Where(pair => pair.Key != "00").Sum(pair => pair.Value);
             int noConnect = Math.Max(totalMember - visitMember, 0);
             result.NoConnectCount = noConnect.AddComma();
