@@ -21,6 +21,8 @@ namespace AlraTec
         private readonly Dictionary<string, string> pairs = new Dictionary<string, string>();
         private readonly Dictionary<string, string> results = new Dictionary<string, string>();
         private _DSMTPayOcxEvents sink;
+        // The control's events run on the thread that attached the device (AxHost makes no window for the control itself)
+        private readonly Control invoker = new Control();
 
         // The device most recently attached to a control
         public static CALLEMEXPayDevice Last { get; private set; }
@@ -53,6 +55,7 @@ namespace AlraTec
             // AxHost would release its instance as a COM object; the wrapper keeps the device in its own field
             instanceField.SetValue(control, null);
             device.sink = new AxCALLEMEXPayOcxEventMulticaster(control);
+            device.invoker.CreateControl();
             Last = device;
             return device;
         }
@@ -147,16 +150,11 @@ namespace AlraTec
             return resultCode == 0 ? 0 : -1;
         }
 
-        // The terminal answers after the call returns, on the caller's (UI) thread
+        // The terminal answers after the call returns, on the thread of the control it is attached to
         private void Raise(Action<_DSMTPayOcxEvents> raise)
         {
-            if (sink == null)
-                return;
-            SynchronizationContext context = SynchronizationContext.Current;
-            if (context != null)
-                context.Post(_ => raise(sink), null);
-            else
-                raise(sink);
+            if (sink != null)
+                invoker.BeginInvoke(new Action(() => raise(sink)));
         }
     }
 }
