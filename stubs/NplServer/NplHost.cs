@@ -38,10 +38,13 @@ namespace NplServer
         public int ShopNo { get; }
         public string Version { get; }
         public string DownloadUrl { get; }
+        // The shop's counter token: a handshake with any other is refused (ResCode 9), as the native server does
+        public string CounterToken { get; }
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 
-        public NplHost(int port, int shopNo, string version, string downloadUrl)
+        public NplHost(int port, int shopNo, string version, string downloadUrl, string counterToken)
         {
+            CounterToken = counterToken;
             listener = new TcpListener(IPAddress.Loopback, port);
             ShopNo = shopNo;
             Version = version;
@@ -186,6 +189,8 @@ namespace NplServer
             JObject shop = Shop();
             if (shop == null)
                 return new JObject { ["ResCode"] = 1, ["ResMsg"] = $"매장 {ShopNo} 정보가 없습니다." };
+            if (string.IsNullOrEmpty(CounterToken) || (string)request["CToken"] != CounterToken)
+                return new JObject { ["ResCode"] = 9, ["ResMsg"] = "카운터 인증토큰이 유효하지 않습니다." };
             session.CounterNo = AssignCounterNo(session);
             string version = string.IsNullOrEmpty(Version) ? (string)request["Version"] : Version;
             return new JObject

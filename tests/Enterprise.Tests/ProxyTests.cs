@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using BRALADOR;
 using BRALADOR.CustomControl;
 using BRALADOR.Popup;
+using Microsoft.Win32;
 using NplServer;
 using VallaVia;
 using VallaVia.Model;
@@ -23,10 +24,12 @@ namespace Enterprise.Tests
     [Collection("Database")]
     public class ProxyTests : IClassFixture<ServerCounterJobsDatabase>, IDisposable
     {
+        const string ShopKey = FrmMain.CounterRegistryPath + @"\PROXY-TEST";
+        const string CounterToken = "PROXY-TEST-TOKEN";
         readonly ServerCounterJobsDatabase db;
         readonly string savedConnection;
         readonly NplHost host;
-        readonly Thread counterThread;
+        Thread counterThread;
         FrmMain mainForm;
         FrmLogin login;
         Exception failure;
@@ -48,12 +51,21 @@ namespace Enterprise.Tests
             if (File.Exists(library) && !File.Exists(besideCounter))
                 File.Copy(library, besideCounter);
 
-            host = new NplHost(0, 1, "", "");
+            host = new NplHost(0, 1, "", "", CounterToken);
             host.Start();
             Environment.SetEnvironmentVariable("NPL_SERVER_ADDRESS", "127.0.0.1");
             Environment.SetEnvironmentVariable("NPL_SERVER_PORT", host.Port.ToString());
+        }
 
-            // AppCore.Startup.Main without its single-instance mutex, which another test of this process holds
+        // AppCore.Startup.Main without its single-instance mutex, which another test of this process holds, with the shop
+        // registered as the README says
+        void StartCounter(string token = CounterToken)
+        {
+            using (RegistryKey shop = Registry.CurrentUser.CreateSubKey(ShopKey))
+            {
+                shop.SetValue("ShopName", "test");
+                shop.SetValue("Token", token);
+            }
             counterThread = new Thread(() =>
             {
                 try
@@ -74,8 +86,9 @@ namespace Enterprise.Tests
         {
             foreach (Form form in new Form[] { login, mainForm }.Where(form => form != null && form.IsHandleCreated && !form.IsDisposed && counterThread.IsAlive))
                 form.BeginInvoke(new Action(form.Close));
-            counterThread.Join(20000);
+            counterThread?.Join(20000);
             host.Stop();
+            Registry.CurrentUser.DeleteSubKeyTree(ShopKey, false);
             Environment.SetEnvironmentVariable("NPL_SERVER_ADDRESS", null);
             Environment.SetEnvironmentVariable("NPL_SERVER_PORT", null);
             Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", savedConnection);
@@ -102,6 +115,7 @@ namespace Enterprise.Tests
         // sends the admin's password.
         void SendLogin(string password)
         {
+            StartCounter();
             WaitFor(() => login != null && login.IsHandleCreated && login.Visible);
             WaitFor(() => (bool)login.Invoke(new Func<bool>(() => Find<ctrlLoginShopItem>(login)?.Controls.OfType<Label>().Any(label => label.Text == "2") == true)));
             login.Invoke(new Action(() => mainForm.ShopConnection(mainForm.proxyConnections.Keys.First())));
@@ -140,6 +154,17 @@ namespace Enterprise.Tests
             Assert.Null(failure);
             Assert.Equal("admin", mainForm.AdminName);
             Assert.Equal("127.0.0.12", mainForm.TpcInfoList[2].IP);
+        }
+
+        [Fact]
+        public void A_shop_registered_with_a_wrong_counter_token_is_refused_on_the_login_window()
+        {
+            StartCounter("WRONG-TOKEN");
+            FrmMessageBox box = WaitFor(() => Application.OpenForms.OfType<FrmMessageBox>().FirstOrDefault(form => form.Visible));
+            Assert.Equal("test 매장의 카운터 인증토큰이 유효하지 않아 접속할 수 없습니다.", MessageBoxText(box));
+            box.Invoke(new Action(box.Close));
+            Assert.False(login.IsAuthenticated);
+            Assert.Null(failure);
         }
 
         [Fact]

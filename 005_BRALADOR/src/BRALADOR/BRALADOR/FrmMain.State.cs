@@ -166,7 +166,7 @@ namespace BRALADOR
             }
         }
 
-        // 설정된 NPL 서버 (환경변수 NPL_SERVER_ADDRESS / NPL_SERVER_PORT 우선): 매장 목록이 이 서버를 가리키고, 등록된 매장이 없으면 이 서버 하나를 매장으로 둔다
+        // 설정된 NPL 서버 (환경변수 NPL_SERVER_ADDRESS / NPL_SERVER_PORT 우선): 등록된 매장 목록이 이 서버를 가리킨다
         private void ApplyServerSetting()
         {
             string serverAddress = Environment.GetEnvironmentVariable("NPL_SERVER_ADDRESS") ?? ConfigurationManager.AppSettings["NplServerAddress"];
@@ -174,11 +174,6 @@ namespace BRALADOR
                 return;
 
             int.TryParse(Environment.GetEnvironmentVariable("NPL_SERVER_PORT") ?? ConfigurationManager.AppSettings["NplServerPort"], out int serverPort);
-            if (proxyConnections.Count == 0)
-            {
-                string productKey = serverAddress + ":" + serverPort.ToString();
-                proxyConnections[productKey] = new ProxyConnectionInfo { Handle = new IntPtr(-1), Type = 1, ProductKey = productKey, ShopName = serverAddress, Domain = serverAddress, Token = "" };
-            }
             foreach (ProxyConnectionInfo connInfo in proxyConnections.Values)
             {
                 connInfo.ServerIp = serverAddress;

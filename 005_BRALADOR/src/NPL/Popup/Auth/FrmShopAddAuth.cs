@@ -23,7 +23,8 @@ namespace NPL.Popup.Auth
             TextBox txtProductKey = AddInputRow("제품키", 46);
             TextBox txtServerIp = AddInputRow("서버 주소", 76, "127.0.0.1");
             TextBox txtServerPort = AddInputRow("서버 포트", 106);
-            AddOkCancelButtons(142, () =>
+            TextBox txtToken = AddInputRow("인증토큰", 136);
+            AddOkCancelButtons(172, () =>
             {
                 if (txtShopName.Text.Trim() == "" || txtProductKey.Text.Trim() == "" || !int.TryParse(txtServerPort.Text, out int port) || port <= 0)
                     return false;
@@ -35,6 +36,7 @@ namespace NPL.Popup.Auth
                     ProductKey = txtProductKey.Text.Trim(),
                     ServerIp = txtServerIp.Text.Trim(),
                     ServerPort = port,
+                    Token = txtToken.Text.Trim(),
                     RegDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
                 };
                 // 매장 목록(레지스트리, 하위 키 = ProductKey)에 등록: 다음 실행에도 읽힌다
@@ -43,6 +45,7 @@ namespace NPL.Popup.Auth
                     { "ServerIp", resProxyConnectionInfo.ServerIp },
                     { "ServerPort", port.ToString() },
                     { "ShopName", resProxyConnectionInfo.ShopName },
+                    { "Token", resProxyConnectionInfo.Token },
                     { "RegDate", resProxyConnectionInfo.RegDate }
                 });
                 mainForm.proxyConnections[resProxyConnectionInfo.ProductKey] = resProxyConnectionInfo;
