@@ -10,8 +10,8 @@ using DevExpress.XtraGrid.Views.Grid;
 
 namespace AppExample
 {
-    // Opens AlviTo.frmCmd and runs a command in it, and shows a grid filled through GridReportFormatter.
-    // Usage: AppExample.exe [command] [screenshot.png]; with a screenshot path it saves the screen and exits.
+    // AlviTo.frmCmd 를 열어 명령을 실행하고, GridReportFormatter 로 채운 그리드를 보여준다.
+    // 사용법: AppExample.exe [명령] [screenshot.png]; 스크린샷 경로가 있으면 화면을 저장하고 끝낸다.
     static class Program
     {
         [STAThread]

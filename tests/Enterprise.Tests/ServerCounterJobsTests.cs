@@ -156,6 +156,22 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Wait_member_start_demotes_a_member_absent_for_the_grades_days_and_the_basic_grade_uses_the_seat_free()
+        {
+            Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 16)");
+            Sql("INSERT INTO npl_member_grade (ShopNo, GradeNo, GradeName, DemoteDay, DemoteGrade) VALUES (@Shop, 2, '일반', 0, 0), (@Shop, 3, '단골', 30, 2)");
+            Sql("INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemStatus, IsDelete, MemRecentVisit) VALUES (@Shop, 516, 'PARK', '박손님', 3, 1, 0, DATE_SUB(NOW(), INTERVAL 30 DAY))");
+            Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_ADD, new { RegAdmin = "관리자", WaitList = new[] { new { MemNo = 516 } } });
+
+            JObject start = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_WAIT_MEMBER_START, new { AdminName = "관리자", PcNo = 16, MemberNo = 516, MemberName = "박손님", GradeNo = 3 });
+
+            Assert.Equal(0, (int)start["ResponseData"]["ResCode"]);
+            Assert.Equal("2", Scalar("SELECT MemGrade FROM bralador_member WHERE ShopNo = @Shop AND MemNo = 516"));
+            Assert.Equal(((int)PcUseState.PCUSING).ToString(), UseState(16));
+            Assert.Equal(((int)PcPayType.PAYPREFREE).ToString(), Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 16 AND sKey = 'PayType'"));
+        }
+
+        [Fact]
         public void Calc_info_gives_the_remaining_time_and_calc_end_frees_the_seat_into_the_calc_member_list()
         {
             PcInfoDetail pcUseInfo = SeatInUse(5, 90);
@@ -179,21 +195,37 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Calc_end_promotes_a_member_whose_use_time_reached_the_grades_promotion_time()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(7, 30);
+            pcUseInfo.MemNo = 707;
+            pcUseInfo.GradeNo = 3;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 7, pcUseInfo);
+            Sql("INSERT INTO npl_member_grade (ShopNo, GradeNo, GradeName, PromoteTime, PromoteGrade) VALUES (@Shop, 3, '단골', 600, 4), (@Shop, 4, 'VIP', 0, 0)");
+            Sql("INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemStatus, IsDelete, GradeUseTime) VALUES (@Shop, 707, 'CHOI', '최손님', 3, 1, 0, 600)");
+
+            JObject end = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_END, new { PcNo = 7, MemNo = 707, GradeNo = 3, AdminName = "관리자", CalcTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), PcUseInfo = pcUseInfo });
+
+            Assert.Equal(0, (int)end["ResponseData"]["ResCode"]);
+            Assert.Equal("4", Scalar("SELECT MemGrade FROM bralador_member WHERE ShopNo = @Shop AND MemNo = 707"));
+        }
+
+        [Fact]
         public void Calc_info_takes_the_seat_deduction_from_the_ticket_time()
         {
             PcInfoDetail pcUseInfo = SeatInUse(6, 90);
             pcUseInfo.MemNo = 706;
             pcUseInfo.TicketRemainTime = 300;
             new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 6, pcUseInfo);
-            // 1,000 won for 60 minutes; the seat adds 600 won an hour: 90 minutes = 900 won = 54 minutes of ticket time
-            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60)");
-            Sql($"INSERT INTO bralador_pc_deduct_info (ShopNo, PcNo, AddPcNo, VisitKey, TicketKey, StartTime, EndTime, SeatMoney, DeductInfo, DeductUnit, UseFlag, CalcFlag) VALUES (@Shop, 6, 6, '{pcUseInfo.VisitKey}', '{pcUseInfo.TicketKey}', '{pcUseInfo.StartTime}', NOW(), 600, 0, 100, 1, 1)");
+            // 1,300 won for 60 minutes; the seat adds 650 won an hour: 90 minutes = 975 won, up to the 100 won unit 1,000 won = 46.2 -> 47 minutes
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1300, 60)");
+            Sql($"INSERT INTO bralador_pc_deduct_info (ShopNo, PcNo, AddPcNo, VisitKey, TicketKey, StartTime, EndTime, SeatMoney, DeductInfo, DeductUnit, UseFlag, CalcFlag) VALUES (@Shop, 6, 6, '{pcUseInfo.VisitKey}', '{pcUseInfo.TicketKey}', '{pcUseInfo.StartTime}', NOW(), 650, 0, 100, 1, 1)");
 
             JObject info = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_CALC_INFO, new { PcNo = 6, MemNo = 706, GradeNo = 1, PcUseInfo = pcUseInfo });
 
             JToken alert = info["ResponseData"]["AlertList"][0];
-            Assert.Equal(54, (int)alert["DeductTime"]);
-            Assert.Equal(300 - 90 - 54, (int)alert["RemainTime"]);
+            Assert.Equal(47, (int)alert["DeductTime"]);
+            Assert.Equal(300 - 90 - 47, (int)alert["RemainTime"]);
         }
 
         [Fact]
@@ -255,12 +287,12 @@ namespace Enterprise.Tests
             pcUseInfo.MemNo = 722;
             pcUseInfo.TicketRemainTime = 120;
             new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 22, pcUseInfo);
-            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60, 120, 1, 1)");
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1050, 60, 120, 1, 1)");
             Sql("INSERT INTO npl_goods_order_default (ShopNo, sKey, sValue) VALUES (@Shop, 'TicketPayDeductInfo', '1')");
 
             JObject init = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE_INIT, new { PcNo = 22, PcUseInfo = pcUseInfo });
 
-            // 90 minutes left, 30 kept back: 60 minutes of a 1,000 won / 60 minute ticket
+            // 90 minutes left, 30 kept back: 60 minutes of a 1,050 won / 60 minute ticket, down to the 100 won unit
             Assert.Equal(0, (int)init["ResponseData"]["ResCode"]);
             Assert.Equal(60, (int)init["ResponseData"]["AvailableTime"]);
             Assert.Equal(1000, (int)init["ResponseData"]["AvailableAmount"]);

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-// The setting MIVERO_SOURCE may point the source at a stand-in file (stubs/SqlSource); without it these are SqlClient's.
+// 설정 MIVERO_SOURCE 가 있으면 원본 DB 대신 그 파일(stubs/SqlSource)을 읽는다. 없으면 SqlClient 그대로.
 using SqlConnection = SqlSource.SqlConnection;
 using SqlCommand = SqlSource.SqlCommand;
 using SqlDataAdapter = SqlSource.SqlDataAdapter;
@@ -40,9 +40,9 @@ namespace MiveRo
 
         SqlConnection dallarelConnection = new SqlConnection();
 
-        OleDbConnection MWConnection = null; // unused; new OleDbConnection() throws NotImplementedException under Mono
+        OleDbConnection MWConnection = null; // 쓰지 않음: Mono에서 new OleDbConnection()은 NotImplementedException
 
-        OleDbConnection bansaConnection = null; // unused; as above
+        OleDbConnection bansaConnection = null; // 쓰지 않음: 위와 같음
 
         #endregion
         #region[ExeCuteQuery]

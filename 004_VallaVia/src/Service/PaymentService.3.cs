@@ -754,7 +754,7 @@ namespace VallaVia.Service
 
             string regDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             int paymentType = (int)PaymentMethod.AlvafenOrderTablet;
-            int paymentDevice = (int)EnumPaymentDevice.Tablet;
+            int paymentDevice = (int)PaymentMethodDevice.AlvafenOrder;
 
 
             //--- 매장 상품주문내역 조회

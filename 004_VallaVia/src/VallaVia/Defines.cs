@@ -239,7 +239,9 @@ namespace VallaVia
 
     public enum MemberSrl
     {
-        FreeGrade = 0,
+        Anonymous = 1,
+        NomalGrade = 2,
+        FreeGrade = 2,
     }
 
     public enum DefAppInfo
@@ -375,11 +377,6 @@ namespace VallaVia
     {
         SERVICE = 3,
         SERVICE_TIME = 4,
-    }
-
-    public enum EnumPaymentDevice
-    {
-        Tablet = 5,
     }
 
     public enum MemberGradeType

@@ -164,8 +164,6 @@ namespace VallaVia
                 case PaymentMethod.AlvafenPayCombine: return "픽애페이복합";
                 case PaymentMethod.RemoteCardReader: return "원격카드";
                 case PaymentMethod.DischargeMoney: return "정산할인";
-                case PaymentMethod.PayFree: return "무료";
-                case PaymentMethod.PayTicket: return "이용권차감";
                 default: return "";
             }
         }

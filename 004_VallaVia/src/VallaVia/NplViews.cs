@@ -3,8 +3,8 @@ using System.Linq;
 namespace VallaVia
 {
     /// <summary>
-    /// The npl_X names are views of the bralador_X tables (004_VallaVia/db/schema.sql). A view shows only the
-    /// columns its table had when it was made, so after a migration changes a table the views are made again.
+    /// npl_X 는 bralador_X 테이블의 뷰다(004_VallaVia/db/schema.sql). 뷰는 만들 때 테이블에 있던 컬럼만 보이므로
+    /// 마이그레이션이 테이블을 바꾸면 뷰를 다시 만든다.
     /// </summary>
     public static class NplViews
     {

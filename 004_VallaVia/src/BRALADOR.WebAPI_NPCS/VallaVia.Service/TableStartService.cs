@@ -38,7 +38,7 @@ namespace VallaVia.Service
                 int guest_cnt = 0;
                 foreach (WaitMember wMember in GetWaitMemberList(shopNo, typeNo, memNo))
                 {
-                    if (wMember.GradeNo > (int)MemberGradeEnum.Guest)
+                    if (wMember.GradeNo > (int)MemberSrl.Anonymous)
                     {
                         SetWaitMemberDelete(shopNo, wMember.MemNo, wMember.GradeNo, wMember.VisitKey);
                     }
@@ -183,7 +183,7 @@ namespace VallaVia.Service
                 }
 
                 //비회원 출입제한 체크 
-                if (memGrade == (int)MemberGradeEnum.Guest)
+                if (memGrade == (int)MemberSrl.Anonymous)
                 {
                     if (comSvc.GetTimeLimit(shopNo, (int)LimitType.GuestLimitTime, out int not_use_time))
                     {
@@ -253,7 +253,7 @@ namespace VallaVia.Service
                     }
 
                     //회원 강등 체크:(미성년자, 일반그룹은 제외)
-                    if (mem.MemGrade > (int)MemberGradeEnum.BASIC)
+                    if (mem.MemGrade > (int)MemberSrl.NomalGrade)
                     {
                         MemberGrade mGrade = comSvc.GetMemGradeCheck(shopNo, mem.MemGrade);
                         if (HelperCommon.MemberGradeDemote(mGrade, mem.MemRecentVisit, out int val))
@@ -340,7 +340,7 @@ namespace VallaVia.Service
                     {
                         //로그 쓰기
                         string memDeductName = pcUseInfo.MemName;
-                        if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest) memDeductName += "(" + pcUseInfo.MemNo + ")";
+                        if (pcUseInfo.GradeNo > (int)MemberSrl.Anonymous) memDeductName += "(" + pcUseInfo.MemNo + ")";
 
                         string memDeductCmd = $"{memDeductName}이(가) 좌석추가차감 좌석에서 사용시작";
 
@@ -366,7 +366,7 @@ namespace VallaVia.Service
 
                 //회원일 경우 개인 고객 대기 상품은 USER UI에서 자동으로 받아가는게 아니라 서버만 PcNo를 UPDATE로 셋팅을 해둠
                 //고로 서버에서 명시적으로 넘기던가 아니라면 USER UI에서 GetOrderList로 받아야됨.
-                if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
+                if (pcUseInfo.GradeNo > (int)MemberSrl.Anonymous)
                 {
                     List<string> goodsMemberOidList = comSvc.GetMemberKioskGoodsOrderList(shopNo, pcUseInfo.MemNo);
                     comSvc.SetMemberKioskGoodsOrderPcNo(shopNo, pcNo, pcUseInfo.MemNo);
@@ -384,7 +384,7 @@ namespace VallaVia.Service
                 //카운터InfoGet 전송 - NotifyListGet Push
                 //NotiType (Push-InfoReload:1, Push-PopupUI:2, Push-Effect:3), 
                 //PositionType(PosyPc:0, PosyCounter:1)
-                if (pcUseInfo.GradeNo > (int)MemberGradeEnum.Guest)
+                if (pcUseInfo.GradeNo > (int)MemberSrl.Anonymous)
                 {
                     notifyList.Add(new ResultNotify()
                     {

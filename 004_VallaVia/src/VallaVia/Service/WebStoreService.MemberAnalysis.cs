@@ -75,7 +75,7 @@ namespace VallaVia.Service
             }
 
             // 미접속 회원: 기간 중 월별 최근방문 회원 수("00" = 전체 회원 수)
-            // rows in the query's month order; a range of a year or more names a month twice
+            // 쿼리의 월 순서대로: 1년 이상 기간이면 같은 월이 두 번 나온다
             List<KeyValuePair<string, int>> ghost = dbCon.Query<dynamic>(WebStoreSql.SelectGhostMember, param)
                 .Select(row => new KeyValuePair<string, int>((string)HelperCommon.NullVal(row.Period, ""), (int)HelperCommon.NullVal(row.MemCount, 0))).ToList();
             int totalMember = ghost.Where(pair => pair.Key == "00").Sum(pair => pair.Value);

@@ -99,14 +99,11 @@ namespace App.Services
         }
 
         /// <summary>
-        /// 주문서 출력 여부: 해당 프린터를 쓰고, 새 주문(수정 아님)이며 취소된 주문(3)이 아닐 때
+        /// 주문서 출력 여부: 해당 프린터 사용 설정
         /// </summary>
         public bool IsUsePrinter(int printerKind, int orderStatus, int orderUpdate)
         {
-            if (printerKind < 0 || printerKind >= PrinterUse.Length || !PrinterUse[printerKind])
-                return false;
-
-            return orderUpdate == 0 && orderStatus != 3;
+            return printerKind >= 0 && printerKind < PrinterUse.Length && PrinterUse[printerKind];
         }
 
         /// <summary>

@@ -125,9 +125,10 @@ namespace BRALADOR
             {
                 try
                 {
-                    // Mono의 AxHost는 ActiveX 컨트롤을 만들지도 보이지도 못한다: 창 없는 단말기 장치를 붙인다
                     CALLEMEXPay = new AxAlraTec.AxCALLEMEXPayOcx();
-                    AlraTec.CALLEMEXPayDevice.Attach(CALLEMEXPay);
+                    // Mono의 AxHost는 ActiveX 컨트롤을 만들지 못한다: 그때만 창 없는 단말기 장치를 붙인다
+                    try { CALLEMEXPay.CreateControl(); }
+                    catch (NotSupportedException) { AlraTec.CALLEMEXPayDevice.Attach(CALLEMEXPay); }
                 }
                 catch (Exception ex)
                 {

@@ -49,9 +49,10 @@ namespace BRALADOR.Popup
             {
                 if (_terminal == null)
                 {
-                    // Mono의 AxHost는 ActiveX 컨트롤을 만들지 못한다: 창 없는 단말기 장치를 붙인다
                     _terminal = new AxCALLEMEXPayOcx();
-                    AlraTec.CALLEMEXPayDevice.Attach(_terminal);
+                    // Mono의 AxHost는 ActiveX 컨트롤을 만들지 못한다: 그때만 창 없는 단말기 장치를 붙인다
+                    try { _terminal.CreateControl(); }
+                    catch (NotSupportedException) { AlraTec.CALLEMEXPayDevice.Attach(_terminal); }
                     _terminal.OnCompletedJob += (s, e) => CompleteJob(e.nResultCode, e.strMSG);
                 }
                 _terminal.CMDMakePair("AMOUNT", _amount.ToString());

@@ -13,8 +13,6 @@ namespace VallaVia
         CreditCardCombine = 7,
         AlvafenPayCombine = 8,
         RemoteCardReader = 9,
-        PayFree = 10,
-        PayTicket = 11,
         Coupon = 12,
         AlvafenOrderTablet = 14,
         DischargeMoney = 99,
