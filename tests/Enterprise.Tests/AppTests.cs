@@ -3,6 +3,7 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using AlviTo;
 using App.Reporting;
@@ -49,13 +50,23 @@ namespace Enterprise.Tests
             using (var form = new frmCmd())
             {
                 form.Show();
-                form.Controls.OfType<TextBox>().First().Text = "echo app-test-output";
-                form.Controls.OfType<Button>().First().PerformClick();
+                // two lines run as the shown "a && b": the line after a failing one does not run
+                form.Controls.OfType<TextBox>().First().Text = "echo app-test-output" + Environment.NewLine + "false" + Environment.NewLine + "echo not-run";
+                var button = form.Controls.OfType<Button>().First();
                 var output = form.Controls.OfType<RichTextBox>().First();
+                // Mono's WinForms context runs on the thread that first used WinForms: without one the handler resumes
+                // on the pool and writes through the form's Invoke; it is done when it enables its button again
+                var context = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(null);
+                button.PerformClick();
+                SynchronizationContext.SetSynchronizationContext(context);
                 var clock = Stopwatch.StartNew();
-                while (!output.Text.Contains(": 0") && clock.Elapsed.TotalSeconds < 20)
+                while (!button.Enabled && clock.Elapsed.TotalSeconds < 20)
                     Application.DoEvents();
+                Assert.Contains("실행될 최종 명령: echo app-test-output && false && echo not-run", output.Text);
                 Assert.Contains("[CMD Output] app-test-output", output.Text);
+                Assert.DoesNotContain("[CMD Output] not-run", output.Text);
+                Assert.Contains("종료 코드: 1", output.Text);
                 Assert.DoesNotContain("[CMD Error]", output.Text);
             }
         }

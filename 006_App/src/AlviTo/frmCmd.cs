@@ -113,7 +113,7 @@ namespace AlviTo
                 var processStartInfo = new ProcessStartInfo
                 {
                     FileName = "cmd.exe",
-                    Arguments = $"/C \"{command}\"",
+                    Arguments = $"/C \"{combinedCommand}\"",
                     RedirectStandardOutput = true,
                     RedirectStandardError = true,
                     UseShellExecute = false,
