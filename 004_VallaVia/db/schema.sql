@@ -214,6 +214,7 @@ CREATE TABLE `bralador_db_manager` (
   `RegDate` datetime DEFAULT NULL ,
   `RegAdmin` varchar(100) DEFAULT NULL
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
+INSERT INTO `bralador_db_manager` (`AutoBackUp`, `BackUpPath`, `BackUpTerm`, `BackUpDel`, `AutoEndBackUp`, `DoubleAutoBackUp`) VALUES (1, 'C:\\', 2, 2, 0, 0);
 
 CREATE TABLE `bralador_deduct_seat` (
   `SeqNo` BIGINT(20) UNSIGNED NOT NULL AUTO_INCREMENT,

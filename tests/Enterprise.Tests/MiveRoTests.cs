@@ -102,6 +102,48 @@ INSERT INTO AdminInfo VALUES ('admin', 'adminpw', '2024-01-02 10:00:00', '2024-0
         }
 
         [Fact]
+        public void ConversionWithAMemberInfoKeyIsReadBackByTheServersFunction()
+        {
+            // MiveRo and the NPL server read MemberInfoKey from their own config file (MiveRo.exe.config), which Mono reads
+            // once a domain: a domain of its own, given such a file, runs MiveRo's start and the server's function
+            string config = SourceFile + ".config";
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"MemberInfoKey\" value=\"test-key\" /></appSettings></configuration>");
+            AppDomain keyed = AppDomain.CreateDomain("MemberInfoKey", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            Assert.Equal(0, keyed.ExecuteAssembly(typeof(ClsConvert).Assembly.Location, new[] { ShopNo.ToString(), "-1" }));
+            keyed.DoCallBack(ReadBackBirth);
+            Assert.NotEqual("2000-01-01", Scalar("select MemBirth from npl_member where MemID = 'kim01'"));
+            Assert.Equal("2000-01-01", keyed.GetData("birth"));
+            AppDomain.Unload(keyed);
+            File.Delete(config);
+        }
+
+        static void ReadBackBirth()
+        {
+            AppDomain.CurrentDomain.SetData("birth", VallaVia.HelperCommon.MemberInfos(Scalar("select MemBirth from npl_member where MemID = 'kim01'"), false));
+        }
+
+        [Fact]
+        public void AWrongArgumentPrintsTheUsage()
+        {
+            var error = new StringWriter();
+            TextWriter saved = Console.Error;
+            Console.SetError(error);
+            object exitCode = typeof(ClsConvert).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "x", "-1" } });
+            Console.SetError(saved);
+            Assert.Equal(1, exitCode);
+            Assert.StartsWith("usage: MiveRo.exe", error.ToString());
+        }
+
+        [Fact]
+        public void BackupSettingsAreSavedAndReadBack()
+        {
+            string sMsg = "";
+            Assert.True(new ClsDBFunc().SaveDBSetting(0, @"D:\Backup", 60, -1, 1, -1, "", ref sMsg), sMsg);
+            Assert.Equal(@"D:\Backup", Scalar("select BackUpPath from npl_db_manager"));
+            Assert.Equal("60", Scalar("select BackUpTerm from npl_db_manager"));
+        }
+
+        [Fact]
         public void AMissingSourceTableStopsTheConversionAndNamesIt()
         {
             Source("DROP TABLE MemberInfo");

@@ -12,14 +12,15 @@ namespace MiveRo
         static int Main(string[] args)
         {
             string sMsg = "";
-            if (args.Length < 2 || !ClsMyDBConn.getInstance.DbConnection(ref sMsg))
+            if (args.Length < 2 || !int.TryParse(args[0], out int nShopNo) || !int.TryParse(args[1], out int nTimeMoney)
+                || !ClsMyDBConn.getInstance.DbConnection(ref sMsg))
             {
-                Console.Error.WriteLine(args.Length < 2 ? "usage: MiveRo.exe <shopNo> <timeMoney>" : sMsg);
+                Console.Error.WriteLine(sMsg == "" ? "usage: MiveRo.exe <shopNo> <timeMoney>" : sMsg);
                 return 1;
             }
             FrmConvertProcess frmProcess = new FrmConvertProcess();
-            frmProcess.m_nShopNo = int.Parse(args[0]);
-            frmProcess.m_nTimeMoney = int.Parse(args[1]);
+            frmProcess.m_nShopNo = nShopNo;
+            frmProcess.m_nTimeMoney = nTimeMoney;
             ClsCommon.getInstance.SetProcessForm(frmProcess);
             Application.Run(frmProcess);
             Console.WriteLine(frmProcess.m_sMsg == "" ? "NPL DB 변환 완료." : frmProcess.m_sMsg);

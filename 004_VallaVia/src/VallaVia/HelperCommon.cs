@@ -272,7 +272,7 @@ namespace VallaVia
                 {
                     return value;
                 }
-                catch (CryptographicException)
+                catch (Exception ex) when (ex is CryptographicException || ex is ArgumentException)   // Mono 는 블록 길이가 맞지 않는 평문에 ArgumentException
                 {
                     return value;
                 }
