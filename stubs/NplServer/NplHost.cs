@@ -145,6 +145,10 @@ namespace NplServer
                         NotifySystemLog(answer["SystemLog"]);
                         reply = Merge(reply, CounterReply(answer));
                     }
+                    if (msgId == ReceiveProtocol.CMD_COUNTER_GOODS_SALE_INIT)
+                        AddGoods(reply, request);
+                    else if (msgId == ReceiveProtocol.CMD_COUNTER_GOODS_SALE)
+                        reply["Type"] = request["Type"];    // the counter tells the pre-send's answer from the real send's by it
                     session.Reply(msgId, relayToken, reply);
                     NotifyMainInfo();
                     break;
@@ -220,7 +224,8 @@ namespace NplServer
         {
             string adminName = (string)request["AdminName"] ?? "";
             var service = new MainService();
-            if (!service.GetAdminCheck(ShopNo, adminName, (string)request["Password"] ?? ""))
+            // bralador_admin.Pwd holds the encoded password, the form in which the counter's handover sends both passwords
+            if (!service.GetAdminCheck(ShopNo, adminName, HelperCommon.MD5Encode((string)request["Password"] ?? "")))
                 return new JObject { ["ResCode"] = 1, ["ResMsg"] = "관리자 이름 또는 비밀번호가 일치하지 않습니다." };
             AdminInfo admin = service.GetAdminInfo(ShopNo, adminName);
             service.SetAdminAccessDate(ShopNo, admin.AdminName, admin.AdminGradeNo, session.CounterNo);
@@ -230,6 +235,18 @@ namespace NplServer
                 ["ResCode"] = 0, ["ResMsg"] = "", ["WToken"] = Guid.NewGuid().ToString("N"), ["AdminName"] = admin.AdminName,
                 ["AuthoritySeqNo"] = admin.AdminGradeNo, ["AdminNo"] = admin.AdminNo
             };
+        }
+
+        // The goods of the goods sale window, which the native server keeps (goods stock): the shop's goods on sale at the
+        // counter, their categories, with the request's seat and barcode. A goods without a stock check has no stock figure.
+        private void AddGoods(JObject reply, JObject request)
+        {
+            string onSale = $"FROM bralador_goods WHERE ShopNo = {ShopNo} AND GoodsType IN (1, 3) AND IsDelete = 0 AND IsSale = 1 AND IsSaleCounter = 1";
+            reply["PcNo"] = request["PcNo"];
+            reply["InputBarcode"] = request["InputBarcode"];
+            reply["GoodsCategoryList"] = new JArray(Rows($"SELECT DISTINCT CategoryNo, CategoryName {onSale} ORDER BY CategoryNo"));
+            reply["GoodsList"] = new JArray(Rows($"SELECT CategoryNo, GoodsNo, GoodsName, GoodsMoney AS RealGoodsMoney, IsOption, " +
+                $"IF(IsStockCheck = 1, CAST(DisplayCount AS CHAR), '') AS GoodsCount, Barcode, IsSale, IsPOSPrinter {onSale} ORDER BY OrderBy, GoodsNo"));
         }
 
         // Seat map layout: zones, seat positions, table icons and colours of the shop. The counter has a button for

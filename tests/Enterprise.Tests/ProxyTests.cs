@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using AlraTec;
+using App.Services;
 using BRALADOR;
 using BRALADOR.CustomControl;
 using BRALADOR.Popup;
@@ -27,6 +29,8 @@ namespace Enterprise.Tests
         const string ShopKey = FrmMain.CounterRegistryPath + @"\PROXY-TEST";
         const string CounterToken = "PROXY-TEST-TOKEN";
         readonly ServerCounterJobsDatabase db;
+        readonly int savedReaderType = AppSettings.getInstance.CardReaderInfo.ReaderType;
+        readonly bool[] savedPrinterUse = (bool[])AppSettings.getInstance.PrinterUse.Clone();
         readonly string savedConnection;
         readonly NplHost host;
         Thread counterThread;
@@ -41,7 +45,7 @@ namespace Enterprise.Tests
             Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", db.ConnectionString);
             ServerCounterJobsDatabase.Run(db.ConnectionString,
                 "DELETE FROM bralador_admin WHERE ShopNo = 1; DELETE FROM bralador_pc_info WHERE ShopNo = 1; DELETE FROM bralador_pc_info_detail WHERE ShopNo = 1; DELETE FROM npl_guest_info WHERE ShopNo = 1;" +
-                "INSERT INTO bralador_admin (ShopNo, AdminNo, AdminName, AdminGradeNo, Pwd) VALUES (1, 1, 'admin', 1, 'pass1234');" +
+                "INSERT INTO bralador_admin (ShopNo, AdminNo, AdminName, AdminGradeNo, Pwd) VALUES (1, 1, 'admin', 1, MD5('pass1234'));" +
                 "INSERT INTO bralador_pc_info (ShopNo, PcNo, IP) VALUES (1, 1, '127.0.0.11'), (1, 2, '127.0.0.12');" +
                 "INSERT INTO npl_guest_info (ShopNo, MemNo, IsUse) VALUES (1, 1, 0), (1, 2, 0);");
 
@@ -92,6 +96,8 @@ namespace Enterprise.Tests
             Environment.SetEnvironmentVariable("NPL_SERVER_ADDRESS", null);
             Environment.SetEnvironmentVariable("NPL_SERVER_PORT", null);
             Environment.SetEnvironmentVariable("NPL_DB_CONNECTION", savedConnection);
+            AppSettings.getInstance.CardReaderInfo.ReaderType = savedReaderType;
+            AppSettings.getInstance.PrinterUse = savedPrinterUse;
         }
 
         T WaitFor<T>(Func<T> get)
@@ -107,6 +113,12 @@ namespace Enterprise.Tests
             }
             throw new TimeoutException();
         }
+
+        T Shown<T>(Func<T, bool> match = null) where T : Form =>
+            WaitFor(() => Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible && (match == null || match(form))));
+
+        static void Click(Form form, string text) =>
+            form.Invoke(new Action(() => form.Controls.OfType<Button>().First(button => button.Text == text).PerformClick()));
 
         static T Find<T>(Control parent) where T : Control =>
             parent.Controls.OfType<T>().Concat(parent.Controls.Cast<Control>().Select(Find<T>)).FirstOrDefault(control => control != null);
@@ -199,28 +211,98 @@ namespace Enterprise.Tests
 
         string MessageBoxText(FrmMessageBox box) => (string)box.Invoke(new Func<string>(() => Find<Label>(box).Text));
 
-        [Fact]
-        public void Goods_sold_at_the_counter_leave_the_stock_and_the_counters_payment_cancel_confirms_the_check_and_gives_them_back()
+        // Seat 1 in use, a cola on sale at the counter, the counter's terminal printing orders, and the goods sale window
+        // opened for seat 1 by the cola's barcode (the 31290 that the barcode reader sends through SendGoodsSaleRequest)
+        FrmGoodsSale OpenGoodsSale()
         {
             SeatOneInUse();
-            ServerCounterJobsDatabase.Run(db.ConnectionString, "INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsType, GoodsMoney, GoodsCount, DisplayCount, IsStockCheck, IsSale, IsDelete) VALUES (1, 31, '콜라', 1, 1500, 10, 10, 1, 1, 0)");
+            ServerCounterJobsDatabase.Run(db.ConnectionString, "REPLACE INTO bralador_pcbang_config (ShopNo, sKey, sValue) VALUES (1, 'IsGoodsMinusStock', '0');" +
+                "INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsType, GoodsMoney, GoodsCount, DisplayCount, IsStockCheck, Barcode, IsPOSPrinter, IsSale, IsSaleCounter, IsDelete) " +
+                "VALUES (1, 31, '콜라', 1, 1500, 10, 10, 1, '8801031', 1, 1, 1, 0)");
+            AppSettings.getInstance.CardReaderInfo.ReaderType = 1;
+            AppSettings.getInstance.PrinterUse[(int)PRINTER_KIND.SERVER_PRINTER] = true;
             LogIn();
+            mainForm.Invoke(new Action(() => mainForm.serverMessenger.SendGoodsListAll(mainForm.connectionHandle, mainForm.adminName, 1, "8801031")));
+            return Shown<FrmGoodsSale>();
+        }
 
-            mainForm.Invoke(new Action(() => mainForm.SendGoodsSaleRecord(new NPL_MESSAGE_GOODS_SALE_SEND
-            {
-                PcNo = 1, Type = 1, TotOrderMoney = 3000, MoneyToPay = 3000, Cash = 3000, RegDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-                GoodsOrderList = new List<NPL_MESSAGE_GOODS_SALE_INFO> { new NPL_MESSAGE_GOODS_SALE_INFO { GoodsNo = 31, GoodsName = "콜라", GoodsCount = 2, GoodsMoney = 1500 } }
-            })));
-            WaitFor(() => Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = 1 AND GoodsNo = 31") == "8");
-            string oid = Scalar("SELECT Oid FROM bralador_payment_list WHERE ShopNo = 1 AND PcNo = 1 AND Amount = 3000 AND Status = 1");
+        string ColaStock() => Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = 1 AND GoodsNo = 31");
+
+        [Fact]
+        public void Goods_sold_from_the_sale_window_are_checked_recorded_and_printed_and_the_counters_payment_cancel_gives_them_back()
+        {
+            FrmGoodsSale sale = OpenGoodsSale();
+            CALLEMEXPayDevice terminal = CALLEMEXPayDevice.Last;
+            Click(sale, "현금결제");    // the barcode put one cola in the cart
+
+            WaitFor(() => !sale.Visible);
+            Assert.Equal("9", ColaStock());
+            Assert.Contains("1.콜라[1]개", WaitFor(() => terminal.Printed.LastOrDefault()));
+            string oid = Scalar("SELECT Oid FROM bralador_payment_list WHERE ShopNo = 1 AND PcNo = 1 AND Amount = 1500 AND Status = 1");
 
             // the counter asks first (CancelType 0) and, on the server's yes, cancels (CancelType 1)
-            mainForm.Invoke(new Action(() => mainForm.SendNplServer_MSG_NPL_PAYMENT_CANCEL(0, 0, oid, 0, null, 3000, "단순변심", "", "", 0)));
-            FrmMessageBox box = WaitFor(() => Application.OpenForms.OfType<FrmMessageBox>().FirstOrDefault(form => form.Visible));
+            mainForm.Invoke(new Action(() => mainForm.SendNplServer_MSG_NPL_PAYMENT_CANCEL(0, 0, oid, 0, null, 1500, "단순변심", "", "", 0)));
+            FrmMessageBox box = Shown<FrmMessageBox>();
             Assert.Equal("결제가 취소되었습니다.\n주문번호 : " + oid, MessageBoxText(box));
             box.Invoke(new Action(box.Close));
             Assert.Equal("2", Scalar($"SELECT Status FROM bralador_payment_list WHERE ShopNo = 1 AND Oid = '{oid}'"));
-            Assert.Equal("10", Scalar("SELECT DisplayCount FROM bralador_goods WHERE ShopNo = 1 AND GoodsNo = 31"));
+            Assert.Equal("10", ColaStock());
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void A_card_sale_is_recorded_only_once_the_terminal_approves_the_card()
+        {
+            FrmGoodsSale sale = OpenGoodsSale();
+            Click(sale, "카드결제");
+            FrmCardApproval approval = Shown<FrmCardApproval>();
+            Click(approval, "승인요청");     // no card on the reader
+            WaitFor(() => (bool)approval.Invoke(new Func<bool>(() => approval.Controls.OfType<Label>().Any(label => label.Text == "카드를 읽지 못했습니다"))));
+            Assert.Equal("0", Scalar("SELECT COUNT(*) FROM bralador_payment_list WHERE ShopNo = 1"));
+            Assert.Equal("10", ColaStock());
+
+            CALLEMEXPayDevice.CardPresented = true;
+            try
+            {
+                Click(approval, "승인요청");
+                WaitFor(() => !sale.Visible);
+            }
+            finally
+            {
+                CALLEMEXPayDevice.CardPresented = false;
+            }
+            string applNo = CALLEMEXPayDevice.Last.GetResultByName("APPLNO");
+            Assert.Equal("1", Scalar($"SELECT P.PaymentType FROM bralador_payment_list P JOIN bralador_payment_detail D ON D.ShopNo = P.ShopNo AND D.Oid = P.Oid WHERE P.ShopNo = 1 AND D.ApplNo = '{applNo}'"));
+            Assert.Equal("9", ColaStock());
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void Handover_takes_both_passwords_as_the_counter_sends_them_and_hands_the_shifts_cash_on()
+        {
+            ServerCounterJobsDatabase.Run(db.ConnectionString,
+                "INSERT INTO bralador_admin (ShopNo, AdminNo, AdminName, AdminGradeNo, Pwd) VALUES (1, 2, 'staff', 1, MD5('staff1234'));" +
+                "DELETE FROM bralador_admin_handover_log WHERE ShopNo = 1; DELETE FROM bralador_report_log WHERE ShopNo = 1;" +
+                "INSERT INTO bralador_report_log (ShopNo, Cate, Amount, Cash, EndTime) VALUES (1, 10301, 1500, 1500, NOW() - INTERVAL 1 MINUTE);");   // a cola sold for cash
+            LogIn();
+
+            mainForm.Invoke(new Action(() => mainForm.serverMessenger.SendBaseInfoRequest(mainForm.connectionHandle, mainForm.adminName)));
+            foreach (string answer in new[] { "pass1234", "staff", "staff1234" })
+            {
+                Form prompt = Shown<Form>(form => form.Text == "인수인계" && !(form is FrmMessageBox));
+                prompt.Invoke(new Action(() => Find<TextBox>(prompt).Text = answer));
+                Click(prompt, "확인");
+                WaitFor(() => prompt.IsDisposed);
+            }
+            FrmMessageBox box = Shown<FrmMessageBox>();
+            Assert.Contains("상품 : 1,500 원", MessageBoxText(box));
+            Assert.Contains("다음 시재 : 1,500 원", MessageBoxText(box));
+            box.Invoke(new Action(() => ((Button)box.AcceptButton).PerformClick()));
+
+            FrmMessageBox done = Shown<FrmMessageBox>(form => form != box);
+            Assert.Equal("인수인계가 완료되었습니다.\n관리자 : staff", MessageBoxText(done));
+            done.Invoke(new Action(done.Close));
+            Assert.Equal("1500", Scalar("SELECT NextMoney FROM bralador_admin_handover_log WHERE ShopNo = 1"));
             Assert.Null(failure);
         }
 

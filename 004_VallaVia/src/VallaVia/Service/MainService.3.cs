@@ -57,7 +57,7 @@ namespace VallaVia.Service
 			query = queryManager.GetQuery(AdminHandoverLogSql.SelectHandoverReportInfo, null);
 			if(query != null)
 			{
-				var row1_Data = dbConnection.Query<dynamic>(query, new DynamicParameters(new { ShopNo = shopNo, StartDate = startDate, RegDate = regDate }));
+				var row1_Data = dbConnection.Query<dynamic>(query, new DynamicParameters(new { ShopNo = shopNo, StartDate = startDate, EndDate = regDate }));
 				foreach(var row1 in row1_Data)
 				{
 					pcMoney = (long)(HelperCommon.NullVal(row1.PcMoney, 0) + HelperCommon.NullVal(row1.RefundPcMoney, 0));
@@ -83,7 +83,7 @@ namespace VallaVia.Service
 			query = queryManager.GetQuery(AdminHandoverLogSql.SelectKioskContentsSaleInfo, null);
 			if(query != null)
 			{
-				var row1_Data = dbConnection.Query<dynamic>(query, new DynamicParameters(new { ShopNo = shopNo, StartDate = startDate, RegDate = regDate }));
+				var row1_Data = dbConnection.Query<dynamic>(query, new DynamicParameters(new { ShopNo = shopNo, StartDate = startDate, EndDate = regDate }));
 				foreach(var row1 in row1_Data)
 				{
 					kioskContentsSaleMoney = HelperCommon.NullVal(row1.KioskContentsSaleMoney, 0);

@@ -43,12 +43,12 @@ namespace App.Services
     }
 
     /// <summary>
-    /// 상품판매 전송 구분 (사전전송 후 카드승인, 실전송)
+    /// 상품판매 전송 구분 (사전전송: 서버는 확인만 한다, 카드승인 후 실전송: 서버가 기록한다)
     /// </summary>
     public enum CommunicateType
     {
-        SendData = 0,
-        PreSend = 1
+        PreSend = 0,
+        SendData = 1
     }
 
     public enum CardReaderType

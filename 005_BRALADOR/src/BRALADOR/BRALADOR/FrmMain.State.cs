@@ -785,6 +785,7 @@ namespace BRALADOR
         {
             ShowRecv<NPL_MESSAGE_HANDOVER_INFO_RECV>(strRecvMsg, r => r.ResCode, r => r.ResMsg, recv =>
             {
+                recv.NextMoney = recv.CounterBankMoney - recv.OutMoney;   // 카운터 시재에서 인출하고 남은 금액을 다음 근무자에게 넘긴다
                 if (FrmMessageBox.MsgBox(GetHandoverText(recv) + "\n\n인수인계 하시겠습니까?", this, "인수인계", MessageBoxButtons.OKCancel) == DialogResult.OK)
                 {
                     SendMemberInfo(recv.FromAdmin, recv.ToAdmin, recv.StartDate, recv.RegDate, recv.OutMoney, recv.NextMoney, recv.LossMoney, recv.Memo);

@@ -10,7 +10,7 @@ namespace BRALADOR.Popup
 {
     /// <summary>
     /// 상품판매: 상품(과 옵션)을 담아 현금 또는 카드로 판매한다.
-    /// 카드는 먼저 사전전송하고, 서버 응답 뒤 FrmMain이 카드 승인 후 실전송한다.
+    /// 판매는 먼저 사전전송(서버 확인)하고, 응답 뒤 FrmMain이 (카드면 승인 후) 실전송하며 그 응답에 이 창을 닫는다.
     /// </summary>
     public class FrmGoodsSale : FrmBasePopup
     {
@@ -143,7 +143,7 @@ namespace BRALADOR.Popup
             var send = new NPL_MESSAGE_GOODS_SALE_SEND
             {
                 PcNo = _pcNo,
-                Type = paymentType == (int)PaymentType.Card ? (int)CommunicateType.PreSend : (int)CommunicateType.SendData,
+                Type = (int)CommunicateType.PreSend,
                 TotOrderMoney = total,
                 MoneyToPay = total,
                 PaymentType = paymentType,
@@ -153,8 +153,6 @@ namespace BRALADOR.Popup
                 GoodsOrderList = _cart.ToList()
             };
             _mainForm.SendGoodsSaleRecord(send);
-            DialogResult = DialogResult.OK;
-            Close();
         }
     }
 }

@@ -84,7 +84,7 @@ namespace VallaVia.Service
                 strQry = queryManager.GetQuery(AdminHandoverLogSql.SelectHandoverReportInfo);
                 if (strQry != null)
                 {
-                    IEnumerable<dynamic> sqlResult = dbCon.Query<dynamic>(strQry, new DynamicParameters(new { ShopNo = shopNo, RecentRegDate = recentRegDate, RegDate = regDate }));
+                    IEnumerable<dynamic> sqlResult = dbCon.Query<dynamic>(strQry, new DynamicParameters(new { ShopNo = shopNo, StartDate = recentRegDate, EndDate = regDate }));
                     foreach (var element in sqlResult)
                     {
                         pcMoney = (long)HelperCommon.NullVal(element.PcMoney, 0);
@@ -122,7 +122,7 @@ namespace VallaVia.Service
                 strQry = queryManager.GetQuery(AdminHandoverLogSql.SelectKioskContentsSaleInfo);
                 if (strQry != null)
                 {
-                    IEnumerable<dynamic> sqlResult = dbCon.Query<dynamic>(strQry, new DynamicParameters(new { ShopNo = shopNo, RecentRegDate = recentRegDate, RegDate = regDate }));
+                    IEnumerable<dynamic> sqlResult = dbCon.Query<dynamic>(strQry, new DynamicParameters(new { ShopNo = shopNo, StartDate = recentRegDate, EndDate = regDate }));
                     foreach (var element in sqlResult)
                     {
                         kioskContentsSaleMoney = (long)HelperCommon.NullVal(element.KioskContentsSaleMoney, 0);
