@@ -114,6 +114,9 @@ namespace NplServer
                     session.Reply(msgId, relayToken, login);
                     if ((int)login["ResCode"] == 0)
                     {
+                        // the admin's authorities, those of the admin's grade (31346, the counter's NPL_MNG_MSG_COUNTER_AUTHORITY_NOTIFY)
+                        session.Notify(31346, new JObject { ["ShopNo"] = ShopNo, ["AuthorityList"] = new JArray(Rows(
+                            $"SELECT AdminGradeNo, AuthorityCode AS AuthCode FROM bralador_admin_grade_authority WHERE ShopNo = {ShopNo} AND AdminGradeNo = {(int)login["AuthoritySeqNo"]}")) });
                         session.Notify(MSG_NPL_MAIN_INFO_SETTING_NOTIFY, MainInfoSetting());
                         session.Notify(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, MainInfoData());
                     }

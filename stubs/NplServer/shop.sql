@@ -13,3 +13,9 @@ INSERT INTO npl_member_grade (ShopNo, GradeNo, GradeName) VALUES (1, 1, '비회�
 INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemBirthYear, MemSex) VALUES (1, 1001, 'kim', '김하나', 2, 1990, 1), (1, 1002, 'lee', '이두리', 2, 1995, 2);
 INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsCount, CategoryNo, CategoryName, GoodsType, GoodsMoney, IsSale, IsSaleCounter) VALUES
   (1, 1, '라면', 20, 1, '식품', 1, 3000, 1, 1), (1, 2, '콜라', 30, 2, '음료', 1, 2000, 1, 1), (1, 3, '1시간 이용권', 0, 3, '이용권', 2, 1000, 1, 1);
+-- The owner grade's authorities: every code the counter checks (AuthorityMap), sent to the counter after a login (31346).
+INSERT INTO bralador_admin_grade_authority (ShopNo, AdminGradeNo, AuthorityCode) VALUES
+  (1, 1, 'M01-001'), (1, 1, 'M01-003'), (1, 1, 'M01-004'), (1, 1, 'M01-005'), (1, 1, 'M01-009'), (1, 1, 'M01-010'), (1, 1, 'M01-011'), (1, 1, 'M01-012'),
+  (1, 1, 'M01-013'), (1, 1, 'M01-014'), (1, 1, 'M01-015'), (1, 1, 'M01-016'), (1, 1, 'M01-017'), (1, 1, 'M01-018'), (1, 1, 'M01-019'), (1, 1, 'M01-020'),
+  (1, 1, 'M01-021'), (1, 1, 'M01-022'), (1, 1, 'M01-023'), (1, 1, 'M01-024'), (1, 1, 'M01-025'), (1, 1, 'M01-026'), (1, 1, 'M01-027'), (1, 1, 'M01-030'),
+  (1, 1, 'M01-034'), (1, 1, 'M01-035'), (1, 1, 'M01-036'), (1, 1, 'M01-037'), (1, 1, 'M01-038'), (1, 1, 'M01-039'), (1, 1, 'M01-041'), (1, 1, 'M01-044');

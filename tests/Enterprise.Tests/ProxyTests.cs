@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BRALADOR;
@@ -241,6 +243,33 @@ namespace Enterprise.Tests
 
             Assert.Equal(501, WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[1].MemNo))));
             Assert.Equal(((int)PcUseState.PCUSING).ToString(), Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = 1 AND PcNo = 1 AND sKey = 'UseState'"));
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void A_seat_right_clicked_on_the_seat_map_shows_its_detail_and_its_menus_pause_reaches_the_database_with_the_admins_authority()
+        {
+            SeatOneInUse();
+            // the seat map shows the seats of a zone in use
+            ServerCounterJobsDatabase.Run(db.ConnectionString, "DELETE FROM bralador_zone WHERE ShopNo = 1; DELETE FROM bralador_admin_grade_authority WHERE ShopNo = 1 AND AuthorityCode = 'M01-003';" +
+                "INSERT INTO bralador_zone (ShopNo, ZoneNo, ZoneName, IsUse, StartPcNo, EndPcNo) VALUES (1, 1, 'A', 1, 1, 2);" +
+                "INSERT INTO bralador_admin_grade_authority (ShopNo, AdminGradeNo, AuthorityCode) VALUES (1, 1, 'M01-003');");
+            LogIn();
+
+            // as a user's right click and menu click (BeginInvoke: a refused command's message box would block Invoke)
+            mainForm.BeginInvoke(new Action(() =>
+            {
+                PcTableViewPanel seatMap = Find<PcTableViewPanel>(mainForm);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(seatMap, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 20, 20, 0) });
+                seatMap.ContextMenuStrip.Show(seatMap, new Point(20, 20));
+                seatMap.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().First(item => item.Text == "일시정지").PerformClick();
+            }));
+
+            WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[1].UseState)) == (int)PcUseState.PCPAUSE);
+            Assert.Equal(((int)PcUseState.PCPAUSE).ToString(), Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = 1 AND PcNo = 1 AND sKey = 'UseState'"));
+            // the seat's detail (31110) fills the main window's seat detail
+            Assert.Equal("1", (string)mainForm.Invoke(new Func<string>(() => mainForm.Controls.Find("lblDetailPcNo", true)[0].Text)));
+            WaitFor(() => (string)mainForm.Invoke(new Func<string>(() => mainForm.Controls.Find("lblDetailStartTime", true)[0].Text)) != "");
             Assert.Null(failure);
         }
 }

@@ -2339,6 +2339,7 @@ namespace BRALADOR
             FormClosing += OnFormClosing;
             Load += OnFormShown;
             Shown += OnUnusedEvent;
+            KeyPreview = true;
             KeyPress += OnFormKeyPress;
             Resize += LayoutControls;
             detailHost.ResumeLayout(false);

@@ -105,6 +105,7 @@ namespace BRALADOR
             contextMenu.Opening += OnContextMenuOpening;
 
             mainTableView2.MainForm = this;
+            mainTableView2.customPanel._mainForm = this;
             positionModeIcon.Tag = "T";
             freePositionIcon.Tag = "F";
 
@@ -327,10 +328,11 @@ namespace BRALADOR
 
         internal string GetTopButtonString()
         {
+            // 구역 버튼의 Visible 은 자리배치 패널이 보이기 전(처음 값을 잡을 때)에는 늘 false 라 비교에 넣지 않는다
             string info = positionModeIcon.Tag?.ToString() ?? "";
             foreach (Control zoneButton in new Control[] { zone1Button, zone2Button, zone3Button, zone4Button, zone5Button, zone6Button })
             {
-                info += "|" + zoneButton.Text + ":" + zoneButton.Tag + ":" + zoneButton.Visible;
+                info += "|" + zoneButton.Text + ":" + zoneButton.Tag;
             }
             return info;
         }

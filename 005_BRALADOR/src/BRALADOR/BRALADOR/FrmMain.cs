@@ -335,6 +335,7 @@ namespace BRALADOR
                         return;
                     }
                     pcZoneInfoList.Clear();
+                    pcZoneInfoList.AddRange(AppSettings.getInstance.ZoneInfoList);
                     localZoneInfo = AppSettings.getInstance.LocalZone;
 
                     mainTableView = new MainTableView(true, this);
