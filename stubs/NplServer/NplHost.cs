@@ -320,13 +320,15 @@ namespace NplServer
                 };
                 foreach (string field in SeatUseInfoFields.Where(field => useInfo[field] != null))
                     seat[field] = useInfo[field];
+                if ((int?)pc["Trouble"] == 1 && ((int?)seat["UseState"] ?? 0) == (int)PcUseState.PCEND)
+                    seat["UseState"] = (int)PcUseState.PCTROUBLE;   // a seat under repair that nobody uses shows as such
                 pcInfoList.Add(seat);
             }
             return pcInfoList;
         }
 
         private List<JObject> Pcs() =>
-            Rows($"SELECT PcNo, IP, Connected, Reserve, IsReserveSeat, AdminLogin, `Character`, `Left`, `Top`, TableColor FROM bralador_pc_info WHERE ShopNo = {ShopNo} ORDER BY PcNo");
+            Rows($"SELECT PcNo, IP, Connected, Trouble, Reserve, IsReserveSeat, AdminLogin, `Character`, `Left`, `Top`, TableColor FROM bralador_pc_info WHERE ShopNo = {ShopNo} ORDER BY PcNo");
 
         // The seat's use info and paid games: {PcUseInfo, PaidGameUseList, ...}.
         private JObject SeatUseInfo(int pcNo) =>
