@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using BRALADOR;
 using BRALADOR.CustomControl;
 using BRALADOR.Popup;
+using NPL.Popup;
 using NplServer;
 using VallaVia;
 using VallaVia.Model;
@@ -104,6 +105,11 @@ namespace Enterprise.Tests
         {
             WaitFor(() => login != null && login.IsHandleCreated && login.Visible);
             WaitFor(() => (bool)login.Invoke(new Func<bool>(() => Find<ctrlLoginShopItem>(login)?.Controls.OfType<Label>().Any(label => label.Text == "2") == true)));
+            PickShopAndSendLogin(password);
+        }
+
+        void PickShopAndSendLogin(string password)
+        {
             login.Invoke(new Action(() => mainForm.ShopConnection(mainForm.proxyConnections.Keys.First())));
             WaitFor(() => (bool)login.Invoke(new Func<bool>(() => Find<ComboBox>(login).Visible && Find<ComboBox>(login).Items.Count > 0)));
             login.Invoke(new Action(() =>
@@ -140,6 +146,49 @@ namespace Enterprise.Tests
             Assert.Null(failure);
             Assert.Equal("admin", mainForm.AdminName);
             Assert.Equal("127.0.0.12", mainForm.TpcInfoList[2].IP);
+        }
+
+        // Web menus opened on the counter's thread as its menu buttons open them; a message posted there as their page posts it.
+        FrmWebView[] OpenMenus(params string[] names) => (FrmWebView[])mainForm.Invoke(new Func<FrmWebView[]>(() => names.Select(name =>
+        {
+            var web = new FrmWebView(mainForm, name, "http://127.0.0.1/" + name) { Text = name };
+            web.Show();
+            return web;
+        }).ToArray()));
+
+        static void PostFromPage(FrmWebView web, string json) => web.BeginInvoke(new Action(() => web.WebView.PostWebMessageFromPage(json)));
+
+        [Fact]
+        public void After_a_logout_from_a_web_menu_the_shop_asks_the_server_for_its_admins_again_and_the_admin_logs_in_again()
+        {
+            LogIn();
+            FrmWebView shop = OpenMenus("매장").Single();
+            PostFromPage(shop, "{\"MsgID\":1032,\"Data\":null}");
+            login = WaitFor(() => Application.OpenForms.OfType<FrmLogin>().FirstOrDefault(form => form.Visible));
+            Assert.True(shop.IsDisposed);
+
+            PickShopAndSendLogin("pass1234");   // the shop stays connected: only an admin list asked for again opens the login input
+            WaitFor(() => (bool)mainForm.Invoke(new Func<bool>(() => mainForm.Visible)));
+            Assert.Equal("admin", mainForm.AdminName);
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void Admin_change_from_a_web_menu_logs_the_admin_in_again_and_closes_the_open_menus()
+        {
+            LogIn();
+            FrmWebView[] menus = OpenMenus("매장", "결제", "주문내역", "더보기");
+            PostFromPage(menus[0], "{\"MsgID\":1035,\"Data\":null}");
+            FrmAdminChange change = WaitFor(() => Application.OpenForms.OfType<FrmAdminChange>().FirstOrDefault(form => form.Visible));
+            change.Invoke(new Action(() =>
+            {
+                Find<TextBox>(change).Text = "pass1234";
+                ((Button)change.AcceptButton).PerformClick();
+            }));
+
+            WaitFor(() => menus.All(menu => menu.IsDisposed) && !change.Visible);
+            Assert.True(mainForm.Visible);
+            Assert.Null(failure);
         }
 
         [Fact]

@@ -55,9 +55,9 @@ namespace App.Services
         public static bool IsFormOpen(string text, bool modalOnly) => !cbl(text, modalOnly);
 
         /// <summary>
-        /// 다른 작업 창(anyForm이면 모든 창, 아니면 모달 창)이 없는지
+        /// 다른 작업 창(anyForm이면 모든 창, 아니면 모달 창)이 없는지, 관리자 목록을 기다리는 로그인 창은 세지 않는다
         /// </summary>
-        public static bool IsIdle(string text, bool anyForm) => !cbl(text, !anyForm);
+        public static bool IsIdle(string text, bool anyForm) => !Application.OpenForms.Cast<Form>().Any(f => !f.IsDisposed && !(f is BRALADOR.FrmLogin) && (text == "" || f.Text == text) && (anyForm || f.Modal));
 
         /// <summary>
         /// 같은 제목의 창이 이미 떠 있으면 앞으로 가져오고 true

@@ -212,7 +212,7 @@ namespace BRALADOR
 
                                     RefreshPopup();
                                     
-                                    foreach(Form item in Application.OpenForms)
+                                    foreach(Form item in Application.OpenForms.Cast<Form>().ToList())
                                     {
                                         if (item.Text == "로그인")
                                         {
@@ -221,8 +221,8 @@ namespace BRALADOR
                                         }
                                         else if (item.Text == "관리자 변경")
                                         {
+                                            item.Close();   // 모달 창이 떠 있는 동안 다른 창은 닫히지 않는다
                                             CloseFormsAll();
-                                            item.Close();
                                         }
                                     }
                                 }
