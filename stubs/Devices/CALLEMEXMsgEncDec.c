@@ -1,7 +1,8 @@
 /* Stand-in for CALLEMEXMsgEncDec.dll, the VAN (card/easy-pay) message library of the counter:
    CALLEMEXTransaction sends a request telegram over TCP and reads the answer; CALLEMEXMsgEncDec encodes or
    decodes a telegram (here: copied unchanged); CALLEMEXLogPathSet names its log file. The VAN server address
-   the caller passes is replaced by the setting CALLEMEX_VAN_ADDRESS (default 127.0.0.1). */
+   the caller passes is replaced by the setting CALLEMEX_VAN_ADDRESS (default 127.0.0.1), its port by CALLEMEX_VAN_PORT
+   if set (the VAN stand-in stubs/Van listens there). */
 #include <arpa/inet.h>
 #include <errno.h>
 #include <netinet/in.h>
@@ -33,13 +34,13 @@ int CALLEMEXMsgEncDec(int nType, const char *strSndData, int nSndLen, unsigned c
 /* Returns the bytes received (> 0), or -1 connect failed, -2 send failed, -3 nothing received. */
 int CALLEMEXTransaction(const char *strIP, int nPort, const char *strSnd, int nSndLen, unsigned char *strOutData)
 {
-    const char *address = getenv("CALLEMEX_VAN_ADDRESS");
+    const char *address = getenv("CALLEMEX_VAN_ADDRESS"), *port = getenv("CALLEMEX_VAN_PORT");
     struct sockaddr_in server;
     struct timeval timeout = { 10, 0 };
     (void)strIP;
     memset(&server, 0, sizeof server);
     server.sin_family = AF_INET;
-    server.sin_port = htons((unsigned short)nPort);
+    server.sin_port = htons((unsigned short)(port && *port ? atoi(port) : nPort));
     if (inet_pton(AF_INET, address && *address ? address : "127.0.0.1", &server.sin_addr) != 1)
         return -1;
 

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using System.Reflection;
 using System.Windows.Forms;
 using App.Services;
@@ -112,43 +108,6 @@ namespace Enterprise.Tests
                 Assert.Equal(Enumerable.Range(1, 10), view.GetSelectedPcs());
             }
             settings.UpdateViewInfo(saved.TotalPcCount, saved.DisplayType, saved.ZoneInfoList, saved.PcPositionList, saved.BlockPositionList);
-        }
-        [Fact]
-        public void RenlarenPayAuthSendsALengthPrefixedTelegramAndReturnsTheVanAnswer()
-        {
-            var van = new TcpListener(IPAddress.Loopback, 31218);
-            van.Start();
-            try
-            {
-                Task<string> request = Task.Run(() =>
-                {
-                    using (TcpClient client = van.AcceptTcpClient())
-                    {
-                        NetworkStream stream = client.GetStream();
-                        var telegram = new StringBuilder();
-                        var buffer = new byte[1024];
-                        int n;
-                        while ((telegram.Length < 4 || telegram.Length < 4 + int.Parse(telegram.ToString(0, 4))) && (n = stream.Read(buffer, 0, buffer.Length)) > 0)
-                            telegram.Append(Encoding.ASCII.GetString(buffer, 0, n));
-                        stream.Write(Encoding.ASCII.GetBytes("0000APPROVED"), 0, 12);
-                        client.Client.Shutdown(SocketShutdown.Send);
-                        while (stream.Read(buffer, 0, buffer.Length) > 0) { }
-                        return telegram.ToString();
-                    }
-                });
-                string response = "";
-                Assert.True(RenlarenPayGateway.SendRenlarenPayAuth("000123", "CAT01", "1234567890", ref response), response);
-                Assert.StartsWith("0000APPROVED", response);
-
-                string sent = request.Result;
-                Assert.Equal(sent.Length - 4, int.Parse(sent.Substring(0, 4)));
-                Assert.StartsWith("POS0200000123" + "90NMDW\u001cCAT01\u001c1234567890\u001c", sent.Substring(4));
-                Assert.EndsWith("\u001c\r", sent);
-            }
-            finally
-            {
-                van.Stop();
-            }
         }
         [Fact]
         public void ChatPopupHoldsServerMessagesUntilThePageHasLoaded()

@@ -12,6 +12,8 @@ using App.Services;
 using BRALADOR;
 using BRALADOR.Popup;
 using NPL.Popup;
+using NPL.Popup.Auth;
+using Van;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -203,30 +205,56 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void RenlarenPayCancelTelegramCarriesAmountAndTaxAndTheVanAnswerComesBack()
+        public void NaverPayAuthFromThePageIsRefusedByTheVanAndOnlyAnApprovalGivesThePageTheNumbers()
         {
-            var van = new TcpListener(IPAddress.Loopback, 31218);
+            var van = new VanServer(31218);
             van.Start();
             try
             {
-                Task<string> request = Task.Run(() =>
+                using (var web = new FrmWebView(null, "더보기", "http://127.0.0.1/more"))
                 {
-                    using (TcpClient client = van.AcceptTcpClient())
+                    string refusal = null;
+                    Action<FrmRenlarenPayAuth> fillIn = auth =>
                     {
-                        NetworkStream stream = client.GetStream();
-                        string length = Encoding.ASCII.GetString(ReadFully(stream, 4));
-                        string telegram = length + Encoding.ASCII.GetString(ReadFully(stream, int.Parse(length)));
-                        byte[] answer = Encoding.ASCII.GetBytes("0011POS04210000");
-                        stream.Write(answer, 0, answer.Length);
-                        return telegram;
-                    }
-                });
+                        TextBox[] inputs = auth.Controls.OfType<TextBox>().ToArray();
+                        inputs[0].Text = "1234567890";
+                        inputs[1].Text = "CAT01";
+                        Click(auth, "확인");
+                    };
+                    WhenShown<FrmMessageBox>(box => { refusal = box.Controls.OfType<Label>().Single().Text; box.Close(); });
+                    WhenShown<FrmRenlarenPayAuth>(auth => { fillIn(auth); Click(auth, "취소"); });   // a refused auth leaves the dialog open
+                    web.WebView.PostWebMessageFromPage("{\"MsgID\":1030,\"Data\":null}");
+
+                    Assert.Equal("네이버페이 인증에 실패하였습니다.\nDECLINED\nthe VAN stand-in approves nothing", refusal);
+                    Assert.Contains("\"Data\":{\"BusinessNo\":null,\"TerminalNo\":null}", web.WebView.CoreWebView2.PostedMessages.Last());
+                    Assert.Matches("^(\\d{4})POS0200\\d{6}90NMDW\u001cCAT01\u001c1234567890\u001c\\d{8}\u001c\\d{6}\u001c\r$", van.Telegrams.Single());
+                    Assert.Equal(van.Telegrams[0].Length - 4, int.Parse(van.Telegrams[0].Substring(0, 4)));
+
+                    van.Approve = true;
+                    WhenShown(fillIn);
+                    web.WebView.PostWebMessageFromPage("{\"MsgID\":1030,\"Data\":null}");
+                    Assert.Contains("\"Data\":{\"BusinessNo\":\"1234567890\",\"TerminalNo\":\"CAT01\"}", web.WebView.CoreWebView2.PostedMessages.Last());
+                }
+            }
+            finally
+            {
+                van.Stop();
+            }
+        }
+
+        [Fact]
+        public void RenlarenPayCancelTelegramCarriesAmountAndTaxAndTheVanAnswerComesBack()
+        {
+            var van = new VanServer(31218) { Approve = true };
+            van.Start();
+            try
+            {
                 string response = "";
                 Assert.True(RenlarenPayGateway.SendRenlarenPayCancelData("000124", "CAT01", "OTC9", "30001234", "261210", 11000, ref response), response);
-                Assert.StartsWith("0011POS04210000", response);
+                Assert.Equal("00", response.Split('\u001c')[2]);   // the code the payment cancel checks
                 string body = "POS0420000124" + "11NMDW\u001cCAT01\u001c02\u001cOTC9\u001c00\u001c000000011000\u001c00000000\u001c00001000\u001c30001234\u001c261210\u001c"
                     + new string(' ', 16) + "\u001c\r";
-                Assert.Equal(body.Length.ToString("D4") + body, request.Result);
+                Assert.Equal(body.Length.ToString("D4") + body, van.Telegrams.Single());
             }
             finally
             {

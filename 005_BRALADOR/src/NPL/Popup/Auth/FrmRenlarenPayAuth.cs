@@ -35,6 +35,13 @@ namespace NPL.Popup.Auth
                     ok = false;
                     response = "CALLEMEXMsgEncDec 모듈을 찾을 수 없습니다.";
                 }
+                // VAN 응답은 결제취소와 같은 전문: 세 번째 필드가 응답코드("00" 승인), 13·14번째가 메시지
+                string[] vomData = response.Split('\u001C');
+                if (ok && (vomData.Length < 14 || vomData[2] != "00"))
+                {
+                    ok = false;
+                    response = vomData.Length < 14 ? response : vomData[12] + "\n" + vomData[13];
+                }
                 if (!ok)
                 {
                     BRALADOR.Popup.FrmMessageBox.MsgBox("네이버페이 인증에 실패하였습니다.\n" + response, this, "알림", MessageBoxButtons.OK);
