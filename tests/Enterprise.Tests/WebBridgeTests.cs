@@ -243,6 +243,22 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void FileSendOfAMissingFileSaysSoAndOpensNoSendState()
+        {
+            using (var send = new FrmFileExecuteAndSend(null, "/tmp", new System.Collections.Generic.List<int> { 3 }))
+            {
+                send.Show();
+                send.Controls.OfType<TextBox>().First().Text = "/tmp/no-such-file.bin";
+                string said = null;
+                WhenShown<FrmMessageBox>(box => { said = box.Controls.OfType<Label>().Single().Text; box.Close(); });
+                Click(send, "전송");
+
+                Assert.Equal("파일을 전송하지 못하였습니다.\n/tmp/no-such-file.bin", said);
+                Assert.Empty(Application.OpenForms.OfType<FrmFileSendState>());
+            }
+        }
+
+        [Fact]
         public void RenlarenPayCancelTelegramCarriesAmountAndTaxAndTheVanAnswerComesBack()
         {
             var van = new VanServer(31218) { Approve = true };

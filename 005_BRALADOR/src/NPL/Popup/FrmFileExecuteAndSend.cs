@@ -45,7 +45,11 @@ namespace NPL.Popup
             try
             {
                 Win32Api.OpenSend(0);
-                Win32Api.StartFileSend(txtFile.Text + "|" + txtDownloadPath.Text + "|" + string.Join(",", _pcNoList));
+                if (Win32Api.StartFileSend(txtFile.Text + "|" + txtDownloadPath.Text + "|" + string.Join(",", _pcNoList)) != 0)
+                {
+                    BRALADOR.Popup.FrmMessageBox.MsgBox("파일을 전송하지 못하였습니다.\n" + txtFile.Text, this, "알림", MessageBoxButtons.OK);
+                    return false;
+                }
             }
             catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
             {
