@@ -24,6 +24,8 @@ namespace NplServer
         public const int MSG_NPL_MAIN_INFO_SETTING_NOTIFY = 31100;
         public const int MSG_NPL_MAIN_SYSTEMLOG_ADD = 31304;
         public const int MSG_NPL_MAIN_SHOP_PC_USE_INFO = 31315;
+        public const int MSG_NPL_MAIN_FREE_LOGIN_CHECK = 31309;
+        public const int MSG_NPL_COUNTER_AUTHORITY_NOTIFY = 31346;
         private const int ZoneCount = 6;
 
         // Seat fields the counter's seat map reads from the seat's use info (PcInfoDetail).
@@ -115,7 +117,7 @@ namespace NplServer
                     if ((int)login["ResCode"] == 0)
                     {
                         // the admin's authorities, those of the admin's grade (31346, the counter's NPL_MNG_MSG_COUNTER_AUTHORITY_NOTIFY)
-                        session.Notify(31346, new JObject { ["ShopNo"] = ShopNo, ["AuthorityList"] = new JArray(Rows(
+                        session.Notify(MSG_NPL_COUNTER_AUTHORITY_NOTIFY, new JObject { ["ShopNo"] = ShopNo, ["AuthorityList"] = new JArray(Rows(
                             $"SELECT AdminGradeNo, AuthorityCode AS AuthCode FROM bralador_admin_grade_authority WHERE ShopNo = {ShopNo} AND AdminGradeNo = {(int)login["AuthoritySeqNo"]}")) });
                         session.Notify(MSG_NPL_MAIN_INFO_SETTING_NOTIFY, MainInfoSetting());
                         session.Notify(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, MainInfoData());
@@ -129,6 +131,12 @@ namespace NplServer
                     break;
                 case MSG_NPL_MAIN_SHOP_PC_USE_INFO:
                     session.Reply(msgId, relayToken, ShopPcUse());
+                    break;
+                case MSG_NPL_MAIN_FREE_LOGIN_CHECK:
+                    // of the asked seats, those free for a free use login: nobody on it, not under repair or in admin login
+                    var free = new HashSet<int>(Seats().Where(seat => ((int?)seat["UseState"] ?? 0) == 0 && (int?)seat["AdminLogin"] != 1).Select(seat => (int)seat["PcNo"]));
+                    session.Reply(msgId, relayToken, new JObject { ["ResCode"] = 0, ["ResMsg"] = "",
+                        ["PcNoList"] = new JArray(request["PcNoList"]?.Children<JObject>().Where(pc => free.Contains((int)pc["PcNo"]))) });
                     break;
                 default:
                     if (!counterCommands.Contains(msgId))
