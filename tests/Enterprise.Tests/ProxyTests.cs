@@ -403,5 +403,28 @@ namespace Enterprise.Tests
             WaitFor(() => (string)mainForm.Invoke(new Func<string>(() => mainForm.Controls.Find("lblDetailStartTime", true)[0].Text)) != "");
             Assert.Null(failure);
         }
+
+        [Fact]
+        public void A_wait_member_dropped_on_a_seat_of_the_seat_map_starts_on_that_seat()
+        {
+            ServerCounterJobsDatabase.Run(db.ConnectionString, "DELETE FROM bralador_zone WHERE ShopNo = 1; DELETE FROM bralador_member WHERE ShopNo = 1; DELETE FROM npl_wait_member WHERE ShopNo = 1;" +
+                "INSERT INTO bralador_zone (ShopNo, ZoneNo, ZoneName, IsUse, StartPcNo, EndPcNo) VALUES (1, 1, 'A', 1, 1, 2);" +
+                "INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemStatus, IsDelete) VALUES (1, 502, 'LEE', '이손님', 2, 1, 0);" +
+                "INSERT INTO npl_wait_member (ShopNo, VisitKey, TicketKey, MemNo, MemName, GradeNo, TicketNo, TicketName, RegDate) VALUES (1, 'V502', '', 502, '이손님', 2, 0, '', NOW());");
+            LogIn();
+
+            // as the wait list's drag (OnGridMouseMove) drops it on seat 1
+            mainForm.BeginInvoke(new Action(() =>
+            {
+                PcTableViewPanel seatMap = Find<PcTableViewPanel>(mainForm);
+                Point seat = seatMap.PointToScreen(new Point(20, 20));
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(seatMap,
+                    new object[] { new DragEventArgs(new DataObject("1|이손님|502|2|-"), 0, seat.X, seat.Y, DragDropEffects.Move, DragDropEffects.Move) });
+            }));
+
+            Assert.Equal(502, WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[1].MemNo))));
+            Assert.Equal("0", Scalar("SELECT COUNT(*) FROM npl_wait_member WHERE ShopNo = 1"));
+            Assert.Null(failure);
+        }
 }
 }

@@ -477,7 +477,7 @@ namespace BRALADOR
             serverMessenger.SendPcCalcEnd(connectionHandle, adminName, calcTime, pcMemnoList);
         }
 
-        private void CancelUsageEnd(int gradeNo, int memberNo, string memberName, int pcNo, int newPcNo)
+        internal void CancelUsageEnd(int gradeNo, int memberNo, string memberName, int pcNo, int newPcNo)
         {
             if (!authority.IsAuthorityFromName("메인-사용종료취소"))
             {
