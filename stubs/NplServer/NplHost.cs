@@ -134,7 +134,7 @@ namespace NplServer
                     break;
                 case MSG_NPL_MAIN_FREE_LOGIN_CHECK:
                     // of the asked seats, those free for a free use login: nobody on it, not under repair or in admin login
-                    var free = new HashSet<int>(Seats().Where(seat => ((int?)seat["UseState"] ?? 0) == 0 && (int?)seat["AdminLogin"] != 1).Select(seat => (int)seat["PcNo"]));
+                    var free = new HashSet<int>(Seats().Where(seat => ((int?)seat["UseState"] ?? 0) == (int)PcUseState.PCEND && (int?)seat["AdminLogin"] != 1).Select(seat => (int)seat["PcNo"]));
                     session.Reply(msgId, relayToken, new JObject { ["ResCode"] = 0, ["ResMsg"] = "",
                         ["PcNoList"] = new JArray(request["PcNoList"]?.Children<JObject>().Where(pc => free.Contains((int)pc["PcNo"]))) });
                     break;
