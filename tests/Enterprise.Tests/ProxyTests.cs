@@ -14,6 +14,7 @@ using BRALADOR.Popup;
 using Microsoft.Win32;
 using NPL.Popup;
 using NplServer;
+using Van;
 using VallaVia;
 using VallaVia.Model;
 using VallaVia.Service;
@@ -231,14 +232,16 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Free_login_of_a_seat_from_the_counters_sender_starts_the_seat_in_the_database_and_on_the_seat_map()
+        public void Free_login_of_two_seats_from_the_counters_sender_starts_each_on_a_guest_card_of_its_own_in_the_database_and_on_the_seat_map()
         {
             LogIn();
-            mainForm.Invoke(new Action(() => mainForm.serverMessenger.SendFreeLogin(mainForm.connectionHandle, mainForm.adminName, new List<NPL_MESSAGE_PCNO> { new NPL_MESSAGE_PCNO { PcNo = 2 } }, 60)));
+            mainForm.Invoke(new Action(() => mainForm.serverMessenger.SendFreeLogin(mainForm.connectionHandle, mainForm.adminName, new List<NPL_MESSAGE_PCNO> { new NPL_MESSAGE_PCNO { PcNo = 1 }, new NPL_MESSAGE_PCNO { PcNo = 2 } }, 60)));
 
-            int memNo = WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[2].MemNo)));
+            int memNo = WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[1].MemNo > 0 ? mainForm.TpcInfoList[2].MemNo : 0)));
             Assert.Equal(memNo.ToString(), Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = 1 AND PcNo = 2 AND sKey = 'MemNo'"));
-            Assert.Equal(0, mainForm.TpcInfoList[1].MemNo);
+            // each seat takes a guest card of its own, marked in use
+            Assert.NotEqual(memNo, mainForm.TpcInfoList[1].MemNo);
+            Assert.Equal("2", Scalar("SELECT COUNT(*) FROM npl_guest_info WHERE ShopNo = 1 AND IsUse = 1"));
             Assert.Null(failure);
         }
     
@@ -425,6 +428,82 @@ namespace Enterprise.Tests
             Assert.Equal(502, WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[1].MemNo))));
             Assert.Equal("0", Scalar("SELECT COUNT(*) FROM npl_wait_member WHERE ShopNo = 1"));
             Assert.Null(failure);
+        }
+
+        // Seat 1 in use on the seat map of zone A (seats 1 and 2) after a login
+        PcTableViewPanel SeatMapWithSeatOneInUse()
+        {
+            SeatOneInUse();
+            ServerCounterJobsDatabase.Run(db.ConnectionString, "DELETE FROM bralador_zone WHERE ShopNo = 1; UPDATE bralador_pc_info SET `Left` = 100 WHERE ShopNo = 1 AND PcNo = 2;" +
+                "INSERT INTO bralador_zone (ShopNo, ZoneNo, ZoneName, IsUse, StartPcNo, EndPcNo) VALUES (1, 1, 'A', 1, 1, 2);");
+            LogIn();
+            return (PcTableViewPanel)mainForm.Invoke(new Func<PcTableViewPanel>(() => Find<PcTableViewPanel>(mainForm)));
+        }
+
+        static void Mouse(PcTableViewPanel seatMap, string handler, MouseButtons button, int pcNo)
+        {
+            var seat = (Rectangle)typeof(PcTableViewPanel).GetMethod("NodeRect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(seatMap, new object[] { pcNo });
+            typeof(PcTableViewPanel).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(seatMap, new object[] { new MouseEventArgs(button, 1, seat.X + 5, seat.Y + 5, 0) });
+        }
+
+        [Fact]
+        public void A_seat_in_use_dragged_onto_another_seat_moves_its_user_there()
+        {
+            PcTableViewPanel seatMap = SeatMapWithSeatOneInUse();
+            seatMap.BeginInvoke(new Action(() =>
+            {
+                Mouse(seatMap, "OnMouseDown", MouseButtons.Left, 1);
+                Mouse(seatMap, "OnMouseUp", MouseButtons.Left, 2);
+            }));
+
+            Assert.Equal(501, WaitFor(() => (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[2].MemNo))));
+            Assert.Equal("501", Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = 1 AND PcNo = 2 AND sKey = 'MemNo'"));
+            Assert.Equal(0, (int)mainForm.Invoke(new Func<int>(() => mainForm.TpcInfoList[1].MemNo)));
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void Use_history_from_the_seat_menu_shows_the_seat_users_tickets()
+        {
+            PcTableViewPanel seatMap = SeatMapWithSeatOneInUse();
+            seatMap.BeginInvoke(new Action(() =>
+            {
+                Mouse(seatMap, "OnMouseDown", MouseButtons.Right, 1);
+                seatMap.ContextMenuStrip.Show(seatMap, new Point(20, 20));
+                seatMap.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().First(item => item.Text == "이용내역").PerformClick();
+            }));
+
+            FrmMemberUseInfo useInfo = Shown<FrmMemberUseInfo>();
+            ListView tickets = (ListView)useInfo.Invoke(new Func<ListView>(() => Find<TabControl>(useInfo).TabPages["요금"].Controls.OfType<ListView>().Single()));
+            Assert.Equal("2시간", (string)useInfo.Invoke(new Func<string>(() => tickets.Items[0].Text)));
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void A_pages_cancel_of_a_kakao_pay_payment_sends_the_kakao_cancel_to_the_van_and_shows_its_refusal()
+        {
+            SeatOneInUse();
+            ServerCounterJobsDatabase.Run(db.ConnectionString, "REPLACE INTO bralador_pcbang_config (ShopNo, sKey, sValue) VALUES (1, 'KakaoPayStoreCode', 'KAKAO01');" +
+                "INSERT INTO bralador_payment_list (ShopNo, Oid, PcNo, VisitKey, MemNo, MemGradeNo, PaymentType, TotalAmount, Amount, Status, ConfirmDate) VALUES (1, 'K501', 1, 'V501', 501, 2, 6, 5000, 5000, 1, NOW());" +
+                "INSERT INTO bralador_payment_detail (ShopNo, Oid, Amount, Status, PaymentType, PaymentTypeKind, Barcode, ApplNo, ApplDate) VALUES (1, 'K501', 5000, 1, 6, 1, '281000123', '40001234', '20261210');");
+            var van = new VanServer(31218);
+            van.Start();
+            try
+            {
+                LogIn();
+                PostFromPage(OpenMenus("주문내역").Single(), "{\"MsgID\":1017,\"Data\":{\"TotalAmount\":5000,\"Oid\":\"K501\",\"PaymentType\":6,\"ApplNo\":\"40001234\",\"ApplDate\":\"20261210\",\"CancelReason\":\"단순변심\",\"Status\":1}}");
+
+                FrmMessageBox box = Shown<FrmMessageBox>();
+                Assert.StartsWith("카카오페이 승인취소 실패", MessageBoxText(box));
+                box.Invoke(new Action(box.Close));
+                Assert.Contains("KKPY\u001cKAKAO01\u001c1\u001c281000123\u001c000000005000\u001c40001234", van.Telegrams.Single());
+                Assert.Equal("1", Scalar("SELECT Status FROM bralador_payment_list WHERE ShopNo = 1 AND Oid = 'K501'"));
+                Assert.Null(failure);
+            }
+            finally
+            {
+                van.Stop();
+            }
         }
 }
 }

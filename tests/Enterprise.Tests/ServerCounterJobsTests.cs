@@ -248,6 +248,23 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Handover_counts_the_kiosk_cash_from_its_last_withdrawal_on()
+        {
+            // the kiosk sold 10,000 in cash, 4,000 was withdrawn and 6,000 left in it, then the last handover
+            Sql("INSERT INTO bralador_kiosk_info (ShopNo, KioskNo, KioskName) VALUES (@Shop, 1, '키오스크');" +
+                "INSERT INTO bralador_report_log (ShopNo, Cate, Amount, Cash, KioskNo, EndTime) VALUES (@Shop, 10301, 10000, 10000, 1, NOW() - INTERVAL 2 HOUR);" +
+                "INSERT INTO bralador_kiosk_withdraw_log (ShopNo, KioskNo, WithdrawMoney, NextMoney, EndTime) VALUES (@Shop, 1, 4000, 6000, NOW() - INTERVAL 1 HOUR);" +
+                "INSERT INTO bralador_admin_handover_log (ShopNo, HandoverNo, FromAdmin, ToAdmin, RegDate) VALUES (@Shop, 1, '김인계', '이인수', NOW() - INTERVAL 30 MINUTE);");
+
+            JObject info = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_HANDOVER_INFO_SEARCH, new { HandoverNo = 0, FromAdminName = "이인수", ToAdminName = "김인계" });
+            Assert.Equal(6000, (long)info["ResponseData"]["KioskBankMoney"]);
+
+            JObject save = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_HANDOVER_SAVE, new { AdminName = "관리자", FromAdmin = "이인수", ToAdmin = "김인계", StartDate = (string)info["ResponseData"]["StartDate"], RegDate = (string)info["ResponseData"]["RegDate"] });
+            Assert.Equal(0, (int)save["ResponseData"]["ResCode"]);
+            Assert.Equal("6000", Scalar("SELECT KioskInsuMoney FROM bralador_admin_handover_log WHERE ShopNo = @Shop AND HandoverNo = 2"));
+        }
+
+        [Fact]
         public void Pc_move_moves_the_use_info_to_the_other_seat()
         {
             PcInfoDetail pcUseInfo = SeatInUse(11, 30);

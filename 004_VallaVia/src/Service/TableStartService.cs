@@ -789,7 +789,7 @@ namespace VallaVia.Service
 
                 if (sQuery != null)
                 {
-                    dbConnection.Execute(sQuery, new MySqlParameter(new { ShopNo = shopNo, UseState = "0", GuestNo = guestNo, AfterUseState = "9" }));
+                    dbConnection.Execute(sQuery, new MySqlParameter(new { ShopNo = shopNo, IsUse = "0", MemNo = guestNo, IsUseNew = "9" }));
                 }
 
                 // 2. PC 정보를 넣어주고
@@ -800,7 +800,7 @@ namespace VallaVia.Service
 
                 if (sQuery != null)
                 {
-                    dbConnection.Execute(sQuery, new MySqlParameter(new { ShopNo = shopNo, UseState = "9", GuestNo = guestNo, AfterUseState = "1" }));
+                    dbConnection.Execute(sQuery, new MySqlParameter(new { ShopNo = shopNo, IsUse = "9", MemNo = guestNo, IsUseNew = "1" }));
                 }
 
                 // 예약석이면 예약석 취소

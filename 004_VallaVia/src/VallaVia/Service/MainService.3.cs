@@ -109,7 +109,7 @@ namespace VallaVia.Service
 						query = queryManager.GetQuery(AdminHandoverLogSql.SelectRecentKioskWithdrawInfo, null);
 						if(query != null)
 						{
-							var row2_Data = dbConnection.Query<dynamic>(query, new DynamicParameters(new { ShopNo = shopNo, KioskNo = KioskNo, RegDate = startDate }));
+							var row2_Data = dbConnection.Query<dynamic>(query, new DynamicParameters(new { ShopNo = shopNo, KioskNo = KioskNo, ChangeDate = startDate }));
 							foreach(var row2 in row2_Data)
 							{
 								startTime = HelperCommon.NullVal(row2.EndTime, "");

@@ -1,18 +1,18 @@
 namespace App.Services
 {
     /// <summary>
-    /// 결제 수단 (PaymentType 값)
+    /// 결제 수단 (PaymentType 값, 서버가 저장하는 결제 방식 번호)
     /// </summary>
     public enum PaymentType
     {
         Cash = 0,
         Card = 1,
         TicketPay = 2,
-        Mix = 3,
-        KakaoPay = 4,
+        Mix = 7,
+        KakaoPay = 6,
         RenlarenPay = 5,
-        SamsungPay = 6,
-        NicePayCoupon = 7
+        SamsungPay = 8,
+        NicePayCoupon = 12
     }
 
     /// <summary>

@@ -735,7 +735,11 @@ namespace BRALADOR
                 }
                 FormManager.ShowForm<FrmMemberUseInfo>(this, () => new FrmMemberUseInfo(), msg =>
                 {
-
+                    msg.SetList("요금", stRecv.PcMoneyList);
+                    msg.SetList("게임", stRecv.GameUseList);
+                    msg.SetList("시작시간 수정", stRecv.StartTimeList);
+                    msg.SetList("일시정지", stRecv.PauseInfoList);
+                    msg.SetList("상품주문", stRecv.GoodsOrderList);
                 });
             }
             catch (Exception ex)

@@ -160,7 +160,7 @@ namespace VallaVia.Service
                             string strQry1 = queryManager.GetQuery(AdminHandoverLogSql.SelectRecentKioskWithdrawInfo);
                             if (strQry1 != null)
                             {
-                                foreach (var element1 in dbCon.Query<dynamic>(strQry1, new DynamicParameters(new { ShopNo = shopNo, KioskNo = kioskNo, RecentRegDate = recentRegDate })))
+                                foreach (var element1 in dbCon.Query<dynamic>(strQry1, new DynamicParameters(new { ShopNo = shopNo, KioskNo = kioskNo, ChangeDate = recentRegDate })))
                                 {
                                     endTime = (string)HelperCommon.NullVal(element1.EndTime, "");
                                     kioskWithdrawMoney = (long)HelperCommon.NullVal(element1.NextMoney, 0);
