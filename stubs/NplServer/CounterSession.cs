@@ -68,6 +68,9 @@ namespace NplServer
 
         public void Close() => client.Close();
 
+        // Closes the sending side once what was sent has gone out; the counter sees the connection end
+        public void EndSend() => client.Client.Shutdown(SocketShutdown.Send);
+
         private void Send(int msgType, int msgId, uint relayToken, JObject body)
         {
             byte[] data = Encoding.UTF8.GetBytes(body.ToString(Formatting.None));

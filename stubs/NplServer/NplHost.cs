@@ -103,10 +103,15 @@ namespace NplServer
         {
             Console.WriteLine($"counter {session.CounterNo}: {msgId}");
             JObject request = string.IsNullOrWhiteSpace(json) ? new JObject() : JObject.Parse(json);
+            // A connection whose handshake was not accepted (no counter number given) is served nothing
+            if (msgId != MSG_NPL_HANDSHAKE && session.CounterNo == 0)
+                return;
             switch (msgId)
             {
                 case MSG_NPL_HANDSHAKE:
                     session.Reply(msgId, relayToken, Handshake(session, request));
+                    if (session.CounterNo == 0)
+                        session.EndSend();   // refused: the connection is closed after the answer
                     break;
                 case MSG_NPL_LOGIN_ADMIN_LIST:
                     session.Reply(msgId, relayToken, new JObject { ["ResCode"] = 0, ["ResMsg"] = "", ["AdminList"] = JArray.FromObject(new MainService().GetAdminList(ShopNo)) });
@@ -116,9 +121,7 @@ namespace NplServer
                     session.Reply(msgId, relayToken, login);
                     if ((int)login["ResCode"] == 0)
                     {
-                        // the admin's authorities, those of the admin's grade (31346, the counter's NPL_MNG_MSG_COUNTER_AUTHORITY_NOTIFY)
-                        session.Notify(MSG_NPL_COUNTER_AUTHORITY_NOTIFY, new JObject { ["ShopNo"] = ShopNo, ["AuthorityList"] = new JArray(Rows(
-                            $"SELECT AdminGradeNo, AuthorityCode AS AuthCode FROM bralador_admin_grade_authority WHERE ShopNo = {ShopNo} AND AdminGradeNo = {(int)login["AuthoritySeqNo"]}")) });
+                        NotifyAuthorities(session, (int)login["AuthoritySeqNo"]);
                         session.Notify(MSG_NPL_MAIN_INFO_SETTING_NOTIFY, MainInfoSetting());
                         session.Notify(ReceiveProtocol.CMD_COUNTER_MAIN_INFO_DATA_ALL, MainInfoData());
                     }
@@ -161,10 +164,17 @@ namespace NplServer
                     else if (msgId == ReceiveProtocol.CMD_COUNTER_GOODS_SALE)
                         reply["Type"] = request["Type"];    // the counter tells the pre-send's answer from the real send's by it
                     session.Reply(msgId, relayToken, reply);
+                    if (msgId == ReceiveProtocol.CMD_COUNTER_HANDOVER_SAVE && (int?)reply["ResCode"] == 0)
+                        NotifyAuthorities(session, (int)reply["AdminGradeNo"]);   // the admin who took over works with the authorities of his grade
                     NotifyMainInfo();
                     break;
             }
         }
+
+        // The admin's authorities, those of the admin's grade (31346, the counter's NPL_MNG_MSG_COUNTER_AUTHORITY_NOTIFY)
+        private void NotifyAuthorities(CounterSession session, int adminGradeNo) =>
+            session.Notify(MSG_NPL_COUNTER_AUTHORITY_NOTIFY, new JObject { ["ShopNo"] = ShopNo, ["AuthorityList"] = new JArray(Rows(
+                $"SELECT AdminGradeNo, AuthorityCode AS AuthCode FROM bralador_admin_grade_authority WHERE ShopNo = {ShopNo} AND AdminGradeNo = {adminGradeNo}")) });
 
         private List<CounterSession> LoggedInSessions()
         {

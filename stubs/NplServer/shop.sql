@@ -11,8 +11,9 @@ INSERT INTO bralador_pc_info (ShopNo, PcNo, IP, `Left`, `Top`) VALUES
   (1, 1, '127.0.0.101', 10, 10), (1, 2, '127.0.0.102', 100, 10), (1, 3, '127.0.0.103', 190, 10), (1, 4, '127.0.0.104', 280, 10),
   (1, 5, '127.0.0.105', 10, 100), (1, 6, '127.0.0.106', 100, 100), (1, 7, '127.0.0.107', 190, 100), (1, 8, '127.0.0.108', 280, 100);
 INSERT INTO npl_guest_info (ShopNo, MemNo, IsUse) VALUES (1, 1, 0), (1, 2, 0), (1, 3, 0), (1, 4, 0), (1, 5, 0), (1, 6, 0), (1, 7, 0), (1, 8, 0);
-INSERT INTO npl_member_grade (ShopNo, GradeNo, GradeName) VALUES (1, 1, '비회원'), (1, 2, '회원');
-INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemBirthYear, MemSex) VALUES (1, 1001, 'kim', '김하나', 2, 1990, 1), (1, 1002, 'lee', '이두리', 2, 1995, 2);
+-- Member grades as the code numbers them: 1 guest, 2 free use (MemberSrl.FreeGrade), 3 regular member (the first grade MiveRo writes members to)
+INSERT INTO npl_member_grade (ShopNo, GradeNo, GradeName) VALUES (1, 1, '비회원'), (1, 2, '무료회원'), (1, 3, '일반회원');
+INSERT INTO bralador_member (ShopNo, MemNo, MemID, MemName, MemGrade, MemBirthYear, MemSex) VALUES (1, 1001, 'kim', '김하나', 3, 1990, 1), (1, 1002, 'lee', '이두리', 3, 1995, 2);
 INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsCount, DisplayCount, IsStockCheck, Barcode, IsPOSPrinter, CategoryNo, CategoryName, GoodsType, GoodsMoney, IsSale, IsSaleCounter) VALUES
   (1, 1, '라면', 20, 20, 1, '8801001', 1, 1, '식품', 1, 3000, 1, 1), (1, 2, '콜라', 30, 30, 1, '8801002', 0, 2, '음료', 1, 2000, 1, 1),
   (1, 3, '1시간 이용권', 0, 0, 0, '', 0, 3, '이용권', 2, 1000, 1, 1);

@@ -2,8 +2,8 @@
 // that AxAlraTec.AxCALLEMEXPayOcx hosts. Under Mono AxHost cannot create an ActiveX control (no ole32.dll), so Attach
 // hands this device to the wrapper the way AxHost would: as the AxHost instance that the wrapper's own AttachInterfaces
 // reads (GetOcx), and with the wrapper's event multicaster as its sink (Mono's ConnectionPointCookie cannot advise it).
-// The device records what it is sent (pairs, jobs, print data), approves (D1) only a card that a test presents
-// (CardPresented; none by default, so a payment is declined) or cancels (D4), and raises the control's events.
+// The device records what it is sent (pairs, jobs, print data), approves (D1) or cancels (D4) only with a card that a
+// test presents (CardPresented; none by default, so a payment or its cancel is declined), and raises the control's events.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -31,7 +31,7 @@ namespace AlraTec
         public List<string> Jobs { get; } = new List<string>();
         public List<string> Printed { get; } = new List<string>();
 
-        // A card on the reader: none unless a test presents one, so the stand-in approves no payment by itself
+        // A card on the reader: none unless a test presents one, so the stand-in approves or cancels no payment by itself
         public static bool CardPresented { get; set; }
 
         // The card read for an approval
@@ -102,6 +102,8 @@ namespace AlraTec
                     results["STORENO"] = StoreNo;
                     return Complete(0, "정상승인");
                 case "D4":
+                    if (!CardPresented)
+                        return Complete(-1, "카드를 읽지 못했습니다");
                     if (string.IsNullOrEmpty(applNo))
                         return Complete(-1, "원거래 승인번호 없음");
                     results["APPLNO"] = applNo;
