@@ -465,18 +465,36 @@ namespace Enterprise.Tests
         [Fact]
         public void Use_history_from_the_seat_menu_shows_the_seat_users_tickets()
         {
-            PcTableViewPanel seatMap = SeatMapWithSeatOneInUse();
+            ServerCounterJobsDatabase.Run(db.ConnectionString, "DELETE FROM bralador_admin_grade_authority WHERE ShopNo = 1 AND AuthorityCode = 'M01-006';" +
+                "INSERT INTO bralador_admin_grade_authority (ShopNo, AdminGradeNo, AuthorityCode) VALUES (1, 1, 'M01-006');");
+            ClickUseHistory(SeatMapWithSeatOneInUse());
+
+            FrmMemberUseInfo useInfo = Shown<FrmMemberUseInfo>();
+            ListView tickets = (ListView)useInfo.Invoke(new Func<ListView>(() => Find<TabControl>(useInfo).TabPages["요금"].Controls.OfType<ListView>().Single()));
+            Assert.Equal("2시간", (string)useInfo.Invoke(new Func<string>(() => tickets.Items[0].Text)));
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void Use_history_from_the_seat_menu_is_refused_without_its_authority()
+        {
+            ServerCounterJobsDatabase.Run(db.ConnectionString, "DELETE FROM bralador_admin_grade_authority WHERE ShopNo = 1 AND AuthorityCode = 'M01-006';");
+            ClickUseHistory(SeatMapWithSeatOneInUse());
+
+            FrmMessageBox box = Shown<FrmMessageBox>();
+            Assert.Equal("권한이 없습니다.", MessageBoxText(box));
+            box.Invoke(new Action(box.Close));
+            Assert.Null(failure);
+        }
+
+        static void ClickUseHistory(PcTableViewPanel seatMap)
+        {
             seatMap.BeginInvoke(new Action(() =>
             {
                 Mouse(seatMap, "OnMouseDown", MouseButtons.Right, 1);
                 seatMap.ContextMenuStrip.Show(seatMap, new Point(20, 20));
                 seatMap.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().First(item => item.Text == "이용내역").PerformClick();
             }));
-
-            FrmMemberUseInfo useInfo = Shown<FrmMemberUseInfo>();
-            ListView tickets = (ListView)useInfo.Invoke(new Func<ListView>(() => Find<TabControl>(useInfo).TabPages["요금"].Controls.OfType<ListView>().Single()));
-            Assert.Equal("2시간", (string)useInfo.Invoke(new Func<string>(() => tickets.Items[0].Text)));
-            Assert.Null(failure);
         }
 
         [Fact]

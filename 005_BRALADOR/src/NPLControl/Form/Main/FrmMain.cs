@@ -551,6 +551,16 @@ namespace BRALADOR
             }
             serverMessenger.SendPcInfoRequest(connectionHandle, adminName, pcNo);
         }
+        internal void ShowMemberUseInfo(int pcNo, int memNo, int gradeNo)
+        {
+            if (!authority.IsAuthorityFromName("메인-이용내역"))
+            {
+                FrmMessageBox.MsgBox("권한이 없습니다.", null, "알림", MessageBoxButtons.OK);
+                return;
+            }
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            serverMessenger.SendMemberUseInfo(connectionHandle, adminName, pcNo, memNo, gradeNo, 0, today, today);
+        }
         internal void OpenPopup(string caption, string sURL, string sData = "")
         {
             switch (caption)
