@@ -90,8 +90,19 @@ namespace Enterprise.Tests
             counterThread.Start();
         }
 
+        // Ends the counter: the windows it still has open closed from the topmost down, each once the one above it has gone (as
+        // Click waits for a dialog), then its login and main windows, so that its thread ends before the next test starts one.
         public void Dispose()
         {
+            Control counter;
+            while (counterThread != null && counterThread.IsAlive && (counter = new Form[] { mainForm, login }.FirstOrDefault(form => form != null && form.IsHandleCreated)) != null)
+            {
+                Form top = (Form)counter.Invoke(new Func<Form>(() => Application.OpenForms.Cast<Form>().LastOrDefault(form => form != login && form != mainForm && !form.InvokeRequired)));
+                if (top == null)
+                    break;
+                top.BeginInvoke(new Action(top.Close));
+                WaitFor(() => !top.IsHandleCreated);
+            }
             foreach (Form form in new Form[] { login, mainForm }.Where(form => form != null && form.IsHandleCreated && !form.IsDisposed && counterThread.IsAlive))
                 form.BeginInvoke(new Action(form.Close));
             counterThread?.Join(20000);
@@ -121,8 +132,14 @@ namespace Enterprise.Tests
         T Shown<T>(Func<T, bool> match = null) where T : Form =>
             WaitFor(() => Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible && (match == null || match(form))));
 
-        static void Click(Form form, string text) =>
+        // A click that closes a dialog returns once the dialog has gone: its loop ends only at the counter's next window message,
+        // and a window closed before that, by Invoke as here, lets that loop take the quit of the counter's Application.Run.
+        void Click(Form form, string text)
+        {
             form.Invoke(new Action(() => form.Controls.OfType<Button>().First(button => button.Text == text).PerformClick()));
+            if (form.Modal && form.DialogResult != DialogResult.None)
+                WaitFor(() => !form.IsHandleCreated);
+        }
 
         static T Find<T>(Control parent) where T : Control =>
             parent.Controls.OfType<T>().Concat(parent.Controls.Cast<Control>().Select(Find<T>)).FirstOrDefault(control => control != null);
@@ -164,7 +181,7 @@ namespace Enterprise.Tests
             FrmMessageBox box = WaitFor(() => Application.OpenForms.OfType<FrmMessageBox>().FirstOrDefault(form => form.Visible));
             Assert.Equal("관리자 이름 또는 비밀번호가 일치하지 않습니다.", MessageBoxText(box));
             Assert.False(mainForm.Visible);
-            box.Invoke(new Action(box.Close));
+            Click(box, "확인");
 
             login.Invoke(new Action(() =>
             {
@@ -226,7 +243,7 @@ namespace Enterprise.Tests
             StartCounter("WRONG-TOKEN");
             FrmMessageBox box = WaitFor(() => Application.OpenForms.OfType<FrmMessageBox>().FirstOrDefault(form => form.Visible));
             Assert.Equal("test 매장의 카운터 인증토큰이 유효하지 않아 접속할 수 없습니다.", MessageBoxText(box));
-            box.Invoke(new Action(box.Close));
+            Click(box, "확인");
             Assert.False(login.IsAuthenticated);
             Assert.Null(failure);
         }
@@ -298,7 +315,7 @@ namespace Enterprise.Tests
             mainForm.Invoke(new Action(() => mainForm.SendNplServer_MSG_NPL_PAYMENT_CANCEL(0, 0, oid, 0, null, 1500, "단순변심", "", "", 0)));
             FrmMessageBox box = Shown<FrmMessageBox>();
             Assert.Equal("결제가 취소되었습니다.\n주문번호 : " + oid, MessageBoxText(box));
-            box.Invoke(new Action(box.Close));
+            Click(box, "확인");
             Assert.Equal("2", Scalar($"SELECT Status FROM bralador_payment_list WHERE ShopNo = 1 AND Oid = '{oid}'"));
             Assert.Equal("10", ColaStock());
             Assert.Null(failure);
@@ -355,7 +372,7 @@ namespace Enterprise.Tests
 
             FrmMessageBox done = Shown<FrmMessageBox>(form => form != box);
             Assert.Equal("인수인계가 완료되었습니다.\n관리자 : staff", MessageBoxText(done));
-            done.Invoke(new Action(done.Close));
+            Click(done, "확인");
             Assert.Equal("1500", Scalar("SELECT NextMoney FROM bralador_admin_handover_log WHERE ShopNo = 1"));
             Assert.Null(failure);
         }
@@ -483,7 +500,7 @@ namespace Enterprise.Tests
 
             FrmMessageBox box = Shown<FrmMessageBox>();
             Assert.Equal("권한이 없습니다.", MessageBoxText(box));
-            box.Invoke(new Action(box.Close));
+            Click(box, "확인");
             Assert.Null(failure);
         }
 
@@ -513,7 +530,7 @@ namespace Enterprise.Tests
 
                 FrmMessageBox box = Shown<FrmMessageBox>();
                 Assert.StartsWith("카카오페이 승인취소 실패", MessageBoxText(box));
-                box.Invoke(new Action(box.Close));
+                Click(box, "확인");
                 Assert.Contains("KKPY\u001cKAKAO01\u001c1\u001c281000123\u001c000000005000\u001c40001234", van.Telegrams.Single());
                 Assert.Equal("1", Scalar("SELECT Status FROM bralador_payment_list WHERE ShopNo = 1 AND Oid = 'K501'"));
                 Assert.Null(failure);
