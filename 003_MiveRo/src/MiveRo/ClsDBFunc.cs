@@ -451,7 +451,7 @@ namespace MiveRo
 			DataSet dsAlvafenInfo		= new DataSet();
 			dsAlvafenInfo				= pMyDB.GetSelectQuery(sQuery, dsAlvafenInfo);
 
-			if(pCom.NullVal(dsAlvafenInfo.Tables[0].Rows.Count, 0) <= 0)
+			if(dsAlvafenInfo.Tables.Count == 0 || pCom.NullVal(dsAlvafenInfo.Tables[0].Rows.Count, 0) <= 0)
 			{
 				sTmp				= sDefault;
 			}

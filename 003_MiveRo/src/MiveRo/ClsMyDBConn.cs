@@ -69,6 +69,7 @@ namespace MiveRo
                 if (!DbConnection(ref sMsg))
                 {
                     pCom.MsgBox(sMsg);
+                    return false;
                 }
                 
                 MySqlCommand sqlQuery = new MySqlCommand();
@@ -136,7 +137,7 @@ namespace MiveRo
             DataSet dsAlvafenInfo = new DataSet();
             dsAlvafenInfo = GetSelectQuery(sQuery, dsAlvafenInfo);           
 
-            if (pCom.NullVal(dsAlvafenInfo.Tables[0].Rows.Count, 0) <= 0)
+            if (dsAlvafenInfo.Tables.Count == 0 || pCom.NullVal(dsAlvafenInfo.Tables[0].Rows.Count, 0) <= 0)
             {
                 sTmp = sDefault;
             }
@@ -302,18 +303,18 @@ namespace MiveRo
             return true;
         }
 
-        public async void DumpRecovery(string sDataBaseName, string m_archiveFile)
+        public void DumpRecovery(string sDataBaseName, string m_archiveFile)
         {
             string connectionString = "server=localhost;Port=23306;user=root;password=" + pCom.GetAddress(525, 16) + ";database=" + sDataBaseName;
             using (MySqlConnection connection = new MySqlConnection(connectionString))
             {
-                await connection.OpenAsync();
+                connection.Open();
                 using (StreamReader reader = new StreamReader(m_archiveFile))
                 {
-                    string query = await reader.ReadToEndAsync();
+                    string query = reader.ReadToEnd();
                     using (MySqlCommand command = new MySqlCommand(query, connection))
                     {
-                        await command.ExecuteNonQueryAsync();
+                        command.ExecuteNonQuery();
                     }
                 }
                 MessageBox.Show(sDataBaseName + "데이터베이스 복구가 성공적으로 완료되었습니다.", "복구 완료", MessageBoxButtons.OK, MessageBoxIcon.Information);
