@@ -247,7 +247,7 @@ namespace MiveRo
                         int nGameId = 0;
                         if (ExtensionMethod.NullVal(ds.Tables[0].Rows[nCnt]["GameType"], 0) == 1)
                         {
-                            nGameId += 7000; //넥슨게임
+                            nGameId = ExtensionMethod.NullVal(ds.Tables[0].Rows[nCnt]["GameID"], 0) + 7000; //넥슨게임
                         }
                         else {
                             nGameId = ExtensionMethod.NullVal(ds.Tables[0].Rows[nCnt]["GameID"], 0);                        
@@ -1026,7 +1026,7 @@ namespace MiveRo
                         cq.AddInsertQuery("DeductUnit", (int.Parse(MyDBFunc.GetDbProfile("PaymentOption", "FeeGameTimeMoney", "0")) != 0 ? int.Parse(MyDBFunc.GetDbProfile("PaymentOption", "FeeGameTimeMoney", "0")) : 100).ToString(), false);
 
                         if (bUseNexon && bNexon &&
-                            sNexonGameIds.Split(',').Contains(sGameId))
+                            sNexonGameIds.Split(',').Contains(MyCmm.NullVal(ds.Tables[0].Rows[nCnt]["GameID"], "0")))
                         {
                             cq.AddInsertQuery("PaidMoney", nPaidMoney.ToString(), false);
                             cq.AddInsertQuery("DeductInfo", nBaseTime.ToString(), false);
@@ -1047,7 +1047,7 @@ namespace MiveRo
                             else
                             {
                                 sSql = "Select GameID, TimeMoney from FeeGamePayment";
-                                sSql += " Where GameID = " + sGameId;
+                                sSql += " Where GameID = " + MyCmm.NullVal(ds.Tables[0].Rows[nCnt]["GameID"], "0");
                                 DataSet mds = new DataSet();
                                 MyDbConn.GetSelectQuery(sSql, mds);
                                 int nFeeGameTimeMoney = 0;
