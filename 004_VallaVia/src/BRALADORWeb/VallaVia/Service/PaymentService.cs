@@ -54,6 +54,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
             return rtn;
         }
