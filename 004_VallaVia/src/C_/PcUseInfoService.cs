@@ -236,7 +236,7 @@ namespace VallaVia.Service
                 }
 
                 tmpEndTime = DateTime.Parse(string.Format("{0:yyyy-MM-dd HH:mm:00}", now.AddMinutes(addTime)));
-                useTime = HelperCommon.DateDiff("N", startTime, tmpEndTime) + seatDeductTime + dayDeductTime + paidGameDeductTime;
+                useTime = HelperCommon.DateDiff("N", startTime, tmpEndTime) - pauseTime + seatDeductTime + dayDeductTime + paidGameDeductTime;
             }
 
             pcUseInfo.UseTime = useTime + pcUseInfo.PrevUseTime;
