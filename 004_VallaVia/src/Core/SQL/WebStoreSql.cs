@@ -478,7 +478,7 @@ namespace VallaVia.Core.SQL
 					, IFNULL(SaleAmount, 0) AS SaleAmount
 					, IFNULL(PrevSaleAmount, 0) AS PrevSaleAmount
 					, (CASE 
-							WHEN IFNULL(PrevSaleAmount, 0) > 0 THEN ROUND((SaleAmount * 100) / PrevSaleAmount, 0)
+							WHEN IFNULL(PrevSaleAmount, 0) > 0 THEN ROUND(((IFNULL(SaleAmount, 0) - PrevSaleAmount) * 100) / PrevSaleAmount, 0)
 							WHEN IFNULL(SaleAmount, 0) > 0 THEN 100
 							ELSE 0
 						END) AS ChangePercent
@@ -541,7 +541,7 @@ namespace VallaVia.Core.SQL
 					, SaleAmount
 					, (CASE
 							WHEN IFNULL(PrevSaleAmount, 0) > 0 THEN
-								(CASE WHEN IFNULL(SaleAmount, 0) = 0 THEN -100 ELSE ROUND((SaleAmount * 100) / PrevSaleAmount, 0) END)
+								(CASE WHEN IFNULL(SaleAmount, 0) = 0 THEN -100 ELSE ROUND(((SaleAmount - PrevSaleAmount) * 100) / PrevSaleAmount, 0) END)
 							ELSE
 								(CASE WHEN IFNULL(SaleAmount, 0) = 0 THEN 0 ELSE 100 END)
 						END) AS ChangePercent
@@ -604,7 +604,7 @@ namespace VallaVia.Core.SQL
 					, SaleAmount
 					, (CASE
 							WHEN IFNULL(PrevSaleAmount, 0) > 0 THEN
-								(CASE WHEN IFNULL(SaleAmount, 0) = 0 THEN -100 ELSE ROUND((SaleAmount * 100) / PrevSaleAmount, 0) END)
+								(CASE WHEN IFNULL(SaleAmount, 0) = 0 THEN -100 ELSE ROUND(((SaleAmount - PrevSaleAmount) * 100) / PrevSaleAmount, 0) END)
 							ELSE
 								(CASE WHEN IFNULL(SaleAmount, 0) = 0 THEN 0 ELSE 100 END)
 						END) AS ChangePercent
@@ -999,7 +999,7 @@ namespace VallaVia.Core.SQL
 					UNION ALL
 					SELECT DATE_ADD(MonthStart, INTERVAL 1 MONTH)
 					FROM calendar 
-					WHERE MonthStart <= DATE_FORMAT(@EndDate, '%Y-%m-%d')
+					WHERE DATE_FORMAT(DATE_ADD(MonthStart, INTERVAL 1 MONTH), '%Y-%m') <= DATE_FORMAT(@EndDate, '%Y-%m')
 				),
 				month_list AS (
 					SELECT DATE_FORMAT(MonthStart, '%m') AS Period
