@@ -121,6 +121,7 @@ namespace VallaVia.Service
 
                         // 무인텔
                         kioskType = HelperCommon.NullVal(item.KioskType, 0);
+                        areaNo = 0;
                         if(kioskType >= 2)
                         {
                             kioskSafeMoney += GetRecentKioskSafeMoeny(shopNo, kioskNo, out areaNo);
