@@ -101,6 +101,8 @@ namespace VallaVia.Service
                         resultParameter.AddProperty<ResultClientLogin>("ResponseData", resultData);
                         return resultParameter;
                     }
+                    resultData.Result = 70;
+                    resultParameter.AddProperty<ResultClientLogin>("ResponseData", resultData);
                     return resultParameter;
                 }
                 else if (loginType == 1) // 계정 로그인
