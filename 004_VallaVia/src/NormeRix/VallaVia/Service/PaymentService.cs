@@ -571,7 +571,7 @@ namespace VallaVia.Service
                                     DayUseTime outDayUseTime;
                                     pcUseInfoService.GetPcUseInfoRemainTime(shopNo, usePcNo, pcUseInfo, paidGameUseInfoList, DateTime.Now, out outNextPaidGamedateTime, out outDayUseTime);
 
-                                    int remianTime = paymentDetails.Where(x => x.DeductType.Value == ((int)EnumManager.PaymentDeductType.GoodsTime)).ToList().Sum(y => y.DeductTime);
+                                    int remianTime = paymentDetails.Where(x => x.DeductType == ((int)EnumManager.PaymentDeductType.GoodsTime)).ToList().Sum(y => y.DeductTime);
 
                                     pcUseInfo.GoodsDeductTime -= remianTime;
 
