@@ -46,7 +46,7 @@ namespace VallaVia.Service
             }
             catch
             {
-
+                throw;
             }
             return goods;
         }
