@@ -114,6 +114,7 @@ namespace VallaVia.Service
                     salesTicket.AvailTime = HelperCommon.NullVal(item.AvailTime, 0);
                     salesTicket.RemainTime = HelperCommon.NullVal(item.RemainTime, 0);
                     salesTicket.TicketMoney = HelperCommon.NullVal(item.TicketMoney, 0);
+                    salesTicket.PropDeductMoney = HelperCommon.NullVal(item.PropDeductMoney, 0);
                     salesTicket.Status = HelperCommon.NullVal(item.Status, 0);
                     salesTicket.UseUsage = HelperCommon.NullVal(item.UseUsage, 0);
                     salesTicket.TicketEndTime = HelperCommon.NullVal(item.TicketEndTime, "");

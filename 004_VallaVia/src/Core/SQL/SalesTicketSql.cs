@@ -201,7 +201,7 @@ namespace VallaVia.Core.SQL
             {
                 return @"
                 SELECT S.TicketKey, S.VisitKey, S.TicketNo, S.TicketName, S.TicketType, S.MemNo, S.MemName, S.GradeNo
-					, S.AvailTime, S.RemainTime, S.TicketMoney
+					, S.AvailTime, S.RemainTime, S.TicketMoney, S.PropDeductMoney
 					, S.Buyable, S.UseGoods, S.Status, S.UseUsage, S.CalcVisitKey
 					, (CASE WHEN T.ShopNo IS NOT NULL THEN 1 ELSE 2 END) AS UseIndex
 					, (
