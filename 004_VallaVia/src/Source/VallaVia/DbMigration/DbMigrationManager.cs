@@ -135,6 +135,7 @@ namespace VallaVia
             }
             catch
             {
+                throw;
                 
             }
         }
