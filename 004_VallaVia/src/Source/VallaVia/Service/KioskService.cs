@@ -54,7 +54,7 @@ namespace VallaVia.Service
                             case (int)KioskSafeCate.입금:
                             case (int)KioskSafeCate.수정:
 
-                                if (safeCheckFlag.Substring(0, 1) == "1")
+                                if (safeCheckFlag.Substring(0, 1) == "1" && safeCheckFlag.Substring(3, 1) != "1")
                                 {
                                     Insert50000Cnt += HelperCommon.NullVal(item.Insert50000Cnt, 0);
                                     Insert10000Cnt += HelperCommon.NullVal(item.Insert10000Cnt, 0);
