@@ -143,6 +143,9 @@ namespace VallaVia.Service
 
                     var pcDeductCalcList = queryResult.Where(x => Convert.ToInt32(HelperCommon.NullVal(x.GradeNo, 0)) == 0
                                                                 & Convert.ToInt32(HelperCommon.NullVal(x.DeductFlag, 0)) == 0
+                                                                & Convert.ToInt32(HelperCommon.NullVal(x.DayDeductUseFlag, 0)) <= 0
+                                                                & (Convert.ToInt32(HelperCommon.NullVal(x.CalcFlag, 0)) != 1
+                                                                   | Convert.ToInt32(HelperCommon.NullVal(x.NightServiceFlag, 0)) != 0)
                                                                 & Convert.ToInt32(HelperCommon.NullVal(x.IsAuthorize, 0)) == 0).ToList();
 
                     var dayDeductCalcList = queryResult.Where(x => Convert.ToInt32(HelperCommon.NullVal(x.GradeNo, 0)) == 0
@@ -161,6 +164,8 @@ namespace VallaVia.Service
 
                     foreach (var item in queryResult.Where(x => Convert.ToInt32(HelperCommon.NullVal(x.GradeNo, 0)) == 0
                                                                 & Convert.ToInt32(HelperCommon.NullVal(x.DeductFlag, 0)) == 1
+                                                                & (Convert.ToInt32(HelperCommon.NullVal(x.CalcFlag, 0)) != 1
+                                                                   | Convert.ToInt32(HelperCommon.NullVal(x.NightServiceFlag, 0)) != 0)
                                                                 & Convert.ToInt32(HelperCommon.NullVal(x.IsAuthorize, 0)) == 0).ToList())
                     {
                         DateTime deductStartTime = DateTime.Parse(HelperCommon.NullVal(item.StartTime, ""));
