@@ -119,7 +119,7 @@ namespace VallaVia
                     break;
                 case "IN":
                     // 리스트의 각 항목을 쉼표로 구분하여 괄호로 감싸기
-                    conditionSql = $"{condition.Column} IN ({string.Join(", ", (List<string>)condition.Value)})";
+                    conditionSql = $"{condition.Column} IN ({string.Join(", ", ((List<string>)condition.Value).Select(v => FormatValue(v)))})";
                     break;
                 case "BETWEEN":
                     var values = (List<string>)condition.Value;
