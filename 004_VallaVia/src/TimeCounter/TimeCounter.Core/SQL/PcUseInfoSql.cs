@@ -60,7 +60,7 @@ namespace VallaVia.Core.SQL
                     , U.MemNo, U.MemName, U.MemSex, U.MemAge, U.GradeNo, U.GradeName
 				    , IFNULL(M.UnionMemNo, 0) AS UnionMemNo
 				FROM bralador_program_use_info U
-                    LEFT OUTER JOIN bralador_member M ON U.MemNo = M.MemNo AND U.GradeNo > @GuestGradeNo
+                    LEFT OUTER JOIN bralador_member M ON U.ShopNo = M.ShopNo AND U.MemNo = M.MemNo AND U.GradeNo > @GuestGradeNo
 				WHERE U.ShopNo = @ShopNo 
 					AND U.PcNo = @PcNo 
 				ORDER BY U.StartTime
