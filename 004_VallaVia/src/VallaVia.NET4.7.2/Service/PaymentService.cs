@@ -50,6 +50,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
 
             return model;
