@@ -68,6 +68,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
         }
 
@@ -96,6 +97,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
         }
 
@@ -125,6 +127,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
         }
 
@@ -150,6 +153,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
         }
         #endregion
