@@ -351,7 +351,7 @@ namespace VallaVia.Service
             }
             catch
             {
-
+                throw;
             }
             return;
         }
@@ -544,7 +544,7 @@ namespace VallaVia.Service
                     limitMoney = lackCriteria;
                 }
 
-                if (safeCount10000 < limitMoney || safeCount5000 < limitMoney || safeCount1000 < limitMoney || safeCount100 < limitMoney)
+                if (safeCount10000 < limitMoney || safeCount5000 < limitMoney || safeCount1000 < limitMoney || safeCount500 < limitMoney || safeCount100 < limitMoney)
                 {
                     if (safeCount100 < 0 || safeCount100 == limitCount)
                     {
@@ -567,7 +567,7 @@ namespace VallaVia.Service
                         safeCount10000 = 0;
                     }
 
-                    if (safeCount100 == 0 && safeCount1000 == 0 && safeCount5000 == 0 && safeCount10000  == 0)
+                    if (safeCount100 == 0 && safeCount500 == 0 && safeCount1000 == 0 && safeCount5000 == 0 && safeCount10000  == 0)
                     {
                         return;
                     }
