@@ -62,7 +62,7 @@ namespace VallaVia.Service
                         KioskNo = kioskNo,
                         KioskTid = tid
                     };
-                    SetCashInOutInsert(cashLog);
+                    if (!SetCashInOutInsert(cashLog)) throw new Exception();
 
                     
                     ReportPaymentInfo reportPaymentInfo = new ReportPaymentInfo();
@@ -139,7 +139,7 @@ namespace VallaVia.Service
                         KioskTid = tid
 
                     };
-                    SetCashInOutInsert(kioskCashInLog);
+                    if (!SetCashInOutInsert(kioskCashInLog)) throw new Exception();
 
                     ReportPaymentInfo cashIn = new ReportPaymentInfo();
                     cashIn.Cash = refundMoney;
@@ -199,7 +199,7 @@ namespace VallaVia.Service
                         KioskNo = kioskNo,
                         KioskTid = tid
                     };
-                    SetCashInOutInsert(kioskRefundLog);
+                    if (!SetCashInOutInsert(kioskRefundLog)) throw new Exception();
 
                     ReportPaymentInfo paymentCashRefund = new ReportPaymentInfo();
                     paymentCashRefund.Cash = refundMoney * (-1);
