@@ -25,7 +25,6 @@ namespace VallaVia.Service
             var applDate = receiveData.AuthDate.Trim();
             var otc = receiveData.OTC.Trim();
             var paymentType = 5;
-            var pcUseInfo = receiveData.PcUseInfo;
 
             string oid = string.Empty;
             string visitKey = string.Empty;
@@ -122,16 +121,17 @@ namespace VallaVia.Service
                 else if (pcInfoState.UseState == PcUseState.PCUSING) //사용중
                 {
                     var isSearch = false;
+                    var pcUseCheckInfo = commonService.GetPcUseInfoCheck(shopNo, pcNo);
                     if(gradeNo == 1) //비회원
                     {
-                        if(memberNo == pcUseInfo.MemNo && gradeNo == pcUseInfo.GradeNo)
+                        if(memberNo == pcUseCheckInfo.MemNo && gradeNo == pcUseCheckInfo.GradeNo)
                         {
                             isSearch = true;
                         }
                     }
                     else //회원
                     {
-                        if(memberNo == pcUseInfo.MemNo && pcUseInfo.GradeNo > 1)
+                        if(memberNo == pcUseCheckInfo.MemNo && pcUseCheckInfo.GradeNo > 1)
                         {
                             isSearch = true;
                         }
@@ -146,15 +146,15 @@ namespace VallaVia.Service
                     }
 
 
-                    visitKey = pcUseInfo.VisitKey;
-                    ticketKey = pcUseInfo.TicketKey;
+                    visitKey = pcUseCheckInfo.VisitKey;
+                    ticketKey = pcUseCheckInfo.TicketKey;
 
-                    memberNo = pcUseInfo.MemNo;
-                    memName = pcUseInfo.MemName;
-                    gradeNo = pcUseInfo.GradeNo;
-                    gradeName = pcUseInfo.GradeName;
-                    sex = pcUseInfo.Sex;
-                    age = pcUseInfo.Age;
+                    memberNo = pcUseCheckInfo.MemNo;
+                    memName = pcUseCheckInfo.MemName;
+                    gradeNo = pcUseCheckInfo.GradeNo;
+                    gradeName = pcUseCheckInfo.GradeName;
+                    sex = pcUseCheckInfo.Sex;
+                    age = pcUseCheckInfo.Age;
                 }
                 else
                 {
