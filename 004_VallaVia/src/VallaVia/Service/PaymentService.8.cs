@@ -48,6 +48,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
             return paymentDetails;
         }
