@@ -689,7 +689,7 @@ namespace VallaVia.Service
                             systemLogResult.AddRange(resultSystemLog);
                     }
 
-                    if (isTicket)   //요금제
+                    if (isTicket && (!isGoods || isSale))   //요금제
                     {
                         isSale = KioskTicketSaleWithRenlarenPay(payMemberLog, ticketInfo, memberInfo, day,
                             isMusalegaAlert, out List<ResultSystemLog> resultSystemLog, out pcInfo);
@@ -707,7 +707,7 @@ namespace VallaVia.Service
                         if (isSale && resultSystemLog.Count > 0)
                             systemLogResult.AddRange(resultSystemLog);
                     }
-                    else if (isTicket)   //요금제
+                    if (isTicket && (!isGoods || isSale))   //요금제
                     {
                         isSale = ClientTicketSale(payMemberLog, ticketInfo, amount, day,
                             isMusalegaAlert, out List<ResultSystemLog> resultSystemLog,
