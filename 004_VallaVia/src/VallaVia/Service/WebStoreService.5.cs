@@ -116,7 +116,9 @@ namespace VallaVia.Service
                     #endregion
                 }
                 catch
-                { }
+                {
+                    throw;
+                }
 
                 try
                 {
@@ -213,7 +215,9 @@ namespace VallaVia.Service
                 resultParameter.AddProperty("ResponseData", resultModel);
             }
             catch
-            { }
+            {
+                throw;
+            }
 
             return resultParameter;
         }
