@@ -201,7 +201,7 @@ namespace VallaVia.Service
 
                         }
                     }
-                    kioskCount = deviceList.Count();
+                    kioskCount = deviceList.Count() - 1;
                 }
                 else
                 {
@@ -229,7 +229,7 @@ namespace VallaVia.Service
             }
             catch
             {
-
+                throw;
             }
 
             return resultValue;
