@@ -146,10 +146,10 @@ namespace VallaVia.Service
 
                     int div = HelperCommon.DateDiff("D", strFromDate, strToDate);
 
-                    if (div == 0)
+                    if (div == 0 && StandardTime != "00:00" && StandardTime != "99:00")
                         div = div + 1;
 
-                    if (div == 1)
+                    if (div == 1 && StandardTime != "00:00" && StandardTime != "99:00")
                     {
                         averageDaySales = totalSalesAmount;
                     }
@@ -274,7 +274,7 @@ namespace VallaVia.Service
                                 resultListDevice.Add(kioskInfo);
                             }
                         }
-                        kioskCount = resultListDevice.Count();
+                        kioskCount = resultListDevice.Count() - 1;
                     }
                     else
                     {
@@ -289,6 +289,7 @@ namespace VallaVia.Service
                 }
                 catch
                 {
+                    throw;
                 }
                 #endregion
 
@@ -318,6 +319,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
             return result;
         }
