@@ -37,7 +37,7 @@ namespace VallaVia.Service
                         result.Transfer5000Cnt = HelperCommon.NullVal(obj.transfer5000Cnt, 0);
                         result.Transfer1000Cnt = HelperCommon.NullVal(obj.transfer1000Cnt, 0);
                         result.Transfer500Cnt = HelperCommon.NullVal(obj.transfer500Cnt, 0);
-                        result.Transfer100Cnt = HelperCommon.NullVal(obj.CoinOutUse, 0);
+                        result.Transfer100Cnt = HelperCommon.NullVal(obj.transfer100Cnt, 0);
                         result.Deposit50000Cnt = HelperCommon.NullVal(obj.Deposit50000Cnt, 0);
                         result.Deposit10000Cnt = HelperCommon.NullVal(obj.Deposit10000Cnt, 0);
                         result.Deposit5000Cnt = HelperCommon.NullVal(obj.Deposit5000Cnt, 0);
