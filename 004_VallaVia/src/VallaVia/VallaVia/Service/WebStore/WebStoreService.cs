@@ -143,7 +143,7 @@ namespace VallaVia.Service
                 }
                 catch
                 {
-
+                    throw;
                 }
 
                 responseData.PeriodIdx = periodIdx;
@@ -163,7 +163,7 @@ namespace VallaVia.Service
             }
             catch
             {
-
+                throw;
             }
 
             return response;
