@@ -250,7 +250,7 @@ namespace VallaVia.Service
                         }
 
                         //첨부제품 사용하는 경우 판매여부 체크로직 추가 2022-09-13
-                        bool isSalesCheck = false;
+                        bool isSalesCheck = true;
                         int isSoldOutCheck = 0;
                         string nowSoldOutGoodsName = "";
                         if (receiveData.ServiceGoods.Count > 0)
