@@ -175,6 +175,7 @@ namespace VallaVia.Service
                 }
                 catch
                 {
+                    throw;
                 }
 
                 try
@@ -215,6 +216,7 @@ namespace VallaVia.Service
                 }
                 catch
                 {
+                    throw;
                 }
 
                 // 메인화면에서 보여줄 데이터를 ResultWebStoreHomeKiosk 필드에 전달
@@ -273,6 +275,7 @@ namespace VallaVia.Service
             }
             catch
             {
+                throw;
             }
 
             return rp;
