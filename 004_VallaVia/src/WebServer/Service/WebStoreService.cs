@@ -58,7 +58,7 @@ namespace VallaVia.Service
             }
             catch
             {
-
+                throw;
             }
             return result;
         }
