@@ -707,6 +707,9 @@ namespace VallaVia.Service
                 SalesTicket salesTicket;
                 if (!GetSalesTicketInfo(shopNo, pcUseInfo.TicketKey, out salesTicket))
                 {
+                    clientParam.Result = 800;
+                    clientParam.Message = "실패";
+                    resultParam.AddProperty("ResponseData", clientParam);
                     return resultParam;
                 }
 
