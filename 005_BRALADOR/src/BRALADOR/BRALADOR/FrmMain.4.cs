@@ -690,7 +690,7 @@ namespace BRALADOR
                             for (int i = 0; i < 6; i++)
                             {
                                 settingIni.Write("ZoneInfo", "GoodsZone" + (i + 1).ToString(), localZoneInfo.GoodsZone[i].ToString());
-                                settingIni.Write("ZoneInfo", "MessageZone" + (i + 1).ToString(), localZoneInfo.GoodsZone[i].ToString());
+                                settingIni.Write("ZoneInfo", "MessageZone" + (i + 1).ToString(), localZoneInfo.MessageZone[i].ToString());
                             }
                         }
                         mainTableView.RefreshLayout();
