@@ -35,7 +35,7 @@ namespace AppCore
             }
 
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
-            Application.ThreadException += new ThreadExceptionEventHandler((a, b) => { });
+            Application.ThreadException += new ThreadExceptionEventHandler((a, b) => { Logger.Write(b.Exception, LogLevel.Error); });
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler((a, b) => { });
             TaskScheduler.UnobservedTaskException += (a, b) => { b.SetObserved(); }; //작업자 스레드쪽에서 던진 예외가 최상위 도달
 
