@@ -12,7 +12,10 @@ namespace BRALADOR.Properties
         {
             using (var stream = typeof(Resources).Assembly.GetManifestResourceStream("BRALADOR.Resources." + name + ".png"))
             {
-                return new Bitmap(stream);
+                using (var image = new Bitmap(stream))
+                {
+                    return new Bitmap(image);
+                }
             }
         }
 
