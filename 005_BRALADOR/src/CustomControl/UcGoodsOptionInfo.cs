@@ -135,6 +135,8 @@ namespace BRALADOR.CustomControl
             try
             {
                 string text = txtCount.Text;
+                if (text == "")
+                    return;
                 if (text == "0")
                 {
                     txtCount.Text = "1";
@@ -163,6 +165,8 @@ namespace BRALADOR.CustomControl
             try
             {
                 string text = e.NewValue.ToString();
+                if (text == "")
+                    return;
                 if (text == "0")
                 {
                     txtCount.Text = e.OldValue.ToString();
