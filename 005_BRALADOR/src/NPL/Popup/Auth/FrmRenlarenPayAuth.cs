@@ -37,10 +37,11 @@ namespace NPL.Popup.Auth
                 }
                 // VAN 응답은 결제취소와 같은 전문: 세 번째 필드가 응답코드("00" 승인), 13·14번째가 메시지
                 string[] vomData = response.Split('\u001C');
-                if (ok && vomData[2] != "00")
+                if (ok && (vomData.Length < 3 || vomData[2] != "00"))
                 {
                     ok = false;
-                    response = vomData[12] + "\n" + vomData[13];
+                    if (vomData.Length >= 14)
+                        response = vomData[12] + "\n" + vomData[13];
                 }
                 if (!ok)
                 {
