@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Text.Json;
 using System.Windows.Forms;
 using App.Services;
@@ -70,6 +72,8 @@ namespace NPL.Popup
             if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri))
             {
                 _isWebViewLoaded = false;
+                _messageQueueStarted = false;
+                _messages.Clear();
                 _webView.Source = uri;
             }
         }
@@ -149,7 +153,16 @@ namespace NPL.Popup
                 try { return p.Id != current && p.MainWindowHandle != IntPtr.Zero && p.MainWindowTitle != ""; }
                 catch (InvalidOperationException) { return false; }
             });
-            return process == null ? "" : process.ProcessName + "|" + process.MainWindowTitle + "|";
+            return process == null ? "" : process.ProcessName + "|" + process.MainWindowTitle + "|" + WindowClassName(process.MainWindowHandle);
+        }
+
+        [DllImport("user32.dll", EntryPoint = "GetClassNameW", CharSet = CharSet.Unicode)]
+        private static extern int NativeGetClassName(IntPtr hWnd, StringBuilder lpClassName, int nMaxCount);
+
+        private static string WindowClassName(IntPtr hWnd)
+        {
+            var sb = new StringBuilder(256);
+            return NativeGetClassName(hWnd, sb, sb.Capacity) > 0 ? sb.ToString() : "";
         }
 
         public void MsgAlvafenPayApproval(string applNo, string barcode)
