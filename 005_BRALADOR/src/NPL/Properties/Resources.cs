@@ -12,7 +12,10 @@ namespace NPL.Properties
         {
             using (var stream = typeof(Resources).Assembly.GetManifestResourceStream("BRALADOR.Resources." + name + ".png"))
             {
-                return new Bitmap(stream);
+                using (var source = new Bitmap(stream))
+                {
+                    return new Bitmap(source);
+                }
             }
         }
 
