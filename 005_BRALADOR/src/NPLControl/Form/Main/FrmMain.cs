@@ -309,7 +309,8 @@ namespace BRALADOR
             if (view != null && view.SelectedRowsCount > 0)
             {
                 var memberNo = view.GetRowCellValue(view.FocusedRowHandle, "MemberName")?.ToString();
-                memberNo = memberNo.Substring(0, memberNo.IndexOf('('));
+                if (memberNo != null && memberNo.IndexOf('(') >= 0)
+                    memberNo = memberNo.Substring(0, memberNo.IndexOf('('));
 
                 var memberId = view.GetRowCellValue(view.FocusedRowHandle, "MemberNo")?.ToString();
                 var gradeNo = view.GetRowCellValue(view.FocusedRowHandle, "MemberGradeNo")?.ToString();
