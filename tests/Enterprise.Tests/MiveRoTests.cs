@@ -102,6 +102,21 @@ INSERT INTO AdminInfo VALUES ('admin', 'adminpw', '2024-01-02 10:00:00', '2024-0
         }
 
         [Fact]
+        public void NexonGamesKeepTheirOwnIdsAndPaidGamesAboveThreeThousandFindTheirSettings()
+        {
+            Source("INSERT INTO PaymentOption VALUES ('NexonOption', '1');" +
+                "INSERT INTO CutOffGameInfo (GameID, ProgramName, ProcessName, CheckType, AgeLevel, GameType) VALUES (5, 'Nexon5', 'n5.exe', 0, 3, 1), (6, 'Nexon6', 'n6.exe', 0, 3, 1);" +
+                "INSERT INTO FeeGameInfo (GameID, ProgramName, ProcessName, CheckType, BaseTime, OnePay, OnePayCount) VALUES (3001, 'Game', 'game.exe', '100', 60, 0, 0), (3002, 'Other', 'other.exe', '100', 60, 0, 0);" +
+                "INSERT INTO FeeGamePayment VALUES (3002, 1500);");
+
+            Assert.True(RunConversion(-1, out string sMsg), sMsg);
+
+            Assert.Equal("7005,7006", Scalar($"select group_concat(distinct GameID order by GameID) from npl_game_rating where ShopNo = {ShopNo}"));
+            Assert.Equal("1", Scalar($"select GroupNo from npl_paid_game where ShopNo = {ShopNo} and GameID = 10001"));
+            Assert.Equal("1500", Scalar($"select PaidMoney from npl_paid_game where ShopNo = {ShopNo} and GameID = 10002"));
+        }
+
+        [Fact]
         public void ConversionWithAMemberInfoKeyIsReadBackByTheServersFunction()
         {
             // MiveRo and the NPL server read MemberInfoKey from their own config file (MiveRo.exe.config), which Mono reads

@@ -255,6 +255,40 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Kiosk_check_of_a_ticket_that_uses_goods_passes_without_service_goods()
+        {
+            Sql("INSERT INTO bralador_ticket (ShopNo, TicketNo, TicketType, TicketName, AvailTime, TicketMoney, Buyable, UseGoods) VALUES (@Shop, 4, 1, '1시간', 60, 1000, 1, 1)");
+
+            JObject check = Cmd(NPLCMD.BRALADOR_CMD_KIOSK_PAYMENT, new { KioskNo = 1, IsMember = 0, MemberNo = 7, PcNo = 0, TicketNo = 4, PayMethod = 4, TotalPrice = 1000, IsCheckRequest = 1, KioskTid = "T300", GoodsList = new object[0], ServiceGoods = new object[0] });
+
+            Assert.Equal(0, (int)check["ResponseData"]["ResultCode"]);
+        }
+
+        [Fact]
+        public void Kiosk_withdrawal_by_kiosk_carries_the_100_won_coins_moved_at_the_last_withdrawal()
+        {
+            Sql("INSERT INTO bralador_kiosk_info (ShopNo, KioskNo, KioskType, KioskName) VALUES (@Shop, 1, 3, '키오스크1')");
+            Sql("INSERT INTO bralador_kiosk_withdraw_log (ShopNo, KioskNo, MaxKioskTid, EndTime, transfer100Cnt) VALUES (@Shop, 1, 'W0', NOW() - INTERVAL 1 HOUR, 10)");
+
+            JObject byKiosk = Cmd(NPLCMD.BRALADOR_CMD_KIOSK_CASH_WITHDRAWAL_BY_KIOSK, new { KioskNo = 1, KioskTid = "W1", TotalBankMoney = 0, DepositSafe = 0, SafeCheckFlag = "100" });
+
+            Assert.Equal(0, (int)byKiosk["ResponseData"]["ResultCode"]);
+            Assert.Equal("1000", Scalar("SELECT TotChangeMoney FROM bralador_kiosk_withdraw_log WHERE ShopNo = @Shop AND MaxKioskTid = 'W1'"));
+        }
+
+        [Fact]
+        public void Web_store_member_analysis_counts_each_month_of_the_period_once()
+        {
+            Sql("INSERT INTO bralador_member (ShopNo, MemNo, MemName, MemID, IsDelete, MemRecentVisit) VALUES (@Shop, 1, '김', 'a1', 0, '2025-01-10 10:00:00'), (@Shop, 2, '이', 'a2', 0, '2025-02-10 10:00:00'), (@Shop, 3, '박', 'a3', 0, NULL)");
+
+            JObject year = Cmd(NPLCMD.BRALADOR_CMD_WEBSTORE_STAT_MEMBER_ANALYSIS, new { FromDate = "2025-01-01", ToDate = "2025-12-31" });
+            JObject month = Cmd(NPLCMD.BRALADOR_CMD_WEBSTORE_STAT_MEMBER_ANALYSIS, new { FromDate = "2025-01-15", ToDate = "2025-02-14" });
+
+            Assert.Equal("1", (string)year["ResponseData"]["NoConnectCount"]);
+            Assert.Equal("2", (string)month["ResponseData"]["NoConnectCount"]);
+        }
+
+        [Fact]
         public void JallaFen_member_reserves_a_seat_and_buys_a_ticket_with_AlvafenPay()
         {
             Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 2)");

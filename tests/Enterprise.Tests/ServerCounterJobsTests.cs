@@ -345,6 +345,65 @@ namespace Enterprise.Tests
             Assert.Equal("이미 승인취소 된 내역입니다.", (string)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, cancel)["ResponseData"]["ResMsg"]);
         }
         [Fact]
+        public void Payment_cancel_of_a_cash_goods_sale_without_receipt_on_a_seat_in_use_succeeds()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(32, 30);
+            Sql("INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsType, GoodsMoney, GoodsCount, DisplayCount, IsStockCheck, IsSale, IsDelete) VALUES (@Shop, 32, '콜라', 1, 1500, 10, 10, 0, 1, 0)");
+            JObject sale = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE, new { PcNo = 32, GradeNo = 1, Type = 1, AdminName = "관리자", TotOrderMoney = 1500, PaymentType = 0, Cash = 1500, GoodsOrderList = new[] { new { GoodsNo = 32, GoodsName = "콜라", GoodsCount = 1, GoodsMoney = 1500 } }, PcUseInfo = pcUseInfo });
+            string oid = (string)sale["ResponseData"]["Oid"];
+            // a cash payment stored without a receipt
+            Sql($"UPDATE bralador_payment_list SET PaymentType = 20 WHERE ShopNo = @Shop AND Oid = '{oid}'");
+
+            var cancel = new { AdminName = "관리자", ViewType = 0, CancelType = 0, OID = oid, PaymentType = 20, Amount = 1500, CancelReason = "단순변심" };
+            Assert.Equal(0, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, cancel)["ResponseData"]["ResCode"]);
+            JObject done = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, new { cancel.AdminName, cancel.ViewType, CancelType = 1, cancel.OID, cancel.PaymentType, cancel.Amount, cancel.CancelReason });
+
+            Assert.Equal(0, (int)done["ResponseData"]["ResCode"]);
+            Assert.Equal(32, (int)done["PcNo"]);
+        }
+
+        [Fact]
+        public void Pc_use_info_leaves_the_paused_time_out_of_the_use_time_of_a_used_up_ticket()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(23, 90);
+            pcUseInfo.TicketRemainTime = 60;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 23, pcUseInfo);
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60, 60, 1, 1)");
+            Sql($"INSERT INTO npl_pause_info (ShopNo, PcNo, VisitKey, PauseFlag, StartTime, EndTime) VALUES (@Shop, 23, '{pcUseInfo.VisitKey}', 0, NOW() - INTERVAL 60 MINUTE, NOW() - INTERVAL 30 MINUTE)");
+
+            JObject info = Cmd(NPLCMD.BRALADOR_CMD_GET_PC_USE_INFO, new { PcNo = 23 });
+
+            Assert.Equal(60, (int)info["PcUseInfo"]["UseTime"]);
+        }
+
+        [Fact]
+        public void Pc_use_info_refresh_moves_a_used_up_seat_onto_its_next_ticket_with_that_tickets_money()
+        {
+            PcInfoDetail pcUseInfo = SeatInUse(24, 60);
+            pcUseInfo.TicketRemainTime = 60;
+            new PcUseInfoService().InsertDB_PcUseInfo(shopNo, 24, pcUseInfo);
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, '{pcUseInfo.TicketKey}', '{pcUseInfo.VisitKey}', 1, 1000, 60, 60, 1, 1)");
+            Sql($"INSERT INTO bralador_sales_ticket (ShopNo, TicketKey, VisitKey, TicketType, TicketMoney, PropDeductMoney, AvailTime, RemainTime, Status, Buyable) VALUES (@Shop, 'NEXT24', '{pcUseInfo.VisitKey}', 2, 10000, 5000, 300, 300, 0, 1)");
+
+            Cmd(NPLCMD.BRALADOR_CMD_GET_PC_USE_INFO_REFRESH, new { PcNo = 24, PcUseInfo = pcUseInfo });
+
+            Assert.Equal("NEXT24", Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 24 AND sKey = 'TicketKey'"));
+            Assert.Equal("5000", Scalar("SELECT sValue FROM bralador_pc_info_detail WHERE ShopNo = @Shop AND PcNo = 24 AND sKey = 'TicketMoney'"));
+        }
+
+        [Fact]
+        public void Counter_money_counts_the_cash_sales_of_a_kiosk_listed_after_one_with_a_safe()
+        {
+            Sql("INSERT INTO bralador_kiosk_info (ShopNo, KioskNo, KioskType, KioskName) VALUES (@Shop, 1, 2, '무인1'), (@Shop, 2, 1, '키오스크2');" +
+                "INSERT INTO bralador_kiosk_safe_log (ShopNo, KioskNo, DepositSafe) VALUES (@Shop, 1, 5000);" +
+                "INSERT INTO bralador_report_log (ShopNo, Cate, Amount, Cash, KioskNo, EndTime) VALUES (@Shop, 10301, 3000, 3000, 2, NOW() - INTERVAL 1 HOUR);");
+
+            JObject money = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_MONEY, "");
+
+            Assert.Equal(8000, (long)money["ResponseData"]["KioskSafeMoney"]);
+        }
+
+        [Fact]
         public void Start_time_edit_moves_the_start_of_the_seat_and_logs_the_change()
         {
             PcInfoDetail pcUseInfo = SeatInUse(13, 60);
