@@ -92,7 +92,7 @@ namespace VallaVia.Service
 
 
                 //판매 및 콘텐츠 데이타
-                GetKioskWithdrawSaleData(shopNo, kioskNo, lastMaxKioskTid, kioskTid, out int salePc, out int saleGoods, out int saleContents, out int saleDeposit);
+                GetKioskWithdrawSaleData(shopNo, kioskNo, lastMaxKioskTid, kioskTid, out int salePc, out int saleGoods, out int saleCashIn, out int saleContents);
 
                 //환불 데이타
                 int refundMoney = GetKioskWithdrawRefundData(shopNo, kioskNo, lastMaxKioskTid, kioskTid);
@@ -106,7 +106,7 @@ namespace VallaVia.Service
                 kioskWithdrawInfo.MaxKioskTid = kioskTid;
                 kioskWithdrawInfo.PcCharge = salePc;
                 kioskWithdrawInfo.GoodsCharge = saleGoods;
-                kioskWithdrawInfo.ContentsCharge = saleDeposit;
+                kioskWithdrawInfo.ContentsCharge = saleContents;
                 kioskWithdrawInfo.WithdrawMoney = totalBankMoney;
                 kioskWithdrawInfo.InsuMoney = lastInsuMoney;
                 kioskWithdrawInfo.DepositCheck = int.Parse(isDeposit);

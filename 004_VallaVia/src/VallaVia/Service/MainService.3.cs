@@ -99,10 +99,10 @@ namespace VallaVia.Service
 				{
 					int KioskNo = HelperCommon.NullVal(row1.KioskNo, 0);
 
-					int IsContentsSaleStatus = 0;
-					kioskBankMoney += GetRecentKioskSafeMoeny(shopNo, KioskNo, out IsContentsSaleStatus);
+					int safeCount = 0;
+					kioskBankMoney += GetRecentKioskSafeMoeny(shopNo, KioskNo, out safeCount);
 
-					if(IsContentsSaleStatus == 0)
+					if(safeCount == 0)
 					{
 						string startTime = "2025-01-01 00:00:00";
 						long nextMoney = 0;
@@ -118,10 +118,10 @@ namespace VallaVia.Service
 						}
 
 						long kioskSaleCash = GetKioskSaleCash(shopNo, KioskNo, startTime, startDate);
-						int isContentsSaleStatus0 = 0;
-						long kioskWithdrawMoney = GetKioskWithdrawMoney(shopNo, KioskNo, startDate, regDate, out isContentsSaleStatus0);
+						int lossMoney = 0;
+						long kioskWithdrawMoney = GetKioskWithdrawMoney(shopNo, KioskNo, startDate, regDate, out lossMoney);
 
-						long kioskContentsSaleCash0 = nextMoney + kioskSaleCash + GetKioskSaleCash(shopNo, KioskNo, startDate, regDate) + isContentsSaleStatus0 - kioskWithdrawMoney;
+						long kioskContentsSaleCash0 = nextMoney + kioskSaleCash + GetKioskSaleCash(shopNo, KioskNo, startDate, regDate) + lossMoney - kioskWithdrawMoney;
 
 						kioskBankMoney += kioskContentsSaleCash0;
 					}

@@ -112,7 +112,7 @@ namespace VallaVia.Service
                     int rowNo = 0;
                     int kioskNo = 0;
                     int kioskType = 0;
-                    int areaNo = 0;
+                    int safeCount = 0;
 
                     foreach (var item in conn.Query<dynamic>(query, new DynamicParameters(new { ShopNo = shopNo })))
                     {
@@ -121,17 +121,17 @@ namespace VallaVia.Service
 
                         // 무인텔
                         kioskType = HelperCommon.NullVal(item.KioskType, 0);
-                        areaNo = 0;
+                        safeCount = 0;
                         if(kioskType >= 2)
                         {
-                            kioskSafeMoney += GetRecentKioskSafeMoeny(shopNo, kioskNo, out areaNo);
+                            kioskSafeMoney += GetRecentKioskSafeMoeny(shopNo, kioskNo, out safeCount);
                         }
 
                         // 키오스크
-                        if (areaNo == 0)
+                        if (safeCount == 0)
                         {
                             long saleMoney = GetKioskSaleCash(shopNo, kioskNo, lastDate, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-                            long withdrawMoney = GetKioskWithdrawMoney(shopNo, kioskNo, lastDate, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), out int refundMoney);
+                            long withdrawMoney = GetKioskWithdrawMoney(shopNo, kioskNo, lastDate, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), out int lossMoney);
 
                             long currentWithdrawMoney = 0;
                             switch (rowNo)
@@ -148,7 +148,7 @@ namespace VallaVia.Service
                                     currentWithdrawMoney = kioskOutMoney3;
                                     break;
                             }
-                            kioskSafeMoney += currentWithdrawMoney + saleMoney - withdrawMoney + refundMoney;
+                            kioskSafeMoney += currentWithdrawMoney + saleMoney - withdrawMoney + lossMoney;
                         }
                     }
                 }
