@@ -351,10 +351,10 @@ namespace Enterprise.Tests
             Sql("INSERT INTO bralador_goods (ShopNo, GoodsNo, GoodsName, GoodsType, GoodsMoney, GoodsCount, DisplayCount, IsStockCheck, IsSale, IsDelete) VALUES (@Shop, 32, '콜라', 1, 1500, 10, 10, 0, 1, 0)");
             JObject sale = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_GOODS_SALE, new { PcNo = 32, GradeNo = 1, Type = 1, AdminName = "관리자", TotOrderMoney = 1500, PaymentType = 0, Cash = 1500, GoodsOrderList = new[] { new { GoodsNo = 32, GoodsName = "콜라", GoodsCount = 1, GoodsMoney = 1500 } }, PcUseInfo = pcUseInfo });
             string oid = (string)sale["ResponseData"]["Oid"];
-            // a cash payment stored without a receipt
-            Sql($"UPDATE bralador_payment_list SET PaymentType = 20 WHERE ShopNo = @Shop AND Oid = '{oid}'");
+            int cashNoneReceipt = (int)EnumManager.CounterPaymentSubType.CashNoneReceipt;
+            Sql($"UPDATE bralador_payment_list SET PaymentType = {cashNoneReceipt} WHERE ShopNo = @Shop AND Oid = '{oid}'");
 
-            var cancel = new { AdminName = "관리자", ViewType = 0, CancelType = 0, OID = oid, PaymentType = 20, Amount = 1500, CancelReason = "단순변심" };
+            var cancel = new { AdminName = "관리자", ViewType = 0, CancelType = 0, OID = oid, PaymentType = cashNoneReceipt, Amount = 1500, CancelReason = "단순변심" };
             Assert.Equal(0, (int)Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, cancel)["ResponseData"]["ResCode"]);
             JObject done = Cmd(NPLCMD.BRALADOR_CMD_COUNTER_PAYMENT_CANCEL, new { cancel.AdminName, cancel.ViewType, CancelType = 1, cancel.OID, cancel.PaymentType, cancel.Amount, cancel.CancelReason });
 
