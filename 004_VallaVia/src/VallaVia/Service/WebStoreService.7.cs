@@ -1,6 +1,0 @@
-namespace VallaVia.Service
-{
-    public partial class WebStoreService
-    {
-    }
-}
