@@ -289,6 +289,26 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Web_store_period_sales_of_members_only_leave_the_guest_sales_out()
+        {
+            Sql("INSERT INTO bralador_report_log (ShopNo, Cate, Amount, GradeNo, RegDate) VALUES (@Shop, 10301, 3000, 1, '2025-03-10 12:00:00'), (@Shop, 10301, 5000, 3, '2025-03-10 13:00:00')");
+
+            JObject members = Cmd(NPLCMD.BRALADOR_CMD_WEBSTORE_SALE_CONDITION, new { DayKind = 0, FromDate = "2025-03-10", ToDate = "2025-03-10", MemberType = "1!0", StandardTime = "99:00" });
+
+            Assert.StartsWith("2025-03-10!5000!", (string)members["ResponseData"]["ConditionSalesList"][0]["ConditionSalesData"]);
+        }
+
+        [Fact]
+        public void Ticket_list_gives_the_tickets_its_query_finds()
+        {
+            Sql("INSERT INTO bralador_ticket (ShopNo, TicketNo, TicketName, RegDate) VALUES (1, 901, '1시간 요금', '2024-06-01 10:00:00')");
+
+            ResultParameter list = new VallaVia.Service.TicketService().GetTicketList();
+
+            Assert.Contains(((System.Collections.Generic.IEnumerable<VallaVia.Model.Ticket>)list.GetProperty("ResponseData")), t => t.TicketNo == 901);
+        }
+
+        [Fact]
         public void JallaFen_member_reserves_a_seat_and_buys_a_ticket_with_AlvafenPay()
         {
             Sql("INSERT INTO bralador_pc_info (ShopNo, PcNo) VALUES (@Shop, 2)");

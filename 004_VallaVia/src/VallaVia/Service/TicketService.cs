@@ -32,7 +32,7 @@ namespace VallaVia.Service
             if (selectTicket != null)
             {
                 DbConnection dbconnection = new DbConnection();
-                dbconnection.Query<VallaVia.Model.Ticket>(selectTicket, param);
+                result.AddProperty("ResponseData", dbconnection.Query<VallaVia.Model.Ticket>(selectTicket, param));
             }
             return result;
         }
