@@ -248,15 +248,15 @@ namespace VallaVia.Service
 
                 if (dayKind == 0)
                 {
-                    query = queryManager.GetQuery(WebStoreSql.SelectSalesDaily);
+                    query = queryManager.GetQuery(WebStoreSql.SelectSalesDaily, condition);
                 }
                 else if (dayKind == 1)
                 {
-                    query = queryManager.GetQuery(WebStoreSql.SelectSalesWeekly);
+                    query = queryManager.GetQuery(WebStoreSql.SelectSalesWeekly, condition);
                 }
                 else if (dayKind == 2)
                 {
-                    query = queryManager.GetQuery(WebStoreSql.SelectSalesMonthly);
+                    query = queryManager.GetQuery(WebStoreSql.SelectSalesMonthly, condition);
                 }
 
 
