@@ -47,7 +47,7 @@ namespace VallaVia.Service
                         break;
                     }
                 }
-            }catch {}
+            }catch { throw; }
             return result;
         }
 

@@ -58,7 +58,7 @@ namespace VallaVia.Service
                     }
                 }
             }
-            catch { }
+            catch { throw; }
 
             return kioskWithdrawInfo;
         }
