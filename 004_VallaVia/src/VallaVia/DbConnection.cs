@@ -3,6 +3,7 @@ using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Transactions;
 
 namespace VallaVia
 {
@@ -25,6 +26,14 @@ namespace VallaVia
                     throw new InvalidOperationException("No connection string: set " + ConnectionEnvironmentName + " or connectionStrings '" + ConnectionStringName + "'");
                 return connectionString;
             }
+        }
+
+        /// <summary>
+        /// 여러 쿼리를 한 트랜잭션으로 묶는다. 범위 안에서 여는 접속이 모두 참여하고, Complete 없이 끝나면 롤백(격리수준은 MySQL 기본 REPEATABLE READ)
+        /// </summary>
+        public static TransactionScope BeginTransaction()
+        {
+            return new TransactionScope(TransactionScopeOption.Required, new TransactionOptions { IsolationLevel = IsolationLevel.RepeatableRead });
         }
 
         private MySqlConnection Open()

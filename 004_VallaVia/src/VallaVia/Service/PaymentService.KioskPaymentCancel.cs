@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Transactions;
 using VallaVia.Model;
 
 namespace VallaVia.Service
@@ -628,6 +629,8 @@ namespace VallaVia.Service
 
             try
             {
+                using TransactionScope scope = DbConnection.BeginTransaction();
+
                 //결제에 대한 정보
                 PaymentMember paymentMember = new PaymentMember
                 {
@@ -704,6 +707,7 @@ namespace VallaVia.Service
                     result.AddProperty<ResultKioskPaymentCancel>("ResponseData", resultKioskPaymentCancel);
                     result.AddProperty<List<ResultSystemLog>>("SystemLog", systemLogList);
 
+                    scope.Complete();
                     return result;
                 }
                 else

@@ -3,6 +3,7 @@ using MySqlX.XDevAPI.Common;
 using VallaVia.Model;
 using System;
 using System.Collections.Generic;
+using System.Transactions;
 using System.Diagnostics.Eventing.Reader;
 using System.Linq;
 
@@ -311,6 +312,7 @@ namespace VallaVia.Service
 
             try
             {
+                using TransactionScope scope = DbConnection.BeginTransaction();
                 Oid = commonService.GetPaymentOid(shopNo, pcNo, openUid); // 주문번호 생성
 
                 string shopName = commonService.GetShopName(shopNo);
@@ -506,6 +508,7 @@ namespace VallaVia.Service
                     }
                     catch { }
 
+                    scope.Complete();
                     return result;
                 }
                 else

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Transactions;
 using Dapper;
 using VallaVia.Model;
 
@@ -30,6 +31,7 @@ namespace VallaVia.Service
 
             try
             {
+                using TransactionScope scope = DbConnection.BeginTransaction();
                 #region [현좌석 PCNo 먼저 삭제]
                 sqlstr = qm.GetQuery(Core.SQL.TableStartSql.DeletePcInfoDetailPcNo);
                 if (sqlstr != null)
@@ -438,6 +440,7 @@ namespace VallaVia.Service
                 pcusesvc = null; //퇴장
                 #endregion
 
+                scope.Complete();
                 qResult = SeatChangeCheckType.SeatChange;
             }
             catch

@@ -3,6 +3,7 @@ using Dapper;
 using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
+using System.Transactions;
 using VallaVia.Core;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
@@ -84,6 +85,7 @@ namespace VallaVia.Service
 
             try
             {
+                using TransactionScope scope = DbConnection.BeginTransaction();
                 string visitKey = pcUseInfoService.GetCalcPcUseInfoVisitKey(shopNo, memberNo, gradeNo);
                 PcInfoDetail pcInfoDetail = pcUseInfoService.GetCalcPcUseInfo(shopNo, visitKey);
                 if (pcInfoDetail.VisitKey == "")
@@ -331,6 +333,7 @@ namespace VallaVia.Service
                 // 계산 좌석 리스트
                 List<ResultCalcMember> calcMemberList = mainService.GetCalcMemberList(shopNo);
 
+                scope.Complete();
                 result.ResCode = 0;
                 result.ResMsg = "성공";
                 resultParameter.AddProperty("ResponseData", result);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Transactions;
 using Dapper;
 using MySql.Data.MySqlClient;
 using VallaVia.Model;
@@ -196,6 +197,7 @@ namespace VallaVia.Service
                     #endregion
 
                     try {        
+                        using TransactionScope scope = DbConnection.BeginTransaction();
                         // PC이용정보 초기화
                         PcInfoDetail pcUseInfo;
                         pcUseInfo = new PcInfoDetail();
@@ -428,6 +430,7 @@ namespace VallaVia.Service
                         }
                         #endregion
 
+                        scope.Complete();
                         resultCounterInstance.ResCode = 0;
                         resultCounterInstance.ResMsg = "성공";
                         resultParameterInstance.AddProperty("ResponseData", resultCounterInstance);

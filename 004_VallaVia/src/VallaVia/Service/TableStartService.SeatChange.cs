@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Transactions;
 using VallaVia.Core;
 using VallaVia.Core.SQL;
 using VallaVia.Model;
@@ -85,6 +86,7 @@ namespace VallaVia.Service
             {
                 try
                 {
+                    using TransactionScope scope = DbConnection.BeginTransaction();
                     if (clientDeductConfig.SeatChange == 1 && movePcNo <= clientDeductConfig.PcCount && moveRequest == 1)
                     {
                         if (unionMemNo > 0 && jallaFenAppReserveType == 1)
@@ -255,9 +257,11 @@ namespace VallaVia.Service
                     {
                         ret = SeatChangeCheckType.SeatUsing;
                     }
+                    scope.Complete();
                 }
                 catch
                 {
+                    ret = SeatChangeCheckType.SeatUsing;
                 }
 
             }
